@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty component with no fields or callbacks, so attaching it does nothing.
+/// </summary>
+public class AudioManager : MonoBehaviour {
+
+
+  
+}

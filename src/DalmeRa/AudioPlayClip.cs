@@ -1,0 +1,10 @@
+using OBTAVEL.Playables;
+
+namespace DalmeRa
+{
+    /// <summary>
+    /// Empty subclass that places the shared clip type in this namespace.
+    /// </summary>
+    public class AudioPlayClip : OBTAVEL.Playables.AudioPlayClip
+    {}
+}

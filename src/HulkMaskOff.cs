@@ -1,0 +1,20 @@
+using UnityEngine;
+
+/// <summary>
+/// Follows the off-level controller's activate and deactivate events only while this object is
+/// enabled.
+/// </summary>
+public class HulkMaskOff : AItem
+{
+	private void OnEnable()
+	{
+		C_LevelControllerOff.ActivateHulkMask += new C_LevelControllerOff.Callback(this.On_Activate);
+		C_LevelControllerOff.DeactivateMask += new C_LevelControllerOff.Callback(this.On_Deactivate);
+	}
+
+	private void OnDisable()
+	{
+		C_LevelControllerOff.ActivateHulkMask -= new C_LevelControllerOff.Callback(this.On_Activate);
+		C_LevelControllerOff.DeactivateMask -= new C_LevelControllerOff.Callback(this.On_Deactivate);
+	}
+}

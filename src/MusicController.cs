@@ -1,0 +1,18 @@
+using OBTAVEL.Audio;
+using OBTAVEL;
+using UnityEngine;
+
+public class MusicController : MonoBehaviour {
+   
+	void Awake () {
+		
+	}
+
+    // Use this for initialization
+    void Start () {
+
+        // SetGroup comes before Start, so playback begins already in the music group.
+        AudioHandler music = AudioControllerBase.Play("Tiser melody");
+        music.SetGroup(StreamGroup.MUSIC).Start();
+    }
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+namespace OBTAVEL.SceneManagement
+{
+    [RequireComponent(typeof(RectTransform))]
+    public class LoadingProgressRect : MonoBehaviour
+    {
+        RectTransform transform;
+        void Awake()
+        {
+            transform = GetComponent<RectTransform>();
+        }
+
+        void OnEnable()
+        {
+            // Starts at zero width before any progress event arrives.
+            OnLoadProgressChange(0);
+            SceneLoaderBase.OnLoadProgressChange += OnLoadProgressChange;
+        }
+
+        void OnDisable()
+        {
+            SceneLoaderBase.OnLoadProgressChange -= OnLoadProgressChange;
+        }
+        void OnLoadProgressChange(float percent)
+        {
+            // Only the right anchor moves, so the rect stretches from its left anchor to progress
+            // times parent width; 0.5 fills half.
+            transform.anchorMax = new Vector2(percent, 1);
+        }
+    }
+}

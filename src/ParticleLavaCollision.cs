@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ParticleLavaCollision : MonoBehaviour
+{
+	private void OnParticleCollision(GameObject other)
+    {
+        // Only objects tagged Player that also carry a HouseController_Meteor react to lava
+        // particles.
+        if (other.gameObject.tag.Equals("Player") && other.gameObject.GetComponent<HouseController_Meteor>())
+            other.gameObject.GetComponent<HouseController_Meteor>().CheckParticleCollision();
+    }
+}

@@ -1,0 +1,35 @@
+using UnityEngine;
+using Solrevan;
+using OBTAVEL;
+using DG.Tweening;
+
+public class ShotInBossPlayground : MonoBehaviour 
+{
+	public GameObject fire;
+
+	private Vector3 startFirePosition;
+
+	void Start () 
+	{
+		startFirePosition = fire.transform.localPosition;
+	}
+
+	/// <summary>
+	/// Sends fire to the cursor's world point over duration seconds, then hides it back at its
+	/// Start position.
+	/// </summary>
+	public void Hit(float duration)
+	{
+		fire.gameObject.SetActive(true);
+		Vector3 vector = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+		fire.gameObject.transform.DOMove(vector, duration);
+		Invoke("LateDisabledFire", duration);
+	}
+
+	void LateDisabledFire()
+	{
+		fire.gameObject.transform.localPosition = startFirePosition;
+		fire.gameObject.SetActive(false);
+	}
+
+}
