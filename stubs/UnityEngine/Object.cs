@@ -1,0 +1,106 @@
+// Stand-in for Unity's UnityEngine.Object, the base of every engine object. As in Unity, a
+// destroyed object compares equal to null and converts to false; Destroy takes effect at the end
+// of the frame.
+using System;
+using StandIn;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        string object_name;
+        internal bool destroyed;
+
+        public virtual string name
+        {
+            get { return object_name; }
+            set { object_name = value; }
+        }
+
+        static bool IsNull(Object o)
+        {
+            return ReferenceEquals(o, null) || o.destroyed;
+        }
+
+        public static bool operator ==(Object a, Object b)
+        {
+            bool a_null = IsNull(a), b_null = IsNull(b);
+            if (a_null || b_null) return a_null && b_null;
+            return ReferenceEquals(a, b);
+        }
+
+        public static bool operator !=(Object a, Object b)
+        {
+            return !(a == b);
+        }
+
+        public static implicit operator bool(Object o)
+        {
+            return !IsNull(o);
+        }
+
+        public override bool Equals(object other)
+        {
+            return other is Object o ? this == o : other == null && destroyed;
+        }
+
+        public override int GetHashCode()
+        {
+            return base.GetHashCode();
+        }
+
+        public override string ToString()
+        {
+            return name + " (" + GetType().FullName + ")";
+        }
+
+        public static void Destroy(Object obj)
+        {
+            Engine.Destroy(obj);
+        }
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target as GameObject ?? (target as Component)?.gameObject;
+            if (go != null) go.persistent = true;
+        }
+
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            foreach (GameObject go in Engine.objects.ToArray())
+            {
+                if (!go.activeInHierarchy) continue;
+                if (go is T found) return found;
+                foreach (Component c in go.components)
+                {
+                    if (c is T t && (!(c is Behaviour b) || b.enabled)) return t;
+                }
+            }
+            return null;
+        }
+
+        public static T Instantiate<T>(T original) where T : Object
+        {
+            return (T)Engine.Clone(original, null);
+        }
+
+        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        {
+            return (T)Engine.Clone(original, parent);
+        }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            return (T)Engine.Clone(original, null, root =>
+            {
+                root.position = position;
+                root.rotation = rotation;
+            });
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class SerializeField : Attribute
+    {
+    }
+}

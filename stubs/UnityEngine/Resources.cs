@@ -1,0 +1,23 @@
+// Stand-in for Unity's Resources. There is no art or sound here: Load gives a blank placeholder of
+// the asked type, named after the last part of the path, the same object for the same path.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class Resources
+    {
+        internal static readonly Dictionary<(Type, string), Object> loaded = new Dictionary<(Type, string), Object>();
+
+        public static T Load<T>(string path) where T : Object
+        {
+            if (!loaded.TryGetValue((typeof(T), path), out Object asset))
+            {
+                asset = (Object)Activator.CreateInstance(typeof(T), true);
+                asset.name = path.Substring(path.LastIndexOf('/') + 1);
+                loaded[(typeof(T), path)] = asset;
+            }
+            return (T)asset;
+        }
+    }
+}

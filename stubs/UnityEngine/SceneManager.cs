@@ -1,0 +1,42 @@
+// Stand-in for Unity's scene loading. A load destroys every object not kept by DontDestroyOnLoad,
+// then builds the named scene with the builder the host registered for that name
+// (StandIn.Host.RegisterScene); LoadScene takes effect at the end of the frame, LoadSceneAsync one
+// frame later, once allowSceneActivation is true.
+using StandIn;
+
+namespace UnityEngine
+{
+    public class AsyncOperation : YieldInstruction
+    {
+        internal readonly string scene;
+        internal readonly int frame;
+
+        internal AsyncOperation(string scene, int frame)
+        {
+            this.scene = scene;
+            this.frame = frame;
+        }
+
+        public bool isDone { get; internal set; }
+
+        public float progress { get; internal set; }
+
+        public bool allowSceneActivation { get; set; } = true;
+    }
+}
+
+namespace UnityEngine.SceneManagement
+{
+    public class SceneManager
+    {
+        public static void LoadScene(string sceneName)
+        {
+            Engine.RequestLoad(sceneName, false);
+        }
+
+        public static AsyncOperation LoadSceneAsync(string sceneName)
+        {
+            return Engine.RequestLoad(sceneName, true);
+        }
+    }
+}

@@ -1,0 +1,135 @@
+// Stand-in for Unity's Transform: position, rotation and scale relative to the parent, the world
+// values composed through the parents with real vector and quaternion math, and the children.
+using System.Collections;
+using System.Collections.Generic;
+using StandIn;
+
+namespace UnityEngine
+{
+    public class Transform : Component, IEnumerable
+    {
+        Transform parent_transform;
+        readonly List<Transform> children = new List<Transform>();
+        internal Vector3 local_position;
+        internal Quaternion local_rotation = Quaternion.identity;
+        internal Vector3 local_scale = Vector3.one;
+
+        public Vector3 localPosition
+        {
+            get { return local_position; }
+            set { local_position = value; }
+        }
+
+        public Quaternion localRotation
+        {
+            get { return local_rotation; }
+            set { local_rotation = value; }
+        }
+
+        public Vector3 localScale
+        {
+            get { return local_scale; }
+            set { local_scale = value; }
+        }
+
+        public Vector3 position
+        {
+            get { return parent_transform == null ? local_position : parent_transform.TransformPoint(local_position); }
+            set { local_position = parent_transform == null ? value : parent_transform.InverseTransformPoint(value); }
+        }
+
+        public Quaternion rotation
+        {
+            get { return parent_transform == null ? local_rotation : parent_transform.rotation * local_rotation; }
+            set { local_rotation = parent_transform == null ? value : Quaternion.Inverse(parent_transform.rotation) * value; }
+        }
+
+        public Vector3 eulerAngles
+        {
+            get { return rotation.eulerAngles; }
+            set { rotation = Quaternion.Euler(value); }
+        }
+
+        Vector3 lossyScale
+        {
+            get { return parent_transform == null ? local_scale : Vector3.Scale(parent_transform.lossyScale, local_scale); }
+        }
+
+        public Transform parent
+        {
+            get { return parent_transform; }
+            set { SetParent(value); }
+        }
+
+        public int childCount
+        {
+            get { return children.Count; }
+        }
+
+        public Transform GetChild(int index)
+        {
+            return children[index];
+        }
+
+        /// <summary>
+        /// Finds a child by name, or a descendant by a path of names separated by '/'.
+        /// </summary>
+        public Transform Find(string path)
+        {
+            Transform current = this;
+            foreach (string part in path.Split('/'))
+            {
+                current = current.children.Find(c => c.name == part);
+                if (current == null) return null;
+            }
+            return current;
+        }
+
+        public void SetParent(Transform parent)
+        {
+            SetParent(parent, true);
+        }
+
+        public void SetParent(Transform parent, bool worldPositionStays)
+        {
+            bool was = gameObject.activeInHierarchy;
+            Vector3 world_position = position, world_scale = lossyScale;
+            Quaternion world_rotation = rotation;
+            parent_transform?.children.Remove(this);
+            parent_transform = parent;
+            parent?.children.Add(this);
+            if (worldPositionStays)
+            {
+                position = world_position;
+                rotation = world_rotation;
+                Vector3 parent_scale = parent == null ? Vector3.one : parent.lossyScale;
+                local_scale = new Vector3(world_scale.x / parent_scale.x, world_scale.y / parent_scale.y, world_scale.z / parent_scale.z);
+            }
+            Engine.ActiveChanged(gameObject, was);
+        }
+
+        internal Vector3 TransformPoint(Vector3 point)
+        {
+            Vector3 in_parent = local_rotation * Vector3.Scale(local_scale, point) + local_position;
+            return parent_transform == null ? in_parent : parent_transform.TransformPoint(in_parent);
+        }
+
+        internal Vector3 InverseTransformPoint(Vector3 point)
+        {
+            Vector3 in_parent = parent_transform == null ? point : parent_transform.InverseTransformPoint(point);
+            Vector3 p = Quaternion.Inverse(local_rotation) * (in_parent - local_position);
+            return new Vector3(p.x / local_scale.x, p.y / local_scale.y, p.z / local_scale.z);
+        }
+
+        internal void Detach()
+        {
+            parent_transform?.children.Remove(this);
+            parent_transform = null;
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return children.ToArray().GetEnumerator();
+        }
+    }
+}
