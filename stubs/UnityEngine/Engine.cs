@@ -33,7 +33,7 @@ namespace StandIn
         static readonly List<InvokeCall> invokes = new List<InvokeCall>();
         static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
         static readonly List<GameObject> built = new List<GameObject>();
-        static readonly Dictionary<(Type, string, int), MethodInfo> methods = new Dictionary<(Type, string, int), MethodInfo>();
+        static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         static int building;
 
         class InvokeCall
@@ -97,27 +97,30 @@ namespace StandIn
 
         // ---- messages
 
-        static MethodInfo Find(Type type, string name, int args)
+        /// <summary>
+        /// The method of that name with no parameters, private ones and those of base classes too.
+        /// </summary>
+        static MethodInfo Find(Type type, string name)
         {
-            if (methods.TryGetValue((type, name, args), out MethodInfo found)) return found;
+            if (methods.TryGetValue((type, name), out MethodInfo found)) return found;
             for (Type t = type; found == null && t != null && t != typeof(MonoBehaviour); t = t.BaseType)
             {
                 foreach (MethodInfo m in t.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
                 {
-                    if (m.Name == name && m.GetParameters().Length == args)
+                    if (m.Name == name && m.GetParameters().Length == 0)
                     {
                         found = m;
                         break;
                     }
                 }
             }
-            methods[(type, name, args)] = found;
+            methods[(type, name)] = found;
             return found;
         }
 
         internal static bool Has(MonoBehaviour mb, string name)
         {
-            return Find(mb.GetType(), name, 0) != null;
+            return Find(mb.GetType(), name) != null;
         }
 
         /// <summary>
@@ -126,7 +129,7 @@ namespace StandIn
         /// </summary>
         internal static object Call(MonoBehaviour mb, string name)
         {
-            MethodInfo m = Find(mb.GetType(), name, 0);
+            MethodInfo m = Find(mb.GetType(), name);
             if (m == null) return null;
             try
             {

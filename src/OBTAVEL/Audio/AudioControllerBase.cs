@@ -42,7 +42,12 @@ namespace OBTAVEL.Audio
 
         public static bool IsSoundPlaying(string name)
         {
-            return Instance.sounds.Exists(s => s.name == name && s.IsPlaying);
+            return Playing(name) != null;
+        }
+
+        static PlayingSound Playing(string name)
+        {
+            return Instance.sounds.Find(s => s.name == name && s.IsPlaying);
         }
 
         /// <summary>
@@ -65,7 +70,7 @@ namespace OBTAVEL.Audio
             AudioControllerBase controller = Instance;
             if (!handler.allow_duplicate)
             {
-                PlayingSound same = controller.sounds.Find(s => s.name == handler.name && s.IsPlaying);
+                PlayingSound same = Playing(handler.name);
                 if (same != null) return same;
             }
             if (handler.group == StreamGroup.MUSIC)
