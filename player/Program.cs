@@ -1,36 +1,104 @@
-// The start: boots the stand-in engine, registers the MainMenu scene, loads it as the engine loads
-// a game's first scene, plays the title clip until the menu shows, then loads MainMenu a second
-// time. The engine's trace is printed as it comes, with what the menu shows after each visit.
+// The start: boots the stand-in engine, registers every scene builder and prefab of player/Scenes,
+// loads MainMenu (or the scene named on the command line, as Unity plays the scene that is open),
+// then reads the user's typed commands from standard input, one a line, until the input ends or
+// the game quits. Frames run only as the commands say. The engine's trace is printed as it comes.
 using System;
-using System.Globalization;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using StandIn;
 using UnityEngine;
-using Object = UnityEngine.Object;
 
-static class Program
+public static class Program
 {
-    static void Main()
+    static void Main(string[] args)
     {
         Host.Tracing = true;
         Host.Boot(Path.Combine(AppContext.BaseDirectory, "prefs"));
-        Host.RegisterScene("MainMenu", MainMenuScene.Build);
-
-        Host.LoadScene("MainMenu");
-        MainMenuScene.PlayTitle();
-        Show();
-
-        Host.LoadScene("MainMenu");
-        Host.RunFrames(1);
-        Show();
+        RegisterAll();
+        Host.LoadScene(args.Length > 0 ? args[0] : "MainMenu");
+        string line;
+        while (!Host.Quit && (line = Console.ReadLine()) != null) Console.Write(Run(line));
     }
 
-    static void Show()
+    /// <summary>
+    /// Registers each builder of this program: a class named "&lt;Scene&gt;Scene" builds that scene
+    /// with its static Build(), one named "&lt;Path&gt;Prefab" the prefab that Resources gives for
+    /// that path.
+    /// </summary>
+    public static void RegisterAll()
     {
-        MainMenuController menu = Object.FindObjectOfType<MainMenuController>();
-        Console.WriteLine(string.Format(CultureInfo.InvariantCulture,
-            "{0,7:0.00} player UI elements shown: {1}, canvas active: {2}, camera at {3}",
-            Time.unscaledTime, menu.UIElements.activeInHierarchy, menu.canvas.activeInHierarchy,
-            menu.camera.transform.localPosition));
+        foreach (Type type in typeof(Program).Assembly.GetTypes())
+        {
+            MethodInfo build = type.GetMethod("Build", BindingFlags.Public | BindingFlags.Static, Type.EmptyTypes);
+            if (build == null) continue;
+            if (type.Name.EndsWith("Scene")) Host.RegisterScene(type.Name.Substring(0, type.Name.Length - 5), (Action)build.CreateDelegate(typeof(Action)));
+            if (type.Name.EndsWith("Prefab")) Host.RegisterPrefab(type.Name.Substring(0, type.Name.Length - 6), (Func<GameObject>)build.CreateDelegate(typeof(Func<GameObject>)));
+        }
+    }
+
+    /// <summary>
+    /// Carries out one typed command and gives back what it prints besides the trace.
+    /// </summary>
+    public static string Run(string line)
+    {
+        List<string> words = Words(line);
+        if (words.Count == 0) return "";
+        string rest = string.Join(" ", words.GetRange(1, words.Count - 1));
+        try
+        {
+            switch (words[0])
+            {
+                case "wait":
+                    Host.RunSeconds(float.Parse(rest, System.Globalization.CultureInfo.InvariantCulture));
+                    return "";
+                case "tap":
+                    Host.Tap(rest);
+                    return "";
+                case "hold":
+                    Host.Hold(rest);
+                    return "";
+                case "release":
+                    Host.Release();
+                    return "";
+                case "drag":
+                    Host.Drag(words[1], words[2]);
+                    return "";
+                case "key":
+                    if (!Enum.TryParse(rest, out KeyCode key)) return "unknown key " + rest + "\n";
+                    Host.Key(key);
+                    return "";
+                case "hit":
+                    Host.Hit(words[1], words[2], words.Count > 3 ? float.Parse(words[3], System.Globalization.CultureInfo.InvariantCulture) : 0);
+                    return "";
+                case "show":
+                    return Host.Show(words.Count > 1 ? rest : null);
+                default:
+                    return "unknown command " + words[0] + "\n";
+            }
+        }
+        catch (Exception e) when (e is FormatException || e is ArgumentOutOfRangeException)
+        {
+            return "cannot read " + line + "\n";
+        }
+        catch (ArgumentException e)
+        {
+            return e.Message + "\n";
+        }
+    }
+
+    /// <summary>
+    /// The words of a line; a name with spaces may be written in double quotes.
+    /// </summary>
+    static List<string> Words(string line)
+    {
+        List<string> words = new List<string>();
+        string[] parts = line.Trim().Split('"');
+        for (int i = 0; i < parts.Length; i++)
+        {
+            if (i % 2 == 1) words.Add(parts[i]);
+            else words.AddRange(parts[i].Split(' ', StringSplitOptions.RemoveEmptyEntries));
+        }
+        return words;
     }
 }

@@ -12,7 +12,7 @@ public class GoFightButton : MonoBehaviour
         // nothing.
         switch (C_Game_Controller.Instance.currentBoss)
         {
-            case Bosses.Meteor:
+            case Bosses.LavaMonster:
 
                 SceneLoader.SwitchToScene(Scenes.Fight_Meteor, OBTAVEL.SceneManagement.TransitionMethod.Natural, -1f);
                       break;

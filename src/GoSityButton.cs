@@ -13,7 +13,7 @@ public class GoSityButton : MonoBehaviour
         C_Game_Controller.Instance.ResetLevels();
         switch (C_Game_Controller.Instance.currentBoss)
         {
-            case Bosses.Meteor:
+            case Bosses.LavaMonster:
 
                 SceneLoader.SwitchToScene(Scenes.PlayGround_Meteor, OBTAVEL.SceneManagement.TransitionMethod.Natural, -1f);
                 break;

@@ -20,7 +20,7 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        bool playing;
+        bool playing, paused;
         double started;
 
         public AudioClip clip { get; set; }
@@ -31,7 +31,7 @@ namespace UnityEngine
 
         public bool isPlaying
         {
-            get { return playing && clip != null && (loop || Time.unscaled - started < clip.length); }
+            get { return playing && !paused && clip != null && (loop || Time.unscaled - started < clip.length); }
         }
 
         public void Play()
@@ -44,7 +44,24 @@ namespace UnityEngine
 
         public void Stop()
         {
-            playing = false;
+            playing = paused = false;
+        }
+
+        /// <summary>
+        /// Holds the sound where it is; UnPause goes on from there.
+        /// </summary>
+        public void Pause()
+        {
+            if (!isPlaying) return;
+            paused = true;
+            started = Time.unscaled - started;
+        }
+
+        public void UnPause()
+        {
+            if (!paused) return;
+            paused = false;
+            started = Time.unscaled - started;
         }
     }
 }

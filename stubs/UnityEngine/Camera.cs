@@ -31,6 +31,18 @@ namespace UnityEngine
         }
 
         /// <summary>
+        /// A world point to screen pixels (x, y) and its distance z in front of the camera.
+        /// </summary>
+        public Vector3 WorldToScreenPoint(Vector3 position)
+        {
+            Vector3 offset = Quaternion.Inverse(transform.rotation) * (position - transform.position);
+            return new Vector3(
+                (offset.x / (orthographicSize * aspect) + 1) / 2 * Screen.width,
+                (offset.y / orthographicSize + 1) / 2 * Screen.height,
+                offset.z);
+        }
+
+        /// <summary>
         /// Screen pixels (x, y) and a distance z in front of the camera to a world point.
         /// </summary>
         public Vector3 ScreenToWorldPoint(Vector3 position)
@@ -47,6 +59,11 @@ namespace UnityEngine
     {
         internal static int screen_width = 1920, screen_height = 1080;
 
+        /// <summary>
+        /// Seconds of no touch before the screen sleeps, or a SleepTimeout value.
+        /// </summary>
+        public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
+
         public static int width
         {
             get { return screen_width; }
@@ -55,6 +72,26 @@ namespace UnityEngine
         public static int height
         {
             get { return screen_height; }
+        }
+    }
+
+    public class SleepTimeout
+    {
+        public const int NeverSleep = -1;
+        public const int SystemSetting = -2;
+    }
+
+    /// <summary>
+    /// The application: quitting ends the host's run.
+    /// </summary>
+    public class Application
+    {
+        internal static bool quit;
+
+        public static void Quit()
+        {
+            quit = true;
+            StandIn.Engine.Trace("quit", "");
         }
     }
 }

@@ -40,6 +40,21 @@ namespace UnityEngine
         {
             return game_object.GetComponent<T>();
         }
+
+        public T GetComponentInChildren<T>()
+        {
+            return game_object.GetComponentInChildren<T>();
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        {
+            return game_object.GetComponentsInChildren<T>(includeInactive);
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            return game_object.GetComponentInParent<T>();
+        }
     }
 
     public class Behaviour : Component

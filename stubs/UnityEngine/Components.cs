@@ -1,12 +1,7 @@
 // Stand-ins for Unity's built-in components that src uses. They keep the values set on them;
-// nothing is drawn, animated, lit or simulated. An Animator is a switch that lets the host deliver
-// its clip's events (StandIn.Host.SendAnimationEvent).
+// nothing is drawn, lit or simulated.
 namespace UnityEngine
 {
-    public class Animator : Behaviour
-    {
-    }
-
     public class Light : Behaviour
     {
         public float intensity { get; set; } = 1f;
@@ -34,15 +29,15 @@ namespace UnityEngine
 
     public class SpriteRenderer : Renderer
     {
-    }
-}
+        public Sprite sprite { get; set; }
 
-namespace UnityEngine.UI
-{
+        public Color color { get; set; } = Color.white;
+    }
+
     /// <summary>
-    /// A UI picture on a canvas; nothing is drawn.
+    /// A picture; from Resources or a builder, a blank placeholder with a name.
     /// </summary>
-    public class Image : Behaviour
+    public class Sprite : Object
     {
     }
 }

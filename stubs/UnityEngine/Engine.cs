@@ -15,8 +15,10 @@ namespace StandIn
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+        internal static readonly Dictionary<string, Func<GameObject>> prefabs = new Dictionary<string, Func<GameObject>>();
         internal static readonly List<string> trace = new List<string>();
         internal static bool tracing;
+        internal static string scene = "";
 
         /// <summary>
         /// Runs once a frame after Update, the Invoke calls and the coroutines (DOTween's tick).
@@ -34,7 +36,7 @@ namespace StandIn
         static readonly List<AsyncOperation> loads = new List<AsyncOperation>();
         static readonly List<GameObject> built = new List<GameObject>();
         static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
-        static int building;
+        static int building, asset_building;
 
         class InvokeCall
         {
@@ -44,12 +46,15 @@ namespace StandIn
             public float rate;
         }
 
+        /// <summary>
+        /// Ends the run before, as quitting would: every object is destroyed with its scripts'
+        /// OnDisable and OnDestroy, so that no static event keeps one.
+        /// </summary>
         internal static void Boot()
         {
-            foreach (GameObject go in objects)
+            foreach (GameObject go in objects.ToArray())
             {
-                go.destroyed = true;
-                foreach (Component c in go.components) c.destroyed = true;
+                if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
             }
             objects.Clear();
             destroy_queue.Clear();
@@ -58,9 +63,12 @@ namespace StandIn
             loads.Clear();
             built.Clear();
             scenes.Clear();
+            prefabs.Clear();
             trace.Clear();
+            scene = "";
             building = 0;
             Time.Reset();
+            Pointer.Reset();
             Booted?.Invoke();
         }
 
@@ -73,6 +81,7 @@ namespace StandIn
 
         internal static void Register(GameObject go)
         {
+            if (asset_building > 0) return;
             objects.Add(go);
             if (building > 0) built.Add(go);
         }
@@ -118,9 +127,59 @@ namespace StandIn
             return found;
         }
 
-        internal static bool Has(MonoBehaviour mb, string name)
+        /// <summary>
+        /// Sends a message to the enabled scripts of an active object, with an argument when the
+        /// script's method takes one (a method without a parameter is called without it).
+        /// </summary>
+        internal static void Message(GameObject target, string name, object argument = null)
         {
-            return Find(mb.GetType(), name) != null;
+            if (target.destroyed || !target.activeInHierarchy) return;
+            foreach (MonoBehaviour mb in Behaviours(target))
+            {
+                if (!mb.isActiveAndEnabled) continue;
+                MethodInfo m = argument == null ? null : FindWith(mb.GetType(), name, argument.GetType());
+                if (m == null)
+                {
+                    Call(mb, name);
+                    continue;
+                }
+                try
+                {
+                    m.Invoke(mb, new[] { argument });
+                }
+                catch (TargetInvocationException e)
+                {
+                    Debug.LogException(e.InnerException);
+                }
+            }
+        }
+
+        static MethodInfo FindWith(Type type, string name, Type argument)
+        {
+            for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                foreach (MethodInfo m in t.GetMethods(BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                {
+                    ParameterInfo[] p = m.GetParameters();
+                    if (m.Name == name && p.Length == 1 && p[0].ParameterType.IsAssignableFrom(argument)) return m;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Calls an animation event's function on every script of the object that has it.
+        /// </summary>
+        internal static void AnimationEvent(GameObject target, string function)
+        {
+            bool received = false;
+            foreach (MonoBehaviour mb in Behaviours(target))
+            {
+                if (Find(mb.GetType(), function) == null) continue;
+                Call(mb, function);
+                received = true;
+            }
+            if (!received) Debug.LogError("AnimationEvent '" + function + "' on animator " + target.name + " has no receiver!");
         }
 
         /// <summary>
@@ -222,6 +281,7 @@ namespace StandIn
         {
             Time.Advance(seconds);
             RunStarts();
+            Pointer.Update();
             Time.in_fixed_step = true;
             while (Time.fixed_time + Time.fixed_delta <= Time.scaled)
             {
@@ -232,6 +292,7 @@ namespace StandIn
             Broadcast("Update");
             RunInvokes();
             RunCoroutines(false);
+            Animate();
             Updated?.Invoke();
             Broadcast("LateUpdate");
             RunCoroutines(true);
@@ -240,6 +301,17 @@ namespace StandIn
             foreach (Object obj in doomed) DestroyNow(obj);
             RunLoads();
             Input.EndFrame();
+        }
+
+        static void Animate()
+        {
+            foreach (GameObject go in objects.ToArray())
+            {
+                foreach (Component c in go.components.ToArray())
+                {
+                    if (c is Animator animator && !animator.destroyed) animator.Tick(Time.deltaTime);
+                }
+            }
         }
 
         // ---- coroutines and Invoke
@@ -432,6 +504,7 @@ namespace StandIn
                 if (!go.destroyed && go.transform.parent == null && !go.persistent) DestroyNow(go);
             }
             Trace("scene", scene);
+            Engine.scene = scene;
             scenes.TryGetValue(scene, out Action build);
             building++;
             try
@@ -453,6 +526,25 @@ namespace StandIn
             {
                 if (go.destroyed || !go.activeInHierarchy) continue;
                 foreach (MonoBehaviour mb in Behaviours(go)) Wake(mb);
+            }
+        }
+
+        /// <summary>
+        /// Makes an asset: objects that are in no scene, only there to be cloned by Instantiate;
+        /// the host's prefab builder for the path makes it, or it is an empty object.
+        /// </summary>
+        internal static GameObject BuildAsset(string path)
+        {
+            building++;
+            asset_building++;
+            try
+            {
+                return prefabs.TryGetValue(path, out Func<GameObject> build) ? build() : new GameObject();
+            }
+            finally
+            {
+                building--;
+                asset_building--;
             }
         }
 
@@ -493,6 +585,14 @@ namespace StandIn
             GameObject go = new GameObject(source.name) { tag = source.tag, layer = source.layer };
             if (!source.activeSelf) go.SetActive(false);
             map[source] = go;
+            if (source.transform is RectTransform rect)
+            {
+                RectTransform copy = (RectTransform)go.AddComponent(rect.GetType());
+                copy.anchorMin = rect.anchorMin;
+                copy.anchorMax = rect.anchorMax;
+                copy.pivot = rect.pivot;
+                copy.sizeDelta = rect.sizeDelta;
+            }
             map[source.transform] = go.transform;
             go.transform.local_position = source.transform.local_position;
             go.transform.local_rotation = source.transform.local_rotation;

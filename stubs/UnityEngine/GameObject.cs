@@ -67,10 +67,25 @@ namespace UnityEngine
             return (T)AddComponent(typeof(T));
         }
 
+        /// <summary>
+        /// Adds the component, and first the ones it requires that are missing; a RectTransform
+        /// takes the place of the Transform.
+        /// </summary>
         public Component AddComponent(Type type)
         {
+            foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
+            {
+                if (GetComponent(required.type) == null) AddComponent(required.type);
+            }
             Component c = (Component)Activator.CreateInstance(type, true);
             c.game_object = this;
+            if (c is RectTransform rect)
+            {
+                if (transform is RectTransform) return transform;
+                transform.Become(rect);
+                components[0] = rect;
+                return rect;
+            }
             components.Add(c);
             Engine.Added(c);
             return c;
@@ -81,6 +96,48 @@ namespace UnityEngine
             foreach (Component c in components)
             {
                 if (c is T t) return t;
+            }
+            return default(T);
+        }
+
+        public Component GetComponent(Type type)
+        {
+            return components.Find(type.IsInstanceOfType);
+        }
+
+        /// <summary>
+        /// The components of that type on this object and below it, depth first; those of
+        /// inactive objects only when asked.
+        /// </summary>
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        {
+            List<T> found = new List<T>();
+            Collect(found, includeInactive);
+            return found.ToArray();
+        }
+
+        void Collect<T>(List<T> found, bool includeInactive)
+        {
+            if (!includeInactive && !activeInHierarchy) return;
+            foreach (Component c in components)
+            {
+                if (c is T t) found.Add(t);
+            }
+            foreach (Transform child in transform) child.gameObject.Collect(found, includeInactive);
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            T[] found = GetComponentsInChildren<T>();
+            return found.Length > 0 ? found[0] : default(T);
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            for (Transform t = transform; t != null; t = t.parent)
+            {
+                T found = t.gameObject.GetComponent<T>();
+                if (found != null && t.gameObject.activeInHierarchy) return found;
             }
             return default(T);
         }

@@ -3,7 +3,11 @@
 // first scene, run frames, set the input and deliver the events the engine would detect.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Text;
 using UnityEngine;
+using UnityEngine.UI;
+using Object = UnityEngine.Object;
 using Random = UnityEngine.Random;
 
 namespace StandIn
@@ -43,11 +47,28 @@ namespace StandIn
             PlayerPrefs.Load(prefsFolder);
             Resources.loaded.Clear();
             Input.Reset();
+            Application.quit = false;
+        }
+
+        /// <summary>
+        /// The application called Application.Quit.
+        /// </summary>
+        public static bool Quit
+        {
+            get { return Application.quit; }
         }
 
         public static void RegisterScene(string name, Action build)
         {
             Engine.scenes[name] = build;
+        }
+
+        /// <summary>
+        /// Registers the builder of a prefab that the game loads from Resources by that path.
+        /// </summary>
+        public static void RegisterPrefab(string path, Func<GameObject> build)
+        {
+            Engine.prefabs[path] = build;
         }
 
         /// <summary>
@@ -80,6 +101,191 @@ namespace StandIn
             else Input.keys.Remove(key);
         }
 
+        // ---- the user's hands
+
+        /// <summary>
+        /// An object by name or path: an active one first, else any.
+        /// </summary>
+        public static GameObject Find(string name)
+        {
+            GameObject found = GameObject.Find(name);
+            if (found != null) return found;
+            foreach (GameObject go in Engine.objects)
+            {
+                if (go.name == name) return go;
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// A place given as "x,y" in world units, or as an object whose middle is taken: its rect's
+        /// middle for a UI object, its collider's for one with a collider, else its position.
+        /// </summary>
+        public static Vector3 Where(string where)
+        {
+            string[] xy = where.Split(',');
+            if (xy.Length == 2 && float.TryParse(xy[0], NumberStyles.Float, CultureInfo.InvariantCulture, out float x)
+                && float.TryParse(xy[1], NumberStyles.Float, CultureInfo.InvariantCulture, out float y))
+            {
+                return new Vector3(x, y, 0);
+            }
+            GameObject go = Find(where);
+            if (go == null) throw new ArgumentException("no object " + where);
+            Transform t = go.transform;
+            if (t is RectTransform rect) return t.TransformPoint(new Vector3(rect.rect.x + rect.rect.width / 2, rect.rect.y + rect.rect.height / 2, 0));
+            Collider2D collider = go.GetComponent<Collider2D>();
+            if (collider != null) return t.TransformPoint(collider.offset);
+            return t.position;
+        }
+
+        static Vector3 ToScreen(Vector3 world)
+        {
+            Camera camera = Camera.main;
+            return camera == null ? world : camera.WorldToScreenPoint(world);
+        }
+
+        /// <summary>
+        /// How long a finger or a key stays down in a tap or a key press, and how long the game
+        /// runs on after it, before a person's next touch could come.
+        /// </summary>
+        public static float PressTime = 0.1f, AfterTime = 0.25f;
+
+        /// <summary>
+        /// Touches the place and lifts the finger.
+        /// </summary>
+        public static void Tap(string where)
+        {
+            Hold(where);
+            RunSeconds(PressTime);
+            Release();
+            RunSeconds(AfterTime);
+        }
+
+        /// <summary>
+        /// Presses on the first place, moves over ten frames to the second and lifts there.
+        /// </summary>
+        public static void Drag(string from, string to)
+        {
+            Vector3 start = ToScreen(Where(from));
+            Vector3 end = ToScreen(Where(to));
+            Hold(from);
+            for (int i = 1; i <= 10; i++)
+            {
+                SetMouse(start + (end - start) * (i / 10f), true);
+                RunFrames(1);
+            }
+            Release();
+        }
+
+        public static void Hold(string where)
+        {
+            SetMouse(ToScreen(Where(where)), true);
+            RunFrames(1);
+        }
+
+        public static void Release()
+        {
+            SetMouse(Input.mouse_position, false);
+            RunFrames(1);
+        }
+
+        /// <summary>
+        /// Presses a key for a frame and lifts it; Escape is the phone's back key.
+        /// </summary>
+        public static void Key(KeyCode key)
+        {
+            SetKey(key, true);
+            RunSeconds(PressTime);
+            SetKey(key, false);
+            RunSeconds(AfterTime);
+        }
+
+        /// <summary>
+        /// A contact between two objects' colliders, as the physics engine would report it: a
+        /// trigger when either collider is one (OnTriggerEnter2D, Stay each fixed step, Exit), a
+        /// collision otherwise, lasting the seconds given.
+        /// </summary>
+        public static void Hit(string first, string second, float seconds = 0)
+        {
+            GameObject a = Find(first) ?? throw new ArgumentException("no object " + first);
+            GameObject b = Find(second) ?? throw new ArgumentException("no object " + second);
+            Collider2D ca = a.GetComponent<Collider2D>(), cb = b.GetComponent<Collider2D>();
+            if (ca == null || cb == null) throw new ArgumentException("no collider on " + (ca == null ? first : second));
+            bool trigger = ca.isTrigger || cb.isTrigger;
+            Contact(ca, cb, trigger, "Enter");
+            int steps = (int)(seconds / Time.fixedDeltaTime);
+            for (int i = 0; i < steps; i++)
+            {
+                Engine.Frame(Time.fixedDeltaTime);
+                Contact(ca, cb, trigger, "Stay");
+            }
+            Contact(ca, cb, trigger, "Exit");
+            RunFrames(1);
+        }
+
+        static void Contact(Collider2D a, Collider2D b, bool trigger, string phase)
+        {
+            if (trigger)
+            {
+                Engine.Message(a.gameObject, "OnTrigger" + phase + "2D", b);
+                Engine.Message(b.gameObject, "OnTrigger" + phase + "2D", a);
+            }
+            else
+            {
+                Engine.Message(a.gameObject, "OnCollision" + phase + "2D", new Collision2D { other = b });
+                Engine.Message(b.gameObject, "OnCollision" + phase + "2D", new Collision2D { other = a });
+            }
+        }
+
+        /// <summary>
+        /// What the screen shows: the time, the time scale and the scene, then the object (none:
+        /// the active roots) and its active children, each with what it shows.
+        /// </summary>
+        public static string Show(string where = null)
+        {
+            StringBuilder text = new StringBuilder();
+            text.AppendLine(string.Format(CultureInfo.InvariantCulture, "{0,7:0.00} show scene {1}, time scale {2}", Time.unscaledTime, Engine.scene, Time.timeScale));
+            if (where != null)
+            {
+                GameObject go = Find(where);
+                if (go == null) return text.Append("no object " + where + "\n").ToString();
+                Show(go, 1, text);
+            }
+            else
+            {
+                foreach (GameObject go in Engine.objects)
+                {
+                    if (go.transform.parent == null && go.activeSelf) Show(go, 1, text);
+                }
+            }
+            return text.ToString();
+        }
+
+        static void Show(GameObject go, int depth, StringBuilder text)
+        {
+            text.Append(' ', depth * 2).Append(go.name);
+            if (!go.activeInHierarchy) text.Append(" (inactive)");
+            foreach (Component c in go.components)
+            {
+                if (c is Text label && label.enabled) text.Append(" text \"").Append(label.text).Append('"');
+                if (c is Image image && image.enabled)
+                {
+                    if (image.sprite != null) text.Append(" sprite ").Append(image.sprite.name);
+                    if (image.fillAmount < 1) text.Append(" fill ").Append(image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
+                }
+                if (c is SpriteRenderer sprite && sprite.enabled && sprite.sprite != null) text.Append(" sprite ").Append(sprite.sprite.name);
+                if (c is Slider slider) text.Append(" value ").Append(slider.value.ToString("0.00", CultureInfo.InvariantCulture));
+            }
+            Vector3 p = go.transform.position, scale = go.transform.localScale;
+            text.Append(string.Format(CultureInfo.InvariantCulture, " at ({0:0.0}, {1:0.0})", p.x, p.y));
+            if (scale != Vector3.one) text.Append(string.Format(CultureInfo.InvariantCulture, " scale ({0:0.00}, {1:0.00})", scale.x, scale.y));
+            text.Append('\n');
+            foreach (Transform child in go.transform)
+            {
+                if (child.gameObject.activeSelf) Show(child.gameObject, depth + 1, text);
+            }
+        }
+
         /// <summary>
         /// Delivers an animation event of the clip that the target's Animator plays: the function is
         /// called on every script of the target that has it. Nothing happens while the Animator is
@@ -89,17 +295,17 @@ namespace StandIn
         {
             Animator animator = target.GetComponent<Animator>();
             if (animator == null || !animator.isActiveAndEnabled) return false;
-            bool received = false;
-            foreach (Component c in target.components.ToArray())
-            {
-                if (c is MonoBehaviour mb && !mb.destroyed && Engine.Has(mb, function))
-                {
-                    Engine.Call(mb, function);
-                    received = true;
-                }
-            }
-            if (!received) Debug.LogError("AnimationEvent '" + function + "' on animator " + target.name + " has no receiver!");
+            Engine.AnimationEvent(target, function);
             return true;
+        }
+
+        /// <summary>
+        /// Gives an Animator a clip, as the scene's animation asset would: the name of its state or
+        /// trigger, its length in seconds, whether it loops, and its events (time, function).
+        /// </summary>
+        public static void AddClip(Animator animator, string name, float length, bool loop, params (float time, string function)[] events)
+        {
+            animator.clips.Add(new Animator.Clip { name = name, length = length, loop = loop, events = events });
         }
     }
 }

@@ -98,9 +98,4 @@ namespace UnityEngine
             });
         }
     }
-
-    [AttributeUsage(AttributeTargets.Field)]
-    public sealed class SerializeField : Attribute
-    {
-    }
 }

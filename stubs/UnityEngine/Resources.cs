@@ -1,5 +1,6 @@
 // Stand-in for Unity's Resources. There is no art or sound here: Load gives a blank placeholder of
-// the asked type, named after the last part of the path, the same object for the same path.
+// the asked type, named after the last part of the path, the same object for the same path. A
+// prefab (a GameObject) is made by the host's builder for its path, as the asset file would.
 using System;
 using System.Collections.Generic;
 
@@ -13,7 +14,7 @@ namespace UnityEngine
         {
             if (!loaded.TryGetValue((typeof(T), path), out Object asset))
             {
-                asset = (Object)Activator.CreateInstance(typeof(T), true);
+                asset = typeof(T) == typeof(GameObject) ? StandIn.Engine.BuildAsset(path) : (Object)Activator.CreateInstance(typeof(T), true);
                 asset.name = path.Substring(path.LastIndexOf('/') + 1);
                 loaded[(typeof(T), path)] = asset;
             }

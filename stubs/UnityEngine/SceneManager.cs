@@ -27,6 +27,13 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
+    /// <summary>
+    /// A loaded scene; only its name is kept.
+    /// </summary>
+    public struct Scene
+    {
+    }
+
     public class SceneManager
     {
         public static void LoadScene(string sceneName)

@@ -21,6 +21,11 @@ namespace UnityEngine
             get { return in_fixed_step ? fixed_delta : delta; }
         }
 
+        public static float fixedDeltaTime
+        {
+            get { return fixed_delta; }
+        }
+
         public static float fixedTime
         {
             get { return (float)fixed_time; }

@@ -121,6 +121,24 @@ namespace UnityEngine
             return new Vector3(p.x / local_scale.x, p.y / local_scale.y, p.z / local_scale.z);
         }
 
+        /// <summary>
+        /// Hands this transform's place in the hierarchy and its values to another.
+        /// </summary>
+        internal void Become(Transform other)
+        {
+            other.game_object = game_object;
+            other.parent_transform = parent_transform;
+            other.children.AddRange(children);
+            foreach (Transform child in children) child.parent_transform = other;
+            children.Clear();
+            if (parent_transform != null) parent_transform.children[parent_transform.children.IndexOf(this)] = other;
+            other.local_position = local_position;
+            other.local_rotation = local_rotation;
+            other.local_scale = local_scale;
+            parent_transform = null;
+            destroyed = true;
+        }
+
         internal void Detach()
         {
             parent_transform?.children.Remove(this);

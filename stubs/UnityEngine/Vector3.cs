@@ -23,6 +23,41 @@ namespace UnityEngine
         public static Vector3 zero { get { return new Vector3(0, 0, 0); } }
         public static Vector3 one { get { return new Vector3(1, 1, 1); } }
         public static Vector3 right { get { return new Vector3(1, 0, 0); } }
+        public static Vector3 left { get { return new Vector3(-1, 0, 0); } }
+        public static Vector3 up { get { return new Vector3(0, 1, 0); } }
+        public static Vector3 down { get { return new Vector3(0, -1, 0); } }
+        public static Vector3 forward { get { return new Vector3(0, 0, 1); } }
+        public static Vector3 back { get { return new Vector3(0, 0, -1); } }
+
+        public float sqrMagnitude { get { return x * x + y * y + z * z; } }
+
+        public static float Distance(Vector3 a, Vector3 b)
+        {
+            return MathF.Sqrt((a - b).sqrMagnitude);
+        }
+
+        /// <summary>
+        /// The point a fraction t of the way from a to b; t is clamped to 0..1.
+        /// </summary>
+        public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
+        {
+            t = Math.Clamp(t, 0f, 1f);
+            return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
+        }
+
+        /// <summary>
+        /// The vector made one unit long; zero when it is shorter than 1e-5.
+        /// </summary>
+        public static Vector3 Normalize(Vector3 value)
+        {
+            float length = MathF.Sqrt(value.sqrMagnitude);
+            return length > 1E-05f ? value / length : zero;
+        }
+
+        public void Normalize()
+        {
+            this = Normalize(this);
+        }
 
         internal static Vector3 Scale(Vector3 a, Vector3 b)
         {
@@ -112,6 +147,46 @@ namespace UnityEngine
         {
             float d = radians * Rad2Deg % 360;
             return d < 0 ? d + 360 : d;
+        }
+
+        /// <summary>
+        /// The rotation a fraction t of the way from a to b (t clamped to 0..1), along the shorter
+        /// way round and made unit length.
+        /// </summary>
+        public static Quaternion Lerp(Quaternion a, Quaternion b, float t)
+        {
+            t = Math.Clamp(t, 0f, 1f);
+            float s = Dot(a, b) < 0 ? -1 : 1;
+            Quaternion q = new Quaternion(
+                a.x + (s * b.x - a.x) * t,
+                a.y + (s * b.y - a.y) * t,
+                a.z + (s * b.z - a.z) * t,
+                a.w + (s * b.w - a.w) * t);
+            float n = MathF.Sqrt(Dot(q, q));
+            return new Quaternion(q.x / n, q.y / n, q.z / n, q.w / n);
+        }
+
+        static float Dot(Quaternion a, Quaternion b)
+        {
+            return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
+        }
+
+        /// <summary>
+        /// Equal when their dot product is above 1 - 1e-6, as Unity compares (so q and -q differ).
+        /// </summary>
+        public static bool operator ==(Quaternion a, Quaternion b)
+        {
+            return Dot(a, b) > 1 - 1E-06f;
+        }
+
+        public static bool operator !=(Quaternion a, Quaternion b) { return !(a == b); }
+
+        public override bool Equals(object other) { return other is Quaternion q && x == q.x && y == q.y && z == q.z && w == q.w; }
+        public override int GetHashCode() { return HashCode.Combine(x, y, z, w); }
+
+        public override string ToString()
+        {
+            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1}, {3:F1})", x, y, z, w);
         }
 
         public static Quaternion Inverse(Quaternion q)

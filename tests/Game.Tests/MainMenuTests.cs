@@ -9,20 +9,20 @@ public class MainMenuTests
     public MainMenuTests()
     {
         Host.Boot();
-        Host.RegisterScene("MainMenu", MainMenuScene.Build);
+        Program.RegisterAll();
     }
 
     [Fact]
     public void TitleCartoonPlaysOnFirstVisitAndTheMenuShowsAtOnceOnReturn()
     {
         Host.LoadScene("MainMenu");
-        MainMenuScene.PlayTitle();
+        Host.RunSeconds(5);
 
         MainMenuController menu = Object.FindObjectOfType<MainMenuController>();
         var sounds = Trace.Sounds();
-        Assert.Equal(new[] { "wt_rain_loop (FX)", "THUNDER (FX)", "flash (FX)", "super_whooh (FX)", "mt_boom_big (FX)", "WHOOSH (FX)", "Menu_loop (MUSIC)" },
+        Assert.Equal(new[] { "Tiser melody (MUSIC)", "wt_rain_loop (FX)", "THUNDER (FX)", "flash (FX)", "super_whooh (FX)", "mt_boom_big (FX)", "WHOOSH (FX)", "Menu_loop (MUSIC)" },
             sounds.Select(s => s.sound));
-        Assert.Equal(1f, sounds[6].time - sounds[5].time, 1);
+        Assert.Equal(1f, sounds[7].time - sounds[6].time, 1);
         Assert.True(menu.UIElements.activeSelf);
         Assert.False(menu.anim.enabled);
         Assert.True(C_Game_Controller.Instance.myltPlay);
@@ -33,7 +33,7 @@ public class MainMenuTests
         Host.RunFrames(1);
 
         menu = Object.FindObjectOfType<MainMenuController>();
-        Assert.Equal(new[] { "Menu_loop (MUSIC)" }, Trace.Sounds(second_visit).Select(s => s.sound));
+        Assert.Equal(new[] { "Tiser melody (MUSIC)", "Menu_loop (MUSIC)" }, Trace.Sounds(second_visit).Select(s => s.sound));
         Assert.True(menu.canvas.activeSelf);
         Assert.All(menu.allObjectPartTwo, sprite => Assert.True(sprite.enabled));
         Assert.Equal(new Vector3(0, -16.1f, -10), menu.camera.transform.localPosition);
@@ -63,5 +63,23 @@ public class MainMenuTests
         Assert.InRange(played.transform.localPosition.x, GetScreen.left + 2, GetScreen.right - 2);
         Host.RunSeconds(0.4f);
         Assert.Equal(1f, thunder.GeneralLight.intensity);
+    }
+
+    [Fact]
+    public void StartupNoticeFitsTheScreenAndHidesAfterTwoAndAHalfSeconds()
+    {
+        ADData.isGameBackMap = true;
+        Host.LoadScene("MainMenu");
+        Host.RunFrames(1);
+        Warning warning = Object.FindObjectOfType<Warning>();
+        Assert.True(warning.warningLand.activeSelf);
+        Assert.False(warning.warningPort.activeSelf);
+        Assert.False(ADData.isGameBackMap);
+        Assert.Contains("Tiser melody (MUSIC)", Trace.Sounds().Select(s => s.sound));
+
+        Host.RunSeconds(2.4f);
+        Assert.True(warning.gameObject.activeSelf);
+        Host.RunSeconds(0.2f);
+        Assert.False(warning.gameObject.activeSelf);
     }
 }

@@ -11,6 +11,7 @@ namespace OBTAVEL.Audio
     public class AudioControllerBase : MonoBehaviour
     {
         static AudioControllerBase instance;
+        static bool paused;
 
         readonly List<PlayingSound> sounds = new List<PlayingSound>();
         readonly Dictionary<StreamGroup, GameObject> groups = new Dictionary<StreamGroup, GameObject>();
@@ -24,6 +25,7 @@ namespace OBTAVEL.Audio
                     GameObject holder = new GameObject("AudioController");
                     DontDestroyOnLoad(holder);
                     instance = holder.AddComponent<AudioControllerBase>();
+                    paused = false;
                     foreach (StreamGroup group in System.Enum.GetValues(typeof(StreamGroup)))
                     {
                         GameObject stream = new GameObject(group.ToString());
@@ -62,6 +64,19 @@ namespace OBTAVEL.Audio
         }
 
         /// <summary>
+        /// Holds every sound that plays where it is, or lets the held ones go on.
+        /// </summary>
+        public static void Pause(bool pause)
+        {
+            paused = pause;
+            foreach (PlayingSound sound in Instance.sounds)
+            {
+                if (pause) sound.source.Pause();
+                else sound.source.UnPause();
+            }
+        }
+
+        /// <summary>
         /// Starts the sound the handler describes. When it allows no duplicate and a sound of that
         /// name plays, that one is given back instead.
         /// </summary>
@@ -91,10 +106,12 @@ namespace OBTAVEL.Audio
         }
 
         /// <summary>
-        /// Fades what is fading and lets go of the sounds that have ended.
+        /// Fades what is fading and lets go of the sounds that have ended; none end while the
+        /// sounds are held.
         /// </summary>
         void Update()
         {
+            if (paused) return;
             foreach (PlayingSound sound in sounds.ToArray())
             {
                 sound.Fade();

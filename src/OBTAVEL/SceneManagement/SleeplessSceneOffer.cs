@@ -12,12 +12,12 @@ namespace OBTAVEL.SceneManagement
         public SleeplessSceneOffer()
         {
             var new_list = new HashSet<string>();
-            new_list.Add(Scenes.RoadMylt);
-            new_list.Add(Scenes.CatScene1);
-            new_list.Add(Scenes.CatScene2);
-            new_list.Add(Scenes.CatScene3);
-            new_list.Add(Scenes.CatScene3_1);
-            new_list.Add(Scenes.CatScene4);
+            new_list.Add(Scenes.RoadMylt.ToString());
+            new_list.Add(Scenes.CatScene1.ToString());
+            new_list.Add(Scenes.CatScene2.ToString());
+            new_list.Add(Scenes.CatScene3.ToString());
+            new_list.Add(Scenes.CatScene3_1.ToString());
+            new_list.Add(Scenes.CatScene4.ToString());
             slepless_scenes = new_list;
         }
 

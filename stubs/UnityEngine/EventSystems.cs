@@ -1,0 +1,118 @@
+// Stand-in for Unity's event system: the pointer handler interfaces and the event data. The host's
+// pointer (StandIn.Pointer) finds the UI object under the finger and calls these handlers, as
+// Unity's EventSystem does.
+using System.Collections.Generic;
+using StandIn;
+
+namespace UnityEngine.EventSystems
+{
+    public interface IEventSystemHandler
+    {
+    }
+
+    public interface IPointerDownHandler : IEventSystemHandler
+    {
+        void OnPointerDown(PointerEventData eventData);
+    }
+
+    public interface IPointerUpHandler : IEventSystemHandler
+    {
+        void OnPointerUp(PointerEventData eventData);
+    }
+
+    public interface IPointerClickHandler : IEventSystemHandler
+    {
+        void OnPointerClick(PointerEventData eventData);
+    }
+
+    public interface IPointerEnterHandler : IEventSystemHandler
+    {
+        void OnPointerEnter(PointerEventData eventData);
+    }
+
+    public interface IPointerExitHandler : IEventSystemHandler
+    {
+        void OnPointerExit(PointerEventData eventData);
+    }
+
+    public interface IBeginDragHandler : IEventSystemHandler
+    {
+        void OnBeginDrag(PointerEventData eventData);
+    }
+
+    public interface IDragHandler : IEventSystemHandler
+    {
+        void OnDrag(PointerEventData eventData);
+    }
+
+    public interface IEndDragHandler : IEventSystemHandler
+    {
+        void OnEndDrag(PointerEventData eventData);
+    }
+
+    public interface IDropHandler : IEventSystemHandler
+    {
+        void OnDrop(PointerEventData eventData);
+    }
+
+    public abstract class AbstractEventData
+    {
+    }
+
+    public class BaseEventData : AbstractEventData
+    {
+        public BaseEventData(EventSystem eventSystem)
+        {
+        }
+    }
+
+    public class PointerEventData : BaseEventData
+    {
+        public PointerEventData(EventSystem eventSystem) : base(eventSystem)
+        {
+        }
+
+        /// <summary>
+        /// The finger's screen position.
+        /// </summary>
+        public Vector2 position { get; set; }
+    }
+
+    public struct RaycastResult
+    {
+        public GameObject gameObject;
+    }
+
+    public class UIBehaviour : MonoBehaviour
+    {
+    }
+
+    public class BaseRaycaster : UIBehaviour
+    {
+    }
+
+    public class EventSystem : UIBehaviour
+    {
+        static readonly EventSystem shared = new EventSystem();
+
+        /// <summary>
+        /// The one event system of the stand-in; it needs no object in the scene.
+        /// </summary>
+        public static EventSystem current
+        {
+            get { return shared; }
+        }
+
+        /// <summary>
+        /// The UI objects under the event's position, the topmost first.
+        /// </summary>
+        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
+        {
+            raycastResults.Clear();
+            foreach (GameObject hit in Pointer.UIHits(eventData.position))
+            {
+                raycastResults.Add(new RaycastResult { gameObject = hit });
+            }
+        }
+    }
+}

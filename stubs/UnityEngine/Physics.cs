@@ -1,0 +1,277 @@
+// Stand-ins for Unity's colliders, rigid bodies and physics queries. Nothing is simulated: a body
+// keeps the velocity set on it (a force changes it as one step would), and the queries look at the
+// enabled colliders of active objects: a box or polygon holds a point when the point, taken into
+// the collider's local space, lies inside it (seen along z). Contacts are reported by the host.
+using System.Collections.Generic;
+using StandIn;
+
+namespace UnityEngine
+{
+    public enum ForceMode2D
+    {
+        Force,
+        Impulse
+    }
+
+    public enum RigidbodyType2D
+    {
+        Dynamic,
+        Kinematic,
+        Static
+    }
+
+    public class Collider2D : Behaviour
+    {
+        public bool isTrigger { get; set; }
+
+        public Vector2 offset { get; set; }
+
+        internal virtual bool HoldsLocal(Vector2 local)
+        {
+            return false;
+        }
+
+        internal bool Holds(Vector3 world)
+        {
+            Vector3 local = transform.InverseTransformPoint(world);
+            return HoldsLocal(new Vector2(local.x - offset.x, local.y - offset.y));
+        }
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+        public Vector2 size { get; set; } = Vector2.one;
+
+        internal override bool HoldsLocal(Vector2 local)
+        {
+            return Mathf.Abs(local.x) <= size.x / 2 && Mathf.Abs(local.y) <= size.y / 2;
+        }
+    }
+
+    public class PolygonCollider2D : Collider2D
+    {
+        /// <summary>
+        /// The outline in local units; a unit square when none is given.
+        /// </summary>
+        public Vector2[] points { get; set; } =
+        {
+            new Vector2(-0.5f, -0.5f), new Vector2(0.5f, -0.5f), new Vector2(0.5f, 0.5f), new Vector2(-0.5f, 0.5f)
+        };
+
+        internal override bool HoldsLocal(Vector2 local)
+        {
+            bool inside = false;
+            for (int i = 0, j = points.Length - 1; i < points.Length; j = i++)
+            {
+                Vector2 a = points[i], b = points[j];
+                if ((a.y > local.y) != (b.y > local.y) && local.x < (b.x - a.x) * (local.y - a.y) / (b.y - a.y) + a.x) inside = !inside;
+            }
+            return inside;
+        }
+    }
+
+    public class Collider : Component
+    {
+        public bool enabled { get; set; } = true;
+
+        internal virtual bool Holds(Vector3 world)
+        {
+            return false;
+        }
+    }
+
+    /// <summary>
+    /// A box around its center; as the game is seen along z, only x and y count.
+    /// </summary>
+    public class BoxCollider : Collider
+    {
+        public Vector3 center { get; set; }
+
+        public Vector3 size { get; set; } = Vector3.one;
+
+        internal override bool Holds(Vector3 world)
+        {
+            Vector3 local = transform.InverseTransformPoint(world) - center;
+            return Mathf.Abs(local.x) <= size.x / 2 && Mathf.Abs(local.y) <= size.y / 2;
+        }
+    }
+
+    public class Rigidbody2D : Component
+    {
+        public Vector2 velocity { get; set; }
+
+        public float angularVelocity { get; set; }
+
+        public float mass { get; set; } = 1f;
+
+        public float drag { get; set; }
+
+        public float gravityScale { get; set; } = 1f;
+
+        public bool isKinematic { get; set; }
+
+        public RigidbodyType2D bodyType { get; set; }
+
+        public Vector2 centerOfMass { get; set; }
+
+        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
+        {
+            float step = mode == ForceMode2D.Impulse ? 1 : Time.fixedDeltaTime;
+            velocity += force * (step / mass);
+        }
+
+        public void AddTorque(float torque)
+        {
+            angularVelocity += torque * Time.fixedDeltaTime / mass;
+        }
+    }
+
+    public class Collision2D
+    {
+        internal Collider2D other;
+
+        public GameObject gameObject
+        {
+            get { return other.gameObject; }
+        }
+    }
+
+    public struct RaycastHit2D
+    {
+        public Collider2D collider { get; set; }
+
+        public Vector2 point { get; set; }
+
+        public static implicit operator bool(RaycastHit2D hit)
+        {
+            return hit.collider != null;
+        }
+    }
+
+    public class Physics2D
+    {
+        const float ray_step = 0.05f, ray_reach = 100f;
+
+        /// <summary>
+        /// The enabled colliders of active objects in the layers of the mask that hold the point,
+        /// the one nearest the camera (least z) first.
+        /// </summary>
+        internal static List<Collider2D> At(Vector3 point, int layerMask = ~0)
+        {
+            List<Collider2D> found = new List<Collider2D>();
+            foreach (GameObject go in Engine.objects)
+            {
+                if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) continue;
+                foreach (Component c in go.components)
+                {
+                    if (c is Collider2D collider && collider.enabled && collider.Holds(new Vector3(point.x, point.y, go.transform.position.z))) found.Add(collider);
+                }
+            }
+            found.Sort((a, b) => a.transform.position.z.CompareTo(b.transform.position.z));
+            return found;
+        }
+
+        public static Collider2D[] OverlapPointAll(Vector2 point, int layerMask = ~0)
+        {
+            return At(point, layerMask).ToArray();
+        }
+
+        /// <summary>
+        /// The first collider met going from the origin along the direction, walked in small
+        /// steps; a zero direction tests the origin alone.
+        /// </summary>
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = ray_reach, int layerMask = ~0)
+        {
+            float length = Mathf.Sqrt(direction.x * direction.x + direction.y * direction.y);
+            Vector2 step = length > 0 ? direction * (ray_step / length) : Vector2.zero;
+            int steps = length > 0 ? (int)(Mathf.Min(distance, ray_reach) / ray_step) : 0;
+            for (int i = 0; i <= steps; i++)
+            {
+                Vector2 point = origin + step * i;
+                List<Collider2D> hits = At(point, layerMask);
+                if (hits.Count > 0) return new RaycastHit2D { collider = hits[0], point = point };
+            }
+            return new RaycastHit2D();
+        }
+
+        public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask = ~0)
+        {
+            return Raycast(start, end - start, Vector2.Distance(start, end), layerMask);
+        }
+
+        /// <summary>
+        /// As Raycast, with the circle's edge counted: the points a radius around each step.
+        /// </summary>
+        public static RaycastHit2D CircleCast(Vector2 origin, float radius, Vector2 direction, float distance = ray_reach)
+        {
+            Vector2[] around = { Vector2.zero, new Vector2(radius, 0), new Vector2(-radius, 0), new Vector2(0, radius), new Vector2(0, -radius) };
+            RaycastHit2D best = new RaycastHit2D();
+            float nearest = float.MaxValue;
+            foreach (Vector2 offset in around)
+            {
+                RaycastHit2D hit = Raycast(origin + offset, direction, distance);
+                float far = hit ? Vector2.Distance(origin + offset, hit.point) : float.MaxValue;
+                if (far < nearest)
+                {
+                    nearest = far;
+                    best = hit;
+                }
+            }
+            return best;
+        }
+    }
+
+    public struct Ray
+    {
+        public Ray(Vector3 origin, Vector3 direction)
+        {
+            this.origin = origin;
+            this.direction = direction / Mathf.Sqrt(direction.x * direction.x + direction.y * direction.y + direction.z * direction.z);
+        }
+
+        public Vector3 origin { get; set; }
+
+        public Vector3 direction { get; set; }
+    }
+
+    public struct RaycastHit
+    {
+        public Collider collider { get; set; }
+
+        public Vector3 point { get; set; }
+    }
+
+    public class Physics
+    {
+        /// <summary>
+        /// The enabled 3D collider of an active object, in the layers of the mask, that the ray
+        /// meets first; as the game is seen along z, a collider is met where the ray crosses its
+        /// plane.
+        /// </summary>
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = ~0)
+        {
+            hitInfo = new RaycastHit();
+            float nearest = float.MaxValue;
+            foreach (GameObject go in Engine.objects)
+            {
+                if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) continue;
+                foreach (Component c in go.components)
+                {
+                    if (!(c is Collider collider) || !collider.enabled) continue;
+                    float z = go.transform.position.z;
+                    float along = ray.direction.z != 0 ? (z - ray.origin.z) / ray.direction.z : 0;
+                    Vector3 point = ray.origin + ray.direction * along;
+                    if (along < 0 || along > maxDistance || along >= nearest || !collider.Holds(point)) continue;
+                    nearest = along;
+                    hitInfo = new RaycastHit { collider = collider, point = point };
+                }
+            }
+            return hitInfo.collider != null;
+        }
+
+        public static bool SphereCast(Ray ray, float radius, out RaycastHit hitInfo, float maxDistance, int layerMask)
+        {
+            return Raycast(ray, out hitInfo, maxDistance, layerMask);
+        }
+    }
+}

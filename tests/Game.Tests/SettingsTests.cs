@@ -1,0 +1,89 @@
+using OBTAVEL;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+public class SettingsTests
+{
+    public SettingsTests()
+    {
+        Host.Boot();
+        Program.RegisterAll();
+        C_Game_Controller.Instance.myltPlay = true;
+        Host.LoadScene("MainMenu");
+        // The start-up notice covers the menu for its first 2.5 seconds.
+        Host.RunSeconds(2.6f);
+    }
+
+    [Fact]
+    public void SettingsPanelPausesTimeAndSoundUntilTheBackKeyClosesIt()
+    {
+        Host.Tap("Settings");
+        Host.RunSeconds(0.3f);
+        Assert.True(GameObject.Find("Canvas/SettingsPanel").activeSelf);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.False(AudioController.IsSoundPlaying("Menu_loop"));
+
+        Host.Key(KeyCode.Escape);
+        Host.RunSeconds(0.3f);
+        Assert.Null(GameObject.Find("Canvas/SettingsPanel"));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(AudioController.IsSoundPlaying("Menu_loop"));
+    }
+
+    [Fact]
+    public void BackKeyWithNoPanelOpenSavesAndOpensTheSettings()
+    {
+        C_Game_Controller.Instance.currentBoss = Bosses.IceMonster;
+        Host.Key(KeyCode.Escape);
+        Host.RunSeconds(0.3f);
+        Assert.True(GameObject.Find("Canvas/SettingsPanel").activeSelf);
+        Assert.Equal((int)Bosses.IceMonster, PlayerPrefs.GetInt("currentBoss"));
+    }
+
+    [Fact]
+    public void PauseSliderPausesAndResumesThroughThePauseManager()
+    {
+        Host.LoadScene("Game");
+        AudioController.Play("Menu_loop").Loop().Start();
+        GameObject pause = new GameObject("Pause");
+        pause.AddComponent<PauseManager>();
+        PauseSlider slider = pause.AddComponent<PauseSlider>();
+        slider.FadeColl = pause.AddComponent<BoxCollider>();
+        Host.RunFrames(1);
+
+        slider.ShowMenu();
+        Host.RunSeconds(0.6f);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.True(slider.FadeColl.enabled);
+        Assert.False(AudioController.IsSoundPlaying("Menu_loop"));
+
+        Host.Key(KeyCode.Escape);
+        Host.RunSeconds(0.6f);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.False(slider.FadeColl.enabled);
+        Assert.True(AudioController.IsSoundPlaying("Menu_loop"));
+    }
+
+    [Fact]
+    public void ChoosingALanguageInTheListSwitchesAndKeepsIt()
+    {
+        Host.Tap("LanguageButton");
+        Host.RunSeconds(0.6f);
+        Host.Tap("Russian");
+        Assert.Equal(Languages.Language.Russian, Languages.GetLanguage());
+    }
+
+    [Fact]
+    public void SlidersToggleOnEachPressAndTheBackKeyOnlyClosesAnOpenOne()
+    {
+        SettingsSlider sound = Object.FindObjectOfType<SettingsSlider>();
+        Assert.False(sound.OnEsc());
+        Host.Tap("SoundGear");
+        Host.RunSeconds(0.6f);
+        Assert.Equal(180f, sound.Rotator.localRotation.eulerAngles.z, 1);
+        Assert.True(sound.OnEsc());
+        Host.RunSeconds(0.6f);
+        Assert.Equal(0f, sound.Rotator.localRotation.eulerAngles.z, 1);
+    }
+}
