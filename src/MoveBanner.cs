@@ -8,11 +8,11 @@ public class MoveBanner : MonoBehaviour
     /// </summary>
     public void MoeToTop()
     {
-        ManagerGoogle.RefreshSmallBanner(AdPosition.TOP, AdSize.Standard_banner_320x50);
+        ManagerGoogle.RefreshSmallBanner(AdPosition.Top, AdSize.Standard_banner_320x50);
     }
 
     public void MoeToBottom()
     {
-        ManagerGoogle.RefreshSmallBanner(AdPosition.BOTTOM, AdSize.Standard_banner_320x50);
+        ManagerGoogle.RefreshSmallBanner(AdPosition.Bottom, AdSize.Standard_banner_320x50);
     }
 }

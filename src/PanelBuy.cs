@@ -63,7 +63,7 @@ public class PanelBuy : MonoBehaviour
 
     public void On_Buy()
     {
-        SochoSdk.PlayVideo(WatchTvCallBack);
+        CytarenSdk.PlayVideo(WatchTvCallBack);
     }
 
 

@@ -29,6 +29,7 @@ public class ProtocolController : MonoBehaviour
         // Only the first instance is stored in Instance. Later ones still wire their own Text and
         // Return buttons.
         if (Instance == null) Instance = this;
+        if (PlayerPrefs.GetInt("YinSi") != 1) ShowDialog();
     }
 
     void Show()

@@ -845,13 +845,13 @@ public partial class RoadController : MonoBehaviour
         Debug.Log("roadlevelovertobossScene");
         // This SDK type plays its own timed full-screen video; every other SDK type shows an
         // interstitial.
-        if(SochoSdk.Instance.CurrentSdkType == AdSdkType.ERSANSAN)
+        if(CytarenSdk.Instance.CurrentSdkType == AdSdkType.ERSANSAN)
         {
-            SochoSdk.PlayFullVideoTime();
+            CytarenSdk.PlayFullVideoTime();
         }
         else
         {
-            SochoSdk.Instance.ShowInterstitial();
+            CytarenSdk.Instance.ShowInterstitial();
         }
         AnalyticsManager.LogEvent("Playground_Road", (string) ("Finish"));
         C_Game_Controller.Instance.isRoadLevel = false;

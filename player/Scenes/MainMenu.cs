@@ -2,7 +2,7 @@
 // MenuMainCamera, ThunderController and their Animators' clips), the start-up notice and music,
 // and the menu: Play (to Intro), the settings panel behind its blocker, the sound and info panels,
 // the slide-out menu and the language list. The menu shows in UIElements after the title's first
-// run and in Canvas on later visits; both hold the same menu.
+// run and in Canvas on later visits; both hold the same menu. Over all, the privacy dialog.
 using OBTAVEL;
 using OBTAVEL.Localization;
 using OBTAVEL.SceneManagement;
@@ -78,6 +78,38 @@ public static class MainMenuScene
         warning.ruanzhu_text = Label("Registration", warning.warningLand.transform, "Software copyright registration");
         warning.gongsi_text = Label("Company", warning.warningLand.transform, "Publisher");
 
+        Protocol();
+    }
+
+    /// <summary>
+    /// The privacy dialog on its own canvas over everything: the dialog (the link to the text,
+    /// Refuse, Accept) on a dimmed background, and the text's page with Return. ProtocolController
+    /// shows the dialog at start until it is accepted.
+    /// </summary>
+    static void Protocol()
+    {
+        GameObject root = Ui("Protocol", null, 0, 0, 17.8f, 10f);
+        root.AddComponent<Canvas>();
+        root.GetComponent<Image>().raycastTarget = false;
+        ProtocolController protocol = root.AddComponent<ProtocolController>();
+        protocol.bg = Ui("ProtocolBg", root.transform, 0, 0, 17.8f, 10f);
+        protocol.bg.GetComponent<Image>().color = new Color(0, 0, 0, 0.5f);
+        protocol.bg.SetActive(false);
+
+        protocol.Dialog = Ui("Dialog", root.transform, 0, 0, 9, 5);
+        Label("Message", protocol.Dialog.transform, "Please read and accept the User Agreement and Privacy Policy.");
+        protocol.TextButton = Ui("Text", protocol.Dialog.transform, 0, 0.5f, 6, 0.8f).AddComponent<Button>();
+        Label("TextLink", protocol.TextButton.transform, "User Agreement and Privacy Policy");
+        protocol.RefuseButton = Ui("Refuse", protocol.Dialog.transform, -2, -1.5f, 3, 1).AddComponent<Button>();
+        Label("RefuseLabel", protocol.RefuseButton.transform, "Refuse");
+        protocol.AcceptButton = Ui("Accept", protocol.Dialog.transform, 2, -1.5f, 3, 1).AddComponent<Button>();
+        Label("AcceptLabel", protocol.AcceptButton.transform, "Accept");
+        protocol.Dialog.SetActive(false);
+
+        protocol.Content = Ui("Content", root.transform, 0, 0, 14, 9);
+        Label("ContentText", protocol.Content.transform, "User Agreement and Privacy Policy");
+        protocol.ReturnButton = Ui("Return", protocol.Content.transform, 6, 3.8f, 1.2f, 1).AddComponent<Button>();
+        protocol.Content.SetActive(false);
     }
 
     /// <summary>

@@ -5,33 +5,43 @@ using UnityEngine;
 namespace OBTAVEL
 {
     /// <summary>
-    /// Runs an action once after a delay in seconds, from any code, on a hidden object kept across
-    /// scenes. An owner that is an engine object and has been destroyed by then drops the action.
+    /// Runs an action after a delay in seconds, once or repeatedly, from any code, on the hidden
+    /// objects of CoroutineHandler. An owner that is an engine object and has been destroyed by
+    /// then drops the action. With unscaled the delay is real time, so the call comes while the
+    /// game is paused too; a call that is not persistent is dropped at the next scene load.
     /// </summary>
     public static class DelayedCallHandler
     {
-        class Runner : MonoBehaviour
+        public static Coroutine Invoke(object owner, Action action, float delay, bool unscaled = false, bool persistent = true)
         {
+            return CoroutineHandler.Start(Call(owner, action, delay, unscaled, false), !persistent);
         }
 
-        static Runner runner;
-
-        public static Coroutine Invoke(object owner, Action action, float delay)
+        /// <summary>
+        /// Runs the action every interval until CoroutineHandler.Stop is given the result.
+        /// </summary>
+        public static Coroutine InvokeRepeating(object owner, Action action, float interval, bool unscaled = false, bool persistent = true)
         {
-            if (runner == null)
+            return CoroutineHandler.Start(Call(owner, action, interval, unscaled, true), !persistent);
+        }
+
+        static IEnumerator Call(object owner, Action action, float delay, bool unscaled, bool repeat)
+        {
+            do
             {
-                GameObject holder = new GameObject("DelayedCallHandler");
-                UnityEngine.Object.DontDestroyOnLoad(holder);
-                runner = holder.AddComponent<Runner>();
+                if (unscaled)
+                {
+                    float due = Time.unscaledTime + delay;
+                    while (Time.unscaledTime < due) yield return null;
+                }
+                else
+                {
+                    yield return new WaitForSeconds(delay);
+                }
+                if (owner is UnityEngine.Object engine_object && engine_object == null) yield break;
+                action();
             }
-            return runner.StartCoroutine(Call(owner, action, delay));
-        }
-
-        static IEnumerator Call(object owner, Action action, float delay)
-        {
-            yield return new WaitForSeconds(delay);
-            if (owner is UnityEngine.Object engine_object && engine_object == null) yield break;
-            action();
+            while (repeat);
         }
     }
 }

@@ -73,6 +73,17 @@ namespace UnityEngine
         {
             get { return screen_height; }
         }
+
+        /// <summary>
+        /// The game turns with the phone between the two landscape orientations only.
+        /// </summary>
+        public static bool autorotateToLandscapeLeft { get; set; } = true;
+
+        public static bool autorotateToLandscapeRight { get; set; } = true;
+
+        public static bool autorotateToPortrait { get; set; }
+
+        public static bool autorotateToPortraitUpsideDown { get; set; }
     }
 
     public class SleepTimeout
@@ -81,17 +92,70 @@ namespace UnityEngine
         public const int SystemSetting = -2;
     }
 
+    public enum RuntimePlatform
+    {
+        OSXEditor = 0,
+        OSXPlayer = 1,
+        WindowsPlayer = 2,
+        WindowsEditor = 7,
+        IPhonePlayer = 8,
+        Android = 11
+    }
+
+    public enum NetworkReachability
+    {
+        NotReachable,
+        ReachableViaCarrierDataNetwork,
+        ReachableViaLocalAreaNetwork
+    }
+
     /// <summary>
-    /// The application: quitting ends the host's run.
+    /// The application: an Android phone's player with no network; quitting ends the host's run.
     /// </summary>
     public class Application
     {
         internal static bool quit;
+        internal static string data_folder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "standin");
+
+        public static RuntimePlatform platform
+        {
+            get { return RuntimePlatform.Android; }
+        }
+
+        public static bool isEditor
+        {
+            get { return false; }
+        }
+
+        public static bool isPlaying
+        {
+            get { return true; }
+        }
+
+        public static NetworkReachability internetReachability
+        {
+            get { return NetworkReachability.NotReachable; }
+        }
+
+        public static string persistentDataPath
+        {
+            get { return System.IO.Path.Combine(data_folder, "data"); }
+        }
+
+        public static string temporaryCachePath
+        {
+            get { return System.IO.Path.Combine(data_folder, "cache"); }
+        }
 
         public static void Quit()
         {
             quit = true;
             StandIn.Engine.Trace("quit", "");
+        }
+
+        public static string identifier
+        {
+            get { return "com.standin.game"; }
         }
     }
 }

@@ -30,6 +30,12 @@ namespace StandIn
         /// </summary>
         internal static event Action Booted;
 
+        /// <summary>
+        /// Raised once a frame right after the Pointer has read the input, before FixedUpdate and
+        /// Update (EasyTouch's and Lean Touch's gestures).
+        /// </summary>
+        internal static event Action InputRead;
+
         static readonly List<Object> destroy_queue = new List<Object>();
         static readonly List<Coroutine> routines = new List<Coroutine>();
         static readonly List<InvokeCall> invokes = new List<InvokeCall>();
@@ -282,6 +288,7 @@ namespace StandIn
             Time.Advance(seconds);
             RunStarts();
             Pointer.Update();
+            InputRead?.Invoke();
             Time.in_fixed_step = true;
             while (Time.fixed_time + Time.fixed_delta <= Time.scaled)
             {

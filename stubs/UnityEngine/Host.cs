@@ -19,6 +19,8 @@ namespace StandIn
         /// </summary>
         public static float FrameTime = 1f / 60f;
 
+        static bool started;
+
         /// <summary>
         /// With tracing on, each trace line is also printed as it comes.
         /// </summary>
@@ -48,6 +50,7 @@ namespace StandIn
             Resources.loaded.Clear();
             Input.Reset();
             Application.quit = false;
+            started = false;
         }
 
         /// <summary>
@@ -72,11 +75,16 @@ namespace StandIn
         }
 
         /// <summary>
-        /// Loads a scene at once, as the engine loads the game's first scene.
+        /// Loads a scene at once, as the engine loads the game's first scene. The first load after
+        /// a boot is the player's start: the [RuntimeInitializeOnLoadMethod] methods run around it.
         /// </summary>
         public static void LoadScene(string name)
         {
+            bool start = !started;
+            started = true;
+            if (start) RuntimeInitialize.Run(RuntimeInitializeLoadType.BeforeSceneLoad);
             Engine.Load(name);
+            if (start) RuntimeInitialize.Run(RuntimeInitializeLoadType.AfterSceneLoad);
         }
 
         public static void RunFrames(int count)

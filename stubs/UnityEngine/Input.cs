@@ -56,5 +56,13 @@ namespace UnityEngine
             keys.Clear();
             keys_before.Clear();
         }
+
+        /// <summary>
+        /// The phone is held in landscape.
+        /// </summary>
+        public static DeviceOrientation deviceOrientation
+        {
+            get { return DeviceOrientation.LandscapeLeft; }
+        }
     }
 }

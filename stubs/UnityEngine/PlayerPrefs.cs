@@ -13,6 +13,7 @@ namespace UnityEngine
 
         internal static void Load(string folder)
         {
+            if (folder != null) Application.data_folder = folder;
             file = folder == null ? null : Path.Combine(folder, "PlayerPrefs.json");
             values = file != null && File.Exists(file)
                 ? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(file))

@@ -9,6 +9,7 @@ public class MainMenuTests
     public MainMenuTests()
     {
         Host.Boot();
+        PlayerPrefs.SetInt("YinSi", 1);
         Program.RegisterAll();
     }
 

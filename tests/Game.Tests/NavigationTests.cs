@@ -12,6 +12,7 @@ public class NavigationTests
     public NavigationTests()
     {
         Host.Boot();
+        PlayerPrefs.SetInt("YinSi", 1);
         Program.RegisterAll();
         Host.RegisterScene("Intro", () => new GameObject("Hub"));
         C_Game_Controller.Instance.myltPlay = true;

@@ -8,6 +8,7 @@ public class SettingsTests
     public SettingsTests()
     {
         Host.Boot();
+        PlayerPrefs.SetInt("YinSi", 1);
         Program.RegisterAll();
         C_Game_Controller.Instance.myltPlay = true;
         Host.LoadScene("MainMenu");

@@ -18,7 +18,7 @@ namespace OBTAVEL.ADS.Core
 
         internal override void Apply(string scene)
         {
-            CanBeShown(scene);
+            if (CanBeShown(scene) && AdsInterop.manager != null) AdsInterop.manager.ShowAd(AdType.Interstitial);
         }
     }
 }
