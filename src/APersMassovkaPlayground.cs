@@ -106,7 +106,7 @@ public class APersMassovkaPlayground : MonoBehaviour {
 		// Reads the duration of "ice" after setting it, so the follow-up fires when that clip
 		// ends.
 		float time = animation.state.GetCurrent (0).Animation.Duration;
-		Invoke ("InIceLoopAnim", time);
+		Invoke ("InBulletLoopAnim", time);
 	}
 
 	public virtual void InBulletLoopAnim(){

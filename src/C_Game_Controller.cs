@@ -1,8 +1,10 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// The game's state, kept across scenes: made on first use on an object that no scene load
-/// destroys.
+/// destroys. The progress (the last hero and boss, the story's next boss, the stars, the hub's
+/// unlocks, the tutorials and hints seen) is saved to the player's prefs and read back on reload.
 /// </summary>
 public class C_Game_Controller : MonoBehaviour
 {
@@ -31,6 +33,11 @@ public class C_Game_Controller : MonoBehaviour
     public Bosses currentBoss;
 
     /// <summary>
+    /// The story's next boss, counted in the order of GD.Threat and Bosses.
+    /// </summary>
+    public int IndexBoss;
+
+    /// <summary>
     /// The run's last level was won; a restart clears it.
     /// </summary>
     public bool levelIsDone;
@@ -38,7 +45,30 @@ public class C_Game_Controller : MonoBehaviour
     /// <summary>
     /// The kind of level that runs now.
     /// </summary>
-    public bool isFightLevel, isRoadLevel, isRoadMylt, isSkyLevel;
+    public bool isFightLevel, isRoadLevel, isRoadMylt, isSkyLevel, isAllFight;
+
+    /// <summary>
+    /// How the last trip ended: its time ran out, or its fuel.
+    /// </summary>
+    public bool timelEnd, fuelEnd;
+
+    /// <summary>
+    /// The hub's unlocks: the full game bought, AllFight opened by five stars, the first intro
+    /// seen, the stars shown; boolCheck asks the hub to show them once more.
+    /// </summary>
+    public bool levelBought, levelActivated, firstIntroPlayed, activeStars, boolCheck;
+
+    public bool trainAllFightDone, trainPlaygroundDone, trainRoadDone, trainSkyDone;
+
+    /// <summary>
+    /// The hint hand: the one that shows now, and each kind already shown.
+    /// </summary>
+    public int countHintHand;
+    public bool handCloudShowed, handKranShowed, handLukShowed, handMeteorShowed, handStoneShowed;
+
+    public int CountPlaygroundScenes;
+    public int score;
+    public int level;
 
     /// <summary>
     /// The transition screen's logo shown last.
@@ -46,22 +76,89 @@ public class C_Game_Controller : MonoBehaviour
     public int lastIndexLogo;
 
     /// <summary>
+    /// A status for each star slot of the hub; a true one holds a star.
+    /// </summary>
+    public List<bool> starsStatuses = new List<bool>();
+
+    /// <summary>
+    /// The light on the hub's all-costumes stand.
+    /// </summary>
+    public float allCostumesStuffLight = 1f;
+
+    public void AddStarStatuses(int count)
+    {
+        for (int i = 0; i < count; i++) starsStatuses.Add(true);
+    }
+
+    public void ChangeVisualizationOfAllCostumesStuff(float intensity)
+    {
+        allCostumesStuffLight = intensity;
+    }
+
+    /// <summary>
     /// Writes the progress that outlives the run to the player's prefs.
     /// </summary>
     public void SavePlayerPrefs()
     {
-        PlayerPrefs.SetInt("currentHero", (int)currentHero);
-        PlayerPrefs.SetInt("currentBoss", (int)currentBoss);
+        foreach (KeyValuePair<string, int> value in Progress()) PlayerPrefs.SetInt(value.Key, value.Value);
+        PlayerPrefs.SetString("starsStatuses", string.Join(",", starsStatuses.ConvertAll(s => s ? "1" : "0")));
         PlayerPrefs.Save();
     }
 
     /// <summary>
-    /// Reads the saved progress back from the player's prefs.
+    /// Reads the saved progress back from the player's prefs (what was never saved stays) and
+    /// leaves the last run's mode.
     /// </summary>
     public void ReloadGameController()
     {
-        currentHero = (Heroes)PlayerPrefs.GetInt("currentHero", (int)currentHero);
-        currentBoss = (Bosses)PlayerPrefs.GetInt("currentBoss", (int)currentBoss);
+        Dictionary<string, int> saved = new Dictionary<string, int>();
+        foreach (KeyValuePair<string, int> value in Progress()) saved[value.Key] = PlayerPrefs.GetInt(value.Key, value.Value);
+        currentHero = (Heroes)saved["currentHero"];
+        currentBoss = (Bosses)saved["currentBoss"];
+        IndexBoss = saved["IndexBoss"];
+        levelBought = saved["levelBought"] == 1;
+        levelActivated = saved["levelActivated"] == 1;
+        firstIntroPlayed = saved["firstIntroPlayed"] == 1;
+        activeStars = saved["activeStars"] == 1;
+        boolCheck = saved["boolCheck"] == 1;
+        trainAllFightDone = saved["trainAllFightDone"] == 1;
+        trainPlaygroundDone = saved["trainPlaygroundDone"] == 1;
+        trainRoadDone = saved["trainRoadDone"] == 1;
+        trainSkyDone = saved["trainSkyDone"] == 1;
+        handCloudShowed = saved["handCloudShowed"] == 1;
+        handKranShowed = saved["handKranShowed"] == 1;
+        handLukShowed = saved["handLukShowed"] == 1;
+        handMeteorShowed = saved["handMeteorShowed"] == 1;
+        handStoneShowed = saved["handStoneShowed"] == 1;
+        string stars = PlayerPrefs.GetString("starsStatuses", null);
+        if (stars != null) starsStatuses = stars.Length == 0 ? new List<bool>() : new List<string>(stars.Split(',')).ConvertAll(s => s == "1");
+        isAllFight = false;
+    }
+
+    IEnumerable<KeyValuePair<string, int>> Progress()
+    {
+        yield return new KeyValuePair<string, int>("currentHero", (int)currentHero);
+        yield return new KeyValuePair<string, int>("currentBoss", (int)currentBoss);
+        yield return new KeyValuePair<string, int>("IndexBoss", IndexBoss);
+        yield return Flag("levelBought", levelBought);
+        yield return Flag("levelActivated", levelActivated);
+        yield return Flag("firstIntroPlayed", firstIntroPlayed);
+        yield return Flag("activeStars", activeStars);
+        yield return Flag("boolCheck", boolCheck);
+        yield return Flag("trainAllFightDone", trainAllFightDone);
+        yield return Flag("trainPlaygroundDone", trainPlaygroundDone);
+        yield return Flag("trainRoadDone", trainRoadDone);
+        yield return Flag("trainSkyDone", trainSkyDone);
+        yield return Flag("handCloudShowed", handCloudShowed);
+        yield return Flag("handKranShowed", handKranShowed);
+        yield return Flag("handLukShowed", handLukShowed);
+        yield return Flag("handMeteorShowed", handMeteorShowed);
+        yield return Flag("handStoneShowed", handStoneShowed);
+    }
+
+    static KeyValuePair<string, int> Flag(string key, bool value)
+    {
+        return new KeyValuePair<string, int>(key, value ? 1 : 0);
     }
 
     /// <summary>

@@ -190,7 +190,7 @@ public class HouseController_Fire : MonoBehaviour
 
     public void PlayStar()
     {
-        Audio.Play("Star").SetGroup(StreamGroup.FX).Start();
+        AudioController.Play("Star").SetGroup(StreamGroup.FX).Start();
         star = PoolManager.GetObject("StarResult", Vector3.zero);
         string starD1 = "StarResult_d1";
         // Falls back to the second pool key when the pool returns nothing under the first.

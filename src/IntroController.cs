@@ -3,7 +3,7 @@ using UnityEngine;
 using DG.Tweening;
 using OBTAVEL.Audio;
 using OBTAVEL;
-using GD;
+using static GD;
 using System;
 
 public class IntroController : MonoBehaviour

@@ -90,7 +90,7 @@ public class LukScript : MonoBehaviour
             Water.Play();
         });
 
-        AudioController.PlaySound("wt_hatch_open", 1, loop: false);
+        AudioController.PlaySound("wt_hatch_open", StreamGroup.FX, 1, loop: false);
         OBTAVEL.Audio.AudioControllerBase.Play("wt_water_loop").SetGroup(StreamGroup.FX).Loop(true).Start();
     }
 
@@ -106,7 +106,7 @@ public class LukScript : MonoBehaviour
         Krushka.DOLocalMoveX(0f, 0.5f).OnComplete(() =>
         {
         });
-        AudioController.PlaySound("wt_hatch_close", 1, loop: false);
+        AudioController.PlaySound("wt_hatch_close", StreamGroup.FX, 1, loop: false);
         OBTAVEL.Audio.AudioControllerBase.StopSound("wt_water_loop");
     }
 

@@ -17,7 +17,7 @@ public class ParticleWeapon : MonoBehaviour
     {
         if (!C_Game_Controller.Instance.isAllFight)
         {
-            if (!C_Game_Controller.Instance.currentHero.Equals(Hero.Superhero))
+            if (!C_Game_Controller.Instance.currentHero.Equals(Heroes.SuperHippa))
             {
                 isSuperhero = false;
             }

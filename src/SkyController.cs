@@ -78,7 +78,7 @@ public partial class SkyController : MonoBehaviour
         InitDictionary();
         AnalyticsManager.LogEvent("Playground_Sky", "Start level");
         //----Star sound
-        if (currentHero != global::Heroes.HippaHero)
+        if (currentHero != global::Heroes.SuperHippa)
         {
             // Engine sound loops for every hero except HippaHero and is stopped by name when
             // either ending is reached.
@@ -173,7 +173,7 @@ public partial class SkyController : MonoBehaviour
         string phrase = "";
         float delay = 0.0f;
 
-        if (currentHero == global::Heroes.HippaHero)
+        if (currentHero == global::Heroes.SuperHippa)
         {
             var heroAudio = OBTAVEL.LocalizationManager.GetSound("hp - 52");
             delay = heroAudio.length;

@@ -78,7 +78,7 @@ public class SpiderScr : MonoBehaviour
             }
             else
             {
-                Audio.AudioControllerBase.Play("big monster5").SetVolume(1).SetGroup(StreamGroup.FX).Start();
+                OBTAVEL.Audio.AudioControllerBase.Play("big monster5").SetVolume(1).SetGroup(StreamGroup.FX).Start();
 
                 // An impulse changes velocity by impulse / mass. At mass 60 the same sideways push
                 // of 100 gives about 1.7 units/s.
@@ -123,7 +123,7 @@ public class SpiderScr : MonoBehaviour
             transform.DOScale(Vector3.zero, 0.5f).OnComplete(()=>
             {
                 gameObject.SetActive(false);
-                Audio.AudioControllerBase.StopSound("big monster5");
+                OBTAVEL.Audio.AudioControllerBase.StopSound("big monster5");
                 GameObject.Destroy(gameObject);
             }).SetEase(Ease.InOutBounce);
         }

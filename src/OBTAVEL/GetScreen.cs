@@ -17,5 +17,10 @@ namespace OBTAVEL
         {
             get { return Camera.main.ScreenToWorldPoint(new Vector3(Screen.width, 0, 0)).x; }
         }
+
+        public static float bottom
+        {
+            get { return Camera.main.ScreenToWorldPoint(Vector3.zero).y; }
+        }
     }
 }

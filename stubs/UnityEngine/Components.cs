@@ -11,6 +11,10 @@ namespace UnityEngine
     {
         public bool isPlaying { get; private set; }
 
+        public float startSize { get; set; } = 1f;
+
+        public Color startColor { get; set; } = Color.white;
+
         public void Play()
         {
             isPlaying = true;
@@ -25,6 +29,36 @@ namespace UnityEngine
     public class Renderer : Component
     {
         public bool enabled { get; set; } = true;
+
+        public int sortingOrder { get; set; }
+
+        public string sortingLayerName { get; set; } = "Default";
+
+        /// <summary>
+        /// A blank picture is one unit square, scaled as its object is.
+        /// </summary>
+        public Bounds bounds
+        {
+            get
+            {
+                Vector3 scale = transform.lossyScale;
+                return new Bounds(transform.position, new Vector3(Mathf.Abs(scale.x), Mathf.Abs(scale.y), 0));
+            }
+        }
+    }
+
+    public class MeshRenderer : Renderer
+    {
+    }
+
+    public class LineRenderer : Renderer
+    {
+        internal readonly Vector3[] positions = new Vector3[2];
+
+        public void SetPosition(int index, Vector3 position)
+        {
+            positions[index] = position;
+        }
     }
 
     public class SpriteRenderer : Renderer

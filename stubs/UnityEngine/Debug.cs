@@ -21,6 +21,13 @@ namespace UnityEngine
             Engine.Trace("error", message?.ToString());
         }
 
+        /// <summary>
+        /// A line in the editor's scene view; nothing is drawn here.
+        /// </summary>
+        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration)
+        {
+        }
+
         public static void LogException(Exception exception)
         {
             Engine.Trace("exception", exception.ToString());

@@ -430,7 +430,7 @@ namespace StandIn
             if (obj != null && !destroy_queue.Contains(obj)) destroy_queue.Add(obj);
         }
 
-        static void DestroyNow(Object obj)
+        internal static void DestroyNow(Object obj)
         {
             if (obj == null) return;
             if (obj is GameObject go)

@@ -31,6 +31,11 @@ namespace UnityEngine
             get { return (Transform)components[0]; }
         }
 
+        public GameObject gameObject
+        {
+            get { return this; }
+        }
+
         public string tag { get; set; }
 
         public int layer { get; set; }
@@ -140,6 +145,14 @@ namespace UnityEngine
                 if (found != null && t.gameObject.activeInHierarchy) return found;
             }
             return default(T);
+        }
+
+        /// <summary>
+        /// The first active object with that tag.
+        /// </summary>
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            return Engine.objects.Find(go => go.activeInHierarchy && go.CompareTag(tag));
         }
 
         /// <summary>

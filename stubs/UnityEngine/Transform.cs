@@ -50,7 +50,7 @@ namespace UnityEngine
             set { rotation = Quaternion.Euler(value); }
         }
 
-        Vector3 lossyScale
+        public Vector3 lossyScale
         {
             get { return parent_transform == null ? local_scale : Vector3.Scale(parent_transform.lossyScale, local_scale); }
         }
@@ -64,6 +64,27 @@ namespace UnityEngine
         public int childCount
         {
             get { return children.Count; }
+        }
+
+        /// <summary>
+        /// Moves by a distance given in the object's own axes.
+        /// </summary>
+        public void Translate(Vector3 translation)
+        {
+            position += rotation * translation;
+        }
+
+        /// <summary>
+        /// Turns the object's forward (z) axis toward the target, its up as near world up as can be.
+        /// </summary>
+        public void LookAt(Transform target)
+        {
+            Vector3 forward = target.position - position;
+            if (forward.sqrMagnitude == 0) return;
+            forward.Normalize();
+            float yaw = Mathf.Atan2(forward.x, forward.z) * Mathf.Rad2Deg;
+            float pitch = -Mathf.Atan2(forward.y, Mathf.Sqrt(forward.x * forward.x + forward.z * forward.z)) * Mathf.Rad2Deg;
+            rotation = Quaternion.Euler(pitch, yaw, 0);
         }
 
         public Transform GetChild(int index)

@@ -4,9 +4,10 @@ using UnityEngine;
 namespace OBTAVEL.Audio
 {
     /// <summary>
-    /// The game's sound player, all static: clips are loaded by name from Resources and played
-    /// through AudioSources on one object kept across scenes, with a child object for each
-    /// StreamGroup. A sound started in the MUSIC group ends the music that was playing.
+    /// The game's sound player, all static: clips are loaded by name from Resources (a voice
+    /// through LocalizationManager) and played through AudioSources on one object kept across
+    /// scenes, with a child object for each StreamGroup. A sound started in the MUSIC group ends
+    /// the music that was playing; music goes on across scenes until a scene releases it.
     /// </summary>
     public class AudioControllerBase : MonoBehaviour
     {
@@ -14,7 +15,7 @@ namespace OBTAVEL.Audio
         static bool paused;
 
         readonly List<PlayingSound> sounds = new List<PlayingSound>();
-        readonly Dictionary<StreamGroup, GameObject> groups = new Dictionary<StreamGroup, GameObject>();
+        readonly Dictionary<StreamGroup, AudioGroup> groups = new Dictionary<StreamGroup, AudioGroup>();
 
         static AudioControllerBase Instance
         {
@@ -30,7 +31,7 @@ namespace OBTAVEL.Audio
                     {
                         GameObject stream = new GameObject(group.ToString());
                         stream.transform.SetParent(holder.transform, false);
-                        instance.groups[group] = stream;
+                        instance.groups[group] = new AudioGroup(group, stream);
                     }
                 }
                 return instance;
@@ -42,6 +43,14 @@ namespace OBTAVEL.Audio
             return new AudioHandler(name);
         }
 
+        /// <summary>
+        /// The clips play one after another as one sound.
+        /// </summary>
+        public static AudioHandler Play(string[] names)
+        {
+            return new AudioHandler(names);
+        }
+
         public static bool IsSoundPlaying(string name)
         {
             return Playing(name) != null;
@@ -50,6 +59,11 @@ namespace OBTAVEL.Audio
         static PlayingSound Playing(string name)
         {
             return Instance.sounds.Find(s => s.name == name && s.IsPlaying);
+        }
+
+        internal static AudioGroup Group(StreamGroup group)
+        {
+            return Instance.groups[group];
         }
 
         /// <summary>
@@ -64,13 +78,53 @@ namespace OBTAVEL.Audio
         }
 
         /// <summary>
-        /// Holds every sound that plays where it is, or lets the held ones go on.
+        /// Plays a track in the MUSIC group, in place of the one that plays.
+        /// </summary>
+        public static void PlayMusic(string name, float volume = 1f, bool loop = true)
+        {
+            Play(name).SetGroup(StreamGroup.MUSIC).Volume(volume).Loop(loop).Start();
+        }
+
+        /// <summary>
+        /// The MUSIC group's volume; kept for later runs when asked.
+        /// </summary>
+        public static void SetMusicVolume(float volume, bool save = false)
+        {
+            Group(StreamGroup.MUSIC).SetVolume(volume, save);
+        }
+
+        /// <summary>
+        /// Stops the music that an earlier scene left playing.
+        /// </summary>
+        public static void ReleaseLeaveMusic()
+        {
+            foreach (PlayingSound sound in Instance.sounds.ToArray())
+            {
+                if (sound.group == StreamGroup.MUSIC) sound.Stop();
+            }
+        }
+
+        /// <summary>
+        /// Stops every sound, the music too when asked.
+        /// </summary>
+        public static void Release(bool withMusic)
+        {
+            foreach (PlayingSound sound in Instance.sounds.ToArray())
+            {
+                if (withMusic || sound.group != StreamGroup.MUSIC) sound.Stop();
+            }
+        }
+
+        /// <summary>
+        /// Holds every sound that plays where it is, but those that ignore the pause, or lets the
+        /// held ones go on.
         /// </summary>
         public static void Pause(bool pause)
         {
             paused = pause;
             foreach (PlayingSound sound in Instance.sounds)
             {
+                if (sound.handler.ignore_pause) continue;
                 if (pause) sound.source.Pause();
                 else sound.source.UnPause();
             }
@@ -88,33 +142,28 @@ namespace OBTAVEL.Audio
                 PlayingSound same = Playing(handler.name);
                 if (same != null) return same;
             }
-            if (handler.group == StreamGroup.MUSIC)
+            if (handler.group == StreamGroup.MUSIC) ReleaseLeaveMusic();
+            AudioClip[] clips = new AudioClip[handler.names.Length];
+            for (int i = 0; i < clips.Length; i++)
             {
-                foreach (PlayingSound sound in controller.sounds)
-                {
-                    if (sound.group == StreamGroup.MUSIC) sound.Stop();
-                }
+                clips[i] = handler.group == StreamGroup.VOICE ? LocalizationManager.GetSound(handler.names[i]) : Resources.Load<AudioClip>(handler.names[i]);
             }
-            AudioSource source = controller.groups[handler.group].AddComponent<AudioSource>();
-            source.clip = Resources.Load<AudioClip>(handler.name);
-            source.volume = handler.volume;
-            source.loop = handler.loop;
-            source.Play();
-            PlayingSound started = new PlayingSound(handler.name, handler.group, source);
+            AudioSource source = controller.groups[handler.group].Add(handler.volume);
+            PlayingSound started = new PlayingSound(handler, source, clips);
+            started.Play();
             controller.sounds.Add(started);
             return started;
         }
 
         /// <summary>
-        /// Fades what is fading and lets go of the sounds that have ended; none end while the
-        /// sounds are held.
+        /// Moves the sounds on and lets go of those that have ended; none move while the sounds are
+        /// held, but those that ignore the pause.
         /// </summary>
         void Update()
         {
-            if (paused) return;
             foreach (PlayingSound sound in sounds.ToArray())
             {
-                sound.Fade();
+                sound.Update(paused);
                 if (!sound.IsPlaying)
                 {
                     sounds.Remove(sound);

@@ -1,0 +1,19 @@
+using DG.Tweening;
+using UnityEngine;
+
+/// <summary>
+/// A crow on the sky trip: bumped by the hero, it tumbles up and away and goes back to its pool.
+/// </summary>
+public class CrowController : MonoBehaviour
+{
+    public void Bump()
+    {
+        Collider2D body = GetComponent<Collider2D>();
+        body.enabled = false;
+        transform.DOMove(transform.position + new Vector3(3, 6, 0), 1f).OnComplete(() =>
+        {
+            body.enabled = true;
+            gameObject.SetActive(false);
+        });
+    }
+}
