@@ -14,6 +14,11 @@ namespace OBTAVEL
         /// </summary>
         public bool ads_manager_debug;
 
+        /// <summary>
+        /// The sound of a button's click.
+        /// </summary>
+        public string click_btn_sound = "click";
+
         public static OBTAVELSettings settings
         {
             get

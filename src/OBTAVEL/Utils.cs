@@ -61,5 +61,10 @@ namespace OBTAVEL
             copy[length] = item;
             return copy;
         }
+
+        public static T[] CopyArray<T>(T[] array)
+        {
+            return (T[])array.Clone();
+        }
     }
 }
