@@ -2,9 +2,10 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The game's state, kept across scenes: made on first use on an object that no scene load
-/// destroys. The progress (the last hero and boss, the story's next boss, the stars, the hub's
-/// unlocks, the tutorials and hints seen) is saved to the player's prefs and read back on reload.
+/// The game's state, kept across scenes: made on first use, with the saved progress, on an object
+/// that no scene load destroys. The progress (the last hero and boss, the story's next boss, the
+/// stars, the hub's unlocks, the tutorials and hints seen) is saved to the player's prefs and read
+/// back on reload.
 /// </summary>
 public class C_Game_Controller : MonoBehaviour
 {
@@ -19,6 +20,7 @@ public class C_Game_Controller : MonoBehaviour
                 GameObject holder = new GameObject("C_Game_Controller");
                 DontDestroyOnLoad(holder);
                 instance = holder.AddComponent<C_Game_Controller>();
+                instance.ReloadGameController();
             }
             return instance;
         }

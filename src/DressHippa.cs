@@ -31,6 +31,7 @@ public class DressHippa : MonoBehaviour
         C_LevelControllerOff.ActivateBat += ActivateBat;
         C_LevelControllerOff.ActivateSpider += ActivateSpider;
         C_LevelControllerOff.ActivateSuper += ActivateSuper;
+        C_LevelControllerOff.DeactivateCostume += DectivateCostum;
     }
 
     /// <summary>
@@ -44,6 +45,7 @@ public class DressHippa : MonoBehaviour
         C_LevelControllerOff.ActivateBat -= ActivateBat;
         C_LevelControllerOff.ActivateSpider -= ActivateSpider;
         C_LevelControllerOff.ActivateSuper -= ActivateSuper;
+        C_LevelControllerOff.DeactivateCostume -= DectivateCostum;
     }
 
     private void ActivateIron()

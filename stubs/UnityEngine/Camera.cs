@@ -110,7 +110,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// The application: an Android phone's player with no network; quitting ends the host's run.
+    /// The application: an Android phone's player; quitting ends the host's run. The phone reports
+    /// a connection (the ad SDK stand-ins serve their ads), but no web request is answered.
     /// </summary>
     public class Application
     {
@@ -134,7 +135,7 @@ namespace UnityEngine
 
         public static NetworkReachability internetReachability
         {
-            get { return NetworkReachability.NotReachable; }
+            get { return NetworkReachability.ReachableViaLocalAreaNetwork; }
         }
 
         public static string persistentDataPath

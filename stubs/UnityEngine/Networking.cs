@@ -1,5 +1,5 @@
 // Stand-in for Unity's web requests (UnityWebRequest, WWW): nothing leaves the machine. A request
-// fails at once with a network error, as on a phone without a connection.
+// fails at once with a network error, as when no server can be reached.
 using System;
 
 namespace UnityEngine.Networking

@@ -1,6 +1,8 @@
 // Stand-in for Unity's Resources. There is no art or sound here: Load gives a blank placeholder of
 // the asked type, named after the last part of the path, the same object for the same path. A
-// prefab (a GameObject) is made by the host's builder for its path, as the asset file would.
+// prefab (a GameObject) is made by the host's builder for its path, as the asset file would. A
+// data asset (a ScriptableObject) gets its fields from the text file Resources/<path>.json that the
+// game ships beside it, if there is one, as Unity reads a serialized asset's fields.
 using System;
 using System.Collections.Generic;
 
@@ -16,6 +18,8 @@ namespace UnityEngine
             {
                 asset = typeof(T) == typeof(GameObject) ? StandIn.Engine.BuildAsset(path) : (Object)Activator.CreateInstance(typeof(T), true);
                 asset.name = path.Substring(path.LastIndexOf('/') + 1);
+                string data = System.IO.Path.Combine(AppContext.BaseDirectory, "Resources", path + ".json");
+                if (asset is ScriptableObject && System.IO.File.Exists(data)) JsonUtility.FromJsonOverwrite(System.IO.File.ReadAllText(data), asset);
                 loaded[(typeof(T), path)] = asset;
             }
             return (T)asset;
