@@ -169,5 +169,13 @@ namespace UnityEngine
             }
             return null;
         }
+
+        /// <summary>
+        /// The active objects with that tag.
+        /// </summary>
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            return Engine.objects.FindAll(go => go.activeInHierarchy && go.CompareTag(tag)).ToArray();
+        }
     }
 }

@@ -105,5 +105,21 @@ namespace UnityEngine
                 root.rotation = rotation;
             });
         }
+
+        /// <summary>
+        /// Destroys after the seconds of scaled time given.
+        /// </summary>
+        public static void Destroy(Object obj, float t)
+        {
+            double due = Time.scaled + t;
+            Action check = null;
+            check = () =>
+            {
+                if (Time.scaled < due) return;
+                Engine.Updated -= check;
+                Engine.Destroy(obj);
+            };
+            Engine.Updated += check;
+        }
     }
 }

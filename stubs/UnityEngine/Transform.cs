@@ -170,5 +170,14 @@ namespace UnityEngine
         {
             return children.ToArray().GetEnumerator();
         }
+
+        /// <summary>
+        /// The object's red axis in world space; set, the object turns about z to point it there.
+        /// </summary>
+        public Vector3 right
+        {
+            get { return rotation * Vector3.right; }
+            set { rotation = Quaternion.Euler(0, 0, Mathf.Atan2(value.y, value.x) * Mathf.Rad2Deg); }
+        }
     }
 }
