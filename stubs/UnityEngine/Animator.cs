@@ -112,18 +112,4 @@ namespace UnityEngine
             return state == name;
         }
     }
-
-    /// <summary>
-    /// A clip's weight in an Animator's state; named only.
-    /// </summary>
-    public struct AnimatorClipInfo
-    {
-    }
-
-    /// <summary>
-    /// An animation asset; named only.
-    /// </summary>
-    public class AnimationClip : Object
-    {
-    }
 }

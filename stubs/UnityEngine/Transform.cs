@@ -172,7 +172,8 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// The object's red axis in world space; set, the object turns about z to point it there.
+        /// Set: turns the object about z so that its x axis points along the vector (as the game's
+        /// objects lie in the xy plane).
         /// </summary>
         public Vector3 right
         {
