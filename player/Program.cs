@@ -16,6 +16,7 @@ public static class Program
         Host.Tracing = true;
         Host.Boot(Path.Combine(AppContext.BaseDirectory, "prefs"));
         RegisterAll();
+        for (int i = 1; i < args.Length; i++) SetState(args[i]);
         Host.LoadScene(args.Length > 0 ? args[0] : "MainMenu");
         string line;
         while (!Host.Quit && (line = Console.ReadLine()) != null) Console.Write(Run(line));
@@ -37,6 +38,23 @@ public static class Program
             if (type.Name.EndsWith("Scene")) Host.RegisterScene(type.Name.Substring(0, type.Name.Length - 5), (Action)build.CreateDelegate(typeof(Action)));
             if (type.Name.EndsWith("Prefab")) Host.RegisterPrefab(type.Name.Substring(0, type.Name.Length - 6), (Func<GameObject>)build.CreateDelegate(typeof(Func<GameObject>)));
         }
+    }
+
+    /// <summary>
+    /// Sets a field of the game's state, given as field=value, for a scene played on its own, as
+    /// the state would be on coming to it through the game (e.g. currentHero=HippaBetman).
+    /// </summary>
+    static void SetState(string assignment)
+    {
+        string[] parts = assignment.Split('=', 2);
+        FieldInfo field = typeof(C_Game_Controller).GetField(parts[0]);
+        if (field == null || parts.Length < 2)
+        {
+            Console.WriteLine("no state " + assignment);
+            return;
+        }
+        Type type = field.FieldType;
+        field.SetValue(C_Game_Controller.Instance, type.IsEnum ? Enum.Parse(type, parts[1]) : Convert.ChangeType(parts[1], type, System.Globalization.CultureInfo.InvariantCulture));
     }
 
     /// <summary>

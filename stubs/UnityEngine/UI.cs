@@ -40,7 +40,16 @@ namespace UnityEngine.UI
     {
         public Sprite sprite { get; set; }
 
-        public float fillAmount { get; set; } = 1f;
+        float fill_amount = 1f;
+
+        /// <summary>
+        /// Kept within 0 and 1, as Unity keeps it.
+        /// </summary>
+        public float fillAmount
+        {
+            get { return fill_amount; }
+            set { fill_amount = Mathf.Clamp(value, 0, 1); }
+        }
     }
 
     public class Text : MaskableGraphic
