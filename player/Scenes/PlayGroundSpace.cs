@@ -71,7 +71,8 @@ public static class PlayGroundSpaceScene
         GameObject panel = MainMenuScene.Ui("ResultPanel", canvas, 0, 569, 900, 600);
         Transform stars = new GameObject("Stars").transform;
         stars.SetParent(panel.transform, false);
-        for (int i = 0; i < 3; i++) MainMenuScene.Ui("Star" + (i + 1), stars, -250 + 250 * i, 80, 200, 200);
+        // The stars are not seen until the panel pops them up.
+        for (int i = 0; i < 3; i++) MainMenuScene.Ui("Star" + (i + 1), stars, -250 + 250 * i, 80, 200, 200).transform.localScale = Vector3.zero;
         MainMenuScene.Ui("Next", panel.transform, 0, -200, 300, 120).AddComponent<Button>().onClick.AddListener(result.GoToBoss);
         panel.SetActive(false);
         Travel.Set(result, "resultPanel", panel);

@@ -1,0 +1,183 @@
+using System.Linq;
+using OBTAVEL;
+using OBTAVEL.Audio;
+using OBTAVEL.SceneManagement;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class TravelTests
+{
+    readonly C_Game_Controller game;
+
+    public TravelTests()
+    {
+        Host.Boot();
+        PlayerPrefs.SetInt("YinSi", 1);
+        Program.RegisterAll();
+        game = C_Game_Controller.Instance;
+    }
+
+    static Image Fuel
+    {
+        get { return GameObject.Find("FuelGauge").GetComponent<Image>(); }
+    }
+
+    static Vector2 Velocity(string hero)
+    {
+        return GameObject.Find(hero).GetComponent<Rigidbody2D>().velocity;
+    }
+
+    static bool Switched(string scene)
+    {
+        return Host.Trace.Any(line => line.EndsWith("scene " + scene));
+    }
+
+    /// <summary>
+    /// Drives the trip: hits the obstacle when it comes, then takes each pickup that comes until the
+    /// trip ends; the fuel falls by the hit and rises by each pickup.
+    /// </summary>
+    void Drive(string hero, string obstacle, string pickup)
+    {
+        Image fuel = Fuel;
+        while (GameObject.Find(obstacle) == null) Host.RunSeconds(0.25f);
+        float before = fuel.fillAmount;
+        Host.Hit(hero, obstacle);
+        Assert.True(fuel.fillAmount < before - 0.09f);
+        while (!game.timelEnd && !game.fuelEnd)
+        {
+            Host.RunSeconds(0.25f);
+            before = fuel.fillAmount;
+            if (GameObject.Find(pickup) == null || before == 1) continue;
+            Host.Hit(hero, pickup);
+            Assert.True(fuel.fillAmount > Mathf.Min(before + 0.19f, 0.99f));
+        }
+    }
+
+    [Fact]
+    public void RoadTripSteersHitsRefuelsAndGoesOnToTheBossCityWhenTimeIsOut()
+    {
+        game.currentHero = Heroes.HippaBetman;
+        game.currentBoss = Bosses.WaterMonster;
+        Host.LoadScene("PlaygroundRoad");
+        Host.Hold("0,-3");
+        Assert.True(Velocity("HippaBetman").y < 0);
+        Host.Release();
+
+        Drive("HippaBetman", "Car", "Fuel");
+        Assert.True(game.timelEnd);
+        Assert.True(game.trainRoadDone);
+        Host.RunSeconds(5);
+        Host.Tap("continue_button");
+        Host.RunSeconds(1);
+        Assert.True(Switched("PlayGround_Water"));
+    }
+
+    [Fact]
+    public void SkyTripEndsByTimeAndGoesOnToTheRoadCartoon()
+    {
+        game.currentHero = Heroes.SuperHippa;
+        SceneLoader.SwitchToScene(Scenes.PlaygroundSky, TransitionMethod.Instant);
+        Host.RunSeconds(0.1f);
+        Host.Hold("0,3");
+        Assert.True(Velocity("SuperHippa").y > 0);
+        Host.Release();
+
+        Drive("SuperHippa", "Plane", "Crystal");
+        Assert.True(game.timelEnd);
+        Assert.False(game.isSkyLevel);
+        Host.RunSeconds(2);
+        Host.Tap("continue_button");
+        Host.RunSeconds(1);
+        Assert.True(Switched("RoadMylt"));
+    }
+
+    [Fact]
+    public void RoadCartoonJumpsShowsTheBossAttacksAndGoesOnToTheBossCity()
+    {
+        game.currentHero = Heroes.SpiderHippa;
+        game.currentBoss = Bosses.StoneMonster;
+        game.fuelEnd = true;
+        SceneLoader.SwitchToScene(Scenes.RoadMylt, TransitionMethod.Instant);
+        Host.RunSeconds(2.5f);
+        Assert.True(GameObject.Find("SpiderHippa/Hero").activeSelf);
+        Assert.Null(GameObject.Find("StoneMonster"));
+        Host.RunSeconds(5);
+        Assert.NotNull(GameObject.Find("BossParent/StoneMonster"));
+        int from = Host.Trace.Count;
+        Host.RunSeconds(4);
+        Assert.Contains(Trace.Sounds(from), sound => sound.sound == "hp - 48 (FX)");
+        Host.Tap("continue_button");
+        Host.RunSeconds(1);
+        Assert.False(game.isRoadMylt);
+        Assert.True(Switched("PlayGround_Stone"));
+    }
+
+    [Fact]
+    public void ShuttleFiresAtTapsAndGetsThreeStarsForTheWholeFlight()
+    {
+        Host.LoadScene("PlayGroundSpace");
+        Host.RunSeconds(2.1f);
+        Host.Tap("5,2");
+        Assert.NotNull(GameObject.Find("Projectile(Clone)"));
+        Host.Hit("Projectile(Clone)", "Meteor(Clone)");
+        Assert.Null(GameObject.Find("Meteor(Clone)"));
+
+        Host.RunSeconds(60);
+        Assert.True(game.timelEnd);
+        Assert.Equal(3, GameObject.Find("ResultPanel/Stars").transform.Cast<Transform>().Count(star => star.localScale == Vector3.one));
+        Host.Tap("Next");
+        Host.RunSeconds(1);
+        Assert.True(Switched("RoadMylt"));
+    }
+
+    [Fact]
+    public void ShuttleLostAfterHalfTheFlightEndsTheGameWithTwoStars()
+    {
+        Host.LoadScene("PlayGroundSpace");
+        Host.RunSeconds(31);
+        Host.Hit("Meteor(Clone)", "SuperHippa");
+        Assert.NotNull(GameObject.Find("Heal(Clone)"));
+        Host.Hit("Meteor(Clone)", "SuperHippa");
+        Host.Hit("Meteor(Clone)", "SuperHippa");
+        Assert.True(ShuttleGameManager.Instance.IsGameEnded);
+        Assert.True(game.fuelEnd);
+        Host.RunSeconds(3);
+        Assert.Equal(2, GameObject.Find("ResultPanel/Stars").transform.Cast<Transform>().Count(star => star.localScale == Vector3.one));
+        Host.Tap("5,2");
+        Assert.Null(GameObject.Find("Projectile(Clone)"));
+    }
+
+    [Fact]
+    public void FuelRunsDownInStagesWithTheAlarmAndEndsTheRoadTrip()
+    {
+        game.currentHero = Heroes.HippaHulk;
+        game.trainRoadDone = true;
+        Host.LoadScene("PlaygroundRoad");
+        Host.RunSeconds(14.5f);
+        Assert.Equal("FuelMiddle", Fuel.sprite.name);
+        Host.RunSeconds(6);
+        Assert.Equal("FuelLow", Fuel.sprite.name);
+        Assert.True(AudioControllerBase.IsSoundPlaying("alarm"));
+        Assert.NotNull(GameObject.Find("Meat"));
+        int from = Host.Trace.Count;
+        Host.RunSeconds(6);
+        Assert.True(game.fuelEnd);
+        Assert.False(game.timelEnd);
+        Assert.False(AudioControllerBase.IsSoundPlaying("alarm"));
+        Assert.Contains(Trace.Sounds(from), sound => sound.sound == "hp - 47 (FX)");
+    }
+
+    [Fact]
+    public void SteeringIsOffInTheRoadCartoon()
+    {
+        game.currentHero = Heroes.IronHippa;
+        game.timelEnd = true;
+        SceneLoader.SwitchToScene(Scenes.RoadMylt, TransitionMethod.Instant);
+        Host.RunSeconds(0.1f);
+        Host.Hold("0,3");
+        Assert.Equal(Vector2.zero, Velocity("IronHippa"));
+        Host.Release();
+    }
+}
