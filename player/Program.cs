@@ -1,7 +1,8 @@
 // The start: boots the stand-in engine, registers every scene builder and prefab of player/Scenes,
-// loads MainMenu (or the scene named on the command line, as Unity plays the scene that is open),
-// then reads the user's typed commands from standard input, one a line, until the input ends or
-// the game quits. Frames run only as the commands say. The engine's trace is printed as it comes.
+// loads MainMenu (or the scene named on the command line, as Unity plays the scene that is open,
+// with the game state's fields given after it), then reads the user's typed commands from standard
+// input, one a line, until the input ends or the game quits. Frames run only as the commands say.
+// The engine's trace is printed as it comes.
 using System;
 using System.Collections.Generic;
 using System.IO;

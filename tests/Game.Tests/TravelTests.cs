@@ -133,12 +133,15 @@ public class TravelTests
     }
 
     [Fact]
-    public void ShuttleLostAfterHalfTheFlightEndsTheGameWithTwoStars()
+    public void ShuttleHealedOnceThenLostAfterHalfTheFlightEndsTheGameWithTwoStars()
     {
         Host.LoadScene("PlayGroundSpace");
         Host.RunSeconds(31);
         Host.Hit("Meteor(Clone)", "SuperHippa");
-        Assert.NotNull(GameObject.Find("Heal(Clone)"));
+        Assert.Null(GameObject.Find("Heart3"));
+        Host.Tap("Heal(Clone)");
+        Assert.NotNull(GameObject.Find("Heart3"));
+        Host.Hit("Meteor(Clone)", "SuperHippa");
         Host.Hit("Meteor(Clone)", "SuperHippa");
         Host.Hit("Meteor(Clone)", "SuperHippa");
         Assert.True(ShuttleGameManager.Instance.IsGameEnded);
