@@ -149,22 +149,24 @@ public static class PlayGroundSpaceScene
     /// </summary>
     static MeteorController Meteor(string name, string tag, Transform end)
     {
-        return Travel.Asset("PlayGroundSpace/" + name, () =>
+        MeteorController meteor = Travel.Asset("PlayGroundSpace/" + name, () =>
         {
             GameObject go = new GameObject(name) { tag = tag };
             go.AddComponent<Rigidbody2D>();
             go.AddComponent<BoxCollider2D>();
             Host.AddClip(go.AddComponent<Animator>(), "Fly", 1, true);
             Host.AddClip(go.GetComponent<Animator>(), "Explosion", 1, false);
-            MeteorController meteor = go.AddComponent<MeteorController>();
-            Travel.Set(meteor, "meteorSpeed", 2f);
-            Travel.Set(meteor, "pointTodestroy", end);
-            Travel.Set(meteor, "explosion", Travel.Asset("PlayGroundSpace/Explosion", () =>
+            MeteorController kind = go.AddComponent<MeteorController>();
+            Travel.Set(kind, "meteorSpeed", 2f);
+            Travel.Set(kind, "explosion", Travel.Asset("PlayGroundSpace/Explosion", () =>
             {
                 GameObject boom = new GameObject("Explosion");
                 return boom.AddComponent<ParticleSystem>().gameObject;
             }).GetComponent<ParticleSystem>());
             return go;
         }).GetComponent<MeteorController>();
+        // The end point is the scene's, given anew to the prefab each time the scene is built.
+        Travel.Set(meteor, "pointTodestroy", end);
+        return meteor;
     }
 }
