@@ -67,6 +67,13 @@ public class C_Game_Controller : MonoBehaviour
     public bool handCloudShowed, handKranShowed, handLukShowed, handMeteorShowed, handStoneShowed;
 
     public int CountPlaygroundScenes;
+
+    /// <summary>
+    /// The fights' results: the last duel's winner, the duels won, the last AllFight's result and
+    /// how many AllFights were played.
+    /// </summary>
+    public bool hero_is_win, boss_is_win, allFightWin;
+    public int countWin, allFightsPlayed;
     public int score;
     public int level;
 
@@ -159,6 +166,11 @@ public class C_Game_Controller : MonoBehaviour
     static KeyValuePair<string, int> Flag(string key, bool value)
     {
         return new KeyValuePair<string, int>(key, value ? 1 : 0);
+    }
+
+    public void AllFightLevelPlayed()
+    {
+        allFightsPlayed++;
     }
 
     /// <summary>

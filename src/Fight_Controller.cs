@@ -107,7 +107,7 @@ public class Fight_Controller : MonoBehaviour {
         AudioControllerBase.PlayMusic(songName, 1.0f, true);
         AudioControllerBase.SetMusicVolume(0.5f, false);
 
-        if (C_Game_Controller.Instance.currentHero != Heroes_Types.Spider_man)
+        if (C_Game_Controller.Instance.currentHero != global::Heroes.SpiderHippa)
         {
             isSuperHero = false;
         }

@@ -73,6 +73,17 @@ public class Krater : MonoBehaviour
         Coll = GetComponent<Collider2D>();
     }
 
+    /// <summary>
+    /// The crater that a meteor leaves: on the ground under it, among the meteor's objects; the
+    /// hint hand comes when nothing is tapped for 10 seconds.
+    /// </summary>
+    public void Appear(Transform meteor, float groundY)
+    {
+        transform.SetParent(meteor.parent);
+        transform.position = new Vector3(meteor.position.x, groundY, meteor.position.z);
+        StartCoroutine("StartHand");
+    }
+
     public void Explode()
     {
         float alphaDelay = 0.2f;

@@ -51,7 +51,7 @@ public class Pers_stone_controller : APersMassovkaPlayground
     /// </summary>
     public override void BrakeIce()
     {
-        HandlerAudio iceBrakeSound = Audio.Play("Led 5").SetGroup(StreamGroup.FX);
+        HandlerAudio iceBrakeSound = AudioController.Play("Led 5").SetGroup(StreamGroup.FX);
         iceBrakeSound.Start();
         // Particle sits two units above the character's pivot, parented to ground so it stays in
         // the scene instead of following the character.

@@ -41,7 +41,7 @@ public class StoneObsticleController : MonoBehaviour
             InvokeRepeating("GeneratePers", 0f, 3f);
         }, false);
 
-        Audio.AudioControllerBase.PlayMusic("wt_rain_loop", 1f, true);
+        OBTAVEL.Audio.AudioControllerBase.PlayMusic("wt_rain_loop", 1f, true);
     }
 
     IEnumerator MonsterScream()
@@ -52,7 +52,7 @@ public class StoneObsticleController : MonoBehaviour
         float repeatRate = PlaygroundController.Instance.timeforlevel / 3;
         while (true)
         {
-            Audio.AudioControllerBase.Play("big monster7").SetVolume(1).SetGroup(StreamGroup.FX).Start();
+            OBTAVEL.Audio.AudioControllerBase.Play("big monster7").SetVolume(1).SetGroup(StreamGroup.FX).Start();
             yield return new WaitForSeconds(repeatRate);
         }
     }

@@ -53,6 +53,15 @@ namespace UnityEngine
                 position.z);
             return transform.position + transform.rotation * offset;
         }
+
+        /// <summary>
+        /// The ray from a viewport point (0..1 across the view) along the camera's forward axis.
+        /// </summary>
+        public Ray ViewportPointToRay(Vector3 position)
+        {
+            Vector3 origin = ScreenToWorldPoint(new Vector3(position.x * Screen.width, position.y * Screen.height, position.z));
+            return new Ray(origin, transform.rotation * Vector3.forward);
+        }
     }
 
     public class Screen

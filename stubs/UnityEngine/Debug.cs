@@ -24,7 +24,7 @@ namespace UnityEngine
         /// <summary>
         /// A line in the editor's scene view; nothing is drawn here.
         /// </summary>
-        public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration)
+        public static void DrawLine(Vector3 start, Vector3 end, Color color = default(Color), float duration = 0f)
         {
         }
 

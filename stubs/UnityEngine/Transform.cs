@@ -170,5 +170,15 @@ namespace UnityEngine
         {
             return children.ToArray().GetEnumerator();
         }
+
+        /// <summary>
+        /// Set: turns the object about z so that its x axis points along the vector (as the game's
+        /// objects lie in the xy plane).
+        /// </summary>
+        public Vector3 right
+        {
+            get { return rotation * Vector3.right; }
+            set { rotation = Quaternion.Euler(0, 0, Mathf.Atan2(value.y, value.x) * Mathf.Rad2Deg); }
+        }
     }
 }
