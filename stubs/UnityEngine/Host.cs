@@ -218,6 +218,11 @@ namespace StandIn
             GameObject a = Find(first) ?? throw new ArgumentException("no object " + first);
             GameObject b = Find(second) ?? throw new ArgumentException("no object " + second);
             Collider2D ca = a.GetComponent<Collider2D>(), cb = b.GetComponent<Collider2D>();
+            if ((ca == null || cb == null) && a.GetComponent<Collider>() != null && b.GetComponent<Collider>() != null)
+            {
+                Hit3D(a.GetComponent<Collider>(), b.GetComponent<Collider>(), seconds);
+                return;
+            }
             if (ca == null || cb == null) throw new ArgumentException("no collider on " + (ca == null ? first : second));
             bool trigger = ca.isTrigger || cb.isTrigger;
             Contact(ca, cb, trigger, "Enter");
@@ -229,6 +234,28 @@ namespace StandIn
             }
             Contact(ca, cb, trigger, "Exit");
             RunFrames(1);
+        }
+
+        /// <summary>
+        /// A contact of two 3D colliders; the game's 3D contacts are all triggers.
+        /// </summary>
+        static void Hit3D(Collider a, Collider b, float seconds)
+        {
+            Contact3D(a, b, "Enter");
+            int steps = (int)(seconds / Time.fixedDeltaTime);
+            for (int i = 0; i < steps; i++)
+            {
+                Engine.Frame(Time.fixedDeltaTime);
+                Contact3D(a, b, "Stay");
+            }
+            Contact3D(a, b, "Exit");
+            RunFrames(1);
+        }
+
+        static void Contact3D(Collider a, Collider b, string phase)
+        {
+            Engine.Message(a.gameObject, "OnTrigger" + phase, b);
+            Engine.Message(b.gameObject, "OnTrigger" + phase, a);
         }
 
         static void Contact(Collider2D a, Collider2D b, bool trigger, string phase)
