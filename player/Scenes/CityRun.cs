@@ -31,9 +31,12 @@ public static class CityRun
 
     /// <summary>
     /// Builds the shared parts with the boss of that script, named as the scene's boss object.
+    /// Every way into a city run comes to the current boss's city, so a run started in this scene
+    /// is against its boss.
     /// </summary>
-    public static T Build<T>(string bossName) where T : ABossPlayground
+    public static T Build<T>(string bossName, Bosses against) where T : ABossPlayground
     {
+        C_Game_Controller.Instance.currentBoss = against;
         pools = new List<PoolManager.PoolPart>();
         Prefabs = new GameObject("Prefabs").transform;
         Prefabs.gameObject.SetActive(false);
@@ -344,7 +347,9 @@ public static class CityRun
         GameObject stars = MainMenuScene.Ui("Stars", panel.transform, 0, 100, 800, 250);
         for (int i = 0; i < 3; i++)
         {
-            MainMenuScene.Ui("Star" + (i + 1), stars.transform, -250 + 250 * i, 0, 200, 200).GetComponent<Image>().sprite = new Sprite { name = "Star" };
+            GameObject star = MainMenuScene.Ui("Star" + (i + 1), stars.transform, -250 + 250 * i, 0, 200, 200);
+            star.GetComponent<Image>().sprite = new Sprite { name = "Star" };
+            star.transform.localScale = Vector3.zero;
         }
         MainMenuScene.Ui("Next", panel.transform, 0, -180, 300, 150).AddComponent<Button>().onClick.AddListener(result.GoToNextSceneSity);
         panel.SetActive(false);

@@ -1,0 +1,203 @@
+using System.Globalization;
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using Xunit;
+
+public class CityTests
+{
+    public CityTests()
+    {
+        Host.Boot();
+        PlayerPrefs.SetInt("YinSi", 1);
+        Program.RegisterAll();
+    }
+
+    /// <summary>
+    /// Runs the scene until an active object with that script is there.
+    /// </summary>
+    static T Next<T>() where T : Component
+    {
+        T found = null;
+        for (int i = 0; i < 200 && found == null; i++)
+        {
+            Host.RunSeconds(0.1f);
+            found = Object.FindObjectOfType<T>();
+        }
+        return found;
+    }
+
+    /// <summary>
+    /// The middle of an object's 2D collider, as a place for the host's finger.
+    /// </summary>
+    static string At(Component c)
+    {
+        Vector2 offset = c.GetComponent<Collider2D>().offset;
+        Vector3 scale = c.transform.lossyScale;
+        Vector3 p = c.transform.position + new Vector3(offset.x * scale.x, offset.y * scale.y, 0);
+        return p.x.ToString(CultureInfo.InvariantCulture) + "," + p.y.ToString(CultureInfo.InvariantCulture);
+    }
+
+    /// <summary>
+    /// The timer ends the level: the result panel shows three stars, and its button saves and
+    /// switches to the boss's refill game.
+    /// </summary>
+    static void EndsInResultAndGoesTo(string refill)
+    {
+        Host.RunSeconds(48);
+        Transform stars = GameObject.Find("Canvas/ResultPanel/Stars").transform;
+        Assert.All(stars.Cast<Transform>(), star => Assert.Equal(Vector3.one, star.localScale));
+        Assert.Contains(Trace.Sounds(), s => s.sound == "win (FX)");
+        int loads = Host.Trace.Count;
+        Host.Tap("Next");
+        Host.RunSeconds(2);
+        Assert.Contains(Host.Trace.Skip(loads), line => line.EndsWith("scene " + refill));
+        Assert.Equal(1, C_Game_Controller.Instance.CountPlaygroundScenes);
+    }
+
+    [Fact]
+    public void MeteorShotDownScoresThenTheRunEndsInTheSliceIceRefill()
+    {
+        Host.LoadScene("PlayGround_Meteor");
+        Metor meteor = Next<Metor>();
+        Host.Tap(At(meteor));
+        Host.Hit("Fire", meteor.name);
+        Assert.Equal(1, UIController.Instance.Score);
+        Assert.Contains(Trace.Sounds(), s => s.sound == "mt_fight (FX)");
+        EndsInResultAndGoesTo("GameRefillSliceIce");
+    }
+
+    [Fact]
+    public void ManholeHitUpCloseScoresThenTheRunEndsInThePipesRefill()
+    {
+        Host.LoadScene("PlayGround_Water");
+        LukScript luk = Next<LukScript>();
+        Host.Hit(Object.FindObjectOfType<PersonageHero>().name, luk.name);
+        Host.Tap(At(luk));
+        Assert.Equal(1, UIController.Instance.Score);
+        Assert.Contains(Trace.Sounds(), s => s.sound == "wt_hatch_close (FX)");
+        EndsInResultAndGoesTo("GameRefillPipes");
+    }
+
+    [Fact]
+    public void EncasedPersonFreedScoresThenTheRunEndsInTheMirrorsRefill()
+    {
+        Host.LoadScene("PlayGround_Stone");
+        Pers_stone_controller pers = Next<Pers_stone_controller>();
+        Host.Hit("Stone_playground", pers.name);
+        Host.Tap(At(pers));
+        Assert.Equal(1, UIController.Instance.Score);
+        Assert.Contains(Trace.Sounds(), s => s.sound == "Led 5 (FX)");
+        EndsInResultAndGoesTo("GameRefillMirrors");
+    }
+
+    [Fact]
+    public void BurningWindowPutOutScoresThenTheRunEndsInThePipesRefill()
+    {
+        Host.LoadScene("PlayGround_Fire");
+        // The boss aims at the window in the middle of the view and its stream reaches it.
+        Host.RunSeconds(0.7f);
+        Host.Hit("Sosulka_stream3D", "Window2");
+        Assert.True(GameObject.Find("Window2").GetComponent<Window_fire_controller>().fire.isPlaying);
+        Host.Tap("Window2");
+        Assert.Equal(1, UIController.Instance.Score);
+        Assert.False(GameObject.Find("Window2").GetComponent<Window_fire_controller>().fire.isPlaying);
+        EndsInResultAndGoesTo("GameRefillPipes");
+    }
+
+    [Fact]
+    public void FrozenPersonFreedScoresThenTheRunEndsInTheWiresRefill()
+    {
+        Host.LoadScene("PlayGround_Ice");
+        Pers_ice_controller pers = Next<Pers_ice_controller>();
+        Host.Hit("Sosulka_stream", pers.name);
+        Host.Tap(At(pers));
+        Assert.Equal(1, UIController.Instance.Score);
+        EndsInResultAndGoesTo("GameRefillWires");
+    }
+
+    [Fact]
+    public void AFreedPersonScoresOnceAndOnlyWhenFrozen()
+    {
+        Host.LoadScene("PlayGround_Ice");
+        Pers_ice_controller pers = Next<Pers_ice_controller>();
+        Host.Tap(At(pers));
+        Assert.Equal(0, UIController.Instance.Score);
+        Host.Hit("Sosulka_stream", pers.name);
+        string at = At(pers);
+        Host.Tap(at);
+        Host.Tap(at);
+        Assert.Equal(1, UIController.Instance.Score);
+        Assert.Single(Trace.Sounds(), s => s.sound == "Led 5 (FX)");
+    }
+
+    [Fact]
+    public void AJumpLiftsTheHeroOverTrashAndTrashWithoutAJumpFellsHim()
+    {
+        Host.LoadScene("PlayGround_Ice");
+        Host.RunSeconds(3.5f);
+        PersonageHero hero = Object.FindObjectOfType<PersonageHero>();
+        float ground = hero.transform.position.y;
+        Host.Tap("JumpButton");
+        Assert.Equal(PersonageHero.state.Jumping, hero.State);
+        // The trash is 2 units tall; the hero runs faster over it.
+        Assert.True(hero.transform.position.y - ground > 2);
+        Assert.Equal(11f, ParalaxBackground.Instance.Movespeed);
+        Host.RunSeconds(1);
+
+        Host.Hit(hero.name, "Trash1");
+        Assert.Equal(PersonageHero.state.Falling, hero.State);
+        Assert.Equal(ground, hero.transform.position.y);
+        Assert.Equal(0f, ParalaxBackground.Instance.Movespeed);
+        Assert.Contains(Trace.Sounds(), s => s.sound == "padaet 1 (FX)");
+    }
+
+    [Theory]
+    [InlineData(1f, 1, false)]
+    [InlineData(2f, 2, true)]
+    [InlineData(3f, 3, true)]
+    [InlineData(7f, 3, true)]
+    public void StarsAreCountedByScore(float score, int stars, bool win)
+    {
+        Host.LoadScene("PlayGround_Ice");
+        UIController.Instance.ShowFinalScore(score);
+        Host.RunSeconds(3);
+        Transform shown = GameObject.Find("Canvas/ResultPanel/Stars").transform;
+        Assert.Equal(stars, shown.Cast<Transform>().Count(star => star.localScale == Vector3.one));
+        Assert.Equal(stars, Trace.Sounds().Count(s => s.sound == "coins_passing_level (FX)"));
+        Assert.Equal(win, Trace.Sounds().Any(s => s.sound == "win (FX)"));
+        Assert.Contains(Host.Trace, line => line.EndsWith("vibrate 50 ms"));
+    }
+
+    [Theory]
+    [InlineData(10f, 1)]
+    [InlineData(5f, 2)]
+    [InlineData(1f, 3)]
+    public void InTimeModeFewerSecondsGiveMoreStars(float seconds, int stars)
+    {
+        Host.LoadScene("PlayGround_Ice");
+        ResultPanelController panel = UIController.Instance.resultPanel;
+        CityRun.Set(panel, "byTime", true);
+        CityRun.Set(panel, "maxScoreByTime", 10f);
+        panel.CallResultPanel(seconds);
+        Host.RunSeconds(3);
+        Assert.Equal(stars, Trace.Sounds().Count(s => s.sound == "coins_passing_level (FX)"));
+    }
+
+    [Theory]
+    [InlineData(Bosses.LavaMonster, "GoToNextSceneRefil", "FightSuper_Meteor")]
+    [InlineData(Bosses.StoneMonster, "GoToNextSceneSuperFight", "Fight_Stone")]
+    [InlineData(Bosses.IceMonster, "GoToNextSceneRefil", "FightSuper_Ice")]
+    [InlineData(Bosses.WaterMonster, "GoToBoss", "RoadMylt")]
+    [InlineData(Bosses.FireMonster, "GoToDressOff", "DressOff")]
+    public void OtherRoutesSaveAndSwitchByTheBoss(Bosses boss, string button, string scene)
+    {
+        Host.LoadScene("PlayGround_Ice");
+        C_Game_Controller.Instance.currentBoss = boss;
+        int loads = Host.Trace.Count;
+        typeof(ResultPanelController).GetMethod(button).Invoke(UIController.Instance.resultPanel, null);
+        Host.RunSeconds(2);
+        Assert.Equal((int)boss, PlayerPrefs.GetInt("currentBoss"));
+        Assert.Contains(Host.Trace.Skip(loads), line => line.EndsWith("scene " + scene));
+    }
+}
