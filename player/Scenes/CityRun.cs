@@ -3,13 +3,13 @@
 // controllers spawn, and the ground), the game data (GD with the five heroes' prefabs), the level
 // (PlaygroundController and its 45-second timer), the UI (score, timer, jump button, the result
 // panel with its stars and its button to the boss's refill game), the star counter "posMoveStars",
-// the pools (PoolSetup) and the boss. Prefabs are template objects under the inactive "Prefabs";
+// the pools (PoolSetup) and the boss, walking behind the hero (a run started in the scene is
+// against its boss). Prefabs are template objects under the inactive "Prefabs";
 // pooled copies carry their prefab's name (Trash1, Kran, Pers1_d3 ...), instantiated ones
 // "(Clone)". The hero's shot is its child "Fire": a tap on an obstacle sends it there, and the
 // physics would report its contact with what it reaches (the player's `hit Fire <object>`).
 using System.Collections.Generic;
 using System.Reflection;
-using OBTAVEL;
 using Spine.Unity;
 using StandIn;
 using UnityEngine;

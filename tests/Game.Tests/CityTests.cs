@@ -68,6 +68,28 @@ public class CityTests
     }
 
     [Fact]
+    public void ABigMeteorThatLandsLeavesACraterThatIsHitUpClose()
+    {
+        Host.LoadScene("PlayGround_Meteor");
+        Metor big = null;
+        while (big == null)
+        {
+            Host.RunSeconds(0.5f);
+            big = CityRun.Road.Cast<Transform>().Select(t => t.GetComponent<Metor>()).FirstOrDefault(m => m != null && m.transform.localScale.x > 1 && m.transform.position.x > -8);
+        }
+        big.name = "BigMeteor";
+        Host.Hit("BigMeteor", "Ground");
+        Krater crater = Object.FindObjectOfType<Krater>();
+        Assert.Equal(new Vector2(big.transform.position.x, -7), (Vector2)crater.transform.position);
+        Assert.Contains(Trace.Sounds(), s => s.sound == "mt_boom_big (FX)");
+
+        Host.Hit(Object.FindObjectOfType<PersonageHero>().name, "Krater(Clone)");
+        Host.Tap(At(crater));
+        Assert.Equal(1, UIController.Instance.Score);
+        Assert.Contains(Trace.Sounds(), s => s.sound == "mt_kill (FX)");
+    }
+
+    [Fact]
     public void ManholeHitUpCloseScoresThenTheRunEndsInThePipesRefill()
     {
         Host.LoadScene("PlayGround_Water");
