@@ -119,6 +119,7 @@ public class CityTests
         Host.LoadScene("PlayGround_Fire");
         // The boss aims at the window in the middle of the view and its stream reaches it.
         Host.RunSeconds(0.7f);
+        Assert.Contains(Trace.Sounds(), s => s.sound == "FireShoot-remade (FX)");
         Host.Hit("Sosulka_stream3D", "Window2");
         Assert.True(GameObject.Find("Window2").GetComponent<Window_fire_controller>().fire.isPlaying);
         Host.Tap("Window2");
@@ -182,7 +183,12 @@ public class CityTests
     public void StarsAreCountedByScore(float score, int stars, bool win)
     {
         Host.LoadScene("PlayGround_Ice");
+        int hidden = 0;
+        System.Action hide = () => hidden++;
+        OBTAVEL.ADS.AdsInterop.OnHideBannerAd += hide;
         UIController.Instance.ShowFinalScore(score);
+        OBTAVEL.ADS.AdsInterop.OnHideBannerAd -= hide;
+        Assert.True(hidden > 0);
         Host.RunSeconds(3);
         Transform shown = GameObject.Find("Canvas/ResultPanel/Stars").transform;
         Assert.Equal(stars, shown.Cast<Transform>().Count(star => star.localScale == Vector3.one));
