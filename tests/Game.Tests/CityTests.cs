@@ -155,7 +155,7 @@ public class CityTests
     }
 
     [Fact]
-    public void AJumpLiftsTheHeroOverTrashAndTrashWithoutAJumpFellsHim()
+    public void AJumpLiftsTheHeroOverTrashAndHittingTrashFellsHim()
     {
         Host.LoadScene("PlayGround_Ice");
         Host.RunSeconds(3.5f);
