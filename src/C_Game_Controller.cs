@@ -74,6 +74,7 @@ public class C_Game_Controller : MonoBehaviour
     /// </summary>
     public bool hero_is_win, boss_is_win, allFightWin;
     public int countWin, allFightsPlayed;
+
     public int score;
     public int level;
 
@@ -168,6 +169,9 @@ public class C_Game_Controller : MonoBehaviour
         return new KeyValuePair<string, int>(key, value ? 1 : 0);
     }
 
+    /// <summary>
+    /// Counts an AllFight played to its end, won or lost.
+    /// </summary>
     public void AllFightLevelPlayed()
     {
         allFightsPlayed++;
