@@ -66,5 +66,22 @@ namespace OBTAVEL
         {
             return (T[])array.Clone();
         }
+
+        /// <summary>
+        /// The items in a random order (Fisher-Yates on UnityEngine.Random); with copy the order
+        /// is made on a copy and the array given stays as it was. Null items move like any other.
+        /// </summary>
+        public static T[] Shuffle<T>(T[] array, bool copy)
+        {
+            T[] result = copy ? CopyArray(array) : array;
+            for (int i = result.Length - 1; i > 0; i--)
+            {
+                int j = UnityEngine.Random.Range(0, i + 1);
+                T item = result[i];
+                result[i] = result[j];
+                result[j] = item;
+            }
+            return result;
+        }
     }
 }

@@ -8,7 +8,7 @@ namespace ValnoVik
 	{
 		public static MiniGameRefillRockSlice instance;
 
-		[SerializeField] SliceRockManager m_SliceManager;
+		[SerializeField] SliceManager m_SliceManager;
 
 		[SerializeField] string[] m_Sounds;
 

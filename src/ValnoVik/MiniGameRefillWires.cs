@@ -12,7 +12,7 @@ namespace ValnoVik
 		RectTransform m_PanelTransform;
 		Vector2 m_PanelPosition;
 		[SerializeField]
-		WireGrid m_PipesGrid;
+		PipeGrid m_PipesGrid;
 		[SerializeField]
 		GameObject[] m_Heroes;
 		bool m_IsMiniGameFinished;

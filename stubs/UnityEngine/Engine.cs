@@ -88,6 +88,7 @@ namespace StandIn
         internal static void Register(GameObject go)
         {
             if (asset_building > 0) return;
+            go.scene_name = scene;
             objects.Add(go);
             if (building > 0) built.Add(go);
         }
@@ -478,9 +479,9 @@ namespace StandIn
 
         // ---- scenes
 
-        internal static AsyncOperation RequestLoad(string scene, bool async)
+        internal static AsyncOperation RequestLoad(string scene, bool async, bool additive = false)
         {
-            AsyncOperation load = new AsyncOperation(scene, async ? Time.frameCount : -1);
+            AsyncOperation load = new AsyncOperation(scene, async ? Time.frameCount : -1) { additive = additive };
             loads.Add(load);
             return load;
         }
@@ -494,7 +495,7 @@ namespace StandIn
                 load.progress = 0.9f;
                 if (!load.allowSceneActivation) continue;
                 loads.Remove(load);
-                Load(load.scene);
+                Load(load.scene, load.additive);
                 load.progress = 1f;
                 load.isDone = true;
             }
@@ -502,15 +503,17 @@ namespace StandIn
 
         /// <summary>
         /// Destroys every object not kept by DontDestroyOnLoad, then builds the scene with the builder
-        /// the host registered for its name (none: an empty scene) and wakes the new objects.
+        /// the host registered for its name (none: an empty scene) and wakes the new objects. An
+        /// additive load keeps the objects and the active scene; the new objects are the scene's.
         /// </summary>
-        internal static void Load(string scene)
+        internal static void Load(string scene, bool additive = false)
         {
             foreach (GameObject go in objects.ToArray())
             {
-                if (!go.destroyed && go.transform.parent == null && !go.persistent) DestroyNow(go);
+                if (!additive && !go.destroyed && go.transform.parent == null && !go.persistent) DestroyNow(go);
             }
             Trace("scene", scene);
+            string active = Engine.scene;
             Engine.scene = scene;
             scenes.TryGetValue(scene, out Action build);
             building++;
@@ -521,6 +524,7 @@ namespace StandIn
             finally
             {
                 building--;
+                if (additive) Engine.scene = active;
             }
             WakeBuilt();
         }

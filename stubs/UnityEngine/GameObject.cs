@@ -10,6 +10,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool persistent;
+        internal string scene_name;
         bool active_self = true;
 
         public GameObject() : this("New Game Object")
@@ -168,6 +169,14 @@ namespace UnityEngine
                 if (found != null && found.gameObject.activeInHierarchy) return found.gameObject;
             }
             return null;
+        }
+    
+        /// <summary>
+        /// The scene that was being built, or was active, when the object was made.
+        /// </summary>
+        public UnityEngine.SceneManagement.Scene scene
+        {
+            get { return new UnityEngine.SceneManagement.Scene(scene_name); }
         }
     }
 }

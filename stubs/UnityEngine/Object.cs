@@ -105,5 +105,16 @@ namespace UnityEngine
                 root.rotation = rotation;
             });
         }
+
+        static int last_id;
+        readonly int instance_id = ++last_id;
+
+        /// <summary>
+        /// A number that no other object of the run has.
+        /// </summary>
+        public int GetInstanceID()
+        {
+            return instance_id;
+        }
     }
 }

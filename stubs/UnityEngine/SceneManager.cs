@@ -22,16 +22,44 @@ namespace UnityEngine
         public float progress { get; internal set; }
 
         public bool allowSceneActivation { get; set; } = true;
+
+        internal bool additive;
     }
 }
 
 namespace UnityEngine.SceneManagement
 {
+    public enum LoadSceneMode
+    {
+        Single,
+        Additive
+    }
+
     /// <summary>
     /// A loaded scene; only its name is kept.
     /// </summary>
     public struct Scene
     {
+        readonly string scene_name;
+
+        internal Scene(string name)
+        {
+            scene_name = name;
+        }
+
+        public string name
+        {
+            get { return scene_name; }
+        }
+
+        /// <summary>
+        /// The live objects of the scene that have no parent.
+        /// </summary>
+        public GameObject[] GetRootGameObjects()
+        {
+            string name = scene_name;
+            return Engine.objects.FindAll(go => !go.destroyed && go.transform.parent == null && go.scene_name == name).ToArray();
+        }
     }
 
     public class SceneManager
@@ -44,6 +72,16 @@ namespace UnityEngine.SceneManagement
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
             return Engine.RequestLoad(sceneName, true);
+        }
+
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
+        {
+            return Engine.RequestLoad(sceneName, true, mode == LoadSceneMode.Additive);
+        }
+
+        public static Scene GetSceneByName(string name)
+        {
+            return new Scene(name);
         }
     }
 }

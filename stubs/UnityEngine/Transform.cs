@@ -170,5 +170,47 @@ namespace UnityEngine
         {
             return children.ToArray().GetEnumerator();
         }
+
+        /// <summary>
+        /// The object's red axis in world space; set, the object turns about z to point it there.
+        /// </summary>
+        public Vector3 right
+        {
+            get { return rotation * Vector3.right; }
+            set { rotation = Quaternion.Euler(0, 0, Mathf.Atan2(value.y, value.x) * Mathf.Rad2Deg); }
+        }
+
+        /// <summary>
+        /// The object's green axis in world space.
+        /// </summary>
+        public Vector3 up
+        {
+            get { return rotation * Vector3.up; }
+        }
+
+        /// <summary>
+        /// Turns the object by the Euler angles about its own axes.
+        /// </summary>
+        public void Rotate(Vector3 eulers)
+        {
+            local_rotation = local_rotation * Quaternion.Euler(eulers);
+        }
+
+        /// <summary>
+        /// Moves the object to the front of its parent's children (drawn first, under the others).
+        /// </summary>
+        public void SetAsFirstSibling()
+        {
+            if (parent_transform == null) return;
+            parent_transform.children.Remove(this);
+            parent_transform.children.Insert(0, this);
+        }
+
+        public void SetAsLastSibling()
+        {
+            if (parent_transform == null) return;
+            parent_transform.children.Remove(this);
+            parent_transform.children.Add(this);
+        }
     }
 }
