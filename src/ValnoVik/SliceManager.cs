@@ -35,6 +35,8 @@ namespace ValnoVik {
 
         [SerializeField] private string[] m_AllowedSkins;
 
+        [SerializeField] private ResultPanelController resultPanel;
+
         public void Init() {
             for ( int i = 0; i < m_SliceObjects.Length; i++ ) {
                 m_SliceObjects[i].Init();
@@ -82,6 +84,7 @@ namespace ValnoVik {
             DOVirtual.DelayedCall(2f, () =>
             {
                 AudioControllerBase.Release(true);
+                resultPanel.ShowPanel(3);
             });
         }
 

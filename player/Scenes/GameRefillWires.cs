@@ -1,0 +1,19 @@
+// The GameRefillWires scene (the Ice boss): the pipes game's grid and panel of shapes, here the
+// wires to lay (MiniGameRefillWires on the same PipeGrid), the hero, and the result panel.
+using UnityEngine;
+using ValnoVik;
+
+public static class GameRefillWiresScene
+{
+    public static void Build()
+    {
+        RefillParts.MainCamera();
+        GameObject canvas = RefillParts.Canvas("Canvas");
+        ResultPanelController result = RefillParts.ResultPanel();
+        PipeGrid grid = GameRefillPipesScene.Grid(canvas.transform, result);
+
+        MiniGameRefillWires game = new GameObject("MiniGame").AddComponent<MiniGameRefillWires>();
+        RefillParts.Set(game, "m_PipesGrid", grid);
+        RefillParts.Set(game, "m_Heroes", GameRefillPipesScene.Heroes("Heroes", false));
+    }
+}
