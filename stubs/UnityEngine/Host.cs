@@ -283,6 +283,7 @@ namespace StandIn
                 }
                 if (c is SpriteRenderer sprite && sprite.enabled && sprite.sprite != null) text.Append(" sprite ").Append(sprite.sprite.name);
                 if (c is Slider slider) text.Append(" value ").Append(slider.value.ToString("0.00", CultureInfo.InvariantCulture));
+                if (c is UnityEngine.UI.Extensions.UILineRenderer line && line.enabled) text.Append(" line").Append(string.Concat(Array.ConvertAll(line.Points, q => string.Format(CultureInfo.InvariantCulture, " ({0:0.0}, {1:0.0})", q.x, q.y))));
             }
             Vector3 p = go.transform.position, scale = go.transform.localScale;
             text.Append(string.Format(CultureInfo.InvariantCulture, " at ({0:0.0}, {1:0.0})", p.x, p.y));
