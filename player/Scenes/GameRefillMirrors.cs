@@ -50,6 +50,6 @@ public static class GameRefillMirrorsScene
         }
         RefillParts.Set(grid, "m_MirrorDatabase", mirrors);
 
-        RefillParts.Set(new GameObject("MiniGame").AddComponent<MiniGameRefillMirrors>(), "m_MirrorsGrid", grid);
+        RefillParts.Set(new GameObject("MiniGame") { tag = "MiniGame" }.AddComponent<MiniGameRefillMirrors>(), "m_MirrorsGrid", grid);
     }
 }

@@ -55,7 +55,7 @@ public static class GameRefillSliceIceScene
         }
         RefillParts.Set(manager, "m_SliceObjects", blocks);
 
-        GameObject game = new GameObject("MiniGame");
+        GameObject game = new GameObject("MiniGame") { tag = "MiniGame" };
         if (rocks) RefillParts.Set(game.AddComponent<MiniGameRefillRockSlice>(), "m_SliceManager", manager);
         else RefillParts.Set(game.AddComponent<MiniGameRefillSlice>(), "m_SliceManager", manager);
     }

@@ -12,7 +12,7 @@ public static class GameRefillWiresScene
         ResultPanelController result = RefillParts.ResultPanel();
         PipeGrid grid = GameRefillPipesScene.Grid(canvas.transform, result);
 
-        MiniGameRefillWires game = new GameObject("MiniGame").AddComponent<MiniGameRefillWires>();
+        MiniGameRefillWires game = new GameObject("MiniGame") { tag = "MiniGame" }.AddComponent<MiniGameRefillWires>();
         RefillParts.Set(game, "m_PipesGrid", grid);
         RefillParts.Set(game, "m_Heroes", GameRefillPipesScene.Heroes("Heroes", false));
     }

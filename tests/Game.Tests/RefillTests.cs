@@ -196,4 +196,25 @@ public class RefillTests
         Host.Drag("Ice1", "0,-5");
         Assert.Equal(1, Slices());
     }
+
+    [Fact]
+    public void TheManagerOpensItsMiniGameOverTheMainSceneAndTheMiniGameClosesIt()
+    {
+        Host.LoadScene("Main");
+        GameObject city = new GameObject("City");
+        MiniGameManager manager = new GameObject("Manager").AddComponent<MiniGameManager>();
+        RefillParts.Set(manager, "m_SceneObjects", new[] { city });
+        manager.Init(OBTAVEL.Scenes.GameRefillMirrors);
+        Host.RunFrames(3);
+        Assert.Null(GameObject.Find("Canvas/Grid/Mirrors"));
+
+        manager.OpenScene();
+        Assert.NotNull(GameObject.Find("Canvas/Grid/Mirrors"));
+        Assert.False(city.activeSelf);
+        MiniGameRefillMirrors.instance.CloseMiniGame();
+        Assert.False(manager.isOpened);
+        Assert.Null(GameObject.Find("Canvas/Grid/Mirrors"));
+        Assert.True(city.activeSelf);
+        Assert.True(manager.gameObject.activeSelf);
+    }
 }
