@@ -10,6 +10,7 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool persistent;
+        internal string scene_name;
         bool active_self = true;
 
         public GameObject() : this("New Game Object")
@@ -176,6 +177,14 @@ namespace UnityEngine
         public static GameObject[] FindGameObjectsWithTag(string tag)
         {
             return Engine.objects.FindAll(go => go.activeInHierarchy && go.CompareTag(tag)).ToArray();
+        }
+
+        /// <summary>
+        /// The scene that was being built, or was active, when the object was made.
+        /// </summary>
+        public UnityEngine.SceneManagement.Scene scene
+        {
+            get { return new UnityEngine.SceneManagement.Scene(scene_name); }
         }
     }
 }
