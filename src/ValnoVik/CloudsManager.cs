@@ -1,3 +1,4 @@
+using OBTAVEL;
 using UnityEngine;
 
 namespace ValnoVik

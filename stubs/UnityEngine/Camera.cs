@@ -53,6 +53,18 @@ namespace UnityEngine
                 position.z);
             return transform.position + transform.rotation * offset;
         }
+
+        public Matrix4x4 projectionMatrix { get; set; }
+
+        /// <summary>
+        /// The camera that renders now: set only while the engine calls OnRenderImage.
+        /// </summary>
+        public static Camera current { get; internal set; }
+
+        /// <summary>
+        /// What the camera's image effects last drew to the screen.
+        /// </summary>
+        internal RenderTexture image;
     }
 
     public class Screen

@@ -45,6 +45,22 @@ namespace UnityEngine
                 return new Bounds(transform.position, new Vector3(Mathf.Abs(scale.x), Mathf.Abs(scale.y), 0));
             }
         }
+
+        public Material sharedMaterial { get; set; }
+
+        /// <summary>
+        /// The renderer's material; shared, not copied, on the stand-in.
+        /// </summary>
+        public Material material
+        {
+            get { return sharedMaterial; }
+            set { sharedMaterial = value; }
+        }
+
+        public Material[] materials
+        {
+            get { return new[] { sharedMaterial }; }
+        }
     }
 
     public class MeshRenderer : Renderer
@@ -58,6 +74,21 @@ namespace UnityEngine
         public void SetPosition(int index, Vector3 position)
         {
             positions[index] = position;
+        }
+
+        public void SetPositions(Vector3[] positions)
+        {
+            positions.CopyTo(this.positions, 0);
+        }
+
+        public float startWidth { get; set; }
+
+        public float endWidth { get; set; }
+
+        public void SetWidth(float start, float end)
+        {
+            startWidth = start;
+            endWidth = end;
         }
     }
 

@@ -302,6 +302,7 @@ namespace StandIn
             Animate();
             Updated?.Invoke();
             Broadcast("LateUpdate");
+            RenderImage();
             RunCoroutines(true);
             Object[] doomed = destroy_queue.ToArray();
             destroy_queue.Clear();
@@ -319,6 +320,35 @@ namespace StandIn
                     if (c is Animator animator && !animator.destroyed) animator.Tick(Time.deltaTime);
                 }
             }
+        }
+
+        /// <summary>
+        /// The main camera's frame goes through its scripts' OnRenderImage(source, destination) in
+        /// their order, each drawing what the one before drew; the camera keeps the last.
+        /// </summary>
+        static void RenderImage()
+        {
+            Camera camera = Camera.main;
+            if (camera == null) return;
+            RenderTexture image = new RenderTexture { name = "frame" };
+            Camera.current = camera;
+            foreach (MonoBehaviour mb in Behaviours(camera.gameObject))
+            {
+                MethodInfo m = mb.isActiveAndEnabled ? mb.GetType().GetMethod("OnRenderImage", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic) : null;
+                if (m == null) continue;
+                RenderTexture destination = new RenderTexture { name = mb.GetType().Name };
+                try
+                {
+                    m.Invoke(mb, new object[] { image, destination });
+                    image = destination;
+                }
+                catch (TargetInvocationException e)
+                {
+                    Debug.LogException(e.InnerException);
+                }
+            }
+            Camera.current = null;
+            camera.image = image;
         }
 
         // ---- coroutines and Invoke

@@ -177,5 +177,10 @@ namespace UnityEngine
         {
             return Engine.objects.FindAll(go => go.activeInHierarchy && go.CompareTag(tag)).ToArray();
         }
+
+        public GameObject(string name, params Type[] components) : this(name)
+        {
+            foreach (Type type in components) AddComponent(type);
+        }
     }
 }

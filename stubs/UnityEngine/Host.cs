@@ -283,6 +283,8 @@ namespace StandIn
                 }
                 if (c is SpriteRenderer sprite && sprite.enabled && sprite.sprite != null) text.Append(" sprite ").Append(sprite.sprite.name);
                 if (c is Slider slider) text.Append(" value ").Append(slider.value.ToString("0.00", CultureInfo.InvariantCulture));
+                if (c is Renderer renderer && renderer.sharedMaterial != null) text.Append(" material ").Append(renderer.sharedMaterial.ToString());
+                if (c is Camera camera && camera.image?.material != null) text.Append(" image ").Append(camera.image.ToString());
             }
             Vector3 p = go.transform.position, scale = go.transform.localScale;
             text.Append(string.Format(CultureInfo.InvariantCulture, " at ({0:0.0}, {1:0.0})", p.x, p.y));

@@ -74,5 +74,13 @@ namespace UnityEngine
             Overwrite(json, value);
             return value;
         }
+
+        /// <summary>
+        /// The public fields as JSON.
+        /// </summary>
+        public static string ToJson(object obj, bool prettyPrint)
+        {
+            return JsonSerializer.Serialize(obj, obj.GetType(), new JsonSerializerOptions { IncludeFields = true, WriteIndented = prettyPrint });
+        }
     }
 }

@@ -121,5 +121,24 @@ namespace UnityEngine
             };
             Engine.Updated += check;
         }
+
+        public HideFlags hideFlags { get; set; }
+
+        /// <summary>
+        /// The components of that type on active objects.
+        /// </summary>
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            System.Collections.Generic.List<T> found = new System.Collections.Generic.List<T>();
+            foreach (GameObject go in Engine.objects)
+            {
+                if (!go.activeInHierarchy) continue;
+                foreach (Component c in go.components)
+                {
+                    if (c is T t) found.Add(t);
+                }
+            }
+            return found.ToArray();
+        }
     }
 }

@@ -24,5 +24,13 @@ namespace UnityEngine
             }
             return (T)asset;
         }
+
+        /// <summary>
+        /// An asset of no named type: here a prefab, the only kind the game loads so.
+        /// </summary>
+        public static Object Load(string path)
+        {
+            return Load<GameObject>(path);
+        }
     }
 }

@@ -79,7 +79,12 @@ namespace UnityEngine
         /// </summary>
         public void LookAt(Transform target)
         {
-            Vector3 forward = target.position - position;
+            LookAt(target.position);
+        }
+
+        public void LookAt(Vector3 worldPosition)
+        {
+            Vector3 forward = worldPosition - position;
             if (forward.sqrMagnitude == 0) return;
             forward.Normalize();
             float yaw = Mathf.Atan2(forward.x, forward.z) * Mathf.Rad2Deg;
@@ -179,6 +184,19 @@ namespace UnityEngine
         {
             get { return rotation * Vector3.right; }
             set { rotation = Quaternion.Euler(0, 0, Mathf.Atan2(value.y, value.x) * Mathf.Rad2Deg); }
+        }
+
+        /// <summary>
+        /// Turns by Euler angles about the object's own axes.
+        /// </summary>
+        public void Rotate(float xAngle, float yAngle, float zAngle)
+        {
+            localRotation = localRotation * Quaternion.Euler(xAngle, yAngle, zAngle);
+        }
+
+        public void Translate(float x, float y, float z)
+        {
+            Translate(new Vector3(x, y, z));
         }
     }
 }
