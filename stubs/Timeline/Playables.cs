@@ -39,9 +39,9 @@ namespace UnityEngine.Playables
 
         public double time { get; set; }
 
-        void OnEnable()
+        void Awake()
         {
-            if (playOnAwake && !running) Play();
+            if (playOnAwake) Play();
         }
 
         /// <summary>
