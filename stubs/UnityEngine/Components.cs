@@ -81,14 +81,12 @@ namespace UnityEngine
             positions.CopyTo(this.positions, 0);
         }
 
-        public float startWidth { get; set; }
-
-        public float endWidth { get; set; }
+        internal float start_width, end_width;
 
         public void SetWidth(float start, float end)
         {
-            startWidth = start;
-            endWidth = end;
+            start_width = start;
+            end_width = end;
         }
     }
 

@@ -1,5 +1,5 @@
-// Stand-in for Unity's rendering objects: Texture, RenderTexture, Shader, Material, Graphics and
-// SystemInfo. Nothing is drawn: a material keeps the values set on it, and Graphics.Blit keeps in
+// Stand-in for Unity's rendering objects: Texture, RenderTexture, Shader, Material, Graphics,
+// SystemInfo and the HideFlags of such objects. Nothing is drawn: a material keeps the values set on it, and Graphics.Blit keeps in
 // the destination what was drawn into it (the source and the material), so the host can show it.
 using System.Collections.Generic;
 using System.Globalization;
