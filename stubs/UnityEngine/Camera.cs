@@ -62,6 +62,18 @@ namespace UnityEngine
             Vector3 origin = ScreenToWorldPoint(new Vector3(position.x * Screen.width, position.y * Screen.height, position.z));
             return new Ray(origin, transform.rotation * Vector3.forward);
         }
+
+        public Matrix4x4 projectionMatrix { get; set; }
+
+        /// <summary>
+        /// The camera that renders now: set only while the engine calls OnRenderImage.
+        /// </summary>
+        public static Camera current { get; internal set; }
+
+        /// <summary>
+        /// What the camera's image effects last drew to the screen.
+        /// </summary>
+        internal RenderTexture image;
     }
 
     public class Screen

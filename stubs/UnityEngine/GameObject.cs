@@ -186,5 +186,10 @@ namespace UnityEngine
         {
             get { return new UnityEngine.SceneManagement.Scene(scene_name); }
         }
+
+        public GameObject(string name, params Type[] components) : this(name)
+        {
+            foreach (Type type in components) AddComponent(type);
+        }
     }
 }
