@@ -56,7 +56,7 @@ public class HouseController_Meteor : MonoBehaviour
             renderer.sortingOrder = spriteRenderer.sortingOrder + 1;
         }
 
-        Audio.Play("ydar").SetGroup(StreamGroup.FX).Start();
+        AudioController.Play("ydar").SetGroup(StreamGroup.FX).Start();
 
 
         collider.enabled = false;

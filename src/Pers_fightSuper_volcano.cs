@@ -66,7 +66,7 @@ public class Pers_fightSuper_volcano : MonoBehaviour
     public void PlayVoice()
     {
         int randomIndex = Random.Range(0, voices.Length);
-        HandlerAudio handle = Audio.Play(voices[randomIndex]).SetGroup(StreamGroup.FX);
+        HandlerAudio handle = AudioController.Play(voices[randomIndex]).SetGroup(StreamGroup.FX);
         handle.Start();
     }
 }

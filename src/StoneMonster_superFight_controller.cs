@@ -47,7 +47,7 @@ public class StoneMonster_superFight_controller : MonoBehaviour
         float repeatRate = 15f;
         while (true)
         {
-            Audio.AudioControllerBase.Play("big monster3").SetVolume(1).SetGroup(StreamGroup.FX).Start();
+            OBTAVEL.Audio.AudioControllerBase.Play("big monster3").SetVolume(1).SetGroup(StreamGroup.FX).Start();
             yield return new WaitForSeconds(repeatRate);
         }
 

@@ -53,6 +53,15 @@ namespace UnityEngine
                 position.z);
             return transform.position + transform.rotation * offset;
         }
+
+        /// <summary>
+        /// The ray of an orthographic camera through a screen point: from the near plane, along
+        /// the camera's forward axis.
+        /// </summary>
+        public Ray ScreenPointToRay(Vector3 position)
+        {
+            return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0)), transform.rotation * new Vector3(0, 0, 1));
+        }
     }
 
     public class Screen

@@ -24,6 +24,10 @@ namespace UnityEngine
         {
             isPlaying = false;
         }
+
+        public float startLifetime { get; set; } = 5f;
+
+        public float emissionRate { get; set; } = 10f;
     }
 
     public class Renderer : Component
