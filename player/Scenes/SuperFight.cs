@@ -89,7 +89,7 @@ public static class SuperFight
         {
             GameObject go = Body(name, tag, null, 0, 0, size, trigger);
             go.AddComponent<PoolObject>();
-            wire(go.AddComponent<T>());
+            wire(go.GetComponent<T>() ?? go.AddComponent<T>());
             return go;
         });
     }
