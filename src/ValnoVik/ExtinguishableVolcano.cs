@@ -81,6 +81,7 @@ namespace ValnoVik
             {
                 m_SpriteRenderer.color = new Color(1, 1, 1, m_SpriteRenderer.color.a);
                 m_IsLighted = false;
+                m_TouchTime = Time.time;
             }
         }
 
