@@ -50,14 +50,14 @@ public class C_Meteor_superFight : MonoBehaviour
         ExtinguishBullet();
     }
 
-    public void CrashBullet()
+    void CrashBullet()
     {
         Splash();
         // The meteor goes back to the pool after Splash has read its transform.
         gameObject.GetComponent<PoolObject>().ReturnToPool();
     }
 
-    public void PlayStar()
+    void PlayStar()
     {
         AudioControllerBase.Play("Star").SetGroup(StreamGroup.FX).Start();
 
@@ -69,7 +69,7 @@ public class C_Meteor_superFight : MonoBehaviour
         star.transform.DOMove(posMoveStar.position, 2f);
     }
 
-    public void ExtinguishBullet()
+    void ExtinguishBullet()
     {
         fire.Stop();
         PoolManager.GetObject("SmokeColumnWhite", gameObject.transform.position);
@@ -78,7 +78,7 @@ public class C_Meteor_superFight : MonoBehaviour
         gameObject.SetActive(false);
     }
 
-    private void Splash()
+    void Splash()
     {
         AudioController.PlaySound("mt_boom_small");
 
