@@ -50,9 +50,6 @@ public static class FightSuper_FireScene
         GameObject hose = new GameObject("Hose");
         hose.transform.position = new Vector3(0, -4, 0);
         FireHose_fire spray = hose.AddComponent<FireHose_fire>();
-        GameObject stream = new GameObject("WaterStream");
-        stream.transform.SetParent(hose.transform, false);
-        Travel.Set(spray, "waterStreamObject", stream);
         Travel.Set(spray, "collideWithObject", SuperFight.Body("Water", "Water", hose.transform, 0, 1, 1, true));
         Travel.Set(spray, "WaterParticle", SuperFight.Particles("WaterParticle", hose.transform));
     }
