@@ -74,6 +74,15 @@ namespace UnityEngine
         /// What the camera's image effects last drew to the screen.
         /// </summary>
         internal RenderTexture image;
+
+        /// <summary>
+        /// The ray of an orthographic camera through a screen point: from the near plane, along
+        /// the camera's forward axis.
+        /// </summary>
+        public Ray ScreenPointToRay(Vector3 position)
+        {
+            return new Ray(ScreenToWorldPoint(new Vector3(position.x, position.y, 0)), transform.rotation * new Vector3(0, 0, 1));
+        }
     }
 
     public class Screen
