@@ -43,7 +43,7 @@ public class StoneMonster_fight_controller : ABossFight
                 StopBackInIdle();
 
                 animator.state.SetAnimation(0, "ataka3", true);
-                Audio.AudioControllerBase.Play("FireShoot-remade").SetGroup(StreamGroup.FX).Loop(true).Start();
+                OBTAVEL.Audio.AudioControllerBase.Play("FireShoot-remade").SetGroup(StreamGroup.FX).Loop(true).Start();
                 water = PoolManager.GetObject("FireStream", startPosStream.position);
                 startRotat = water.transform.localRotation;
                 Fight_Controller.isStreamActive = true;
@@ -54,7 +54,7 @@ public class StoneMonster_fight_controller : ABossFight
             // Counted from the coroutine start, so the stream itself runs about 5 s.
             yield return new WaitForSeconds(6.0f);
 
-            Audio.AudioControllerBase.StopSound("FireShoot-remade");
+            OBTAVEL.Audio.AudioControllerBase.StopSound("FireShoot-remade");
 
             DelayedStopStream();
         }
@@ -66,7 +66,7 @@ public class StoneMonster_fight_controller : ABossFight
         float repeatRate = 15f;  
         while (true)
         {
-            Audio.AudioControllerBase.Play("big monster3").SetVolume(1).SetGroup(StreamGroup.FX).Start();
+            OBTAVEL.Audio.AudioControllerBase.Play("big monster3").SetVolume(1).SetGroup(StreamGroup.FX).Start();
             yield return new WaitForSeconds(repeatRate);
         }
 
@@ -100,7 +100,7 @@ public class StoneMonster_fight_controller : ABossFight
     void DelayedStopStream()
     {
         animator.state.SetAnimation(0, "idle", true);
-        Audio.AudioControllerBase.StopSound("FireShoot-remade");
+        OBTAVEL.Audio.AudioControllerBase.StopSound("FireShoot-remade");
         Fight_Controller.isStreamActive = false;
         PostEventStreamStop();
         GameObject parentStream = GameObject.FindGameObjectWithTag("MainPool");
@@ -209,7 +209,7 @@ public class StoneMonster_fight_controller : ABossFight
 
     public void FinishSceneFail()
     {
-        AnalyticsManager.LogEvent("Fight_Stoner", "Finish: FAIL");
+        AnalyticsManager.LogEvent("Fight_Stone", "Finish: FAIL");
 
         Debug.Log("Event sended LOOSER");
     }

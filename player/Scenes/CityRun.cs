@@ -338,12 +338,22 @@ public static class CityRun
         ui.BtnJump.transform.localScale = Vector3.zero;
         ui.BtnJump.AddComponent<Button>().onClick.AddListener(ui.BtnJump.AddComponent<JumpButtonController>().Press);
 
-        ResultPanelController result = canvas.AddComponent<ResultPanelController>();
+        ResultPanel(ui, result => result.GoToNextSceneSity, timer, score, ui.BtnJump);
+        return ui;
+    }
+
+    /// <summary>
+    /// The result panel on the UI's canvas (1920 by 1080 pixels): the fade, the panel with its
+    /// three stars and its button to the next scene, off until the level ends, and the fireworks.
+    /// </summary>
+    public static ResultPanelController ResultPanel(UIController ui, System.Func<ResultPanelController, UnityEngine.Events.UnityAction> next, params GameObject[] uiToHide)
+    {
+        ResultPanelController result = ui.gameObject.AddComponent<ResultPanelController>();
         ui.resultPanel = result;
-        GameObject fade = MainMenuScene.Ui("Fade", canvas.transform, 0, 0, 1920, 1080);
+        GameObject fade = MainMenuScene.Ui("Fade", ui.transform, 0, 0, 1920, 1080);
         fade.GetComponent<Image>().color = new Color(0, 0, 0, 0.5f);
         fade.SetActive(false);
-        GameObject panel = MainMenuScene.Ui("ResultPanel", canvas.transform, 0, 569, 900, 600);
+        GameObject panel = MainMenuScene.Ui("ResultPanel", ui.transform, 0, 569, 900, 600);
         GameObject stars = MainMenuScene.Ui("Stars", panel.transform, 0, 100, 800, 250);
         for (int i = 0; i < 3; i++)
         {
@@ -351,16 +361,16 @@ public static class CityRun
             star.GetComponent<Image>().sprite = new Sprite { name = "Star" };
             star.transform.localScale = Vector3.zero;
         }
-        MainMenuScene.Ui("Next", panel.transform, 0, -180, 300, 150).AddComponent<Button>().onClick.AddListener(result.GoToNextSceneSity);
+        MainMenuScene.Ui("Next", panel.transform, 0, -180, 300, 150).AddComponent<Button>().onClick.AddListener(next(result));
         panel.SetActive(false);
         Set(result, "resultPanel", panel);
         Set(result, "fadeObj", fade);
         Set(result, "starsContainer", stars.transform);
-        Set(result, "uiToHide", new[] { timer, score, ui.BtnJump });
+        Set(result, "uiToHide", uiToHide);
         result.fireworks = new ParticleSystem[3];
         result.fireworks2 = new ParticleSystem[2];
         for (int i = 0; i < 3; i++) result.fireworks[i] = new GameObject("Fireworks" + (i + 1)).AddComponent<ParticleSystem>();
         for (int i = 0; i < 2; i++) result.fireworks2[i] = new GameObject("BigFireworks" + (i + 1)).AddComponent<ParticleSystem>();
-        return ui;
+        return result;
     }
 }

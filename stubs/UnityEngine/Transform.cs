@@ -41,7 +41,12 @@ namespace UnityEngine
         public Quaternion rotation
         {
             get { return parent_transform == null ? local_rotation : parent_transform.rotation * local_rotation; }
-            set { local_rotation = parent_transform == null ? value : Quaternion.Inverse(parent_transform.rotation) * value; }
+            set
+            {
+                // Unity normalizes what it is given; a zero quaternion comes out as no rotation.
+                if (value.x == 0 && value.y == 0 && value.z == 0 && value.w == 0) value = Quaternion.identity;
+                local_rotation = parent_transform == null ? value : Quaternion.Inverse(parent_transform.rotation) * value;
+            }
         }
 
         public Vector3 eulerAngles

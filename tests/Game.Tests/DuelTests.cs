@@ -1,0 +1,165 @@
+using System.Linq;
+using StandIn;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class DuelTests
+{
+    public DuelTests()
+    {
+        Host.Boot();
+        PlayerPrefs.SetInt("YinSi", 1);
+        Program.RegisterAll();
+        Fight_Controller.isStreamActive = Fight_Controller.isAuraActive = false;
+    }
+
+    static float Health
+    {
+        get { return GameObject.Find("Canvas/Health").GetComponent<Image>().fillAmount; }
+    }
+
+    static bool Ready(string button)
+    {
+        return GameObject.Find("Canvas/" + button).GetComponent<Button>().interactable;
+    }
+
+    static void Start(string scene, Heroes hero)
+    {
+        C_Game_Controller.Instance.currentHero = hero;
+        C_Game_Controller.Instance.hero_is_win = C_Game_Controller.Instance.boss_is_win = false;
+        Host.LoadScene(scene);
+        Host.RunSeconds(1);
+    }
+
+    /// <summary>
+    /// Plays the duel as a child would until the hero wins: the aura held through each stream,
+    /// else the second super attack, else the first, else a shot at the boss; the physics reports
+    /// what reaches the boss (the hero itself, the spider's core, the iron hero's fireballs, the
+    /// shot).
+    /// </summary>
+    static void Win(string hero, string shot, string boss)
+    {
+        for (int i = 0; i < 400 && !C_Game_Controller.Instance.hero_is_win; i++)
+        {
+            if (Fight_Controller.isStreamActive)
+            {
+                Host.Hold("AuraButton");
+                while (Fight_Controller.isStreamActive) Host.RunSeconds(0.5f);
+                Host.Release();
+            }
+            else if (Ready("SuperAttack2Button"))
+            {
+                Host.Tap("SuperAttack2Button");
+                Host.RunSeconds(1.5f);
+                if (shot == "Web") Host.Hit("BlueCore", boss);
+                for (int ball = 0; shot == "Fire" && ball < 4; ball++) Host.Hit("FireBall", boss);
+                Host.RunSeconds(0.5f);
+            }
+            else if (Ready("SuperAttackButton"))
+            {
+                Host.Tap("SuperAttackButton");
+                Host.Hit(hero, boss);
+            }
+            else
+            {
+                Host.Tap("5,0");
+                Host.Hit(shot, boss);
+            }
+        }
+    }
+
+    /// <summary>
+    /// A won duel: the boss's last words, then the balloons, a voice, three stars, a counted win;
+    /// the panel's button leads to DressOff.
+    /// </summary>
+    static void Won()
+    {
+        Assert.Equal(1f, Health);
+        Host.RunSeconds(9);
+        Assert.Equal(1, C_Game_Controller.Instance.countWin);
+        Assert.True(C_Game_Controller.Instance.levelIsDone);
+        string[] sounds = Trace.Sounds().Select(s => s.sound).ToArray();
+        Assert.Contains("b-1 (FX)", sounds);
+        Assert.Contains("b-3 (FX)", sounds);
+        Assert.Contains(sounds, s => s.StartsWith("hp - 2"));
+        Assert.Contains(GameObject.Find("Balloons").transform.Cast<Transform>(), b => b.gameObject.activeSelf && b.name == "Balloon(Clone)");
+        Transform stars = GameObject.Find("Canvas/ResultPanel/Stars").transform;
+        Assert.All(stars.Cast<Transform>(), star => Assert.Equal(Vector3.one, star.localScale));
+        int from = Host.Trace.Count;
+        Host.Tap("Next");
+        Host.RunSeconds(2);
+        Assert.Contains(Host.Trace.Skip(from), line => line.EndsWith("scene DressOff"));
+    }
+
+    /// <summary>
+    /// Bullets that hit the hero take 0.05 each until the boss wins: its words, one star.
+    /// </summary>
+    static void Lost(string hero)
+    {
+        int wins = C_Game_Controller.Instance.countWin;
+        for (int i = 0; i < 200 && !C_Game_Controller.Instance.boss_is_win; i++)
+        {
+            Host.RunSeconds(0.5f);
+            ABullet_fight bullet = Object.FindObjectOfType<ABullet_fight>();
+            if (bullet != null) Host.Hit(bullet.name, hero);
+        }
+        Assert.Equal(0f, Health);
+        Host.RunSeconds(5);
+        Assert.Contains(Trace.Sounds(), s => s.sound == "b-4 (FX)");
+        Assert.Equal(wins, C_Game_Controller.Instance.countWin);
+        Transform stars = GameObject.Find("Canvas/ResultPanel/Stars").transform;
+        Assert.Equal(Vector3.one, stars.GetChild(2).localScale);
+        Assert.Equal(Vector3.zero, stars.GetChild(0).localScale);
+    }
+
+    [Fact]
+    public void MeteorDuelIsWonByTheBatsAndLostToMeteors()
+    {
+        Start("Fight_Meteor", Heroes.HippaBetman);
+        Win("HippaBetman", "Mouses", "LavaMonster");
+        Won();
+        Start("Fight_Meteor", Heroes.HippaBetman);
+        Lost("HippaBetman");
+    }
+
+    [Fact]
+    public void WaterDuelIsWonByTheWebAndItsCoreAndLostToSlime()
+    {
+        Start("Fight_Water", Heroes.SpiderHippa);
+        Win("SpiderHippa", "Web", "WaterMonster");
+        Won();
+        Start("Fight_Water", Heroes.SpiderHippa);
+        Lost("SpiderHippa");
+    }
+
+    [Fact]
+    public void StoneDuelIsWonByTheScreamAndLostToRocks()
+    {
+        Start("Fight_Stone", Heroes.HippaHulk);
+        Win("HippaHulk", "Scream", "StoneMonster");
+        Won();
+        Start("Fight_Stone", Heroes.HippaHulk);
+        Lost("HippaHulk");
+    }
+
+    [Fact]
+    public void FireDuelIsWonByFireballsAndLostToMeteors()
+    {
+        Start("Fight_Fire", Heroes.IronHippa);
+        Win("IronHippa", "Fire", "FireMonster");
+        Won();
+        Start("Fight_Fire", Heroes.IronHippa);
+        Lost("IronHippa");
+    }
+
+    [Fact]
+    public void IceDuelIsWonByTheLaserAndLostToIcicles()
+    {
+        Start("Fight_Ice", Heroes.SuperHippa);
+        Win("SuperHippa", "Liser", "IceMonster");
+        Won();
+        Start("Fight_Ice", Heroes.SuperHippa);
+        Lost("SuperHippa");
+    }
+}
