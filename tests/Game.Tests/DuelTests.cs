@@ -162,4 +162,81 @@ public class DuelTests
         Start("Fight_Ice", Heroes.SuperHippa);
         Lost("SuperHippa");
     }
+
+    /// <summary>
+    /// After a won duel 40 balloons wait below; a tap pops the balloons under the finger (one
+    /// popped lets the next one under it be hit), each with a poof, counts them and sends up new
+    /// ones in their place.
+    /// </summary>
+    [Fact]
+    public void VictoryBalloonsPopUnderTheFingerAndAreCounted()
+    {
+        Start("Fight_Meteor", Heroes.HippaBetman);
+        Win("HippaBetman", "Mouses", "LavaMonster");
+        Host.RunSeconds(9);
+        Transform balloons = GameObject.Find("Balloons").transform;
+        Assert.Equal(40, balloons.Cast<Transform>().Count(b => b.gameObject.activeSelf && b.name == "Balloon(Clone)"));
+        Text count = GameObject.Find("Canvas/PoppedCount").GetComponent<Text>();
+        int from = Host.Trace.Count;
+        Host.Tap("Balloon(Clone)");
+        int popped = int.Parse(count.text);
+        Host.Tap("Balloon(Clone)");
+        Assert.Equal(popped + 1, int.Parse(count.text));
+        Assert.Equal(popped + 1, Trace.Sounds(from).Count(s => s.sound.StartsWith("BalloonPop")));
+        Assert.Equal(40, balloons.Cast<Transform>().Count(b => b.gameObject.activeSelf && b.name == "Balloon(Clone)"));
+    }
+
+    /// <summary>
+    /// A stream drains the bar unless the aura is held: held, the bar stays; let go, it drains.
+    /// </summary>
+    [Fact]
+    public void TheAuraHeldStopsTheStreamDrainingTheBar()
+    {
+        Start("Fight_Water", Heroes.SpiderHippa);
+        while (!Fight_Controller.isStreamActive) Host.RunSeconds(0.5f);
+        Host.Hold("AuraButton");
+        float held = Health;
+        Host.RunSeconds(2);
+        Assert.Equal(held, Health);
+        Host.Release();
+        Host.RunSeconds(1);
+        Assert.True(Health < held);
+    }
+
+    /// <summary>
+    /// Every 30 s the boss streams less and throws less: 20 and 80 in a hundred, then 15 and 70,
+    /// then 10 and 60.
+    /// </summary>
+    [Fact]
+    public void TheBossWeakensEveryThirtySeconds()
+    {
+        Start("Fight_Stone", Heroes.HippaHulk);
+        ABossFight boss = Object.FindObjectOfType<ABossFight>();
+        Assert.Equal((20, 80), (boss.indexStream, boss.indexBullet));
+        Host.Hold("AuraButton");
+        Host.RunSeconds(30);
+        Assert.Equal((15, 70), (boss.indexStream, boss.indexBullet));
+        Host.RunSeconds(30);
+        Assert.Equal((10, 60), (boss.indexStream, boss.indexBullet));
+        Host.Release();
+    }
+
+    /// <summary>
+    /// The bar stays within 0 and 1: a hit on a full bar keeps it full and the win counts once; a
+    /// bullet on an empty bar keeps it empty.
+    /// </summary>
+    [Fact]
+    public void TheBarStaysWithinEmptyAndFullAndEachEndCountsOnce()
+    {
+        Start("Fight_Ice", Heroes.SuperHippa);
+        Win("SuperHippa", "Liser", "IceMonster");
+        Host.Hit("Liser", "IceMonster");
+        Assert.Equal(1f, Health);
+        Host.RunSeconds(9);
+        Assert.Equal(1, C_Game_Controller.Instance.countWin);
+        Start("Fight_Ice", Heroes.SuperHippa);
+        Lost("SuperHippa");
+        Host.Hit("Sosulka_big", "SuperHippa");
+        Assert.Equal(0f, Health);
+    }
 }
