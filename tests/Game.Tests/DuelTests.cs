@@ -239,4 +239,49 @@ public class DuelTests
         Host.Hit("Sosulka_big", "SuperHippa");
         Assert.Equal(0f, Health);
     }
+
+    /// <summary>
+    /// The fight tutorial (no scene loads it; here in the water duel): two phrases, then a spike a
+    /// second; a tapped spike brings the strip, the strip on the hero the hint to break free, a
+    /// tap on the hero the aura hint and button, the aura the next strip, and that strip on the
+    /// aura the last phrase, which marks the training done.
+    /// </summary>
+    [Fact]
+    public void TheTrainingHintsLeadFromSpikesThroughTheStripToTheAura()
+    {
+        Start("Fight_Water", Heroes.SpiderHippa);
+        GameObject spike = CityRun.Prefab("Spike");
+        spike.AddComponent<C_Spike_fight>();
+        CityRun.Box(spike, 1, 1, 0, false);
+        spike.AddComponent<PoolObject>();
+        GameObject pools = new GameObject("TrainingPools");
+        pools.SetActive(false);
+        CityRun.Set(pools.AddComponent<PoolSetup>(), "pools", new[] { spike.transform, CityRun.Prefabs.Find("SlimeCloud"), CityRun.Prefabs.Find("SpikyExplosion"), CityRun.Prefabs.Find("SlimeBall") }
+            .Select(t => new PoolManager.PoolPart { name = t.name, prefab = t.GetComponent<PoolObject>(), count = 1 }).ToArray());
+        pools.SetActive(true);
+        GameObject strip = CityRun.Prefab("Strip");
+        strip.transform.position = new Vector3(15, -3, 0);
+        strip.AddComponent<C_StripMove>().endPos = CityRun.Point("StripEnd", -30, 0);
+        CityRun.Box(strip, 2, 1, 0, true);
+        FlowerSceneTraining training = new GameObject("Training").AddComponent<FlowerSceneTraining>();
+        training.BossAnim = new GameObject("Flower").AddComponent<Animator>();
+        training.start_pos = CityRun.Point("SpikeStart", 0, 3);
+        training.PrefabBulletName1 = spike;
+        training.strip = strip;
+        training.auraButton = GameObject.Find("Canvas/AuraButton");
+        training.auraButton.SetActive(false);
+        int from = Host.Trace.Count;
+
+        Host.RunSeconds(3);
+        Host.Tap("Spike");
+        Host.Hit("Strip(Clone)", "SpiderHippa");
+        Host.Tap("SpiderHippa");
+        Assert.True(training.auraButton.activeSelf);
+        Host.Hold("AuraButton");
+        Host.Hit("Strip(Clone)", "Aura");
+        Host.Release();
+        string[] sounds = Trace.Sounds(from).Select(s => s.sound).Where(s => s.StartsWith("hp - ") || s.StartsWith("sliz 3") || s.StartsWith("polzet")).Distinct().ToArray();
+        Assert.Equal(new[] { "hp - 31 (FX)", "hp - 32 (FX)", "sliz 3 (FX)", "polzet (FX)", "hp - 49 (FX)", "hp - 50 (FX)", "hp - 34 (FX)" }, sounds);
+        Assert.True(C_Game_Controller.Instance.trainPlaygroundDone);
+    }
 }
