@@ -4,7 +4,7 @@
 // tap), its weapon's particles and its aura; the boss on the right, with its skeleton and the spot
 // its projectiles start from; the UI (the health bar, the two super attack buttons and the aura
 // button, held down while the finger is on it); the result panel, whose button leads to DressOff;
-// the balloons that rise after a win, with their count; and the pools (bullets, streams, the
+// the balloons sent up after a win, with their count; and the pools (bullets, streams, the
 // heroes' super attack effects and the splashes). No physics: what the hero's shot, the hero in
 // its first super attack, the spider's blue core or the iron hero's fireballs reach, and what a
 // boss's bullet hits, the physics would report (the player's `hit <object> <object>`).
@@ -61,12 +61,10 @@ public static class Fight
 
         foreach (string effect in new[] { "SparksExplosionBigger", "HitFireBallBig", "HitFireBallSmall", "BlueExplosion", "SpikyExplosion",
             "BlueInfluence", "TornadoBat", "AuraHitBat", "AuraHit2", "Rings", "HitWave",
-            "SlimeCloud", "SlugCloud", "Smoke", "Smoke_dark", "Hit_Electric" })
+            "SlimeCloud", "SlugCloud", "Smoke", "Smoke_dark", "Hit_Electric", "FireStream", "WaterStream" })
         {
             Pool(CityRun.Effect(effect));
         }
-        Pool(Effect("FireStream"));
-        Pool(Effect("WaterStream"));
         Pool(Flying<C_BlueCore_fight>("BlueCore", "BlueCore"));
         Pool(Flying<C_Fireball_fight>("FireBall", "FireBall"));
         return script;
@@ -87,7 +85,6 @@ public static class Fight
     public static GameObject Bullet<T>(string name) where T : ABullet_fight
     {
         GameObject go = CityRun.Prefab(name);
-        go.tag = "Bullet";
         go.AddComponent<Rigidbody2D>();
         CityRun.Box(go, 1, 1, 0, false);
         go.AddComponent<T>();
@@ -99,13 +96,6 @@ public static class Fight
         if (prefab.GetComponent<PoolObject>() == null) prefab.AddComponent<PoolObject>();
         pooled.Add(prefab);
         return prefab;
-    }
-
-    static GameObject Effect(string name)
-    {
-        GameObject go = CityRun.Prefab(name);
-        go.AddComponent<ParticleSystem>();
-        return go;
     }
 
     /// <summary>
