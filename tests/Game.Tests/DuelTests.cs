@@ -11,6 +11,7 @@ public class DuelTests
         Host.Boot();
         PlayerPrefs.SetInt("YinSi", 1);
         Program.RegisterAll();
+        // The game's statics outlive the host's boots, unlike a phone's process.
         Fight_Controller.isStreamActive = Fight_Controller.isAuraActive = false;
     }
 
