@@ -117,7 +117,7 @@ public class C_Game_Controller : MonoBehaviour
 
     /// <summary>
     /// Reads the saved progress back from the player's prefs (what was never saved stays) and
-    /// leaves the last run's mode.
+    /// leaves the last run's mode and the last duel's winner, so that the next duel is fought.
     /// </summary>
     public void ReloadGameController()
     {
@@ -143,6 +143,7 @@ public class C_Game_Controller : MonoBehaviour
         string stars = PlayerPrefs.GetString("starsStatuses", null);
         if (stars != null) starsStatuses = stars.Length == 0 ? new List<bool>() : new List<string>(stars.Split(',')).ConvertAll(s => s == "1");
         isAllFight = false;
+        hero_is_win = boss_is_win = false;
     }
 
     IEnumerable<KeyValuePair<string, int>> Progress()

@@ -25,10 +25,14 @@ public class DuelTests
         return GameObject.Find("Canvas/" + button).GetComponent<Button>().interactable;
     }
 
+    /// <summary>
+    /// Comes to the duel as the super fight's panel does: the game state reloaded (which clears
+    /// the last duel's winner), the hero chosen.
+    /// </summary>
     static void Start(string scene, Heroes hero)
     {
+        C_Game_Controller.Instance.ReloadGameController();
         C_Game_Controller.Instance.currentHero = hero;
-        C_Game_Controller.Instance.hero_is_win = C_Game_Controller.Instance.boss_is_win = false;
         Host.LoadScene(scene);
         Host.RunSeconds(1);
     }
