@@ -54,7 +54,7 @@ public class IronManHiroFight : AHeroFight
             yield return waiter;
         }
 
-        StandBack();
+        StandBack(false);
         FootFiresDeactivate();
     }
 

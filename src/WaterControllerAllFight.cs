@@ -8,6 +8,7 @@ using OBTAVEL.Audio;
 /// </summary>
 public class WaterControllerAllFight : AAllFightBossController {
     public Spine.Unity.SkeletonAnimation anim;
+    public float speed = 1f;
     Transform transf;
     GameObject splash;
 

@@ -136,6 +136,16 @@ namespace UnityEngine
         }
     }
 
+    public class Collision
+    {
+        internal Collider other;
+
+        public GameObject gameObject
+        {
+            get { return other.gameObject; }
+        }
+    }
+
     public struct RaycastHit2D
     {
         public Collider2D collider { get; set; }
