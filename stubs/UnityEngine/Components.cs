@@ -9,6 +9,11 @@ namespace UnityEngine
 
     public class ParticleSystem : Component
     {
+        static ParticleSystem()
+        {
+            StandIn.Engine.Updated += StandIn.ParticleCollisions.Step;
+        }
+
         public bool isPlaying { get; private set; }
 
         public float startSize { get; set; } = 1f;

@@ -163,10 +163,10 @@ namespace UnityEngine
         const float ray_step = 0.05f, ray_reach = 100f;
 
         /// <summary>
-        /// The enabled colliders of active objects in the layers of the mask that hold the point,
-        /// the one nearest the camera (least z) first.
+        /// The enabled colliders of active objects in the layers of the mask that hold the point
+        /// (all of them without a point), the one nearest the camera (least z) first.
         /// </summary>
-        internal static List<Collider2D> At(Vector3 point, int layerMask = ~0)
+        internal static List<Collider2D> At(Vector3? point, int layerMask = ~0)
         {
             List<Collider2D> found = new List<Collider2D>();
             foreach (GameObject go in Engine.objects)
@@ -174,7 +174,7 @@ namespace UnityEngine
                 if (!go.activeInHierarchy || (layerMask & (1 << go.layer)) == 0) continue;
                 foreach (Component c in go.components)
                 {
-                    if (c is Collider2D collider && collider.enabled && collider.Holds(new Vector3(point.x, point.y, go.transform.position.z))) found.Add(collider);
+                    if (c is Collider2D collider && collider.enabled && (point == null || collider.Holds(new Vector3(point.Value.x, point.Value.y, go.transform.position.z)))) found.Add(collider);
                 }
             }
             found.Sort((a, b) => a.transform.position.z.CompareTo(b.transform.position.z));
@@ -195,11 +195,23 @@ namespace UnityEngine
             float length = Mathf.Sqrt(direction.x * direction.x + direction.y * direction.y);
             Vector2 step = length > 0 ? direction * (ray_step / length) : Vector2.zero;
             int steps = length > 0 ? (int)(Mathf.Min(distance, ray_reach) / ray_step) : 0;
+            // Each collider's own space is an affine map of the world: the ray's points there are
+            // a start and a step.
+            List<Collider2D> all = At(null, layerMask);
+            Vector3[] start = new Vector3[all.Count], advance = new Vector3[all.Count];
+            for (int k = 0; k < all.Count; k++)
+            {
+                float z = all[k].transform.position.z;
+                start[k] = all[k].transform.InverseTransformPoint(new Vector3(origin.x, origin.y, z));
+                advance[k] = all[k].transform.InverseTransformPoint(new Vector3(origin.x + step.x, origin.y + step.y, z)) - start[k];
+            }
             for (int i = 0; i <= steps; i++)
             {
-                Vector2 point = origin + step * i;
-                List<Collider2D> hits = At(point, layerMask);
-                if (hits.Count > 0) return new RaycastHit2D { collider = hits[0], point = point };
+                for (int k = 0; k < all.Count; k++)
+                {
+                    Vector3 local = start[k] + advance[k] * i;
+                    if (all[k].HoldsLocal(new Vector2(local.x - all[k].offset.x, local.y - all[k].offset.y))) return new RaycastHit2D { collider = all[k], point = origin + step * i };
+                }
             }
             return new RaycastHit2D();
         }

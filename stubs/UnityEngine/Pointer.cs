@@ -113,7 +113,19 @@ namespace StandIn
         static GameObject Top(Vector2 position)
         {
             List<GameObject> hits = UIHits(position);
-            return hits.Count > 0 ? hits[0] : null;
+            if (hits.Count > 0) return hits[0];
+            // Where no UI object is, a Physics2DRaycaster on the camera finds the 2D colliders: the
+            // one whose sprite is drawn on top (highest sorting order), else the nearest.
+            Physics2DRaycaster raycaster = Camera.main == null ? null : Camera.main.GetComponent<Physics2DRaycaster>();
+            if (raycaster == null || !raycaster.isActiveAndEnabled) return null;
+            GameObject top = null;
+            int order = int.MinValue;
+            foreach (Collider2D c in Physics2D.At(ToWorld(position), raycaster.eventMask))
+            {
+                Renderer renderer = c.GetComponent<Renderer>();
+                if ((renderer == null ? 0 : renderer.sortingOrder) > order) (top, order) = (c.gameObject, renderer == null ? 0 : renderer.sortingOrder);
+            }
+            return top;
         }
 
         internal static void Update()
