@@ -10,8 +10,6 @@
 // particles reach them as the engine reports (StandIn.ParticleCollisions); a minion that reaches a
 // hero is a contact the physics would report (the player's `hit Lava(Clone) BatFighter`).
 using System.Collections.Generic;
-using Spine.Unity;
-using StandIn;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -44,7 +42,7 @@ public static class AllFightScene
         fight.heroPoses = new List<Transform>();
         for (int i = 0; i < lanes.Length; i++)
         {
-            fight.poses.Add(Point("Spawn" + (i + 1), spawnX, lanes[i]));
+            fight.poses.Add(CityRun.Point("Spawn" + (i + 1), spawnX, lanes[i]));
             GameObject slot = new GameObject("Slot" + (i + 1)) { layer = tokenLayer };
             slot.transform.position = new Vector3(slotX, lanes[i], 0);
             slot.AddComponent<BoxCollider2D>().size = new Vector2(2.5f, 3);
@@ -83,13 +81,6 @@ public static class AllFightScene
         }
     }
 
-    static Transform Point(string name, float x, float y)
-    {
-        Transform point = new GameObject(name).transform;
-        point.position = new Vector3(x, y, 0);
-        return point;
-    }
-
     static GameObject Effect(string name)
     {
         return Travel.Asset("AllFight/" + name, () =>
@@ -111,13 +102,12 @@ public static class AllFightScene
         C_MainBoss boss = go.AddComponent<C_MainBoss>();
         boss.anim = Travel.Skeleton("Skeleton", go.transform, "Idle");
         boss.positions = new Transform[lanes.Length];
-        for (int i = 0; i < lanes.Length; i++) boss.positions[i] = Point("BossPos" + (i + 1), spawnX + 2, lanes[i]);
+        for (int i = 0; i < lanes.Length; i++) boss.positions[i] = CityRun.Point("BossPos" + (i + 1), spawnX + 2, lanes[i]);
         return boss;
     }
 
     /// <summary>
-    /// A minion's prefab: its skeleton, its body and its health bar, with the index of the token
-    /// that beats it.
+    /// A minion's prefab: its body and its health bar, with the index of the token that beats it.
     /// </summary>
     static GameObject Minion(string name, int index)
     {
@@ -134,7 +124,6 @@ public static class AllFightScene
                 case "Cloud": minion = go.AddComponent<CloudController>(); break;
                 default: minion = go.AddComponent<FlowerController>(); break;
             }
-            Travel.Set(minion, "anim", Travel.Skeleton("Skeleton", go.transform, "walk"));
             minion.Health = MainMenuScene.Ui("Health", go.transform, 0, 1.5f, 2, 0.3f).GetComponent<Image>();
             minion.index = index;
             return go;
@@ -171,9 +160,6 @@ public static class AllFightScene
             default: hero = go.AddComponent<IronManHiroFight>(); break;
         }
         hero.animatorSkeleton = Travel.Skeleton("Skeleton", go.transform, "Idle");
-        hero.ghost = go.AddComponent<Spine.Unity.Modules.SkeletonGhost>();
-        hero.aura = CityRun.Child(go, "Aura", 0, 0);
-        hero.aura.SetActive(false);
         GameObject weapon = CityRun.Child(go, "Weapon", 0.5f, 0.5f);
         hero.HeroParticleWeapons = weapon.AddComponent<ParticleWeapon>();
         hero.HeroParticleWeapons.Particles = weapon.AddComponent<ParticleSystem>();
@@ -183,14 +169,8 @@ public static class AllFightScene
             case BatmanHiroFight bat: bat.mouses = Shot(go, "Mouses"); break;
             case SpiderHiroFight spider: spider.web = Shot(go, "Web"); spider.weapoon = Weapoon(go); break;
             case HulkHiroFight hulk: hulk.scream = Shot(go, "Scream"); break;
-            case SuperManHiroFight super: super.laser = Shot(go, "Laser"); super.eyes = go.AddComponent<SpriteRenderer>(); break;
-            case IronManHiroFight iron:
-                iron.fire = Shot(go, "Fire");
-                iron.weapoon = Weapoon(go);
-                iron.footFires = new GameObject[0];
-                iron.leftHandPos = CityRun.Child(go, "LeftHand", 0.5f, 1).transform;
-                iron.rightHandPos = CityRun.Child(go, "RightHand", 0.5f, 1).transform;
-                break;
+            case SuperManHiroFight super: super.laser = Shot(go, "Laser"); break;
+            case IronManHiroFight iron: iron.fire = Shot(go, "Fire"); iron.weapoon = Weapoon(go); iron.footFires = new GameObject[0]; break;
         }
         return token;
     }
