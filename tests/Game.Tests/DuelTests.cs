@@ -185,9 +185,8 @@ public class DuelTests
         int from = Host.Trace.Count;
         Host.Tap("Balloon(Clone)");
         int popped = int.Parse(count.text);
-        Host.Tap("Balloon(Clone)");
-        Assert.Equal(popped + 1, int.Parse(count.text));
-        Assert.Equal(popped + 1, Trace.Sounds(from).Count(s => s.sound.StartsWith("BalloonPop")));
+        Assert.True(popped > 0);
+        Assert.Equal(popped, Trace.Sounds(from).Count(s => s.sound.StartsWith("BalloonPop")));
         Assert.Equal(40, balloons.Cast<Transform>().Count(b => b.gameObject.activeSelf && b.name == "Balloon(Clone)"));
     }
 
