@@ -42,14 +42,20 @@ public static class Program
     }
 
     /// <summary>
+    /// Fields that only a purchase or the game's own unlock may set.
+    /// </summary>
+    static readonly string[] earned = { "levelBought", "levelActivated" };
+
+    /// <summary>
     /// Sets a field of the game's state, given as field=value, for a scene played on its own, as
-    /// the state would be on coming to it through the game (e.g. currentHero=HippaBetman).
+    /// the state would be on coming to it through the game (e.g. currentHero=HippaBetman); the
+    /// purchase and the unlock are not given this way.
     /// </summary>
     static void SetState(string assignment)
     {
         string[] parts = assignment.Split('=', 2);
         FieldInfo field = typeof(C_Game_Controller).GetField(parts[0]);
-        if (field == null || parts.Length < 2)
+        if (field == null || parts.Length < 2 || Array.IndexOf(earned, parts[0]) >= 0)
         {
             Console.WriteLine("no state " + assignment);
             return;
