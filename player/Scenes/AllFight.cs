@@ -215,29 +215,7 @@ public static class AllFightScene
         health.raycastTarget = false;
         health.fillAmount = 0.5f;
 
-        ResultPanelController result = canvas.AddComponent<ResultPanelController>();
-        ui.resultPanel = result;
-        GameObject fade = MainMenuScene.Ui("Fade", canvas.transform, 0, 0, 1920, 1080);
-        fade.GetComponent<Image>().color = new Color(0, 0, 0, 0.5f);
-        fade.SetActive(false);
-        GameObject panel = MainMenuScene.Ui("ResultPanel", canvas.transform, 0, 569, 900, 600);
-        GameObject stars = MainMenuScene.Ui("Stars", panel.transform, 0, 100, 800, 250);
-        for (int i = 0; i < 3; i++)
-        {
-            GameObject star = MainMenuScene.Ui("Star" + (i + 1), stars.transform, -250 + 250 * i, 0, 200, 200);
-            star.GetComponent<Image>().sprite = new Sprite { name = "Star" };
-            star.transform.localScale = Vector3.zero;
-        }
-        MainMenuScene.Ui("Next", panel.transform, 0, -180, 300, 150).AddComponent<Button>().onClick.AddListener(result.GoToNextSceneAllFight);
-        panel.SetActive(false);
-        Travel.Set(result, "resultPanel", panel);
-        Travel.Set(result, "fadeObj", fade);
-        Travel.Set(result, "starsContainer", stars.transform);
-        Travel.Set(result, "uiToHide", new[] { bar });
-        result.fireworks = new ParticleSystem[3];
-        result.fireworks2 = new ParticleSystem[2];
-        for (int i = 0; i < 3; i++) result.fireworks[i] = new GameObject("Fireworks" + (i + 1)).AddComponent<ParticleSystem>();
-        for (int i = 0; i < 2; i++) result.fireworks2[i] = new GameObject("BigFireworks" + (i + 1)).AddComponent<ParticleSystem>();
+        CityRun.ResultPanel(ui, result => result.GoToNextSceneAllFight, bar);
         return ui;
     }
 }

@@ -9,7 +9,6 @@
 // "(Clone)". The hero's shot is its child "Fire": a tap on an obstacle sends it there, and the
 // physics would report its contact with what it reaches (the player's `hit Fire <object>`).
 using System.Collections.Generic;
-using System.Reflection;
 using Spine.Unity;
 using StandIn;
 using UnityEngine;
@@ -101,7 +100,7 @@ public static class CityRun
     public static void Finish()
     {
         PoolSetup setup = new GameObject("PoolSetup").AddComponent<PoolSetup>();
-        Set(setup, "pools", pools.ToArray());
+        Travel.Set(setup, "pools", pools.ToArray());
     }
 
     /// <summary>
@@ -253,14 +252,6 @@ public static class CityRun
     }
 
     /// <summary>
-    /// Sets a field that the script keeps private and the scene file serializes.
-    /// </summary>
-    public static void Set(object target, string field, object value)
-    {
-        target.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).SetValue(target, value);
-    }
-
-    /// <summary>
     /// A plan of the street: three tiles of the road, 36 units wide.
     /// </summary>
     static ParalaxPlan Plan(string name, Transform street)
@@ -343,18 +334,28 @@ public static class CityRun
     }
 
     /// <summary>
-    /// The result panel on the UI's canvas (1920 by 1080 pixels): the fade, the panel with its
-    /// three stars and its button to the next scene, off until the level ends, and the fireworks.
+    /// The result panel on the UI's canvas, reported to by the UI.
     /// </summary>
     public static ResultPanelController ResultPanel(UIController ui, System.Func<ResultPanelController, UnityEngine.Events.UnityAction> next, params GameObject[] uiToHide)
     {
-        ResultPanelController result = ui.gameObject.AddComponent<ResultPanelController>();
+        ResultPanelController result = ResultPanel(ui.gameObject, next, uiToHide);
         ui.resultPanel = result;
-        GameObject fade = MainMenuScene.Ui("Fade", ui.transform, 0, 0, 1920, 1080);
+        return result;
+    }
+
+    /// <summary>
+    /// The result panel on a canvas of 1920 by 1080 pixels: the fade, the panel with its three
+    /// stars and its button to the next scene, off until the level ends, and the fireworks.
+    /// </summary>
+    public static ResultPanelController ResultPanel(GameObject canvas, System.Func<ResultPanelController, UnityEngine.Events.UnityAction> next, params GameObject[] uiToHide)
+    {
+        ResultPanelController result = canvas.AddComponent<ResultPanelController>();
+        GameObject fade = MainMenuScene.Ui("Fade", canvas.transform, 0, 0, 1920, 1080);
         fade.GetComponent<Image>().color = new Color(0, 0, 0, 0.5f);
         fade.SetActive(false);
-        GameObject panel = MainMenuScene.Ui("ResultPanel", ui.transform, 0, 569, 900, 600);
+        GameObject panel = MainMenuScene.Ui("ResultPanel", canvas.transform, 0, 569, 900, 600);
         GameObject stars = MainMenuScene.Ui("Stars", panel.transform, 0, 100, 800, 250);
+        stars.GetComponent<Image>().raycastTarget = false;
         for (int i = 0; i < 3; i++)
         {
             GameObject star = MainMenuScene.Ui("Star" + (i + 1), stars.transform, -250 + 250 * i, 0, 200, 200);
@@ -363,10 +364,10 @@ public static class CityRun
         }
         MainMenuScene.Ui("Next", panel.transform, 0, -180, 300, 150).AddComponent<Button>().onClick.AddListener(next(result));
         panel.SetActive(false);
-        Set(result, "resultPanel", panel);
-        Set(result, "fadeObj", fade);
-        Set(result, "starsContainer", stars.transform);
-        Set(result, "uiToHide", uiToHide);
+        Travel.Set(result, "resultPanel", panel);
+        Travel.Set(result, "fadeObj", fade);
+        Travel.Set(result, "starsContainer", stars.transform);
+        Travel.Set(result, "uiToHide", uiToHide);
         result.fireworks = new ParticleSystem[3];
         result.fireworks2 = new ParticleSystem[2];
         for (int i = 0; i < 3; i++) result.fireworks[i] = new GameObject("Fireworks" + (i + 1)).AddComponent<ParticleSystem>();

@@ -38,9 +38,9 @@ public static class FightSuper_IceScene
         paralax.Paralaxers = new[] { moving };
         controller.houseParent = street.transform;
         controller.carParent = new GameObject("Cars").transform;
-        controller.housePoses = new[] { SuperFight.Point("HousePos", 13, -1) };
-        controller.carPoses = new[] { SuperFight.Point("CarPos1", 13, -5), SuperFight.Point("CarPos2", 13, -4), SuperFight.Point("CarPos3", 13, -3) };
-        controller.massovkaObj_pos = SuperFight.Point("MassovkaPos", 12, -2.5f);
+        controller.housePoses = new[] { CityRun.Point("HousePos", 13, -1) };
+        controller.carPoses = new[] { CityRun.Point("CarPos1", 13, -5), CityRun.Point("CarPos2", 13, -4), CityRun.Point("CarPos3", 13, -3) };
+        controller.massovkaObj_pos = CityRun.Point("MassovkaPos", 12, -2.5f);
 
         GameObject boss = SuperFight.Body("IceMonster", "Untagged", null, 5, -1, 1, true);
         boss.GetComponent<BoxCollider2D>().size = new Vector2(6, 8);

@@ -35,15 +35,15 @@ public static class FightSuper_MeteorScene
         boss.transform.position = new Vector3(-4, -1.5f, 0);
         LavaMonster_superFight_controller monster = boss.AddComponent<LavaMonster_superFight_controller>();
         monster.animator = Travel.Skeleton("Skeleton", boss.transform, "idle");
-        monster.start_pos = SuperFight.Point("StartPos", 0, 0);
+        monster.start_pos = CityRun.Point("StartPos", 0, 0);
         monster.start_pos.SetParent(boss.transform, false);
         monster.start_pos.localPosition = new Vector3(0, 2, 0);
-        monster.right_pos = SuperFight.Point("RightPos", 4, -1.5f);
-        monster.left_pos = SuperFight.Point("LeftPos", -4, -1.5f);
+        monster.right_pos = CityRun.Point("RightPos", 4, -1.5f);
+        monster.left_pos = CityRun.Point("LeftPos", -4, -1.5f);
         monster.PrefabBulletName1 = big;
         monster.PrefabBulletName2 = small;
 
-        Transform runAway = SuperFight.Point("RunAway", -16, -5);
+        Transform runAway = CityRun.Point("RunAway", -16, -5);
         GameObject explosion = SuperFight.Effect("HouseExplosion");
         for (int i = 0; i < 6; i++)
         {

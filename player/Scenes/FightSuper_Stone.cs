@@ -48,8 +48,8 @@ public static class FightSuper_StoneScene
         boss.transform.position = new Vector3(9, -1, 0);
         StoneMonster_superFight_controller monster = boss.AddComponent<StoneMonster_superFight_controller>();
         monster.animator = Travel.Skeleton("Skeleton", boss.transform, "idle");
-        monster.start_pos_boss = SuperFight.Point("StartPosBoss", 8, 2);
-        monster.start_poses = new[] { SuperFight.Point("StartPos1", 10.5f, 4), SuperFight.Point("StartPos2", 10.5f, 2), SuperFight.Point("StartPos3", 10.5f, 0), SuperFight.Point("StartPos4", 10.5f, -2) };
+        monster.start_pos_boss = CityRun.Point("StartPosBoss", 8, 2);
+        monster.start_poses = new[] { CityRun.Point("StartPos1", 10.5f, 4), CityRun.Point("StartPos2", 10.5f, 2), CityRun.Point("StartPos3", 10.5f, 0), CityRun.Point("StartPos4", 10.5f, -2) };
         monster.PrefabBulletsNames = new[] { big, small };
     }
 

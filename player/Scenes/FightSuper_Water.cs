@@ -16,8 +16,8 @@ public static class FightSuper_WaterScene
             large.rain = SuperFight.Particles("Rain", large.transform);
             large.cloud = SuperFight.Particles("Cloud", large.transform);
         }));
-        SuperFight.Point("pos1cloudPath", 2, 4);
-        SuperFight.Point("pos2cloudPath", -4, 3);
+        CityRun.Point("pos1cloudPath", 2, 4);
+        CityRun.Point("pos2cloudPath", -4, 3);
 
         FightSuper_Water_Controller controller = new GameObject("FightSuper_Water_Controller").AddComponent<FightSuper_Water_Controller>();
         controller.UIManager = ui;
@@ -27,8 +27,8 @@ public static class FightSuper_WaterScene
         GameObject boss = new GameObject("WaterMonster");
         boss.transform.position = new Vector3(8, -1, 0);
         controller.animatorBoss = Travel.Skeleton("Skeleton", boss.transform, "idel");
-        controller.start_pos = SuperFight.Point("StartPos", 8, 2);
-        controller.startHeroPos = SuperFight.Point("StartHeroPos", -9, -4);
+        controller.start_pos = CityRun.Point("StartPos", 8, 2);
+        controller.startHeroPos = CityRun.Point("StartHeroPos", -9, -4);
         controller.HeroesPrefabs = Array.ConvertAll((Heroes[])Enum.GetValues(typeof(Heroes)), SuperFight.Hero);
 
         new GameObject("WaterDamb").AddComponent<WaterDambController>().transform.position = new Vector3(6, -6, 0);

@@ -27,29 +27,29 @@ public static class GameRefillMirrorsScene
         wire.GetComponent<Image>().raycastTarget = false;
 
         ReflectionGrid grid = area.AddComponent<ReflectionGrid>();
-        RefillParts.Set(grid, "resultPanel", result);
-        RefillParts.Set(grid, "m_MirrorBasePrefab", Resources.Load<GameObject>("Mirror"));
-        RefillParts.Set(grid, "m_Container", container.transform);
-        RefillParts.Set(grid, "m_WireImage", (RectTransform)wire.transform);
-        RefillParts.Set(grid, "m_BattaryAnimaiton", RefillParts.Spine("Battery", null, 6, -4));
-        RefillParts.Set(grid, "m_LineRenderer", line);
-        RefillParts.Set(grid, "m_Canvas", (RectTransform)canvas.transform);
+        Travel.Set(grid, "resultPanel", result);
+        Travel.Set(grid, "m_MirrorBasePrefab", Resources.Load<GameObject>("Mirror"));
+        Travel.Set(grid, "m_Container", container.transform);
+        Travel.Set(grid, "m_WireImage", (RectTransform)wire.transform);
+        Travel.Set(grid, "m_BattaryAnimaiton", RefillParts.Spine("Battery", null, 6, -4));
+        Travel.Set(grid, "m_LineRenderer", line);
+        Travel.Set(grid, "m_Canvas", (RectTransform)canvas.transform);
         ReflectionGrid.Settings settings = new ReflectionGrid.Settings();
-        RefillParts.Set(settings, "m_Width", 5);
-        RefillParts.Set(settings, "m_Height", 5);
-        RefillParts.Set(settings, "m_MapElements", 3);
-        RefillParts.Set(settings, "m_RotationSpeed", 0.5f);
-        RefillParts.Set(grid, "m_Settings", settings);
+        Travel.Set(settings, "m_Width", 5);
+        Travel.Set(settings, "m_Height", 5);
+        Travel.Set(settings, "m_MapElements", 3);
+        Travel.Set(settings, "m_RotationSpeed", 0.5f);
+        Travel.Set(grid, "m_Settings", settings);
         string[] sprites = { "Mirror", "LightStart", "LightEnd" };
         Mirror[] mirrors = new Mirror[sprites.Length];
         for (int i = 0; i < mirrors.Length; i++)
         {
             mirrors[i] = new Mirror();
-            RefillParts.Set(mirrors[i], "m_MirrorType", (Mirror.Type)i);
-            RefillParts.Set(mirrors[i], "m_Sprite", RefillParts.Sprite(sprites[i]));
+            Travel.Set(mirrors[i], "m_MirrorType", (Mirror.Type)i);
+            Travel.Set(mirrors[i], "m_Sprite", RefillParts.Sprite(sprites[i]));
         }
-        RefillParts.Set(grid, "m_MirrorDatabase", mirrors);
+        Travel.Set(grid, "m_MirrorDatabase", mirrors);
 
-        RefillParts.Set(new GameObject("MiniGame") { tag = "MiniGame" }.AddComponent<MiniGameRefillMirrors>(), "m_MirrorsGrid", grid);
+        Travel.Set(new GameObject("MiniGame") { tag = "MiniGame" }.AddComponent<MiniGameRefillMirrors>(), "m_MirrorsGrid", grid);
     }
 }

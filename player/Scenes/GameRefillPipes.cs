@@ -17,19 +17,19 @@ public static class GameRefillPipesScene
         PipeGrid grid = Grid(canvas.transform, result);
 
         MiniGameRefillPipes game = new GameObject("MiniGame").AddComponent<MiniGameRefillPipes>();
-        RefillParts.Set(game, "resultPanel", result);
-        RefillParts.Set(game, "m_PipesGrid", grid);
-        RefillParts.Set(game, "m_Camera", camera);
+        Travel.Set(game, "resultPanel", result);
+        Travel.Set(game, "m_PipesGrid", grid);
+        Travel.Set(game, "m_Camera", camera);
         Transform car = new GameObject("CarCenter").transform;
         car.position = new Vector3(10, 0, 0);
-        RefillParts.Set(game, "m_CarCenterTransform", car);
+        Travel.Set(game, "m_CarCenterTransform", car);
         Transform waypoint = new GameObject("Waypoint").transform;
         waypoint.position = new Vector3(20, 0, 0);
-        RefillParts.Set(game, "m_Waypoint", waypoint);
-        RefillParts.Set(game, "m_HoseAnimation", RefillParts.Spine("Hose", null, 7, -3));
-        RefillParts.Set(game, "m_CarAnimation", RefillParts.Spine("FireEngine", null, 10, -3));
-        RefillParts.Set(game, "m_Heroes", Heroes("Heroes", false));
-        RefillParts.Set(game, "m_MoovableHeroes", Heroes("MovingHeroes", true));
+        Travel.Set(game, "m_Waypoint", waypoint);
+        Travel.Set(game, "m_HoseAnimation", RefillParts.Spine("Hose", null, 7, -3));
+        Travel.Set(game, "m_CarAnimation", RefillParts.Spine("FireEngine", null, 10, -3));
+        Travel.Set(game, "m_Heroes", Heroes("Heroes", false));
+        Travel.Set(game, "m_MoovableHeroes", Heroes("MovingHeroes", true));
     }
 
     /// <summary>
@@ -68,26 +68,26 @@ public static class GameRefillPipesScene
 
         PipeGrid grid = area.AddComponent<PipeGrid>();
         grid.resultPanel = result;
-        RefillParts.Set(grid, "m_MapContainer", map.transform);
-        RefillParts.Set(grid, "m_MapPrefab", Resources.Load<GameObject>("PipeCell"));
-        RefillParts.Set(grid, "m_MapCapPrefab", Resources.Load<GameObject>("PipeCell"));
-        RefillParts.Set(grid, "m_PipeButtonsPanel", panel.transform);
-        RefillParts.Set(grid, "m_PipeButtonPrefab", Resources.Load<GameObject>("PipeButton"));
-        RefillParts.Set(grid, "m_Canvas", canvas.GetComponent<Canvas>());
+        Travel.Set(grid, "m_MapContainer", map.transform);
+        Travel.Set(grid, "m_MapPrefab", Resources.Load<GameObject>("PipeCell"));
+        Travel.Set(grid, "m_MapCapPrefab", Resources.Load<GameObject>("PipeCell"));
+        Travel.Set(grid, "m_PipeButtonsPanel", panel.transform);
+        Travel.Set(grid, "m_PipeButtonPrefab", Resources.Load<GameObject>("PipeButton"));
+        Travel.Set(grid, "m_Canvas", canvas.GetComponent<Canvas>());
         PipeGrid.Settings settings = new PipeGrid.Settings();
-        RefillParts.Set(settings, "m_Width", 6);
-        RefillParts.Set(settings, "m_Height", 4);
-        RefillParts.Set(settings, "m_RootsCount", 1);
-        RefillParts.Set(settings, "m_RootsLength", 3);
-        RefillParts.Set(grid, "m_Settings", settings);
+        Travel.Set(settings, "m_Width", 6);
+        Travel.Set(settings, "m_Height", 4);
+        Travel.Set(settings, "m_RootsCount", 1);
+        Travel.Set(settings, "m_RootsLength", 3);
+        Travel.Set(grid, "m_Settings", settings);
         Pipe.Type[] types = (Pipe.Type[])Enum.GetValues(typeof(Pipe.Type));
         Pipe[] pipes = new Pipe[types.Length];
         for (int i = 0; i < types.Length; i++)
         {
             pipes[i] = new Pipe();
-            RefillParts.Set(pipes[i], "m_Type", types[i]);
-            RefillParts.Set(pipes[i], "m_Sprite", RefillParts.Sprite(types[i].ToString()));
-            RefillParts.Set(pipes[i], "m_SpriteOutline", RefillParts.Sprite(types[i] + "_outline"));
+            Travel.Set(pipes[i], "m_Type", types[i]);
+            Travel.Set(pipes[i], "m_Sprite", RefillParts.Sprite(types[i].ToString()));
+            Travel.Set(pipes[i], "m_SpriteOutline", RefillParts.Sprite(types[i] + "_outline"));
         }
         grid.pipesDatabase = pipes;
         return grid;

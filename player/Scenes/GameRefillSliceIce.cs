@@ -25,12 +25,12 @@ public static class GameRefillSliceIceScene
         left.position = new Vector3(-2, -4, 0);
         Transform right = new GameObject("PotRight").transform;
         right.position = new Vector3(2, -4, 0);
-        RefillParts.Set(manager, "m_LeftBorder", left);
-        RefillParts.Set(manager, "m_RightBorder", right);
-        RefillParts.Set(manager, "m_SliceTrail", new GameObject("SliceTrail").AddComponent<SliceTrigger>());
-        RefillParts.Set(manager, "m_SpawnCooldown", 2f);
-        RefillParts.Set(manager, "m_AllowedSkins", new[] { "Ice1", "Ice2", "Ice3" });
-        RefillParts.Set(manager, "resultPanel", result);
+        Travel.Set(manager, "m_LeftBorder", left);
+        Travel.Set(manager, "m_RightBorder", right);
+        Travel.Set(manager, "m_SliceTrail", new GameObject("SliceTrail").AddComponent<SliceTrigger>());
+        Travel.Set(manager, "m_SpawnCooldown", 2f);
+        Travel.Set(manager, "m_AllowedSkins", new[] { "Ice1", "Ice2", "Ice3" });
+        Travel.Set(manager, "resultPanel", result);
 
         Transform picture = new GameObject("Picture").transform;
         SpriteRenderer[] pieces = new SpriteRenderer[18];
@@ -41,7 +41,7 @@ public static class GameRefillSliceIceScene
             pieces[i].transform.localPosition = new Vector3(-4.5f + i % 6 * 1.8f, 3.5f - i / 6 * 1.2f, 1);
             pieces[i].sprite = RefillParts.Sprite("Piece" + (i + 1));
         }
-        RefillParts.Set(manager, "m_SlicedObjecs", pieces);
+        Travel.Set(manager, "m_SlicedObjecs", pieces);
 
         SliceObject[] blocks = new SliceObject[6];
         for (int i = 0; i < blocks.Length; i++)
@@ -53,10 +53,10 @@ public static class GameRefillSliceIceScene
             new GameObject("Splinters").AddComponent<ParticleSystem>().transform.SetParent(block.transform, false);
             blocks[i] = block.AddComponent<SliceObject>();
         }
-        RefillParts.Set(manager, "m_SliceObjects", blocks);
+        Travel.Set(manager, "m_SliceObjects", blocks);
 
         GameObject game = new GameObject("MiniGame") { tag = "MiniGame" };
-        if (rocks) RefillParts.Set(game.AddComponent<MiniGameRefillRockSlice>(), "m_SliceManager", manager);
-        else RefillParts.Set(game.AddComponent<MiniGameRefillSlice>(), "m_SliceManager", manager);
+        if (rocks) Travel.Set(game.AddComponent<MiniGameRefillRockSlice>(), "m_SliceManager", manager);
+        else Travel.Set(game.AddComponent<MiniGameRefillSlice>(), "m_SliceManager", manager);
     }
 }

@@ -13,7 +13,7 @@ public static class GameRefillWiresScene
         PipeGrid grid = GameRefillPipesScene.Grid(canvas.transform, result);
 
         MiniGameRefillWires game = new GameObject("MiniGame") { tag = "MiniGame" }.AddComponent<MiniGameRefillWires>();
-        RefillParts.Set(game, "m_PipesGrid", grid);
-        RefillParts.Set(game, "m_Heroes", GameRefillPipesScene.Heroes("Heroes", false));
+        Travel.Set(game, "m_PipesGrid", grid);
+        Travel.Set(game, "m_Heroes", GameRefillPipesScene.Heroes("Heroes", false));
     }
 }

@@ -12,7 +12,7 @@ public static class MirrorPrefab
         mirror.GetComponent<UnityEngine.UI.Image>().raycastTarget = false;
         GameObject image = MainMenuScene.Ui("Image", mirror.transform, 0, 0, 1, 1);
         mirror.AddComponent<BoxCollider2D>();
-        RefillParts.Set(mirror.AddComponent<MirrorBase>(), "m_Image", image.GetComponent<UnityEngine.UI.Image>());
+        Travel.Set(mirror.AddComponent<MirrorBase>(), "m_Image", image.GetComponent<UnityEngine.UI.Image>());
         return mirror;
     }
 }

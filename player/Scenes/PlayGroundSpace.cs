@@ -58,42 +58,19 @@ public static class PlayGroundSpaceScene
         };
 
         MeteorSpawner spawner = new GameObject("MeteorSpawner").AddComponent<MeteorSpawner>();
-        Travel.Set(spawner, "topPoint", Point("TopPoint", right + 1, 5));
-        Travel.Set(spawner, "bottomPoint", Point("BottomPoint", right + 1, -5));
+        Travel.Set(spawner, "topPoint", CityRun.Point("TopPoint", right + 1, 5));
+        Travel.Set(spawner, "bottomPoint", CityRun.Point("BottomPoint", right + 1, -5));
         Travel.Set(spawner, "spawnSpeed", 2f);
-        Transform end = Point("DestroyPoint", -right - 2, 0);
+        Transform end = CityRun.Point("DestroyPoint", -right - 2, 0);
         Travel.Set(spawner, "meteorController", new[] { Meteor("Meteor", "Untagged", end), Meteor("Sputnik", "Sputnik", end) });
         Travel.Set(manager, "meteorSpawner", spawner);
 
-        ResultPanelController result = new GameObject("ResultPanelController").AddComponent<ResultPanelController>();
-        GameObject fade = MainMenuScene.Ui("Fade", canvas, 0, 0, 1920, 1080);
-        fade.SetActive(false);
-        GameObject panel = MainMenuScene.Ui("ResultPanel", canvas, 0, 569, 900, 600);
-        Transform stars = new GameObject("Stars").transform;
-        stars.SetParent(panel.transform, false);
-        // The stars are not seen until the panel pops them up.
-        for (int i = 0; i < 3; i++) MainMenuScene.Ui("Star" + (i + 1), stars, -250 + 250 * i, 80, 200, 200).transform.localScale = Vector3.zero;
-        MainMenuScene.Ui("Next", panel.transform, 0, -200, 300, 120).AddComponent<Button>().onClick.AddListener(result.GoToBoss);
-        panel.SetActive(false);
-        Travel.Set(result, "resultPanel", panel);
-        Travel.Set(result, "fadeObj", fade);
-        Travel.Set(result, "starsContainer", stars);
-        Travel.Set(result, "uiToHide", new[] { progress.gameObject });
-        result.fireworks = new ParticleSystem[0];
-        result.fireworks2 = new ParticleSystem[0];
-        Travel.Set(manager, "resultPanel", result);
+        Travel.Set(manager, "resultPanel", CityRun.ResultPanel(canvas.gameObject, result => result.GoToBoss, progress.gameObject));
     }
 
     static AudioClip[] Clips(params string[] names)
     {
         return System.Array.ConvertAll(names, name => Resources.Load<AudioClip>(name));
-    }
-
-    static Transform Point(string name, float x, float y)
-    {
-        Transform point = new GameObject(name).transform;
-        point.position = new Vector3(x, y, 0);
-        return point;
     }
 
     /// <summary>

@@ -30,25 +30,9 @@ public static class SuperFight
         UIController ui = new GameObject("UIController").AddComponent<UIController>();
         ui.ScoreTxt = MainMenuScene.Label("Score", canvas, "");
         ui.ScoreTxt.transform.localPosition = new Vector3(600, 500, 0);
-        Point("posMoveStars", 8, 5.5f);
+        CityRun.Point("posMoveStars", 8, 5.5f);
 
-        ResultPanelController result = new GameObject("ResultPanelController").AddComponent<ResultPanelController>();
-        GameObject fade = MainMenuScene.Ui("Fade", canvas, 0, 0, 1920, 1080);
-        fade.SetActive(false);
-        GameObject panel = MainMenuScene.Ui("ResultPanel", canvas, 0, 569, 900, 600);
-        Transform stars = new GameObject("Stars").transform;
-        stars.SetParent(panel.transform, false);
-        // The stars are not seen until the panel pops them up.
-        for (int i = 0; i < 3; i++) MainMenuScene.Ui("Star" + (i + 1), stars, -250 + 250 * i, 80, 200, 200).transform.localScale = Vector3.zero;
-        MainMenuScene.Ui("Next", panel.transform, 0, -200, 300, 120).AddComponent<Button>().onClick.AddListener(result.GoToNextSceneSuperFight);
-        panel.SetActive(false);
-        Travel.Set(result, "resultPanel", panel);
-        Travel.Set(result, "fadeObj", fade);
-        Travel.Set(result, "starsContainer", stars);
-        Travel.Set(result, "uiToHide", new[] { fight.Timer.gameObject, ui.ScoreTxt.gameObject });
-        result.fireworks = new ParticleSystem[0];
-        result.fireworks2 = new ParticleSystem[0];
-        ui.resultPanel = result;
+        ui.resultPanel = CityRun.ResultPanel(root, result => result.GoToNextSceneSuperFight, fight.Timer.gameObject, ui.ScoreTxt.gameObject);
 
         GameObject[] common = Array.ConvertAll(new[] { "StarResult", "SmokeWhite", "SmokeColumnWhite", "Smoke", "meteor_blast_big", "meteor_blast_small", "SnowSplash", "BrakeIce" }, Effect);
         GameObject[] all = new GameObject[common.Length + prefabs.Length];
@@ -56,13 +40,6 @@ public static class SuperFight
         prefabs.CopyTo(all, common.Length);
         Travel.Pools(all);
         return ui;
-    }
-
-    public static Transform Point(string name, float x, float y)
-    {
-        Transform point = new GameObject(name).transform;
-        point.position = new Vector3(x, y, 0);
-        return point;
     }
 
     /// <summary>

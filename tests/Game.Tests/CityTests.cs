@@ -205,8 +205,8 @@ public class CityTests
     {
         Host.LoadScene("PlayGround_Ice");
         ResultPanelController panel = UIController.Instance.resultPanel;
-        CityRun.Set(panel, "byTime", true);
-        CityRun.Set(panel, "maxScoreByTime", 10f);
+        Travel.Set(panel, "byTime", true);
+        Travel.Set(panel, "maxScoreByTime", 10f);
         panel.CallResultPanel(seconds);
         Host.RunSeconds(3);
         Assert.Equal(stars, Trace.Sounds().Count(s => s.sound == "coins_passing_level (FX)"));

@@ -260,7 +260,7 @@ public class DuelTests
         spike.AddComponent<PoolObject>();
         GameObject pools = new GameObject("TrainingPools");
         pools.SetActive(false);
-        CityRun.Set(pools.AddComponent<PoolSetup>(), "pools", new[] { spike.transform, CityRun.Prefabs.Find("SlimeCloud"), CityRun.Prefabs.Find("SpikyExplosion"), CityRun.Prefabs.Find("SlimeBall") }
+        Travel.Set(pools.AddComponent<PoolSetup>(), "pools", new[] { spike.transform, CityRun.Prefabs.Find("SlimeCloud"), CityRun.Prefabs.Find("SpikyExplosion"), CityRun.Prefabs.Find("SlimeBall") }
             .Select(t => new PoolManager.PoolPart { name = t.name, prefab = t.GetComponent<PoolObject>(), count = 1 }).ToArray());
         pools.SetActive(true);
         GameObject strip = CityRun.Prefab("Strip");

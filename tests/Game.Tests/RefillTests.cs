@@ -203,7 +203,7 @@ public class RefillTests
         Host.LoadScene("Main");
         GameObject city = new GameObject("City");
         MiniGameManager manager = new GameObject("Manager").AddComponent<MiniGameManager>();
-        RefillParts.Set(manager, "m_SceneObjects", new[] { city });
+        Travel.Set(manager, "m_SceneObjects", new[] { city });
         manager.Init(OBTAVEL.Scenes.GameRefillMirrors);
         Host.RunFrames(3);
         Assert.Null(GameObject.Find("Canvas/Grid/Mirrors"));
