@@ -201,11 +201,8 @@ public static class AllFightScene
     /// </summary>
     static UIController Ui(out Image health)
     {
-        GameObject canvas = MainMenuScene.Ui("Canvas", null, 0, 0, 1920, 1080);
+        GameObject canvas = Travel.PixelCanvas(35.6f / 1920);
         canvas.transform.position = new Vector3(-4, 0, 0);
-        canvas.transform.localScale = Vector3.one * (35.6f / 1920);
-        canvas.AddComponent<Canvas>();
-        canvas.GetComponent<Image>().raycastTarget = false;
         UIController ui = canvas.AddComponent<UIController>();
 
         GameObject bar = MainMenuScene.Ui("HealthBar", canvas.transform, 300, 480, 800, 60);

@@ -40,10 +40,7 @@ public static class CityRun
         Prefabs = new GameObject("Prefabs").transform;
         Prefabs.gameObject.SetActive(false);
 
-        GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
-        Camera view = camera.AddComponent<Camera>();
-        view.orthographicSize = 10;
-        camera.transform.position = new Vector3(0, 0, -10);
+        Camera view = Travel.Camera(10);
 
         new GameObject("MainPool") { tag = "MainPool" };
         new GameObject("posMoveStars").transform.position = new Vector3(-15, 8, 0);
@@ -53,7 +50,7 @@ public static class CityRun
 
         ParalaxBackground street = new GameObject("Street").AddComponent<ParalaxBackground>();
         street.Cam = view;
-        street.ActionCamT = camera.transform;
+        street.ActionCamT = view.transform;
         street.Paralaxers = new[] { Plan("Road", street.transform) };
         Road = street.Paralaxers[0].BackgroundGroup;
         Road.gameObject.tag = "GroundParent";
@@ -313,10 +310,7 @@ public static class CityRun
     /// </summary>
     static UIController Ui()
     {
-        GameObject canvas = MainMenuScene.Ui("Canvas", null, 0, 0, 1920, 1080);
-        canvas.transform.localScale = Vector3.one * (35.6f / 1920);
-        canvas.AddComponent<Canvas>();
-        canvas.GetComponent<Image>().raycastTarget = false;
+        GameObject canvas = Travel.PixelCanvas(35.6f / 1920);
         UIController ui = canvas.AddComponent<UIController>();
 
         GameObject timer = MainMenuScene.Ui("Timer", canvas.transform, 0, 480, 600, 60);

@@ -12,9 +12,7 @@ public static class DressOffScene
 {
     public static void Build()
     {
-        GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
-        camera.AddComponent<Camera>();
-        camera.transform.position = new Vector3(0, 0, -10);
+        Travel.Camera(5);
 
         GameObject hippa = new GameObject("Hippa");
         hippa.transform.position = new Vector3(3, 0, 0);

@@ -203,10 +203,7 @@ public static class Fight
     /// </summary>
     static void Ui(Fight_Controller fight)
     {
-        GameObject canvas = MainMenuScene.Ui("Canvas", null, 0, 0, 1920, 1080);
-        canvas.transform.localScale = Vector3.one * (35.6f / 1920);
-        canvas.AddComponent<Canvas>();
-        canvas.GetComponent<Image>().raycastTarget = false;
+        GameObject canvas = Travel.PixelCanvas(35.6f / 1920);
         fight.UIManager = canvas.AddComponent<UIController>();
 
         GameObject health = MainMenuScene.Ui("Health", canvas.transform, 0, 460, 800, 60);

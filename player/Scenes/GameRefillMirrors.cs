@@ -11,7 +11,7 @@ public static class GameRefillMirrorsScene
 {
     public static void Build()
     {
-        RefillParts.MainCamera();
+        Travel.Camera(5);
         GameObject canvas = RefillParts.Canvas("Canvas");
         ResultPanelController result = RefillParts.ResultPanel();
 

@@ -11,7 +11,7 @@ public static class GameRefillPipesScene
 {
     public static void Build()
     {
-        Camera camera = RefillParts.MainCamera();
+        Camera camera = Travel.Camera(5);
         GameObject canvas = RefillParts.Canvas("Canvas");
         ResultPanelController result = RefillParts.ResultPanel();
         PipeGrid grid = Grid(canvas.transform, result);

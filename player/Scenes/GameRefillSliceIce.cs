@@ -17,7 +17,7 @@ public static class GameRefillSliceIceScene
     /// </summary>
     public static void Build(bool rocks)
     {
-        RefillParts.MainCamera();
+        Travel.Camera(5);
         ResultPanelController result = RefillParts.ResultPanel();
 
         SliceManager manager = new GameObject("SliceManager").AddComponent<SliceManager>();

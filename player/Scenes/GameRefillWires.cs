@@ -7,7 +7,7 @@ public static class GameRefillWiresScene
 {
     public static void Build()
     {
-        RefillParts.MainCamera();
+        Travel.Camera(5);
         GameObject canvas = RefillParts.Canvas("Canvas");
         ResultPanelController result = RefillParts.ResultPanel();
         PipeGrid grid = GameRefillPipesScene.Grid(canvas.transform, result);

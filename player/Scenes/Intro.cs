@@ -33,9 +33,7 @@ public static class IntroScene
         IntroController intro = hub.AddComponent<IntroController>();
         new GameObject("GD").AddComponent<GD>();
 
-        GameObject camera = new GameObject("Main Camera") { tag = "MainCamera" };
-        camera.AddComponent<Camera>();
-        camera.transform.position = new Vector3(0, 0, -10);
+        Travel.Camera(5);
 
         GameObject background = new GameObject("Background");
         intro.Background = background.AddComponent<Animator>();

@@ -18,10 +18,7 @@ public static class SuperFight
     {
         Travel.Camera();
         // The canvas counts in pixels of a 1920 x 1080 screen, as the result panel's moves do.
-        GameObject root = MainMenuScene.Ui("Canvas", null, 0, 0, 1920, 1080);
-        root.AddComponent<Canvas>();
-        root.GetComponent<Image>().raycastTarget = false;
-        root.transform.localScale = Vector3.one * (Travel.HalfHeight * 2 / 1080);
+        GameObject root = Travel.PixelCanvas(Travel.HalfHeight * 2 / 1080);
         Transform canvas = root.transform;
 
         SuperFightController fight = new GameObject("SuperFightController").AddComponent<SuperFightController>();
