@@ -47,7 +47,7 @@ public class ABossPlayground : MonoBehaviour
     }
     public virtual void CheckObstacle()
     {
-        RaycastHit2D hit = Physics2D.CircleCast(new Vector2(this.transform.position.x + 4, this.transform.position.y + 3), 5.0f, Vector2.right, 1 << LayerMask.NameToLayer("Personage"));
+        RaycastHit2D hit = Physics2D.CircleCast(new Vector2(this.transform.position.x + 4, this.transform.position.y + 3), 5.0f, Vector2.right, Mathf.Infinity, 1 << LayerMask.NameToLayer("Personage"));
         Debug.DrawLine(new Vector3(this.transform.position.x + 3, this.transform.position.y + 4), hit.point, Color.red);
 
         // lastFreezedPers prevents acting on the same character twice in a row; frozen ones are

@@ -43,7 +43,7 @@ public class BossStone : ABossPlayground
     public override void CheckObstacle()
     {
         // The cast starts 4 right and 3 up from the boss, the same point stones are launched from.
-        RaycastHit2D hit = Physics2D.CircleCast(new Vector2(transform.position.x + 4f, transform.position.y + 3f), 5, Vector2.right * 2F, (1 << LayerMask.NameToLayer("Personage")));
+        RaycastHit2D hit = Physics2D.CircleCast(new Vector2(transform.position.x + 4f, transform.position.y + 3f), 5, Vector2.right * 2F, Mathf.Infinity, (1 << LayerMask.NameToLayer("Personage")));
         Debug.DrawLine(new Vector3(transform.position.x + 4f, transform.position.y + 3f), hit.point);
         // lastFreezedPers stops repeated actions on the same character across consecutive checks.
         // Already frozen characters are skipped.

@@ -62,7 +62,7 @@ public class WaterBoss : ABossPlayground {
     }
 
     public override void CheckObstacle() {
-        var hit = Physics2D.CircleCast(new Vector2(transform.position.x + 2f, transform.position.y + 3f), 5f, Vector2.right, 1 << LayerMask.NameToLayer("Personage"));
+        var hit = Physics2D.CircleCast(new Vector2(transform.position.x + 2f, transform.position.y + 3f), 5f, Vector2.right, Mathf.Infinity, 1 << LayerMask.NameToLayer("Personage"));
         Debug.DrawLine(new Vector3(transform.position.x + 2, transform.position.y + 3), hit.point);
         if (hit.collider != null && hit.collider.gameObject.tag.Equals("Massovka")) {
             // lastFreezedPers stops the same crowd member being hit on every frame. It can only be

@@ -137,13 +137,13 @@ public static class CityRun
 
     /// <summary>
     /// A crowd member's prefab: its skeleton, a body that taps pick and projectiles reach, and the
-    /// tag the bosses look for.
+    /// tag and layer the bosses look for.
     /// </summary>
     public static T Crowd<T>(string name) where T : APersMassovkaPlayground
     {
         GameObject go = Prefab(name);
         go.tag = "Massovka";
-        go.layer = 14;
+        go.layer = LayerMask.NameToLayer("Personage");
         BoxCollider2D body = go.AddComponent<BoxCollider2D>();
         body.size = new Vector2(2, 4);
         body.offset = new Vector2(0, 2);

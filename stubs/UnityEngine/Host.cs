@@ -87,9 +87,12 @@ namespace StandIn
             if (start) RuntimeInitialize.Run(RuntimeInitializeLoadType.AfterSceneLoad);
         }
 
+        /// <summary>
+        /// Runs frames; none once the application has quit, as its run ends there.
+        /// </summary>
         public static void RunFrames(int count)
         {
-            for (int i = 0; i < count; i++) Engine.Frame(FrameTime);
+            for (int i = 0; i < count && !Application.quit; i++) Engine.Frame(FrameTime);
         }
 
         public static void RunSeconds(float seconds)
@@ -146,8 +149,16 @@ namespace StandIn
             return t.position;
         }
 
-        static Vector3 ToScreen(Vector3 world)
+        /// <summary>
+        /// The screen point of a place: a UI object's from its root canvas, which spans the screen
+        /// whatever the camera does; anything else's through the main camera.
+        /// </summary>
+        static Vector3 ToScreen(string where)
         {
+            Vector3 world = Where(where);
+            Transform root = Find(where)?.transform;
+            while (root is RectTransform && root.parent != null) root = root.parent;
+            if (root is RectTransform canvas && root.GetComponent<Canvas>() != null) return Pointer.ScreenOf(canvas, world);
             Camera camera = Camera.main;
             return camera == null ? world : camera.WorldToScreenPoint(world);
         }
@@ -174,8 +185,8 @@ namespace StandIn
         /// </summary>
         public static void Drag(string from, string to)
         {
-            Vector3 start = ToScreen(Where(from));
-            Vector3 end = ToScreen(Where(to));
+            Vector3 start = ToScreen(from);
+            Vector3 end = ToScreen(to);
             Hold(from);
             for (int i = 1; i <= 10; i++)
             {
@@ -187,7 +198,7 @@ namespace StandIn
 
         public static void Hold(string where)
         {
-            SetMouse(ToScreen(Where(where)), true);
+            SetMouse(ToScreen(where), true);
             RunFrames(1);
         }
 
@@ -211,12 +222,12 @@ namespace StandIn
         /// <summary>
         /// A contact between two objects' colliders, as the physics engine would report it: a
         /// trigger when either collider is one (OnTriggerEnter2D, Stay each fixed step, Exit), a
-        /// collision otherwise, lasting the seconds given.
+        /// collision otherwise, lasting the seconds given. Only objects in play touch: active ones
+        /// whose colliders are enabled.
         /// </summary>
         public static void Hit(string first, string second, float seconds = 0)
         {
-            GameObject a = Find(first) ?? throw new ArgumentException("no object " + first);
-            GameObject b = Find(second) ?? throw new ArgumentException("no object " + second);
+            GameObject a = InPlay(first), b = InPlay(second);
             Collider2D ca = a.GetComponent<Collider2D>(), cb = b.GetComponent<Collider2D>();
             if ((ca == null || cb == null) && a.GetComponent<Collider>() != null && b.GetComponent<Collider>() != null)
             {
@@ -234,6 +245,19 @@ namespace StandIn
             }
             Contact(ca, cb, trigger, "Exit");
             RunFrames(1);
+        }
+
+        /// <summary>
+        /// An active object of that name or path with an enabled collider.
+        /// </summary>
+        static GameObject InPlay(string name)
+        {
+            GameObject found = Find(name) ?? throw new ArgumentException("no object " + name);
+            foreach (GameObject go in Engine.objects)
+            {
+                if ((go == found || go.name == name) && go.activeInHierarchy && go.components.Exists(c => c is Collider2D flat ? flat.enabled : c is Collider solid && solid.enabled)) return go;
+            }
+            throw new ArgumentException(found.activeInHierarchy ? "no enabled collider on " + name : name + " is not active");
         }
 
         /// <summary>

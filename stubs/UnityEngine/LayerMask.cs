@@ -8,7 +8,7 @@ namespace UnityEngine
         int mask;
 
         /// <summary>
-        /// The layer names and numbers; Unity's built-in layers until the host adds the game's own.
+        /// The layer names and numbers: Unity's built-in layers and the one the game names.
         /// </summary>
         internal static readonly Dictionary<string, int> layers = new Dictionary<string, int>
         {
@@ -17,6 +17,7 @@ namespace UnityEngine
             { "Ignore Raycast", 2 },
             { "Water", 4 },
             { "UI", 5 },
+            { "Personage", 8 },
         };
 
         /// <summary>

@@ -163,6 +163,12 @@ namespace UnityEngine
         const float ray_step = 0.05f, ray_reach = 100f;
 
         /// <summary>
+        /// The layers a query takes when it is given none: all but "Ignore Raycast". As in Unity
+        /// by default, queries meet triggers, and a ray or cast meets the colliders it starts in.
+        /// </summary>
+        internal const int default_layers = ~(1 << 2);
+
+        /// <summary>
         /// The enabled colliders of active objects in the layers of the mask that hold the point
         /// (all of them without a point), the one nearest the camera (least z) first.
         /// </summary>
@@ -181,7 +187,7 @@ namespace UnityEngine
             return found;
         }
 
-        public static Collider2D[] OverlapPointAll(Vector2 point, int layerMask = ~0)
+        public static Collider2D[] OverlapPointAll(Vector2 point, int layerMask = default_layers)
         {
             return At(point, layerMask).ToArray();
         }
@@ -190,7 +196,7 @@ namespace UnityEngine
         /// The first collider met going from the origin along the direction, walked in small
         /// steps; a zero direction tests the origin alone.
         /// </summary>
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = ray_reach, int layerMask = ~0)
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = ray_reach, int layerMask = default_layers)
         {
             float length = Mathf.Sqrt(direction.x * direction.x + direction.y * direction.y);
             Vector2 step = length > 0 ? direction * (ray_step / length) : Vector2.zero;
@@ -216,22 +222,24 @@ namespace UnityEngine
             return new RaycastHit2D();
         }
 
-        public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask = ~0)
+        public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask = default_layers)
         {
             return Raycast(start, end - start, Vector2.Distance(start, end), layerMask);
         }
 
         /// <summary>
-        /// As Raycast, with the circle's edge counted: the points a radius around each step.
+        /// As Raycast, with the circle's edge counted: its middle and sixteen points around its
+        /// edge at each step.
         /// </summary>
-        public static RaycastHit2D CircleCast(Vector2 origin, float radius, Vector2 direction, float distance = ray_reach)
+        public static RaycastHit2D CircleCast(Vector2 origin, float radius, Vector2 direction, float distance = ray_reach, int layerMask = default_layers)
         {
-            Vector2[] around = { Vector2.zero, new Vector2(radius, 0), new Vector2(-radius, 0), new Vector2(0, radius), new Vector2(0, -radius) };
+            Vector2[] around = new Vector2[17];
+            for (int i = 1; i < around.Length; i++) around[i] = new Vector2(Mathf.Cos(i * Mathf.PI / 8), Mathf.Sin(i * Mathf.PI / 8)) * radius;
             RaycastHit2D best = new RaycastHit2D();
             float nearest = float.MaxValue;
             foreach (Vector2 offset in around)
             {
-                RaycastHit2D hit = Raycast(origin + offset, direction, distance);
+                RaycastHit2D hit = Raycast(origin + offset, direction, distance, layerMask);
                 float far = hit ? Vector2.Distance(origin + offset, hit.point) : float.MaxValue;
                 if (far < nearest)
                 {
@@ -270,7 +278,7 @@ namespace UnityEngine
         /// meets first; as the game is seen along z, a collider is met where the ray crosses its
         /// plane.
         /// </summary>
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = ~0)
+        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = Physics2D.default_layers)
         {
             hitInfo = new RaycastHit();
             float nearest = float.MaxValue;

@@ -32,18 +32,37 @@ namespace StandIn
         }
 
         /// <summary>
+        /// A root canvas is a screen-space overlay: its rect spans the screen, whatever the camera
+        /// does. The point of the canvas under a screen point, in world units.
+        /// </summary>
+        internal static Vector3 OnCanvas(RectTransform canvas, Vector2 screen)
+        {
+            Rect r = canvas.rect;
+            return canvas.TransformPoint(new Vector3(r.x + r.width * screen.x / Screen.width, r.y + r.height * screen.y / Screen.height, 0));
+        }
+
+        /// <summary>
+        /// The screen point over a world point of a root canvas.
+        /// </summary>
+        internal static Vector3 ScreenOf(RectTransform canvas, Vector3 world)
+        {
+            Vector3 local = canvas.InverseTransformPoint(world);
+            Rect r = canvas.rect;
+            return new Vector3((local.x - r.x) / r.width * Screen.width, (local.y - r.y) / r.height * Screen.height, 0);
+        }
+
+        /// <summary>
         /// The UI objects under a screen point, the topmost first: those with a raycast target
         /// graphic under an active canvas, drawn later (lower in the hierarchy) on top.
         /// </summary>
         internal static List<GameObject> UIHits(Vector2 screen)
         {
-            Vector3 world = ToWorld(screen);
             List<GameObject> hits = new List<GameObject>();
             foreach (GameObject go in Engine.objects.ToArray())
             {
                 Canvas canvas = go.GetComponent<Canvas>();
                 if (canvas == null || !canvas.isActiveAndEnabled || go.transform.parent != null) continue;
-                Collect(go, world, hits);
+                Collect(go, OnCanvas((RectTransform)go.transform, screen), hits);
             }
             hits.Reverse();
             return hits;

@@ -60,8 +60,10 @@ public class CityTests
     {
         Host.LoadScene("PlayGround_Meteor");
         Metor meteor = Next<Metor>();
-        Host.Tap(At(meteor));
+        // The hero's shot flies while the finger is down.
+        Host.Hold(At(meteor));
         Host.Hit("Fire", meteor.name);
+        Host.Release();
         Assert.Equal(1, UIController.Instance.Score);
         Assert.Contains(Trace.Sounds(), s => s.sound == "mt_fight (FX)");
         EndsInResultAndGoesTo("GameRefillSliceIce");
@@ -118,7 +120,7 @@ public class CityTests
     {
         Host.LoadScene("PlayGround_Fire");
         // The boss aims at the window in the middle of the view and its stream reaches it.
-        Host.RunSeconds(0.7f);
+        while (GameObject.Find("Sosulka_stream3D") == null) Host.RunFrames(1);
         Assert.Contains(Trace.Sounds(), s => s.sound == "FireShoot-remade (FX)");
         Host.Hit("Sosulka_stream3D", "Window2");
         Assert.True(GameObject.Find("Window2").GetComponent<Window_fire_controller>().fire.isPlaying);

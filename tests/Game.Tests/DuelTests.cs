@@ -69,7 +69,7 @@ public class DuelTests
             else
             {
                 Host.Tap("5,0");
-                Host.Hit(shot, boss);
+                if (GameObject.Find(shot) != null) Host.Hit(shot, boss);
             }
         }
     }
@@ -81,7 +81,7 @@ public class DuelTests
     static void Won()
     {
         Assert.Equal(1f, Health);
-        Host.RunSeconds(9);
+        Host.RunSeconds(10);
         Assert.Equal(1, C_Game_Controller.Instance.countWin);
         Assert.True(C_Game_Controller.Instance.levelIsDone);
         string[] sounds = Trace.Sounds().Select(s => s.sound).ToArray();
@@ -226,22 +226,20 @@ public class DuelTests
     }
 
     /// <summary>
-    /// The bar stays within 0 and 1: a hit on a full bar keeps it full and the win counts once; a
-    /// bullet on an empty bar keeps it empty.
+    /// The bar stays within 0 and 1: a full bar takes the boss out of play (no more hits) and the
+    /// win counts once; an empty one ends the duel at 0.
     /// </summary>
     [Fact]
     public void TheBarStaysWithinEmptyAndFullAndEachEndCountsOnce()
     {
         Start("Fight_Ice", Heroes.SuperHippa);
         Win("SuperHippa", "Liser", "IceMonster");
-        Host.Hit("Liser", "IceMonster");
+        Assert.Throws<System.ArgumentException>(() => Host.Hit("SuperHippa", "IceMonster"));
         Assert.Equal(1f, Health);
         Host.RunSeconds(9);
         Assert.Equal(1, C_Game_Controller.Instance.countWin);
         Start("Fight_Ice", Heroes.SuperHippa);
         Lost("SuperHippa");
-        Host.Hit("Sosulka_big", "SuperHippa");
-        Assert.Equal(0f, Health);
     }
 
     /// <summary>

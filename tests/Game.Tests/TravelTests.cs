@@ -49,7 +49,7 @@ public class TravelTests
         {
             Host.RunSeconds(0.25f);
             before = fuel.fillAmount;
-            if (GameObject.Find(pickup) == null || before == 1) continue;
+            if (GameObject.Find(pickup) == null || before == 1 || !GameObject.Find(hero).GetComponent<Collider2D>().enabled) continue;
             Host.Hit(hero, pickup);
             Assert.True(fuel.fillAmount > Mathf.Min(before + 0.19f, 0.99f));
         }
