@@ -103,6 +103,19 @@ public class CityTests
         EndsInResultAndGoesTo("GameRefillPipes");
     }
 
+    /// <summary>
+    /// The boss throws at the first passer-by ahead of it on its own; its water washes it off.
+    /// </summary>
+    [Fact]
+    public void TheWaterBossWashesAPasserByOffOnItsOwn()
+    {
+        Host.LoadScene("PlayGround_Water");
+        Pers_water_controller pers = Next<Pers_water_controller>();
+        Host.Hit("Sosulka_stream", pers.name);
+        Assert.True(pers.frozen);
+        Assert.Contains(Trace.Sounds(), s => s.sound == "FireShoot-remade (FX)");
+    }
+
     [Fact]
     public void EncasedPersonFreedScoresThenTheRunEndsInTheMirrorsRefill()
     {

@@ -38,4 +38,12 @@ public class ConsentTests
         Assert.True(Host.Quit);
         Assert.Equal(0, PlayerPrefs.GetInt("YinSi"));
     }
+
+    [Fact]
+    public void TheRunEndsAtTheQuit()
+    {
+        Host.Tap("Refuse");
+        Host.RunSeconds(25);
+        Assert.EndsWith("quit", Host.Trace[Host.Trace.Count - 1].Trim());
+    }
 }

@@ -191,6 +191,17 @@ public class DuelTests
     }
 
     /// <summary>
+    /// Only objects in play touch: no web flies before a tap, so none reaches the boss.
+    /// </summary>
+    [Fact]
+    public void AShotNotInPlayReachesNothing()
+    {
+        Start("Fight_Water", Heroes.SpiderHippa);
+        Assert.Throws<System.ArgumentException>(() => Host.Hit("Web", "WaterMonster"));
+        Assert.Equal(0.5f, Health);
+    }
+
+    /// <summary>
     /// A stream drains the bar unless the aura is held: held, the bar stays; let go, it drains.
     /// </summary>
     [Fact]

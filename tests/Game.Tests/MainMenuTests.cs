@@ -66,6 +66,20 @@ public class MainMenuTests
         Assert.Equal(1f, thunder.GeneralLight.intensity);
     }
 
+    /// <summary>
+    /// The privacy dialog takes a tap while the camera still comes down: the canvas lies over the
+    /// screen, not the world.
+    /// </summary>
+    [Fact]
+    public void ConsentIsAcceptedWhileTheCameraComesDown()
+    {
+        PlayerPrefs.SetInt("YinSi", 0);
+        Host.LoadScene("MainMenu");
+        Host.RunSeconds(0.5f);
+        Host.Tap("Accept");
+        Assert.Equal(1, PlayerPrefs.GetInt("YinSi"));
+    }
+
     [Fact]
     public void StartupNoticeFitsTheScreenAndHidesAfterTwoAndAHalfSeconds()
     {
