@@ -21,8 +21,8 @@ public static class Program
         Host.LoadScene(args.Length > 0 ? args[0] : "MainMenu");
         string line;
         while (!Host.Quit && (line = Console.ReadLine()) != null) Console.Write(Run(line));
-        // The player writes the prefs when the application ends, as Unity's does.
-        PlayerPrefs.Save();
+        // The end of the input closes the app.
+        Host.Close();
     }
 
     /// <summary>

@@ -4,8 +4,8 @@
 // Flower, each tagged as the hero that beats it looks for it), the five intro heroes that shrink
 // away at 19 s, the five tokens in the upper row (Bat, Spider, Hulk, Super, Iron: a ColourController
 // and a DragablePersAllFight, tagged as the minion they beat, the hero fighter as their first child),
-// the three lane slots (Slot1..Slot3 at the left), the box behind them, the tutorial hand (clear), the
-// canvas with the health bar (half full at the start) and the result panel, whose Next goes to
+// the three lane slots (Slot1..Slot3 at the left), the box behind them, the banner's collider, the
+// tutorial hand (clear), the canvas with the health bar (half full at the start) and the result panel, whose Next goes to
 // Intro. A token dragged onto a slot stands in its lane and fires at the minions it matches: its
 // particles reach them as the engine reports (StandIn.ParticleCollisions); a minion that reaches a
 // hero is a contact the physics would report (the player's `hit Lava(Clone) BatFighter`).
@@ -32,6 +32,11 @@ public static class AllFightScene
         camera.transform.position = new Vector3(-4, 0, -10);
         camera.AddComponent<Camera>().orthographicSize = 10;
         camera.AddComponent<Physics2DRaycaster>().eventMask = 1 << tokenLayer;
+
+        // A box that keeps to the banner's size and place; the banner shows from 14 s.
+        GameObject banner = new GameObject("BannerCollider");
+        banner.AddComponent<BoxCollider2D>();
+        banner.AddComponent<OBTAVEL.ADS.BannerPannelCollider>();
 
         Travel.Pools(Effect("SparksExplosionBigger"), Effect("meteor_blast_big"), Effect("Smoke"), Effect("SlimeCloud"), Effect("Hit_Electric"));
 

@@ -1,11 +1,12 @@
 // The MainMenu scene as its scene file would make it: the title cartoon (MainMenuController,
-// MenuMainCamera, ThunderController and their Animators' clips), the start-up notice and music,
-// and the menu: Play (to Intro), the settings panel behind its blocker, the sound and info panels,
-// the slide-out menu and the language list. The menu shows in UIElements after the title's first
-// run and in Canvas on later visits; both hold the same menu. Over all, the privacy dialog.
+// MenuMainCamera, ThunderController and their Animators' clips), the start-up notice, music and
+// preload of Intro, Umeng's session callbacks, and the menu: Play (lets the preloaded Intro in), the
+// settings panel behind its blocker, the sound and info panels (a tap on the info panel's fade closes
+// it), the slide-out menu and the language list, masked until it slides up from under its button.
+// The menu shows in UIElements after the title's first run and in Canvas on later visits; both hold
+// the same menu. Over all, the privacy dialog.
 using OBTAVEL;
 using OBTAVEL.Localization;
-using OBTAVEL.SceneManagement;
 using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
@@ -18,7 +19,12 @@ public static class MainMenuScene
         GameObject start = new GameObject("Startup");
         start.AddComponent<MusicController>();
         start.AddComponent<StartVideoDataZZL>();
-        start.AddComponent<LoadOnActivation>().target = Scenes.Intro;
+        LoadOnActivation preload = start.AddComponent<LoadOnActivation>();
+        preload.target = Scenes.Intro;
+        // The start-up's clip preloads the hub at once; Play shows "Loading..." and activates it.
+        Host.AddClip(start.AddComponent<Animator>(), "Startup", 1f, false, (0f, "StartLoading"));
+        // Umeng's session callbacks, kept from here to the end.
+        new GameObject("UmengAndroidLifeCycleCallBack").AddComponent<UmengAndroidLifeCycleCallBack>();
 
         // MenuMainCamera brings the rig down to y 0; the camera in it is the one part two places.
         GameObject rig = new GameObject("Camera Rig");
@@ -34,9 +40,9 @@ public static class MainMenuScene
         aspect.cameraZoom4_3 = 6.6f;
         aspect.toResize = new Resize[0];
 
-        GameObject canvas = Menu("Canvas");
+        GameObject canvas = Menu("Canvas", preload);
         canvas.SetActive(false);
-        GameObject ui = Menu("UIElements");
+        GameObject ui = Menu("UIElements", preload);
         ui.SetActive(false);
 
         string[] part_two = { "Sky", "City", "Logo" };
@@ -116,7 +122,7 @@ public static class MainMenuScene
     /// A canvas with the menu: Play, the settings, the sound and info panels, the slide-out menu
     /// and the language list.
     /// </summary>
-    static GameObject Menu(string name)
+    static GameObject Menu(string name, LoadOnActivation preload)
     {
         GameObject root = Ui(name, null, 0, 0, 17.8f, 10f);
         root.AddComponent<Canvas>();
@@ -131,9 +137,9 @@ public static class MainMenuScene
         loading.LoadingTxt = Label("LoadingText", loading.Panel.transform, "Loading...");
         loading.LoadingTxt.color = new Color(1, 1, 1, 0);
 
-        GameObject play = Ui("Play", root.transform, 0, -2, 3, 1.5f);
-        play.AddComponent<GoToSceneButtonExtended>().target = Scenes.Intro;
-        play.AddComponent<Button>().onClick.AddListener(loading.ShowLoading);
+        Button play = Ui("Play", root.transform, 0, -2, 3, 1.5f).AddComponent<Button>();
+        play.onClick.AddListener(loading.ShowLoading);
+        play.onClick.AddListener(preload.ActivateScene);
 
         MySettingPanel settings = root.AddComponent<MySettingPanel>();
         settings.blocker = Ui("Blocker", root.transform, 0, 0, 17.8f, 10f);
@@ -150,6 +156,7 @@ public static class MainMenuScene
         SettingButton info = root.AddComponent<SettingButton>();
         Ui("Info", root.transform, -6.5f, 4.2f, 1, 1).AddComponent<Button>().onClick.AddListener(info.ShowSettings);
         info.Fade = Ui("InfoFade", root.transform, 0, 0, 17.8f, 10f);
+        info.Fade.AddComponent<Button>().onClick.AddListener(info.ShowSettings);
         info.Fade.SetActive(false);
         info.Panel = Ui("InfoPanel", root.transform, 0, 0, 6, 4);
         Label("InfoText", info.Panel.transform, "For parents");
@@ -160,13 +167,20 @@ public static class MainMenuScene
         more.Rotator.gameObject.AddComponent<Button>().onClick.AddListener(more.ShowMenu);
         more.Slider = (RectTransform)Ui("MorePanel", more.Rotator, 0, 0, 8.5f, 1).transform;
 
-        GameObject languages = Ui("LanguageList", root.transform, -8, -4.2f, 1, 3);
+        // The list hangs from the foot of its masked place, under its button, and slides up by its
+        // height into the place.
+        GameObject place = Ui("LanguagePlace", root.transform, -8, -3.7f, 1, 3);
+        place.GetComponent<Image>().raycastTarget = false;
+        ((RectTransform)place.transform).pivot = new Vector2(0.5f, 0);
+        place.AddComponent<RectMask2D>();
+        GameObject languages = Ui("LanguageList", place.transform, 0, 0, 1, 3);
+        ((RectTransform)languages.transform).pivot = new Vector2(0.5f, 1);
         SlidingPannel list = languages.AddComponent<SlidingPannel>();
         list.slide_direction = new Vector2(0, 1);
         list.Rotator = (RectTransform)Ui("LanguageButton", root.transform, -8, -4.2f, 1, 1).transform;
         list.Rotator.gameObject.AddComponent<Button>().onClick.AddListener(list.ShowMenu);
         list.scroller = languages.AddComponent<ScrollRect>();
-        list.scroller.content = (RectTransform)Ui("Languages", languages.transform, 0, 0, 1, 3).transform;
+        list.scroller.content = (RectTransform)Ui("Languages", languages.transform, 0, -1.5f, 1, 3).transform;
         foreach (Languages.Language lang in System.Enum.GetValues(typeof(Languages.Language)))
         {
             Ui(lang.ToString(), list.scroller.content, 0, 1 - (int)lang, 1, 1).AddComponent<LangToggle>().lang = lang;

@@ -180,8 +180,18 @@ namespace UnityEngine
 
         public static void Quit()
         {
-            quit = true;
             StandIn.Engine.Trace("quit", "");
+            Close();
+        }
+
+        /// <summary>
+        /// The application ends: the live objects get OnApplicationQuit, once.
+        /// </summary>
+        internal static void Close()
+        {
+            if (quit) return;
+            quit = true;
+            StandIn.Engine.Broadcast("OnApplicationQuit");
         }
 
         public static string identifier

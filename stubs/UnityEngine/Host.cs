@@ -61,6 +61,16 @@ namespace StandIn
             get { return Application.quit; }
         }
 
+        /// <summary>
+        /// The user closes the app: its objects get OnApplicationQuit (unless it quit already) and
+        /// the prefs are written, as Unity's player does.
+        /// </summary>
+        public static void Close()
+        {
+            Application.Close();
+            PlayerPrefs.Save();
+        }
+
         public static void RegisterScene(string name, Action build)
         {
             Engine.scenes[name] = build;

@@ -33,7 +33,8 @@ namespace StandIn
 
         /// <summary>
         /// The UI objects under a screen point, the topmost first: those with a raycast target
-        /// graphic under an active canvas, drawn later (lower in the hierarchy) on top.
+        /// graphic under an active canvas and inside the RectMask2Ds over them, drawn later (lower in
+        /// the hierarchy) on top.
         /// </summary>
         internal static List<GameObject> UIHits(Vector2 screen)
         {
@@ -52,6 +53,7 @@ namespace StandIn
         static void Collect(GameObject go, Vector3 world, List<GameObject> hits)
         {
             if (!go.activeInHierarchy) return;
+            if (go.GetComponent<UnityEngine.UI.RectMask2D>() != null && !((RectTransform)go.transform).Contains(world)) return;
             foreach (Component c in go.components)
             {
                 if (c is UnityEngine.UI.Graphic g && g.enabled && g.raycastTarget && ((RectTransform)go.transform).Contains(world))

@@ -61,6 +61,13 @@ namespace UnityEngine.UI
     {
     }
 
+    /// <summary>
+    /// Clips its children to its rect: the finger reaches them only inside it (StandIn.Pointer).
+    /// </summary>
+    public class RectMask2D : UIBehaviour
+    {
+    }
+
     public class Selectable : UIBehaviour
     {
         public bool interactable { get; set; } = true;

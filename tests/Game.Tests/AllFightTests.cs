@@ -92,6 +92,17 @@ public class AllFightTests
     /// fire; the right one swapped into its slot kills the minion, which adds 0.02 to the bar.
     /// </summary>
     [Fact]
+    public void TheBannerColliderTakesTheBannersSizeWhileItShows()
+    {
+        // 320 by 50 pixels of a 1080-pixel screen 20 units high, grown by a fifth of its height.
+        BoxCollider2D banner = GameObject.Find("BannerCollider").GetComponent<BoxCollider2D>();
+        Assert.Equal(6.11f, banner.size.x, 2);
+        Assert.Equal(1.11f, banner.size.y, 2);
+        ManagerGoogle.HideSmallBanner(true);
+        Assert.Equal(Vector2.zero, banner.size);
+    }
+
+    [Fact]
     public void AWrongHeroPlaysTheHintAndTheRightOneSwappedInKills()
     {
         AAllFightBossController minion = Object.FindObjectOfType<AAllFightBossController>();

@@ -36,6 +36,7 @@ public class ConsentTests
 
         Host.RunSeconds(1);
         Assert.True(Host.Quit);
+        Assert.Contains(Host.Trace, line => line.EndsWith("umeng onKillProcess"));
         Assert.Equal(0, PlayerPrefs.GetInt("YinSi"));
     }
 }

@@ -22,16 +22,16 @@ public class NavigationTests
     }
 
     [Fact]
-    public void PlaySavesAndSwitchesToIntroBehindTheTransitionScreen()
+    public void HomeSavesAndSwitchesToIntroBehindTheTransitionScreen()
     {
+        MainMenuScene.Ui("Home", GameObject.Find("Canvas").transform, 0, 3, 1, 1).AddComponent<GoToSceneButtonExtended>().target = Scenes.Intro;
         C_Game_Controller.Instance.lastIndexLogo = 1;
         C_Game_Controller.Instance.currentHero = Heroes.IronHippa;
         Time.timeScale = 0;
-        Host.Tap("Play");
+        Host.Tap("Home");
 
         GameObject screen = GameObject.Find("SceneLoader/TransitionScreen(Clone)");
         Assert.NotEqual("Logo2", screen.GetComponent<FadeScreenController>().logo.sprite.name);
-        Assert.Equal(1f, GameObject.Find("Canvas/LoadingPanel/LoadingText").GetComponent<Text>().color.a);
         Assert.Equal((int)Heroes.IronHippa, PlayerPrefs.GetInt("currentHero"));
         Assert.Equal(1f, Time.timeScale);
 
@@ -102,14 +102,11 @@ public class NavigationTests
     }
 
     [Fact]
-    public void PreloadedSceneWaitsForActivation()
+    public void TheHubPreloadedAtTheStartWaitsForPlay()
     {
-        LoadOnActivation preload = Object.FindObjectOfType<LoadOnActivation>();
-        preload.StartLoading();
-        Host.RunSeconds(1);
+        Assert.Contains(Host.Trace, line => line.Contains("ASYNC LOAD STARTED"));
         Assert.Null(GameObject.Find("Hub"));
-        preload.ActivateScene();
-        Host.RunFrames(2);
+        Host.Tap("Play");
         Assert.NotNull(GameObject.Find("Hub"));
     }
 

@@ -67,12 +67,24 @@ public class SettingsTests
     }
 
     [Fact]
-    public void ChoosingALanguageInTheListSwitchesAndKeepsIt()
+    public void ALanguageIsChosenInTheListOnlyOnceItIsOpened()
     {
+        Host.Tap("Chinese");
+        Assert.Equal(Languages.Language.English, Languages.GetLanguage());
         Host.Tap("LanguageButton");
         Host.RunSeconds(0.6f);
         Host.Tap("Russian");
         Assert.Equal(Languages.Language.Russian, Languages.GetLanguage());
+    }
+
+    [Fact]
+    public void TheInfoPanelClosesOnATapOnItsFadeOnly()
+    {
+        Host.Tap("Info");
+        Host.Tap("InfoPanel");
+        Assert.NotNull(GameObject.Find("Canvas/InfoPanel"));
+        Host.Tap("-3,3");
+        Assert.Null(GameObject.Find("Canvas/InfoPanel"));
     }
 
     [Fact]

@@ -759,6 +759,9 @@ namespace OBTAVEL.ADS.Core
 
                 AdsInterop.SetStatus(manager.type, GetIdentifier(), true);
 
+                // The request is answered, so its deadline no longer stands: CheckState would take
+                // the loaded ad for a lapsed one and report it not ready.
+                status_time_stamp = 0;
                 last_request_time_stamp = 0;
             }
 
