@@ -3,8 +3,8 @@
 // controllers spawn, and the ground), the game data (GD with the five heroes' prefabs), the level
 // (PlaygroundController and its 45-second timer), the UI (score, timer, jump button, the result
 // panel with its stars and its button to the boss's refill game), the star counter "posMoveStars",
-// the pools (PoolSetup) and the boss, walking behind the hero (a run started in the scene is
-// against its boss). Prefabs are template objects under the inactive "Prefabs";
+// the pools (PoolSetup) and the boss, walking behind the hero.
+// Prefabs are template objects under the inactive "Prefabs";
 // pooled copies carry their prefab's name (Trash1, Kran, Pers1_d3 ...), instantiated ones
 // "(Clone)". The hero's shot is its child "Fire": a tap on an obstacle sends it there, and the
 // physics would report its contact with what it reaches (the player's `hit Fire <object>`).
@@ -30,12 +30,9 @@ public static class CityRun
 
     /// <summary>
     /// Builds the shared parts with the boss of that script, named as the scene's boss object.
-    /// Every way into a city run comes to the current boss's city, so a run started in this scene
-    /// is against its boss.
     /// </summary>
-    public static T Build<T>(string bossName, Bosses against) where T : ABossPlayground
+    public static T Build<T>(string bossName) where T : ABossPlayground
     {
-        C_Game_Controller.Instance.currentBoss = against;
         pools = new List<PoolManager.PoolPart>();
         Prefabs = new GameObject("Prefabs").transform;
         Prefabs.gameObject.SetActive(false);

@@ -12,6 +12,7 @@ using System.Collections.Generic;
 using Spine.Unity;
 using Spine.Unity.Modules;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Fight
@@ -23,12 +24,10 @@ public static class Fight
 
     /// <summary>
     /// Builds the shared parts with the boss of that script, named as its Bosses member; the
-    /// builder gives it its bullets. Every way into a duel comes to the current boss's duel, so a
-    /// duel started in this scene is against its boss.
+    /// builder gives it its bullets.
     /// </summary>
     public static T Build<T>(Bosses against) where T : ABossFight
     {
-        C_Game_Controller.Instance.currentBoss = against;
         pooled = new List<GameObject>();
         CityRun.Prefabs = new GameObject("Prefabs").transform;
         CityRun.Prefabs.gameObject.SetActive(false);
@@ -210,7 +209,9 @@ public static class Fight
         health.GetComponent<Image>().raycastTarget = false;
         fight.Health = health.GetComponent<Image>();
         GameObject aura = MainMenuScene.Ui("AuraButton", canvas.transform, -800, -400, 200, 200);
-        aura.AddComponent<AuraHold>().button = aura.AddComponent<AuraButton>();
+        AuraButton aura_button = aura.AddComponent<AuraButton>();
+        Travel.Trigger(aura, EventTriggerType.PointerDown, aura_button.AuraOnO);
+        Travel.Trigger(aura, EventTriggerType.PointerUp, aura_button.AuraOffO);
         GameObject super1 = MainMenuScene.Ui("SuperAttackButton", canvas.transform, 550, -400, 200, 200);
         fight.SuperAtackBtn = super1.AddComponent<Button>();
         fight.SuperAtackBtn.onClick.AddListener(super1.AddComponent<SuperAttackButton>().SuperOn);

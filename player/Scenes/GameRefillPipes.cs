@@ -14,7 +14,7 @@ public static class GameRefillPipesScene
         Camera camera = Travel.Camera(5);
         GameObject canvas = RefillParts.Canvas("Canvas");
         ResultPanelController result = RefillParts.ResultPanel();
-        PipeGrid grid = Grid(canvas.transform, result);
+        PipeGrid grid = Grid<PipeGrid>(canvas.transform, result);
 
         MiniGameRefillPipes game = new GameObject("MiniGame").AddComponent<MiniGameRefillPipes>();
         Travel.Set(game, "resultPanel", result);
@@ -55,7 +55,7 @@ public static class GameRefillPipesScene
     /// bottom right cell with one branch of up to two cells, and the pipes panel of nine shape
     /// buttons in three rows around (5, 0.5). Every shape has its picture named after it.
     /// </summary>
-    internal static PipeGrid Grid(Transform canvas, ResultPanelController result)
+    internal static T Grid<T>(Transform canvas, ResultPanelController result) where T : PipeGrid
     {
         GameObject area = MainMenuScene.Ui("Grid", canvas, -3, 0.5f, 6, 4);
         area.GetComponent<Image>().raycastTarget = false;
@@ -63,10 +63,10 @@ public static class GameRefillPipesScene
         map.GetComponent<Image>().raycastTarget = false;
         GameObject panel = MainMenuScene.Ui("PipesPanel", canvas, 5, 0.5f, 3.3f, 3.3f);
         panel.GetComponent<Image>().raycastTarget = false;
-        panel.AddComponent<LayoutGrid>().cell = new Vector2(1.1f, 1.1f);
+        panel.AddComponent<GridLayoutGroup>().cellSize = new Vector2(1.1f, 1.1f);
         panel.SetActive(false);
 
-        PipeGrid grid = area.AddComponent<PipeGrid>();
+        T grid = area.AddComponent<T>();
         grid.resultPanel = result;
         Travel.Set(grid, "m_MapContainer", map.transform);
         Travel.Set(grid, "m_MapPrefab", Resources.Load<GameObject>("PipeCell"));

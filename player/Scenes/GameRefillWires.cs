@@ -1,5 +1,5 @@
 // The GameRefillWires scene (the Ice boss): the pipes game's grid and panel of shapes, here the
-// wires to lay (MiniGameRefillWires on the same PipeGrid), the hero, and the result panel.
+// wires to lay (MiniGameRefillWires on a WireGrid, the same grid), the hero, and the result panel.
 using UnityEngine;
 using ValnoVik;
 
@@ -10,7 +10,7 @@ public static class GameRefillWiresScene
         Travel.Camera(5);
         GameObject canvas = RefillParts.Canvas("Canvas");
         ResultPanelController result = RefillParts.ResultPanel();
-        PipeGrid grid = GameRefillPipesScene.Grid(canvas.transform, result);
+        WireGrid grid = GameRefillPipesScene.Grid<WireGrid>(canvas.transform, result);
 
         MiniGameRefillWires game = new GameObject("MiniGame") { tag = "MiniGame" }.AddComponent<MiniGameRefillWires>();
         Travel.Set(game, "m_PipesGrid", grid);

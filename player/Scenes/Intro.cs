@@ -12,6 +12,7 @@ using OBTAVEL.PurchaseDialogue;
 using Spine.Unity;
 using StandIn;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class IntroScene
@@ -193,9 +194,11 @@ public static class IntroScene
         scrolling.panel = (RectTransform)MainMenuScene.Ui("Cards", viewport.transform, 0, 0, 0, 0).transform;
         scrolling.panel.anchoredPosition = new Vector2(-card_spacing, 0);
         scrolling.startPosPanel = -card_spacing;
-        CarouselDrag drag = viewport.AddComponent<CarouselDrag>();
-        drag.content = scrolling.panel;
-        drag.scrolling = scrolling;
+        ScrollRect scroll = viewport.AddComponent<ScrollRect>();
+        scroll.content = scrolling.panel;
+        scroll.vertical = false;
+        Travel.Trigger(viewport, EventTriggerType.BeginDrag, scrolling.StartDrag);
+        Travel.Trigger(viewport, EventTriggerType.EndDrag, scrolling.EndDrag);
 
         ADVideoManager locks = new GameObject("ADVideoManager").AddComponent<ADVideoManager>();
         scrolling.items = new GameObject[bosses.Length];

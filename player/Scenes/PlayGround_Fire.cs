@@ -9,7 +9,7 @@ public static class PlayGround_FireScene
 {
     public static void Build()
     {
-        CityRun.Build<MeteorBoss>("Fire Monster", Bosses.FireMonster);
+        CityRun.Build<MeteorBoss>("Fire Monster");
         FireObstacleController obstacles = new GameObject("FireObstacleController").AddComponent<FireObstacleController>();
         obstacles.parent = CityRun.Road;
         obstacles.box_3D_pos = CityRun.Point("BoxSpawn", 20, -7);

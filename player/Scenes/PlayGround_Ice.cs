@@ -8,7 +8,7 @@ public static class PlayGround_IceScene
 {
     public static void Build()
     {
-        CityRun.Build<IceBoss>("Ice Monster", Bosses.IceMonster);
+        CityRun.Build<IceBoss>("Ice Monster");
         IceObsticleController obstacles = new GameObject("IceObsticleController").AddComponent<IceObsticleController>();
         obstacles.parent = CityRun.Road;
         obstacles.box_3D_pos = CityRun.Point("BoxSpawn", 20, -7);

@@ -6,7 +6,7 @@ public static class PlayGround_MeteorScene
 {
     public static void Build()
     {
-        CityRun.Build<MeteorBoss>("Lava Monster", Bosses.LavaMonster);
+        CityRun.Build<MeteorBoss>("Lava Monster");
         MetorController meteors = new UnityEngine.GameObject("MetorController").AddComponent<MetorController>();
         meteors.MeteorPrefab = CityRun.Meteor("Meteor");
         meteors.CraterPrefab = CityRun.Crater();

@@ -9,7 +9,7 @@ public static class PlayGround_StoneScene
 {
     public static void Build()
     {
-        CityRun.Build<BossStone>("Stone Monster", Bosses.StoneMonster);
+        CityRun.Build<BossStone>("Stone Monster");
         StonesController stones = new GameObject("StonesController").AddComponent<StonesController>();
         stones.MeteorPrefab = CityRun.Meteor("Stone");
         stones.MeteorPrefab2 = CityRun.Meteor("BigStone");

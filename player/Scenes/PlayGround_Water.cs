@@ -9,7 +9,7 @@ public static class PlayGround_WaterScene
 {
     public static void Build()
     {
-        CityRun.Build<WaterBoss>("Water Monster", Bosses.WaterMonster);
+        CityRun.Build<WaterBoss>("Water Monster");
         WaterObsticleController obstacles = new GameObject("WaterObsticleController").AddComponent<WaterObsticleController>();
         obstacles.parent = obstacles.parent2 = CityRun.Road;
         obstacles.box_3D_pos = CityRun.Point("BoxSpawn", 20, -7);

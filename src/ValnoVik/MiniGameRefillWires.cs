@@ -12,7 +12,7 @@ namespace ValnoVik
 		RectTransform m_PanelTransform;
 		Vector2 m_PanelPosition;
 		[SerializeField]
-		PipeGrid m_PipesGrid;
+		WireGrid m_PipesGrid;
 		[SerializeField]
 		GameObject[] m_Heroes;
 		bool m_IsMiniGameFinished;

@@ -366,14 +366,6 @@ namespace ValnoVik
 
         public virtual void Won()
         {
-            // The wires game runs on this grid with no truck to send off: the grid's own result
-            // panel shows.
-            if (MiniGameRefillPipes.instance == null)
-            {
-                MiniGameRefillWires.instance.HidePanel();
-                resultPanel.ShowPanel(3);
-                return;
-            }
             MiniGameRefillPipes.instance.HidePanel();
         }
 

@@ -1,8 +1,10 @@
-// Stand-in for Unity's event system: the pointer handler interfaces and the event data. The host's
-// pointer (StandIn.Pointer) finds the UI object under the finger and calls these handlers, as
-// Unity's EventSystem does.
+// Stand-in for Unity's event system: the pointer handler interfaces, the event data and the
+// EventTrigger. The host's pointer (StandIn.Pointer) finds the UI object under the finger and calls
+// these handlers, as Unity's EventSystem does.
+using System;
 using System.Collections.Generic;
 using StandIn;
+using UnityEngine.Events;
 
 namespace UnityEngine.EventSystems
 {
@@ -113,6 +115,62 @@ namespace UnityEngine.EventSystems
             {
                 raycastResults.Add(new RaycastResult { gameObject = hit });
             }
+        }
+    }
+
+    public enum EventTriggerType
+    {
+        PointerDown,
+        PointerUp,
+        BeginDrag,
+        EndDrag
+    }
+
+    /// <summary>
+    /// Calls the callbacks of its entries for the pointer events that reach its object.
+    /// </summary>
+    public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler, IBeginDragHandler, IEndDragHandler
+    {
+        [Serializable]
+        public class TriggerEvent : UnityEvent<BaseEventData>
+        {
+        }
+
+        [Serializable]
+        public class Entry
+        {
+            public EventTriggerType eventID;
+            public TriggerEvent callback = new TriggerEvent();
+        }
+
+        public List<Entry> triggers { get; set; } = new List<Entry>();
+
+        void Execute(EventTriggerType id, BaseEventData eventData)
+        {
+            foreach (Entry entry in triggers)
+            {
+                if (entry.eventID == id) entry.callback.Invoke(eventData);
+            }
+        }
+
+        public void OnPointerDown(PointerEventData eventData)
+        {
+            Execute(EventTriggerType.PointerDown, eventData);
+        }
+
+        public void OnPointerUp(PointerEventData eventData)
+        {
+            Execute(EventTriggerType.PointerUp, eventData);
+        }
+
+        public void OnBeginDrag(PointerEventData eventData)
+        {
+            Execute(EventTriggerType.BeginDrag, eventData);
+        }
+
+        public void OnEndDrag(PointerEventData eventData)
+        {
+            Execute(EventTriggerType.EndDrag, eventData);
         }
     }
 }

@@ -1,6 +1,7 @@
 // Stand-ins for Unity's UI components. They keep the values set on them (colour, sprite, fill,
-// text, value, listeners); nothing is drawn or laid out. A Button's onClick runs when the host's
-// pointer clicks it (StandIn.Pointer).
+// text, value, listeners); nothing is drawn. A Button's onClick runs when the host's pointer clicks
+// it (StandIn.Pointer), a ScrollRect's content follows the finger that drags it, and a
+// GridLayoutGroup places its children.
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
@@ -85,13 +86,66 @@ namespace UnityEngine.UI
         public float value { get; set; }
     }
 
-    public class ScrollRect : UIBehaviour
+    public class ScrollRect : UIBehaviour, IBeginDragHandler, IDragHandler
     {
         public RectTransform content { get; set; }
+
+        public bool vertical { get; set; } = true;
 
         /// <summary>
         /// 0 shows the bottom of the content, 1 its top.
         /// </summary>
         public float verticalNormalizedPosition { get; set; } = 1f;
+
+        Vector2 start_cursor, start_content;
+
+        /// <summary>
+        /// The finger in the scroll rect's own units.
+        /// </summary>
+        Vector2 Cursor(PointerEventData eventData)
+        {
+            return transform.InverseTransformPoint(StandIn.Pointer.ToWorld(eventData.position));
+        }
+
+        public void OnBeginDrag(PointerEventData eventData)
+        {
+            start_cursor = Cursor(eventData);
+            start_content = content.anchoredPosition;
+        }
+
+        /// <summary>
+        /// Moves the content as far as the finger has moved since the drag began, across only
+        /// unless it scrolls vertically.
+        /// </summary>
+        public void OnDrag(PointerEventData eventData)
+        {
+            Vector2 position = start_content + Cursor(eventData) - start_cursor;
+            content.anchoredPosition = new Vector2(position.x, vertical ? position.y : content.anchoredPosition.y);
+        }
+    }
+
+    /// <summary>
+    /// Places its object's active children, in their sibling order, in rows of cells from its top
+    /// left corner, as many to a row as its width holds, and gives them the cell's size; each frame,
+    /// before the canvas is drawn.
+    /// </summary>
+    public class GridLayoutGroup : UIBehaviour
+    {
+        public Vector2 cellSize { get; set; } = new Vector2(100, 100);
+
+        void LateUpdate()
+        {
+            Rect area = ((RectTransform)transform).rect;
+            // A width of just so many cells holds them all, whatever the rounding.
+            int columns = Mathf.FloorToInt((area.width + 0.001f) / cellSize.x);
+            int i = 0;
+            foreach (Transform child in transform)
+            {
+                if (!child.gameObject.activeSelf) continue;
+                ((RectTransform)child).sizeDelta = cellSize;
+                child.localPosition = new Vector3(area.x + cellSize.x * (i % columns + 0.5f), area.y + area.height - cellSize.y * (i / columns + 0.5f), 0);
+                i++;
+            }
+        }
     }
 }

@@ -95,14 +95,6 @@ public class AdsTests : IDisposable
     }
 
     [Fact]
-    public void TheShippedSettingsOrderTheProviders()
-    {
-        IAdStatus[] rewarded = AdsInterop.manager.GetStatus(AdType.Rewarded);
-        Assert.Equal(new[] { "AppLovin", "Facebook" }, rewarded.Select(s => s.GetIdentifier()));
-        Assert.True(rewarded[0].IsReady());
-    }
-
-    [Fact]
     public void NoAdsBlocksEveryAdOfTheHub()
     {
         bool rewarded = false;

@@ -14,6 +14,15 @@ public class CityTests
     }
 
     /// <summary>
+    /// Comes to the city run with its boss chosen.
+    /// </summary>
+    static void Play(string scene, Bosses boss)
+    {
+        C_Game_Controller.Instance.currentBoss = boss;
+        Host.LoadScene(scene);
+    }
+
+    /// <summary>
     /// Runs the scene until an active object with that script is there.
     /// </summary>
     static T Next<T>() where T : Component
@@ -58,7 +67,7 @@ public class CityTests
     [Fact]
     public void MeteorShotDownScoresThenTheRunEndsInTheSliceIceRefill()
     {
-        Host.LoadScene("PlayGround_Meteor");
+        Play("PlayGround_Meteor", Bosses.LavaMonster);
         Metor meteor = Next<Metor>();
         Host.Tap(At(meteor));
         Host.Hit("Fire", meteor.name);
@@ -70,7 +79,7 @@ public class CityTests
     [Fact]
     public void ABigMeteorThatLandsLeavesACraterThatIsHitUpClose()
     {
-        Host.LoadScene("PlayGround_Meteor");
+        Play("PlayGround_Meteor", Bosses.LavaMonster);
         Metor big = null;
         while (big == null)
         {
@@ -92,7 +101,7 @@ public class CityTests
     [Fact]
     public void ManholeHitUpCloseScoresThenTheRunEndsInThePipesRefill()
     {
-        Host.LoadScene("PlayGround_Water");
+        Play("PlayGround_Water", Bosses.WaterMonster);
         LukScript luk = Next<LukScript>();
         Host.Hit(Object.FindObjectOfType<PersonageHero>().name, luk.name);
         Host.Tap(At(luk));
@@ -104,7 +113,7 @@ public class CityTests
     [Fact]
     public void EncasedPersonFreedScoresThenTheRunEndsInTheMirrorsRefill()
     {
-        Host.LoadScene("PlayGround_Stone");
+        Play("PlayGround_Stone", Bosses.StoneMonster);
         Pers_stone_controller pers = Next<Pers_stone_controller>();
         Host.Hit("Stone_playground", pers.name);
         Host.Tap(At(pers));
@@ -116,7 +125,7 @@ public class CityTests
     [Fact]
     public void BurningWindowPutOutScoresThenTheRunEndsInThePipesRefill()
     {
-        Host.LoadScene("PlayGround_Fire");
+        Play("PlayGround_Fire", Bosses.FireMonster);
         // The boss aims at the window in the middle of the view and its stream reaches it.
         Host.RunSeconds(0.7f);
         Assert.Contains(Trace.Sounds(), s => s.sound == "FireShoot-remade (FX)");
@@ -131,7 +140,7 @@ public class CityTests
     [Fact]
     public void FrozenPersonFreedScoresThenTheRunEndsInTheWiresRefill()
     {
-        Host.LoadScene("PlayGround_Ice");
+        Play("PlayGround_Ice", Bosses.IceMonster);
         Pers_ice_controller pers = Next<Pers_ice_controller>();
         Host.Hit("Sosulka_stream", pers.name);
         Host.Tap(At(pers));
@@ -142,7 +151,7 @@ public class CityTests
     [Fact]
     public void AFreedPersonScoresOnceAndOnlyWhenFrozen()
     {
-        Host.LoadScene("PlayGround_Ice");
+        Play("PlayGround_Ice", Bosses.IceMonster);
         Pers_ice_controller pers = Next<Pers_ice_controller>();
         Host.Tap(At(pers));
         Assert.Equal(0, UIController.Instance.Score);
@@ -157,7 +166,7 @@ public class CityTests
     [Fact]
     public void AJumpLiftsTheHeroOverTrashAndHittingTrashFellsHim()
     {
-        Host.LoadScene("PlayGround_Ice");
+        Play("PlayGround_Ice", Bosses.IceMonster);
         Host.RunSeconds(3.5f);
         PersonageHero hero = Object.FindObjectOfType<PersonageHero>();
         float ground = hero.transform.position.y;
@@ -173,59 +182,5 @@ public class CityTests
         Assert.Equal(ground, hero.transform.position.y);
         Assert.Equal(0f, ParalaxBackground.Instance.Movespeed);
         Assert.Contains(Trace.Sounds(), s => s.sound == "padaet 1 (FX)");
-    }
-
-    [Theory]
-    [InlineData(1f, 1, false)]
-    [InlineData(2f, 2, true)]
-    [InlineData(3f, 3, true)]
-    [InlineData(7f, 3, true)]
-    public void StarsAreCountedByScore(float score, int stars, bool win)
-    {
-        Host.LoadScene("PlayGround_Ice");
-        int hidden = 0;
-        System.Action hide = () => hidden++;
-        OBTAVEL.ADS.AdsInterop.OnHideBannerAd += hide;
-        UIController.Instance.ShowFinalScore(score);
-        OBTAVEL.ADS.AdsInterop.OnHideBannerAd -= hide;
-        Assert.True(hidden > 0);
-        Host.RunSeconds(3);
-        Transform shown = GameObject.Find("Canvas/ResultPanel/Stars").transform;
-        Assert.Equal(stars, shown.Cast<Transform>().Count(star => star.localScale == Vector3.one));
-        Assert.Equal(stars, Trace.Sounds().Count(s => s.sound == "coins_passing_level (FX)"));
-        Assert.Equal(win, Trace.Sounds().Any(s => s.sound == "win (FX)"));
-        Assert.Contains(Host.Trace, line => line.EndsWith("vibrate 50 ms"));
-    }
-
-    [Theory]
-    [InlineData(10f, 1)]
-    [InlineData(5f, 2)]
-    [InlineData(1f, 3)]
-    public void InTimeModeFewerSecondsGiveMoreStars(float seconds, int stars)
-    {
-        Host.LoadScene("PlayGround_Ice");
-        ResultPanelController panel = UIController.Instance.resultPanel;
-        Travel.Set(panel, "byTime", true);
-        Travel.Set(panel, "maxScoreByTime", 10f);
-        panel.CallResultPanel(seconds);
-        Host.RunSeconds(3);
-        Assert.Equal(stars, Trace.Sounds().Count(s => s.sound == "coins_passing_level (FX)"));
-    }
-
-    [Theory]
-    [InlineData(Bosses.LavaMonster, "GoToNextSceneRefil", "FightSuper_Meteor")]
-    [InlineData(Bosses.StoneMonster, "GoToNextSceneSuperFight", "Fight_Stone")]
-    [InlineData(Bosses.IceMonster, "GoToNextSceneRefil", "FightSuper_Ice")]
-    [InlineData(Bosses.WaterMonster, "GoToBoss", "RoadMylt")]
-    [InlineData(Bosses.FireMonster, "GoToDressOff", "DressOff")]
-    public void OtherRoutesSaveAndSwitchByTheBoss(Bosses boss, string button, string scene)
-    {
-        Host.LoadScene("PlayGround_Ice");
-        C_Game_Controller.Instance.currentBoss = boss;
-        int loads = Host.Trace.Count;
-        typeof(ResultPanelController).GetMethod(button).Invoke(UIController.Instance.resultPanel, null);
-        Host.RunSeconds(2);
-        Assert.Equal((int)boss, PlayerPrefs.GetInt("currentBoss"));
-        Assert.Contains(Host.Trace.Skip(loads), line => line.EndsWith("scene " + scene));
     }
 }

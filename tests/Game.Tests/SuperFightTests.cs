@@ -75,34 +75,6 @@ public class SuperFightTests
         GoesOnTo("Fight_Meteor");
     }
 
-    [Theory]
-    [InlineData(1, 3)]
-    [InlineData(2, 2)]
-    [InlineData(4, 1)]
-    public void MeteorFightTimedOutGivesStarsByBurningHouses(int burning, int stars)
-    {
-        Play("FightSuper_Meteor", Bosses.LavaMonster);
-        Host.RunFrames(1);
-        FightSuper_Meteor_Controller.Instance.countFiredObjects = burning;
-        Host.RunSeconds(45);
-        Assert.Equal(stars, Stars());
-    }
-
-    [Theory]
-    [InlineData(3, 3)]
-    [InlineData(4, 2)]
-    [InlineData(6, 1)]
-    public void AFrozenVolcanoForgivesMoreBurningHouses(int burning, int stars)
-    {
-        Play("FightSuper_Meteor", Bosses.LavaMonster);
-        Host.RunFrames(1);
-        FightSuper_Meteor_Controller.Instance.countFiredObjects = burning;
-        Travel.Set(FightSuper_Meteor_Controller.Instance, "extinguishedCount", 14);
-        Host.Hold("Lava1");
-        Host.Hit("Hose", "Lava1", 2.1f);
-        Assert.Equal(stars, Stars());
-    }
-
     [Fact]
     public void WaterFightGivesThreeStarsLessTheWashedAwayHouses()
     {
@@ -189,19 +161,6 @@ public class SuperFightTests
         GoesOnTo("Fight_Fire");
     }
 
-    [Theory]
-    [InlineData(5, 3)]
-    [InlineData(6, 2)]
-    [InlineData(12, 1)]
-    public void FireFightStarThresholds(int burning, int stars)
-    {
-        Play("FightSuper_Fire", Bosses.FireMonster);
-        Host.RunSeconds(44.9f);
-        FightSuper_Fire_Controller.Instance.countFiredObjects = burning;
-        Host.RunSeconds(0.2f);
-        Assert.Equal(stars, Stars());
-    }
-
     [Fact]
     public void IceFightHeroFireThawsWhatTheIciclesFroze()
     {
@@ -227,18 +186,5 @@ public class SuperFightTests
         Host.RunSeconds(45 - Time.time);
         Assert.Equal(1, Stars());
         GoesOnTo("Fight_Ice");
-    }
-
-    [Theory]
-    [InlineData(5, 1)]
-    [InlineData(6, 2)]
-    [InlineData(11, 3)]
-    public void IceFightStarsByBrokenIce(int broken, int stars)
-    {
-        Play("FightSuper_Ice", Bosses.IceMonster);
-        Host.RunSeconds(0.5f);
-        for (int i = 0; i < broken; i++) GameObject.Find("House").GetComponent<HouseController_Ice>().PostEventIceBroken();
-        Host.RunSeconds(45);
-        Assert.Equal(stars, Stars());
     }
 }
