@@ -79,6 +79,7 @@ public static class AllFightScene
             intro.AddComponent<SpriteRenderer>();
             fight.heroes.Add(intro);
         }
+        PauseMenu.Build(OBTAVEL.Scenes.AllFight, "RestartAllFight");
     }
 
     static GameObject Effect(string name)

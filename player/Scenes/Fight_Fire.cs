@@ -12,5 +12,6 @@ public static class Fight_FireScene
         boss.PrefabBulletName2 = Fight.Bullet<ABullet_fight>("meteor_fire_fight_big_d1");
         Fight.Bullet<ABullet_fight>("meteor_fire_fight_big_d2");
         Fight.Finish();
+        PauseMenu.Build(OBTAVEL.Scenes.Fight_Fire);
     }
 }

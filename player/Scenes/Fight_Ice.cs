@@ -10,5 +10,6 @@ public static class Fight_IceScene
         boss.PrefabBulletName1 = Fight.Bullet<C_Sosulka_fight>("Sosulka_small");
         boss.PrefabBulletName2 = Fight.Bullet<C_Sosulka_fight>("Sosulka_big");
         Fight.Finish();
+        PauseMenu.Build(OBTAVEL.Scenes.Fight_Ice);
     }
 }

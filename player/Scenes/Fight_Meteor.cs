@@ -11,5 +11,6 @@ public static class Fight_MeteorScene
         boss.PrefabBulletName1 = Fight.Bullet<ABullet_fight>("meteor_fight_small");
         boss.PrefabBulletName2 = Fight.Bullet<ABullet_fight>("meteor_fight_big");
         Fight.Finish();
+        PauseMenu.Build(OBTAVEL.Scenes.Fight_Meteor);
     }
 }

@@ -11,5 +11,6 @@ public static class Fight_StoneScene
         boss.PrefabBulletName1 = Fight.Bullet<ABullet_fight>("stone_fight_small");
         boss.PrefabBulletName2 = Fight.Bullet<ABullet_fight>("stone_fight_big");
         Fight.Finish();
+        PauseMenu.Build(OBTAVEL.Scenes.Fight_Stone);
     }
 }

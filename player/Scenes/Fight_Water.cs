@@ -9,5 +9,6 @@ public static class Fight_WaterScene
         boss.posForBullet = CityRun.Child(boss.gameObject, "BulletSpot", -3, 3).transform;
         boss.PrefabBulletName1 = boss.PrefabBulletName2 = Fight.Bullet<C_SlimeBall_fight>("SlimeBall");
         Fight.Finish();
+        PauseMenu.Build(OBTAVEL.Scenes.Fight_Water);
     }
 }

@@ -37,5 +37,6 @@ public static class PlayGround_FireScene
         stream.AddComponent<BoxCollider>();
         CityRun.Pool(stream);
         CityRun.Finish();
+        PauseMenu.Build(OBTAVEL.Scenes.PlayGround_Fire);
     }
 }

@@ -17,5 +17,6 @@ public static class PlayGround_IceScene
         CityRun.Pool(CityRun.Effect("BrakeIce"));
         CityRun.Projectile("Sosulka_stream", "Sosulka");
         CityRun.Finish();
+        PauseMenu.Build(OBTAVEL.Scenes.PlayGround_Ice);
     }
 }

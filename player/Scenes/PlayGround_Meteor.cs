@@ -18,5 +18,6 @@ public static class PlayGround_MeteorScene
         CityRun.Pool(CityRun.Effect("meteor_explosion"));
         for (int i = 1; i <= 6; i++) CityRun.Crowd<Pers_meteor_controller>("Pers" + i);
         CityRun.Finish();
+        PauseMenu.Build(OBTAVEL.Scenes.PlayGround_Meteor);
     }
 }

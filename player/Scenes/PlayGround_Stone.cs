@@ -35,5 +35,6 @@ public static class PlayGround_StoneScene
         CityRun.Pool(CityRun.Effect("BrakeStone"));
         CityRun.Projectile("Stone_playground", "Box");
         CityRun.Finish();
+        PauseMenu.Build(OBTAVEL.Scenes.PlayGround_Stone);
     }
 }

@@ -26,6 +26,7 @@ public static class PlayGround_WaterScene
         }
         CityRun.Projectile("Sosulka_stream", "Sosulka");
         CityRun.Finish();
+        PauseMenu.Build(OBTAVEL.Scenes.PlayGround_Water);
     }
 
     static void Kran()

@@ -36,6 +36,7 @@ public static class PlaygroundRoadScene
         controller.box_poses = Lanes(level.transform, 3, 1, -1.2f, -3.4f);
         Transform canvas = Travel.Gauges(controller, "Fuel", "Meat");
         controller.continue_button = Travel.Continue(canvas, controller.GoToBoss);
+        PauseMenu.Build(OBTAVEL.Scenes.PlaygroundRoad);
     }
 
     /// <summary>

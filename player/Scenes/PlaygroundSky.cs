@@ -38,5 +38,6 @@ public static class PlaygroundSkyScene
         controller.box_poses = PlaygroundRoadScene.Lanes(level.transform, 4, 1.5f, -1.5f, -4);
         Transform canvas = Travel.Gauges(controller, "Crystal", "Battary");
         controller.continue_button = Travel.Continue(canvas, controller.GoToBoss);
+        PauseMenu.Build(OBTAVEL.Scenes.PlaygroundSky);
     }
 }

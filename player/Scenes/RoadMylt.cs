@@ -23,5 +23,6 @@ public static class RoadMyltScene
         controller.Trash = new GameObject("Trash");
         controller.Trash.SetActive(false);
         controller.continue_button = Travel.Continue(Travel.Canvas().transform, controller.LoadNextLevel);
+        PauseMenu.Build(OBTAVEL.Scenes.RoadMylt);
     }
 }

@@ -20,7 +20,8 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        bool playing, paused;
+        bool playing;
+        internal bool paused;
         double started;
 
         public AudioClip clip { get; set; }

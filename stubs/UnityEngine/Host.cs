@@ -309,6 +309,7 @@ namespace StandIn
                     if (image.fillAmount < 1) text.Append(" fill ").Append(image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
                 }
                 if (c is SpriteRenderer sprite && sprite.enabled && sprite.sprite != null) text.Append(" sprite ").Append(sprite.sprite.name);
+                if (c is AudioSource source && (source.isPlaying || source.paused)) text.Append(" sound ").Append(source.clip.name).Append(source.paused ? " (paused)" : "");
                 if (c is Slider slider) text.Append(" value ").Append(slider.value.ToString("0.00", CultureInfo.InvariantCulture));
                 if (c is UnityEngine.UI.Extensions.UILineRenderer line && line.enabled) text.Append(" line").Append(string.Concat(Array.ConvertAll(line.Points, q => string.Format(CultureInfo.InvariantCulture, " ({0:0.0}, {1:0.0})", q.x, q.y))));
                 if (c is Renderer renderer && renderer.sharedMaterial != null) text.Append(" material ").Append(renderer.sharedMaterial.ToString());

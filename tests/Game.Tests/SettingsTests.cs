@@ -1,3 +1,4 @@
+using System.Linq;
 using OBTAVEL;
 using StandIn;
 using UnityEngine;
@@ -42,28 +43,40 @@ public class SettingsTests
         Assert.Equal((int)Bosses.IceMonster, PlayerPrefs.GetInt("currentBoss"));
     }
 
+    /// <summary>
+    /// In a city run the pause button pauses time and sound and the back key resumes them; the
+    /// pause menu's Restart reloads the run, and its Home leaves for Intro with the sound going on.
+    /// </summary>
     [Fact]
-    public void PauseSliderPausesAndResumesThroughThePauseManager()
+    public void PauseMenuPausesResumesRestartsAndGoesHome()
     {
-        Host.LoadScene("Game");
-        AudioController.Play("Menu_loop").Loop().Start();
-        GameObject pause = new GameObject("Pause");
-        pause.AddComponent<PauseManager>();
-        PauseSlider slider = pause.AddComponent<PauseSlider>();
-        slider.FadeColl = pause.AddComponent<BoxCollider>();
-        Host.RunFrames(1);
-
-        slider.ShowMenu();
+        Host.LoadScene("PlayGround_Water");
+        Host.RunSeconds(1);
+        Host.Tap("PauseButton");
         Host.RunSeconds(0.6f);
         Assert.Equal(0f, Time.timeScale);
-        Assert.True(slider.FadeColl.enabled);
-        Assert.False(AudioController.IsSoundPlaying("Menu_loop"));
+        Assert.False(AudioController.IsSoundPlaying("wt_rain_loop"));
 
         Host.Key(KeyCode.Escape);
         Host.RunSeconds(0.6f);
         Assert.Equal(1f, Time.timeScale);
-        Assert.False(slider.FadeColl.enabled);
-        Assert.True(AudioController.IsSoundPlaying("Menu_loop"));
+        Assert.True(AudioController.IsSoundPlaying("wt_rain_loop"));
+
+        int loads = Host.Trace.Count;
+        Host.Tap("PauseButton");
+        Host.RunSeconds(0.6f);
+        Host.Tap("Restart");
+        Host.RunSeconds(1);
+        Assert.Contains(Host.Trace.Skip(loads), line => line.EndsWith("scene PlayGround_Water"));
+
+        Host.Tap("PauseButton");
+        Host.RunSeconds(0.6f);
+        loads = Host.Trace.Count;
+        Host.Tap("Home");
+        Host.RunSeconds(1);
+        Assert.Contains(Host.Trace.Skip(loads), line => line.EndsWith("scene Intro"));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(AudioController.IsSoundPlaying("Loop 4 song"));
     }
 
     [Fact]

@@ -13,11 +13,12 @@ namespace OBTAVEL.SceneManagement
 
         /// <summary>
         /// Time scale is reset first because a paused scene may have set it to zero, and the next
-        /// scene would otherwise start frozen.
+        /// scene would otherwise start frozen; the sound paused alongside goes on too.
         /// </summary>
         public void OnPointerClick(PointerEventData eventData = null)
         {
             Time.timeScale = 1f;
+            OBTAVEL.Audio.AudioControllerBase.Pause(false);
             if (gameObject.tag.Equals("Restart"))
 			{
                 C_Game_Controller.Instance.levelIsDone = false;
