@@ -167,14 +167,15 @@ public static class CityRun
     }
 
     /// <summary>
-    /// A falling meteor or stone: shot down by the hero's fire, crashing on the ground.
+    /// A falling meteor or stone: shot down by the hero's fire, crashing on the ground. Its body is
+    /// kinematic until it is let fall.
     /// </summary>
     public static GameObject Meteor(string name)
     {
         GameObject go = Prefab(name);
         go.tag = "Meteor";
         go.layer = 14;
-        go.AddComponent<Rigidbody2D>();
+        go.AddComponent<Rigidbody2D>().isKinematic = true;
         Metor meteor = go.AddComponent<Metor>();
         BoxCollider2D body = go.AddComponent<BoxCollider2D>();
         body.size = new Vector2(2, 2);
@@ -271,13 +272,14 @@ public static class CityRun
     }
 
     /// <summary>
-    /// A hero's prefab: its skeleton, body, weapon, close-hit sparks and the shot "Fire".
+    /// A hero's prefab: its skeleton, body (without gravity: he runs on the spot), weapon,
+    /// close-hit sparks and the shot "Fire".
     /// </summary>
     static GameObject Hero(Heroes hero)
     {
         GameObject go = Prefab(hero.ToString());
         go.tag = "Personage";
-        go.AddComponent<Rigidbody2D>();
+        go.AddComponent<Rigidbody2D>().gravityScale = 0;
         BoxCollider2D body = go.AddComponent<BoxCollider2D>();
         body.size = new Vector2(3, 5);
         body.offset = new Vector2(0, 2.5f);

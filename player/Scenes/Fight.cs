@@ -5,7 +5,7 @@
 // its projectiles start from; the UI (the health bar, the two super attack buttons and the aura
 // button, held down while the finger is on it); the result panel, whose button leads to DressOff;
 // the balloons sent up after a win, with their count; and the pools (bullets, streams, the
-// heroes' super attack effects and the splashes). No physics: what the hero's shot, the hero in
+// heroes' super attack effects and the splashes). No collisions: what the hero's shot, the hero in
 // its first super attack, the spider's blue core or the iron hero's fireballs reach, and what a
 // boss's bullet hits, the physics would report (the player's `hit <object> <object>`).
 using System.Collections.Generic;
@@ -225,8 +225,8 @@ public static class Fight
     }
 
     /// <summary>
-    /// The balloons' controller with its balloon prefab (a body that floats, a collider that taps
-    /// pop) and three poofs.
+    /// The balloons' controller with its balloon prefab (a body that rises, against its drag, a
+    /// collider that taps pop) and three poofs.
     /// </summary>
     static void Balloons()
     {
@@ -235,6 +235,7 @@ public static class Fight
         GameObject balloon = CityRun.Prefab("Balloon");
         BalloonCenter center = balloon.AddComponent<BalloonCenter>();
         center._rigidbody = balloon.AddComponent<Rigidbody2D>();
+        center._rigidbody.gravityScale = -1;
         center.Center = CityRun.Child(balloon, "Center", 0, 0.5f).transform;
         CityRun.Box(balloon, 1.2f, 1.5f, 0, false);
         balloon.AddComponent<SpriteRenderer>().sprite = new Sprite { name = "Balloon" };

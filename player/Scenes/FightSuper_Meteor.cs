@@ -71,14 +71,15 @@ public static class FightSuper_MeteorScene
 
     /// <summary>
     /// A meteor the boss throws: it burns, strikes houses (a solid body tagged "Meteor") and bursts
-    /// at a tap; the big one blasts big.
+    /// at a tap; the big one blasts big. Ten times the stone boss's throws push it, so it weighs
+    /// ten, and its arcs land on the houses beside the boss.
     /// </summary>
     static GameObject Meteor(string name, float scale)
     {
         return SuperFight.Prefab<C_Meteor_superFight>(name, "Meteor", 1, false, meteor =>
         {
             meteor.transform.localScale = Vector3.one * scale;
-            meteor.gameObject.AddComponent<Rigidbody2D>();
+            meteor.gameObject.AddComponent<Rigidbody2D>().mass = 10;
             meteor.fire = SuperFight.Particles("Fire", meteor.transform);
         });
     }

@@ -97,7 +97,7 @@ public static class PlayGroundSpaceScene
         Travel.Set(shooter, "projectile", Travel.Asset("PlayGroundSpace/Projectile", () =>
         {
             GameObject shot = new GameObject("Projectile");
-            shot.AddComponent<Rigidbody2D>();
+            shot.AddComponent<Rigidbody2D>().gravityScale = 0;
             shot.AddComponent<BoxCollider2D>().isTrigger = true;
             Projectile projectile = shot.AddComponent<Projectile>();
             Travel.Set(projectile, "speed", 0.05f);
@@ -126,7 +126,7 @@ public static class PlayGroundSpaceScene
         MeteorController meteor = Travel.Asset("PlayGroundSpace/" + name, () =>
         {
             GameObject go = new GameObject(name) { tag = tag };
-            go.AddComponent<Rigidbody2D>();
+            go.AddComponent<Rigidbody2D>().gravityScale = 0;
             go.AddComponent<BoxCollider2D>();
             Host.AddClip(go.AddComponent<Animator>(), "Fly", 1, true);
             Host.AddClip(go.GetComponent<Animator>(), "Explosion", 1, false);

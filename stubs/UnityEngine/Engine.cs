@@ -295,6 +295,7 @@ namespace StandIn
             {
                 Time.fixed_time += Time.fixed_delta;
                 Broadcast("FixedUpdate");
+                Physics2D.Simulate(Time.fixed_delta);
             }
             Time.in_fixed_step = false;
             Broadcast("Update");

@@ -1,7 +1,10 @@
-// Stand-ins for Unity's colliders, rigid bodies and physics queries. Nothing is simulated: a body
-// keeps the velocity set on it (a force changes it as one step would), and the queries look at the
-// enabled colliders of active objects: a box or polygon holds a point when the point, taken into
-// the collider's local space, lies inside it (seen along z). Contacts are reported by the host.
+// Stand-ins for Unity's colliders, rigid bodies and physics queries. Each fixed step a body of an
+// active object moves by its velocity: a dynamic one first gains the gravity times its gravityScale
+// and loses speed by its drag (a force changes the velocity as one step would), a kinematic one
+// keeps its velocity, a static one stays. Nothing turns, and nothing collides: the queries look at
+// the enabled colliders of active objects (a box or polygon holds a point when the point, taken
+// into the collider's local space, lies inside it, seen along z), and contacts are reported by the
+// host.
 using System.Collections.Generic;
 using StandIn;
 
@@ -108,7 +111,11 @@ namespace UnityEngine
 
         public float gravityScale { get; set; } = 1f;
 
-        public bool isKinematic { get; set; }
+        public bool isKinematic
+        {
+            get { return bodyType == RigidbodyType2D.Kinematic; }
+            set { bodyType = value ? RigidbodyType2D.Kinematic : RigidbodyType2D.Dynamic; }
+        }
 
         public RigidbodyType2D bodyType { get; set; }
 
@@ -123,6 +130,16 @@ namespace UnityEngine
         public void AddTorque(float torque)
         {
             angularVelocity += torque * Time.fixedDeltaTime / mass;
+        }
+
+        /// <summary>
+        /// One fixed step of Unity's 2D integration: gravity, then drag, then the move.
+        /// </summary>
+        internal void Step(float dt)
+        {
+            if (bodyType == RigidbodyType2D.Static) return;
+            if (bodyType == RigidbodyType2D.Dynamic) velocity = (velocity + Physics2D.gravity * (gravityScale * dt)) * (1 / (1 + dt * drag));
+            transform.position += (Vector3)(velocity * dt);
         }
     }
 
@@ -161,6 +178,23 @@ namespace UnityEngine
     public class Physics2D
     {
         const float ray_step = 0.05f, ray_reach = 100f;
+
+        public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
+
+        /// <summary>
+        /// Moves the bodies of active objects by one fixed step.
+        /// </summary>
+        internal static void Simulate(float dt)
+        {
+            foreach (GameObject go in Engine.objects)
+            {
+                if (!go.activeInHierarchy) continue;
+                foreach (Component c in go.components)
+                {
+                    if (c is Rigidbody2D body) body.Step(dt);
+                }
+            }
+        }
 
         /// <summary>
         /// The enabled colliders of active objects in the layers of the mask that hold the point

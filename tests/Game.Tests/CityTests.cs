@@ -60,6 +60,9 @@ public class CityTests
     {
         Host.LoadScene("PlayGround_Meteor");
         Metor meteor = Next<Metor>();
+        float spawned = meteor.transform.position.y;
+        Host.RunSeconds(0.5f);
+        Assert.True(meteor.transform.position.y < spawned - 1);
         Host.Tap(At(meteor));
         Host.Hit("Fire", meteor.name);
         Assert.Equal(1, UIController.Instance.Score);

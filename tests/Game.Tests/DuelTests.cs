@@ -169,12 +169,12 @@ public class DuelTests
     }
 
     /// <summary>
-    /// After a won duel 40 balloons wait below; a tap pops the balloons under the finger (one
-    /// popped lets the next one under it be hit), each with a poof, counts them and sends up new
-    /// ones in their place.
+    /// After a won duel 40 balloons rise from below into the view; a tap where one is shown pops
+    /// the balloons under the finger (one popped lets the next one under it be hit), each with a
+    /// poof, counts them and sends up new ones in their place.
     /// </summary>
     [Fact]
-    public void VictoryBalloonsPopUnderTheFingerAndAreCounted()
+    public void VictoryBalloonsRiseIntoViewPopUnderTheFingerAndAreCounted()
     {
         Start("Fight_Meteor", Heroes.HippaBetman);
         Win("HippaBetman", "Mouses", "LavaMonster");
@@ -183,7 +183,8 @@ public class DuelTests
         Assert.Equal(40, balloons.Cast<Transform>().Count(b => b.gameObject.activeSelf && b.name == "Balloon(Clone)"));
         Text count = GameObject.Find("Canvas/PoppedCount").GetComponent<Text>();
         int from = Host.Trace.Count;
-        Host.Tap("Balloon(Clone)");
+        Vector3 shown = balloons.Cast<Transform>().First(b => b.gameObject.activeSelf && Mathf.Abs(b.position.y) < 9).position;
+        Host.Tap(System.FormattableString.Invariant($"{shown.x},{shown.y}"));
         int popped = int.Parse(count.text);
         Assert.True(popped > 0);
         Assert.Equal(popped, Trace.Sounds(from).Count(s => s.sound.StartsWith("BalloonPop")));

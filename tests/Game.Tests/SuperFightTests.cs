@@ -47,7 +47,7 @@ public class SuperFightTests
 
     static void WaitFor(string name)
     {
-        while (GameObject.Find(name) == null) Host.RunSeconds(0.25f);
+        while (GameObject.Find(name) == null) Host.RunFrames(1);
     }
 
     [Fact]

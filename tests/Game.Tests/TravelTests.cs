@@ -62,7 +62,8 @@ public class TravelTests
         game.currentBoss = Bosses.WaterMonster;
         Host.LoadScene("PlaygroundRoad");
         Host.Hold("0,-3");
-        Assert.True(Velocity("HippaBetman").y < 0);
+        Host.RunSeconds(1);
+        Assert.InRange(GameObject.Find("HippaBetman").transform.position.y, -3.1f, -2.9f);
         Host.Release();
 
         Drive("HippaBetman", "Car", "Fuel");
@@ -81,7 +82,8 @@ public class TravelTests
         SceneLoader.SwitchToScene(Scenes.PlaygroundSky, TransitionMethod.Instant);
         Host.RunSeconds(0.1f);
         Host.Hold("0,3");
-        Assert.True(Velocity("SuperHippa").y > 0);
+        Host.RunSeconds(1);
+        Assert.InRange(GameObject.Find("SuperHippa").transform.position.y, 2.9f, 3.1f);
         Host.Release();
 
         Drive("SuperHippa", "Plane", "Crystal");
@@ -119,6 +121,7 @@ public class TravelTests
     {
         Host.LoadScene("PlayGroundSpace");
         Host.RunSeconds(2.1f);
+        Assert.True(GameObject.Find("Meteor(Clone)").transform.position.x < 10);
         Host.Tap("5,2");
         Assert.NotNull(GameObject.Find("Projectile(Clone)"));
         Host.Hit("Projectile(Clone)", "Meteor(Clone)");
