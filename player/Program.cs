@@ -21,7 +21,8 @@ public static class Program
         Host.LoadScene(args.Length > 0 ? args[0] : "MainMenu");
         string line;
         while (!Host.Quit && (line = Console.ReadLine()) != null) Console.Write(Run(line));
-        // The player writes the prefs when the application ends, as Unity's does.
+        // The player ends the application and writes the prefs, as Unity's does.
+        Host.End();
         PlayerPrefs.Save();
     }
 

@@ -4,8 +4,8 @@ using UnityEngine;
 /// <summary>
 /// The game's state, kept across scenes: made on first use, with the saved progress, on an object
 /// that no scene load destroys. The progress (the last hero and boss, the story's next boss, the
-/// stars, the hub's unlocks, the tutorials and hints seen) is saved to the player's prefs and read
-/// back on reload.
+/// stars, the hub's unlocks, the tutorials and hints seen) is saved to the player's prefs, also
+/// when stars are added and when the app is closed, and read back on reload.
 /// </summary>
 public class C_Game_Controller : MonoBehaviour
 {
@@ -95,9 +95,13 @@ public class C_Game_Controller : MonoBehaviour
     /// </summary>
     public float allCostumesStuffLight = 1f;
 
+    /// <summary>
+    /// Adds so many stars and saves them, so that a reload keeps them.
+    /// </summary>
     public void AddStarStatuses(int count)
     {
         for (int i = 0; i < count; i++) starsStatuses.Add(true);
+        SavePlayerPrefs();
     }
 
     public void ChangeVisualizationOfAllCostumesStuff(float intensity)
@@ -144,6 +148,15 @@ public class C_Game_Controller : MonoBehaviour
         if (stars != null) starsStatuses = stars.Length == 0 ? new List<bool>() : new List<string>(stars.Split(',')).ConvertAll(s => s == "1");
         isAllFight = false;
         hero_is_win = boss_is_win = false;
+    }
+
+    /// <summary>
+    /// The progress made since the last save, such as a star won on the hub, is kept when the app
+    /// is closed.
+    /// </summary>
+    void OnApplicationQuit()
+    {
+        SavePlayerPrefs();
     }
 
     IEnumerable<KeyValuePair<string, int>> Progress()

@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// A hero's slot in the all-fight: where the hero started in the upper row and which fighting
-/// position it stands on, the pulsing that marks the slot the boss is about to attack, and the
-/// placeholder ("Peppa") left in the upper row while the hero is away.
+/// A hero's slot in the all-fight: its own place in the upper row, where its last drag started,
+/// which fighting position it stands on, the pulsing that marks the slot the boss is about to
+/// attack, and the placeholder ("Peppa") left in its place while the hero is away.
 /// </summary>
 public class ColourController : MonoBehaviour
 {
@@ -18,12 +18,14 @@ public class ColourController : MonoBehaviour
     public GameObject Peppa;
 
     Vector3 normalScale;
+    Vector3 upPosition;
     GameObject peppaCopy;
     float scaleTime;
 
     void Awake()
     {
         normalScale = transform.localScale;
+        upPosition = transform.localPosition;
     }
 
     /// <summary>
@@ -56,7 +58,7 @@ public class ColourController : MonoBehaviour
     public void CreatePeppa()
     {
         peppaCopy = Instantiate(Peppa, startParentUp);
-        peppaCopy.transform.localPosition = startPosition;
+        peppaCopy.transform.localPosition = upPosition;
     }
 
     public void DestroyPeppa()
@@ -68,7 +70,7 @@ public class ColourController : MonoBehaviour
     }
 
     /// <summary>
-    /// The hero goes back to its start in the upper row, off the road, to be dragged anew.
+    /// The hero goes back to its own place in the upper row, off the road, to be dragged anew.
     /// </summary>
     public void ReturnToUpPosition()
     {
@@ -76,7 +78,7 @@ public class ColourController : MonoBehaviour
         {
             transform.SetParent(startParentUp);
         }
-        transform.localPosition = startPosition;
+        transform.localPosition = upPosition;
         isStandOnPos = false;
         isFirstDrag = true;
         DestroyPeppa();

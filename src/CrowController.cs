@@ -2,10 +2,17 @@ using DG.Tweening;
 using UnityEngine;
 
 /// <summary>
-/// A crow on the sky trip: bumped by the hero, it tumbles up and away and goes back to its pool.
+/// A crow on the sky trip: bumped by the hero, it tumbles up and away and goes back to its pool;
+/// missed, it goes back to its pool once past the left edge of the screen.
 /// </summary>
-public class CrowController : MonoBehaviour
+public class CrowController : AObsticle
 {
+    public void Update()
+    {
+        if (transform.position.x < OBTAVEL.GetScreen.left - 2f)
+            Destroy();
+    }
+
     public void Bump()
     {
         Collider2D body = GetComponent<Collider2D>();

@@ -8,12 +8,14 @@ public partial class RoadController
     const float journey_time = 30f;
 
     /// <summary>
-    /// The journey timer: its picture empties over the journey's time, and the arrival ends the
-    /// trip; pausing, resuming and killing the Timer's tweens stop it.
+    /// The journey timer: over the journey's time its picture empties and the hero's picture
+    /// travels to the boss's, and the arrival ends the trip. Pausing and resuming the tweens of
+    /// the Timer and of the hero's picture stop and restart them; killing the Timer's stops it.
     /// </summary>
     private void PlayMinusTime()
     {
         Timer.fillAmount = 1;
         Timer.DOFillAmount(0, journey_time).SetEase(Ease.Linear).OnComplete(TimeFinished);
+        HeroImage.transform.DOMoveX(BossImage.transform.position.x, journey_time).SetEase(Ease.Linear);
     }
 }

@@ -258,7 +258,7 @@ namespace StandIn
             }
         }
 
-        static void Broadcast(string message)
+        internal static void Broadcast(string message)
         {
             foreach (GameObject go in objects.ToArray())
             {

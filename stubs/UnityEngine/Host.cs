@@ -61,6 +61,14 @@ namespace StandIn
             get { return Application.quit; }
         }
 
+        /// <summary>
+        /// The application ends, as the phone closes it: the live scripts get OnApplicationQuit.
+        /// </summary>
+        public static void End()
+        {
+            Engine.Broadcast("OnApplicationQuit");
+        }
+
         public static void RegisterScene(string name, Action build)
         {
             Engine.scenes[name] = build;

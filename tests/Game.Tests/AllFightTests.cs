@@ -65,7 +65,7 @@ public class AllFightTests
     }
 
     [Fact]
-    public void TwoHeroesKnockedDownByMinionsLoseWithOneStar()
+    public void TwoHeroesKnockedDownByMinionsLoseWithOneStarAndTheOthersStandInTheirPlaces()
     {
         for (int knocked = 0; knocked < 2; knocked++)
         {
@@ -84,6 +84,10 @@ public class AllFightTests
         Assert.False(C_Game_Controller.Instance.allFightWin);
         Assert.Equal(0, fight.Health.fillAmount);
         Assert.Contains(Trace.Sounds(), s => s.sound == "hp - 60 (FX)");
+        // The three never placed are back in their own places in the row.
+        Transform[] row = GameObject.Find("Heroes").transform.Cast<Transform>().Where(t => t.GetComponent<ColourController>()).ToArray();
+        Assert.Equal(3, row.Length);
+        Assert.All(row, hero => Assert.Equal(new Vector3(-19 + 2.5f * System.Array.IndexOf(tokens, hero.name), 8, 0), hero.position));
         EndsWithStarsThenIntro("Star3");
     }
 

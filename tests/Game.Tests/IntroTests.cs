@@ -233,4 +233,25 @@ public class IntroTests
         Assert.True(C_Game_Controller.Instance.levelActivated);
         Assert.Equal(5, C_Game_Controller.Instance.starsStatuses.Count);
     }
+
+    [Fact]
+    public void TheFirstLaunchsStarsOutliveTheHubsReloadAndAStarWonOutlivesAQuit()
+    {
+        // The menu's Play saves the state before the first hub.
+        C_Game_Controller.Instance.SavePlayerPrefs();
+        Host.LoadScene("Intro");
+        Host.RunSeconds(1);
+        Assert.Equal(4, C_Game_Controller.Instance.starsStatuses.Count);
+
+        // A won duel, and DressOff saves before the hub; the app is closed once the star is in.
+        C_Game_Controller.Instance.levelIsDone = true;
+        C_Game_Controller.Instance.SavePlayerPrefs();
+        Host.LoadScene("Intro");
+        Host.RunSeconds(1.5f);
+        Host.End();
+        Object.Destroy(C_Game_Controller.Instance.gameObject);
+        Host.RunFrames(1);
+        Assert.Equal(5, C_Game_Controller.Instance.starsStatuses.Count);
+        Assert.True(C_Game_Controller.Instance.levelActivated);
+    }
 }

@@ -94,6 +94,19 @@ public class TravelTests
     }
 
     [Fact]
+    public void ACrowTheHeroMissesGoesBackToItsPoolOncePastTheScreen()
+    {
+        game.currentHero = Heroes.SpiderHippa;
+        game.trainSkyDone = true;
+        Host.LoadScene("PlaygroundSky");
+        while (GameObject.Find("Crow") == null) Host.RunSeconds(0.25f);
+        GameObject crow = GameObject.Find("Crow");
+        for (int i = 0; i < 200 && crow.activeSelf; i++) Host.RunFrames(1);
+        Assert.False(crow.activeSelf);
+        Assert.True(crow.transform.position.x < GetScreen.left - 2);
+    }
+
+    [Fact]
     public void RoadCartoonJumpsShowsTheBossAttacksAndGoesOnToTheBossCity()
     {
         game.currentHero = Heroes.SpiderHippa;
@@ -150,6 +163,20 @@ public class TravelTests
         Assert.Equal(2, GameObject.Find("ResultPanel/Stars").transform.Cast<Transform>().Count(star => star.localScale == Vector3.one));
         Host.Tap("5,2");
         Assert.Null(GameObject.Find("Projectile(Clone)"));
+    }
+
+    [Fact]
+    public void TheHerosPictureTravelsToTheBosssAsTheTimerEmpties()
+    {
+        game.currentHero = Heroes.HippaHulk;
+        game.trainRoadDone = true;
+        Host.LoadScene("PlaygroundRoad");
+        Transform hero = GameObject.Find("HeroImage").transform, boss = GameObject.Find("BossImage").transform;
+        float start = hero.position.x;
+        Host.RunSeconds(20);
+        float timer = GameObject.Find("TimerGauge").GetComponent<Image>().fillAmount;
+        Assert.InRange(timer, 0.4f, 0.9f);
+        Assert.Equal(start + (boss.position.x - start) * (1 - timer), hero.position.x, 2);
     }
 
     [Fact]
