@@ -8,7 +8,7 @@ public static class PlayGround_IceScene
 {
     public static void Build()
     {
-        CityRun.Build<IceBoss>("Ice Monster", Bosses.IceMonster);
+        CityRun.Build<IceBoss>("Ice Monster");
         IceObsticleController obstacles = new GameObject("IceObsticleController").AddComponent<IceObsticleController>();
         obstacles.parent = CityRun.Road;
         obstacles.box_3D_pos = CityRun.Point("BoxSpawn", 20, -7);
@@ -17,5 +17,6 @@ public static class PlayGround_IceScene
         CityRun.Pool(CityRun.Effect("BrakeIce"));
         CityRun.Projectile("Sosulka_stream", "Sosulka");
         CityRun.Finish();
+        PauseMenu.Build(OBTAVEL.Scenes.PlayGround_Ice);
     }
 }
