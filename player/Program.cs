@@ -21,8 +21,9 @@ public static class Program
         Host.LoadScene(args.Length > 0 ? args[0] : "MainMenu");
         string line;
         while (!Host.Quit && (line = Console.ReadLine()) != null) Console.Write(Run(line));
-        // The end of the input closes the app.
-        Host.Close();
+        // The player ends the application and writes the prefs, as Unity's does.
+        Host.End();
+        PlayerPrefs.Save();
     }
 
     /// <summary>

@@ -5,13 +5,14 @@
 // its projectiles start from; the UI (the health bar, the two super attack buttons and the aura
 // button, held down while the finger is on it); the result panel, whose button leads to DressOff;
 // the balloons sent up after a win, with their count; and the pools (bullets, streams, the
-// heroes' super attack effects and the splashes). No physics: what the hero's shot, the hero in
+// heroes' super attack effects and the splashes). No collisions: what the hero's shot, the hero in
 // its first super attack, the spider's blue core or the iron hero's fireballs reach, and what a
 // boss's bullet hits, the physics would report (the player's `hit <object> <object>`).
 using System.Collections.Generic;
 using Spine.Unity;
 using Spine.Unity.Modules;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Fight
@@ -23,12 +24,10 @@ public static class Fight
 
     /// <summary>
     /// Builds the shared parts with the boss of that script, named as its Bosses member; the
-    /// builder gives it its bullets. Every way into a duel comes to the current boss's duel, so a
-    /// duel started in this scene is against its boss.
+    /// builder gives it its bullets.
     /// </summary>
     public static T Build<T>(Bosses against) where T : ABossFight
     {
-        C_Game_Controller.Instance.currentBoss = against;
         pooled = new List<GameObject>();
         CityRun.Prefabs = new GameObject("Prefabs").transform;
         CityRun.Prefabs.gameObject.SetActive(false);
@@ -210,7 +209,9 @@ public static class Fight
         health.GetComponent<Image>().raycastTarget = false;
         fight.Health = health.GetComponent<Image>();
         GameObject aura = MainMenuScene.Ui("AuraButton", canvas.transform, -800, -400, 200, 200);
-        aura.AddComponent<AuraHold>().button = aura.AddComponent<AuraButton>();
+        AuraButton aura_button = aura.AddComponent<AuraButton>();
+        Travel.Trigger(aura, EventTriggerType.PointerDown, aura_button.AuraOnO);
+        Travel.Trigger(aura, EventTriggerType.PointerUp, aura_button.AuraOffO);
         GameObject super1 = MainMenuScene.Ui("SuperAttackButton", canvas.transform, 550, -400, 200, 200);
         fight.SuperAtackBtn = super1.AddComponent<Button>();
         fight.SuperAtackBtn.onClick.AddListener(super1.AddComponent<SuperAttackButton>().SuperOn);
@@ -225,8 +226,8 @@ public static class Fight
     }
 
     /// <summary>
-    /// The balloons' controller with its balloon prefab (a body that floats, a collider that taps
-    /// pop) and three poofs.
+    /// The balloons' controller with its balloon prefab (a body that rises, against its drag, a
+    /// collider that taps pop) and three poofs.
     /// </summary>
     static void Balloons()
     {
@@ -235,6 +236,7 @@ public static class Fight
         GameObject balloon = CityRun.Prefab("Balloon");
         BalloonCenter center = balloon.AddComponent<BalloonCenter>();
         center._rigidbody = balloon.AddComponent<Rigidbody2D>();
+        center._rigidbody.gravityScale = -1;
         center.Center = CityRun.Child(balloon, "Center", 0, 0.5f).transform;
         CityRun.Box(balloon, 1.2f, 1.5f, 0, false);
         balloon.AddComponent<SpriteRenderer>().sprite = new Sprite { name = "Balloon" };

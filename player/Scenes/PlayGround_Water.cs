@@ -9,7 +9,7 @@ public static class PlayGround_WaterScene
 {
     public static void Build()
     {
-        CityRun.Build<WaterBoss>("Water Monster", Bosses.WaterMonster);
+        CityRun.Build<WaterBoss>("Water Monster");
         WaterObsticleController obstacles = new GameObject("WaterObsticleController").AddComponent<WaterObsticleController>();
         obstacles.parent = obstacles.parent2 = CityRun.Road;
         obstacles.box_3D_pos = CityRun.Point("BoxSpawn", 20, -7);
@@ -26,6 +26,7 @@ public static class PlayGround_WaterScene
         }
         CityRun.Projectile("Sosulka_stream", "Sosulka");
         CityRun.Finish();
+        PauseMenu.Build(OBTAVEL.Scenes.PlayGround_Water);
     }
 
     static void Kran()

@@ -62,13 +62,12 @@ namespace StandIn
         }
 
         /// <summary>
-        /// The user closes the app: its objects get OnApplicationQuit (unless it quit already) and
-        /// the prefs are written, as Unity's player does.
+        /// The application ends, as the phone closes it: the live scripts get OnApplicationQuit,
+        /// unless Application.Quit sent it already.
         /// </summary>
-        public static void Close()
+        public static void End()
         {
             Application.Close();
-            PlayerPrefs.Save();
         }
 
         public static void RegisterScene(string name, Action build)
@@ -319,6 +318,7 @@ namespace StandIn
                     if (image.fillAmount < 1) text.Append(" fill ").Append(image.fillAmount.ToString("0.00", CultureInfo.InvariantCulture));
                 }
                 if (c is SpriteRenderer sprite && sprite.enabled && sprite.sprite != null) text.Append(" sprite ").Append(sprite.sprite.name);
+                if (c is AudioSource source && (source.isPlaying || source.paused)) text.Append(" sound ").Append(source.clip.name).Append(source.paused ? " (paused)" : "");
                 if (c is Slider slider) text.Append(" value ").Append(slider.value.ToString("0.00", CultureInfo.InvariantCulture));
                 if (c is UnityEngine.UI.Extensions.UILineRenderer line && line.enabled) text.Append(" line").Append(string.Concat(Array.ConvertAll(line.Points, q => string.Format(CultureInfo.InvariantCulture, " ({0:0.0}, {1:0.0})", q.x, q.y))));
                 if (c is Renderer renderer && renderer.sharedMaterial != null) text.Append(" material ").Append(renderer.sharedMaterial.ToString());
