@@ -62,11 +62,12 @@ namespace StandIn
         }
 
         /// <summary>
-        /// The application ends, as the phone closes it: the live scripts get OnApplicationQuit.
+        /// The application ends, as the phone closes it: the live scripts get OnApplicationQuit,
+        /// unless Application.Quit sent it already.
         /// </summary>
         public static void End()
         {
-            Engine.Broadcast("OnApplicationQuit");
+            Application.Close();
         }
 
         public static void RegisterScene(string name, Action build)
