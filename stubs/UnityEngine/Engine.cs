@@ -258,7 +258,7 @@ namespace StandIn
             }
         }
 
-        static void Broadcast(string message)
+        internal static void Broadcast(string message)
         {
             foreach (GameObject go in objects.ToArray())
             {
@@ -295,6 +295,7 @@ namespace StandIn
             {
                 Time.fixed_time += Time.fixed_delta;
                 Broadcast("FixedUpdate");
+                Physics2D.Simulate(Time.fixed_delta);
             }
             Time.in_fixed_step = false;
             Broadcast("Update");

@@ -65,7 +65,7 @@ public class AllFightTests
     }
 
     [Fact]
-    public void TwoHeroesKnockedDownByMinionsLoseWithOneStar()
+    public void TwoHeroesKnockedDownByMinionsLoseWithOneStarAndTheOthersStandInTheirPlaces()
     {
         for (int knocked = 0; knocked < 2; knocked++)
         {
@@ -84,6 +84,10 @@ public class AllFightTests
         Assert.False(C_Game_Controller.Instance.allFightWin);
         Assert.Equal(0, fight.Health.fillAmount);
         Assert.Contains(Trace.Sounds(), s => s.sound == "hp - 60 (FX)");
+        // The three never placed are back in their own places in the row.
+        Transform[] row = GameObject.Find("Heroes").transform.Cast<Transform>().Where(t => t.GetComponent<ColourController>()).ToArray();
+        Assert.Equal(3, row.Length);
+        Assert.All(row, hero => Assert.Equal(new Vector3(-19 + 2.5f * System.Array.IndexOf(tokens, hero.name), 8, 0), hero.position));
         EndsWithStarsThenIntro("Star3");
     }
 
@@ -91,6 +95,17 @@ public class AllFightTests
     /// The first hero placed is the tutorial's answer: a wrong one plays the hint and does not
     /// fire; the right one swapped into its slot kills the minion, which adds 0.02 to the bar.
     /// </summary>
+    [Fact]
+    public void TheBannerColliderTakesTheBannersSizeWhileItShows()
+    {
+        // 320 by 50 pixels of a 1080-pixel screen 20 units high, grown by a fifth of its height.
+        BoxCollider2D banner = GameObject.Find("BannerCollider").GetComponent<BoxCollider2D>();
+        Assert.Equal(6.11f, banner.size.x, 2);
+        Assert.Equal(1.11f, banner.size.y, 2);
+        ManagerGoogle.HideSmallBanner(true);
+        Assert.Equal(Vector2.zero, banner.size);
+    }
+
     [Fact]
     public void AWrongHeroPlaysTheHintAndTheRightOneSwappedInKills()
     {

@@ -36,6 +36,7 @@ public class ConsentTests
 
         Host.RunSeconds(1);
         Assert.True(Host.Quit);
+        Assert.Contains(Host.Trace, line => line.EndsWith("umeng onKillProcess"));
         Assert.Equal(0, PlayerPrefs.GetInt("YinSi"));
     }
 
@@ -44,6 +45,7 @@ public class ConsentTests
     {
         Host.Tap("Refuse");
         Host.RunSeconds(25);
-        Assert.EndsWith("quit", Host.Trace[Host.Trace.Count - 1].Trim());
+        Assert.True(Time.unscaledTime < 5);
+        Assert.DoesNotContain(Trace.Sounds(), s => s.sound == "Menu_loop (MUSIC)");
     }
 }

@@ -62,7 +62,8 @@ public class TravelTests
         game.currentBoss = Bosses.WaterMonster;
         Host.LoadScene("PlaygroundRoad");
         Host.Hold("0,-3");
-        Assert.True(Velocity("HippaBetman").y < 0);
+        Host.RunSeconds(1);
+        Assert.InRange(GameObject.Find("HippaBetman").transform.position.y, -3.1f, -2.9f);
         Host.Release();
 
         Drive("HippaBetman", "Car", "Fuel");
@@ -81,7 +82,8 @@ public class TravelTests
         SceneLoader.SwitchToScene(Scenes.PlaygroundSky, TransitionMethod.Instant);
         Host.RunSeconds(0.1f);
         Host.Hold("0,3");
-        Assert.True(Velocity("SuperHippa").y > 0);
+        Host.RunSeconds(1);
+        Assert.InRange(GameObject.Find("SuperHippa").transform.position.y, 2.9f, 3.1f);
         Host.Release();
 
         Drive("SuperHippa", "Plane", "Crystal");
@@ -91,6 +93,19 @@ public class TravelTests
         Host.Tap("continue_button");
         Host.RunSeconds(1);
         Assert.True(Switched("RoadMylt"));
+    }
+
+    [Fact]
+    public void ACrowTheHeroMissesGoesBackToItsPoolOncePastTheScreen()
+    {
+        game.currentHero = Heroes.SpiderHippa;
+        game.trainSkyDone = true;
+        Host.LoadScene("PlaygroundSky");
+        while (GameObject.Find("Crow") == null) Host.RunSeconds(0.25f);
+        GameObject crow = GameObject.Find("Crow");
+        for (int i = 0; i < 200 && crow.activeSelf; i++) Host.RunFrames(1);
+        Assert.False(crow.activeSelf);
+        Assert.True(crow.transform.position.x < GetScreen.left - 2);
     }
 
     [Fact]
@@ -119,6 +134,7 @@ public class TravelTests
     {
         Host.LoadScene("PlayGroundSpace");
         Host.RunSeconds(2.1f);
+        Assert.True(GameObject.Find("Meteor(Clone)").transform.position.x < 10);
         Host.Tap("5,2");
         Assert.NotNull(GameObject.Find("Projectile(Clone)"));
         Host.Hit("Projectile(Clone)", "Meteor(Clone)");
@@ -150,6 +166,20 @@ public class TravelTests
         Assert.Equal(2, GameObject.Find("ResultPanel/Stars").transform.Cast<Transform>().Count(star => star.localScale == Vector3.one));
         Host.Tap("5,2");
         Assert.Null(GameObject.Find("Projectile(Clone)"));
+    }
+
+    [Fact]
+    public void TheHerosPictureTravelsToTheBosssAsTheTimerEmpties()
+    {
+        game.currentHero = Heroes.HippaHulk;
+        game.trainRoadDone = true;
+        Host.LoadScene("PlaygroundRoad");
+        Transform hero = GameObject.Find("HeroImage").transform, boss = GameObject.Find("BossImage").transform;
+        float start = hero.position.x;
+        Host.RunSeconds(20);
+        float timer = GameObject.Find("TimerGauge").GetComponent<Image>().fillAmount;
+        Assert.InRange(timer, 0.4f, 0.9f);
+        Assert.Equal(start + (boss.position.x - start) * (1 - timer), hero.position.x, 2);
     }
 
     [Fact]
