@@ -72,8 +72,10 @@ public class CityTests
         float spawned = meteor.transform.position.y;
         Host.RunSeconds(0.5f);
         Assert.True(meteor.transform.position.y < spawned - 1);
-        Host.Tap(At(meteor));
+        // The hero's shot flies while the finger is down.
+        Host.Hold(At(meteor));
         Host.Hit("Fire", meteor.name);
+        Host.Release();
         Assert.Equal(1, UIController.Instance.Score);
         Assert.Contains(Trace.Sounds(), s => s.sound == "mt_fight (FX)");
         EndsInResultAndGoesTo("GameRefillSliceIce");
@@ -113,6 +115,19 @@ public class CityTests
         EndsInResultAndGoesTo("GameRefillPipes");
     }
 
+    /// <summary>
+    /// The boss throws at the first passer-by ahead of it on its own; its water washes it off.
+    /// </summary>
+    [Fact]
+    public void TheWaterBossWashesAPasserByOffOnItsOwn()
+    {
+        Play("PlayGround_Water", Bosses.WaterMonster);
+        Pers_water_controller pers = Next<Pers_water_controller>();
+        Host.Hit("Sosulka_stream", pers.name);
+        Assert.True(pers.frozen);
+        Assert.Contains(Trace.Sounds(), s => s.sound == "FireShoot-remade (FX)");
+    }
+
     [Fact]
     public void EncasedPersonFreedScoresThenTheRunEndsInTheMirrorsRefill()
     {
@@ -130,7 +145,7 @@ public class CityTests
     {
         Play("PlayGround_Fire", Bosses.FireMonster);
         // The boss aims at the window in the middle of the view and its stream reaches it.
-        Host.RunSeconds(0.7f);
+        while (GameObject.Find("Sosulka_stream3D") == null) Host.RunFrames(1);
         Assert.Contains(Trace.Sounds(), s => s.sound == "FireShoot-remade (FX)");
         Host.Hit("Sosulka_stream3D", "Window2");
         Assert.True(GameObject.Find("Window2").GetComponent<Window_fire_controller>().fire.isPlaying);

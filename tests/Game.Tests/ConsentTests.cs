@@ -39,4 +39,13 @@ public class ConsentTests
         Assert.Contains(Host.Trace, line => line.EndsWith("umeng onKillProcess"));
         Assert.Equal(0, PlayerPrefs.GetInt("YinSi"));
     }
+
+    [Fact]
+    public void TheRunEndsAtTheQuit()
+    {
+        Host.Tap("Refuse");
+        Host.RunSeconds(25);
+        Assert.True(Time.unscaledTime < 5);
+        Assert.DoesNotContain(Trace.Sounds(), s => s.sound == "Menu_loop (MUSIC)");
+    }
 }

@@ -96,7 +96,8 @@ public class SettingsTests
         Host.Tap("Info");
         Host.Tap("InfoPanel");
         Assert.NotNull(GameObject.Find("Canvas/InfoPanel"));
-        Host.Tap("-3,3");
+        // The fade lies over the rest of the menu, the sound gear too.
+        Host.Tap("SoundGear");
         Assert.Null(GameObject.Find("Canvas/InfoPanel"));
     }
 
