@@ -179,7 +179,7 @@ namespace UnityEngine
     {
         const float ray_step = 0.05f, ray_reach = 100f;
 
-        public static Vector2 gravity { get; set; } = new Vector2(0, -9.81f);
+        internal static readonly Vector2 gravity = new Vector2(0, -9.81f);
 
         /// <summary>
         /// Moves the bodies of active objects by one fixed step.

@@ -21,19 +21,23 @@ public class NavigationTests
         Host.RunSeconds(2.6f);
     }
 
+    /// <summary>
+    /// A city run paused: the pause menu's Home saves, sets time and sound going again and leaves
+    /// for the hub behind the transition screen.
+    /// </summary>
     [Fact]
     public void HomeSavesAndSwitchesToIntroBehindTheTransitionScreen()
     {
-        MainMenuScene.Ui("Home", GameObject.Find("Canvas").transform, 0, 3, 1, 1).AddComponent<GoToSceneButtonExtended>().target = Scenes.Intro;
+        Pause("PlayGround_Water");
         C_Game_Controller.Instance.lastIndexLogo = 1;
         C_Game_Controller.Instance.currentHero = Heroes.IronHippa;
-        Time.timeScale = 0;
         Host.Tap("Home");
 
         GameObject screen = GameObject.Find("SceneLoader/TransitionScreen(Clone)");
         Assert.NotEqual("Logo2", screen.GetComponent<FadeScreenController>().logo.sprite.name);
         Assert.Equal((int)Heroes.IronHippa, PlayerPrefs.GetInt("currentHero"));
         Assert.Equal(1f, Time.timeScale);
+        Assert.True(AudioController.IsSoundPlaying("wt_rain_loop"));
 
         Host.RunSeconds(1);
         Assert.NotNull(GameObject.Find("Hub"));
@@ -42,20 +46,29 @@ public class NavigationTests
         Assert.Equal(1f, screen.transform.Find("Indicator").GetComponent<Image>().fillAmount);
     }
 
+    /// <summary>
+    /// Loads the scene and opens its pause menu.
+    /// </summary>
+    static void Pause(string scene)
+    {
+        Host.LoadScene(scene);
+        Host.RunSeconds(1);
+        Host.Tap("PauseButton");
+        Host.RunSeconds(0.6f);
+    }
+
     [Fact]
     public void RestartReloadsTheSceneAndClearsTheWonLevel()
     {
-        GameObject restart = MainMenuScene.Ui("Restart", GameObject.Find("Canvas").transform, 0, 3, 1, 1);
-        restart.tag = "Restart";
-        restart.AddComponent<GoToSceneButtonExtended>().target = Scenes.MainMenu;
+        Pause("Fight_Water");
         C_Game_Controller.Instance.levelIsDone = true;
         int loads = Host.Trace.Count;
 
         Host.Tap("Restart");
         Host.RunSeconds(1);
         Assert.False(C_Game_Controller.Instance.levelIsDone);
-        Assert.Contains(Host.Trace.Skip(loads), line => line.EndsWith("scene MainMenu"));
-        Assert.Null(GameObject.Find("Canvas/Restart"));
+        Assert.Contains(Host.Trace.Skip(loads), line => line.EndsWith("scene Fight_Water"));
+        Assert.Equal(1f, Time.timeScale);
     }
 
     [Fact]

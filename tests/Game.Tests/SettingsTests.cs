@@ -44,11 +44,10 @@ public class SettingsTests
     }
 
     /// <summary>
-    /// In a city run the pause button pauses time and sound and the back key resumes them; the
-    /// pause menu's Restart reloads the run, and its Home leaves for Intro with the sound going on.
+    /// In a city run the pause button pauses time and sound and the back key resumes them.
     /// </summary>
     [Fact]
-    public void PauseMenuPausesResumesRestartsAndGoesHome()
+    public void PauseButtonPausesTimeAndSoundUntilTheBackKey()
     {
         Host.LoadScene("PlayGround_Water");
         Host.RunSeconds(1);
@@ -61,22 +60,6 @@ public class SettingsTests
         Host.RunSeconds(0.6f);
         Assert.Equal(1f, Time.timeScale);
         Assert.True(AudioController.IsSoundPlaying("wt_rain_loop"));
-
-        int loads = Host.Trace.Count;
-        Host.Tap("PauseButton");
-        Host.RunSeconds(0.6f);
-        Host.Tap("Restart");
-        Host.RunSeconds(1);
-        Assert.Contains(Host.Trace.Skip(loads), line => line.EndsWith("scene PlayGround_Water"));
-
-        Host.Tap("PauseButton");
-        Host.RunSeconds(0.6f);
-        loads = Host.Trace.Count;
-        Host.Tap("Home");
-        Host.RunSeconds(1);
-        Assert.Contains(Host.Trace.Skip(loads), line => line.EndsWith("scene Intro"));
-        Assert.Equal(1f, Time.timeScale);
-        Assert.True(AudioController.IsSoundPlaying("Loop 4 song"));
     }
 
     [Fact]
