@@ -39,6 +39,19 @@ namespace UnityEngine
             Vector3 local = transform.InverseTransformPoint(world);
             return HoldsLocal(new Vector2(local.x - offset.x, local.y - offset.y));
         }
+
+        /// <summary>
+        /// The first i from 0 to steps whose point start + advance * i (in the object's own units)
+        /// the collider holds; -1 when it holds none.
+        /// </summary>
+        internal virtual int FirstHeld(Vector2 start, Vector2 advance, int steps)
+        {
+            for (int i = 0; i <= steps; i++)
+            {
+                if (HoldsLocal(start - offset + advance * i)) return i;
+            }
+            return -1;
+        }
     }
 
     public class BoxCollider2D : Collider2D
@@ -48,6 +61,30 @@ namespace UnityEngine
         internal override bool HoldsLocal(Vector2 local)
         {
             return Mathf.Abs(local.x) <= size.x / 2 && Mathf.Abs(local.y) <= size.y / 2;
+        }
+
+        /// <summary>
+        /// Along each axis the points inside the box are a span of i: the first i in both spans.
+        /// </summary>
+        internal override int FirstHeld(Vector2 start, Vector2 advance, int steps)
+        {
+            float from = 0, to = steps;
+            Span(start.x - offset.x, advance.x, size.x / 2, ref from, ref to);
+            Span(start.y - offset.y, advance.y, size.y / 2, ref from, ref to);
+            int first = Mathf.CeilToInt(from - 1e-4f);
+            return first <= to + 1e-4f ? first : -1;
+        }
+
+        static void Span(float at, float step, float half, ref float from, ref float to)
+        {
+            if (step == 0)
+            {
+                if (Mathf.Abs(at) > half) to = -1;
+                return;
+            }
+            float a = (-half - at) / step, b = (half - at) / step;
+            from = Mathf.Max(from, Mathf.Min(a, b));
+            to = Mathf.Min(to, Mathf.Max(a, b));
         }
     }
 
@@ -236,24 +273,20 @@ namespace UnityEngine
             Vector2 step = length > 0 ? direction * (ray_step / length) : Vector2.zero;
             int steps = length > 0 ? (int)(Mathf.Min(distance, ray_reach) / ray_step) : 0;
             // Each collider's own space is an affine map of the world: the ray's points there are
-            // a start and a step.
-            List<Collider2D> all = At(null, layerMask);
-            Vector3[] start = new Vector3[all.Count], advance = new Vector3[all.Count];
-            for (int k = 0; k < all.Count; k++)
+            // a start and a step. At the same step the collider nearer the camera is met first.
+            RaycastHit2D hit = new RaycastHit2D();
+            int nearest = steps + 1;
+            foreach (Collider2D collider in At(null, layerMask))
             {
-                float z = all[k].transform.position.z;
-                start[k] = all[k].transform.InverseTransformPoint(new Vector3(origin.x, origin.y, z));
-                advance[k] = all[k].transform.InverseTransformPoint(new Vector3(origin.x + step.x, origin.y + step.y, z)) - start[k];
+                float z = collider.transform.position.z;
+                Vector3 start = collider.transform.InverseTransformPoint(new Vector3(origin.x, origin.y, z));
+                Vector3 advance = collider.transform.InverseTransformPoint(new Vector3(origin.x + step.x, origin.y + step.y, z)) - start;
+                int first = collider.FirstHeld(start, advance, nearest - 1);
+                if (first < 0) continue;
+                nearest = first;
+                hit = new RaycastHit2D { collider = collider, point = origin + step * first };
             }
-            for (int i = 0; i <= steps; i++)
-            {
-                for (int k = 0; k < all.Count; k++)
-                {
-                    Vector3 local = start[k] + advance[k] * i;
-                    if (all[k].HoldsLocal(new Vector2(local.x - all[k].offset.x, local.y - all[k].offset.y))) return new RaycastHit2D { collider = all[k], point = origin + step * i };
-                }
-            }
-            return new RaycastHit2D();
+            return hit;
         }
 
         public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask = default_layers)
