@@ -24,19 +24,8 @@ public static class FightSuper_IceScene
 
         FightSuper_Ice_Controller controller = new GameObject("FightSuper_Ice_Controller").AddComponent<FightSuper_Ice_Controller>();
         controller.UIManager = ui;
-        GameObject back = new GameObject("ParalaxBackground");
-        ParalaxBackground paralax = controller.ParalaxBack = back.AddComponent<ParalaxBackground>();
-        paralax.Cam = Camera.main;
-        paralax.ActionCamT = Camera.main.transform;
-        GameObject street = new GameObject("Street");
-        street.transform.SetParent(back.transform, false);
-        ParalaxPlan moving = street.AddComponent<ParalaxPlan>();
-        moving.BackgroundGroup = street.transform;
-        moving.secondPlanParalax = 1;
-        moving.BacksT = new Transform[0];
-        moving.BacksSR = new SpriteRenderer[0];
-        paralax.Paralaxers = new[] { moving };
-        controller.houseParent = street.transform;
+        controller.ParalaxBack = Travel.Paralax(Camera.main, "Street", 0);
+        controller.houseParent = controller.ParalaxBack.Paralaxers[0].BackgroundGroup;
         controller.carParent = new GameObject("Cars").transform;
         controller.housePoses = new[] { CityRun.Point("HousePos", 13, -1) };
         controller.carPoses = new[] { CityRun.Point("CarPos1", 13, -5), CityRun.Point("CarPos2", 13, -4), CityRun.Point("CarPos3", 13, -3) };
