@@ -17,8 +17,14 @@ public static class Program
         Host.Tracing = true;
         Host.Boot(Path.Combine(AppContext.BaseDirectory, "prefs"));
         RegisterAll();
+        string scene = args.Length > 0 ? args[0] : "MainMenu";
+        if (typeof(Program).Assembly.GetType(scene + "Scene") == null)
+        {
+            Console.WriteLine("no scene " + scene);
+            return;
+        }
         for (int i = 1; i < args.Length; i++) SetState(args[i]);
-        Host.LoadScene(args.Length > 0 ? args[0] : "MainMenu");
+        Host.LoadScene(scene);
         string line;
         while (!Host.Quit && (line = Console.ReadLine()) != null) Console.Write(Run(line));
         // The player ends the application and writes the prefs, as Unity's does.
@@ -50,19 +56,30 @@ public static class Program
     /// <summary>
     /// Sets a field of the game's state, given as field=value, for a scene played on its own, as
     /// the state would be on coming to it through the game (e.g. currentHero=HippaBetman); the
-    /// purchase and the unlock are not given this way.
+    /// purchase and the unlock are not given this way, nor a value that does not fit the field.
     /// </summary>
     static void SetState(string assignment)
     {
         string[] parts = assignment.Split('=', 2);
         FieldInfo field = typeof(C_Game_Controller).GetField(parts[0]);
-        if (field == null || parts.Length < 2 || Array.IndexOf(earned, parts[0]) >= 0)
+        Type type = field?.FieldType;
+        object value = null;
+        if (field != null && parts.Length == 2 && Array.IndexOf(earned, parts[0]) < 0)
+        {
+            try
+            {
+                value = type.IsEnum ? Enum.Parse(type, parts[1]) : Convert.ChangeType(parts[1], type, System.Globalization.CultureInfo.InvariantCulture);
+            }
+            catch (Exception e) when (e is ArgumentException || e is FormatException || e is InvalidCastException || e is OverflowException)
+            {
+            }
+        }
+        if (value == null)
         {
             Console.WriteLine("no state " + assignment);
             return;
         }
-        Type type = field.FieldType;
-        field.SetValue(C_Game_Controller.Instance, type.IsEnum ? Enum.Parse(type, parts[1]) : Convert.ChangeType(parts[1], type, System.Globalization.CultureInfo.InvariantCulture));
+        field.SetValue(C_Game_Controller.Instance, value);
     }
 
     /// <summary>
@@ -91,6 +108,9 @@ public static class Program
                     return "";
                 case "drag":
                     Host.Drag(words[1], words[2]);
+                    return "";
+                case "away":
+                    Host.Away();
                     return "";
                 case "key":
                     if (!Enum.TryParse(rest, out KeyCode key)) return "unknown key " + rest + "\n";

@@ -7,12 +7,6 @@ using UnityEngine;
 /// </summary>
 public class CrowController : AObsticle
 {
-    public void Update()
-    {
-        if (transform.position.x < OBTAVEL.GetScreen.left - 2f)
-            Destroy();
-    }
-
     public void Bump()
     {
         Collider2D body = GetComponent<Collider2D>();

@@ -63,6 +63,15 @@ namespace UnityEngine
             return new Ray(origin, transform.rotation * Vector3.forward);
         }
 
+        /// <summary>
+        /// Whether the box between the two world corners reaches into the view.
+        /// </summary>
+        internal bool Sees(Vector3 min, Vector3 max)
+        {
+            Vector3 a = WorldToScreenPoint(min), b = WorldToScreenPoint(max);
+            return Mathf.Max(a.x, b.x) >= 0 && Mathf.Min(a.x, b.x) <= Screen.width && Mathf.Max(a.y, b.y) >= 0 && Mathf.Min(a.y, b.y) <= Screen.height;
+        }
+
         public Matrix4x4 projectionMatrix { get; set; }
 
         /// <summary>

@@ -44,6 +44,11 @@ namespace UnityEngine
         public string sortingLayerName { get; set; } = "Default";
 
         /// <summary>
+        /// In the main camera's view at the last frame.
+        /// </summary>
+        [System.NonSerialized] internal bool seen;
+
+        /// <summary>
         /// A blank picture is one unit square, scaled as its object is.
         /// </summary>
         public Bounds bounds

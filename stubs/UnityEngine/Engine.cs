@@ -304,6 +304,7 @@ namespace StandIn
             Animate();
             Updated?.Invoke();
             Broadcast("LateUpdate");
+            Cull();
             RenderImage();
             RunCoroutines(true);
             Object[] doomed = destroy_queue.ToArray();
@@ -320,6 +321,30 @@ namespace StandIn
                 foreach (Component c in go.components.ToArray())
                 {
                     if (c is Animator animator && !animator.destroyed) animator.Tick(Time.deltaTime);
+                }
+            }
+        }
+
+        /// <summary>
+        /// As the main camera culls: a renderer that was in its view and is out of it now gets
+        /// OnBecameInvisible; one not seen yet gets nothing. Each is judged by its object's
+        /// collider, else by its position.
+        /// </summary>
+        static void Cull()
+        {
+            Camera camera = Camera.main;
+            if (camera == null) return;
+            foreach (GameObject go in objects.ToArray())
+            {
+                foreach (Component c in go.components.ToArray())
+                {
+                    if (!(c is Renderer renderer)) continue;
+                    Collider2D collider = go.GetComponent<Collider2D>();
+                    Vector3 at = go.transform.position;
+                    (Vector3 min, Vector3 max) = collider == null ? (at, at) : collider.Extent();
+                    bool seen = go.activeInHierarchy && renderer.enabled && camera.Sees(min, max);
+                    if (renderer.seen && !seen) Message(go, "OnBecameInvisible");
+                    renderer.seen = seen;
                 }
             }
         }

@@ -229,6 +229,19 @@ namespace StandIn
         }
 
         /// <summary>
+        /// The phone's home key puts the game in the background and the user brings it back: the
+        /// live scripts get OnApplicationPause(true), no frame runs while it is away, then
+        /// OnApplicationPause(false).
+        /// </summary>
+        public static void Away()
+        {
+            foreach (bool paused in new[] { true, false })
+            {
+                foreach (GameObject go in Engine.objects.ToArray()) Engine.Message(go, "OnApplicationPause", paused);
+            }
+        }
+
+        /// <summary>
         /// A contact between two objects' colliders, as the physics engine would report it: a
         /// trigger when either collider is one (OnTriggerEnter2D, Stay each fixed step, Exit), a
         /// collision otherwise, lasting the seconds given. Only objects in play touch: active ones

@@ -52,6 +52,29 @@ namespace UnityEngine
             }
             return -1;
         }
+
+        /// <summary>
+        /// The corners of the outline in the object's own units, before the offset.
+        /// </summary>
+        internal virtual Vector2[] Corners()
+        {
+            return new[] { Vector2.zero };
+        }
+
+        /// <summary>
+        /// The lowest and the highest world corner of the box around the collider.
+        /// </summary>
+        internal (Vector3 min, Vector3 max) Extent()
+        {
+            Vector3 min = Vector3.one * float.MaxValue, max = -min;
+            foreach (Vector2 corner in Corners())
+            {
+                Vector3 p = transform.TransformPoint(corner + offset);
+                min = new Vector3(Mathf.Min(min.x, p.x), Mathf.Min(min.y, p.y), 0);
+                max = new Vector3(Mathf.Max(max.x, p.x), Mathf.Max(max.y, p.y), 0);
+            }
+            return (min, max);
+        }
     }
 
     public class BoxCollider2D : Collider2D
@@ -61,6 +84,12 @@ namespace UnityEngine
         internal override bool HoldsLocal(Vector2 local)
         {
             return Mathf.Abs(local.x) <= size.x / 2 && Mathf.Abs(local.y) <= size.y / 2;
+        }
+
+        internal override Vector2[] Corners()
+        {
+            Vector2 half = size * 0.5f;
+            return new[] { half, half * -1, new Vector2(half.x, -half.y), new Vector2(-half.x, half.y) };
         }
 
         /// <summary>
@@ -107,6 +136,11 @@ namespace UnityEngine
                 if ((a.y > local.y) != (b.y > local.y) && local.x < (b.x - a.x) * (local.y - a.y) / (b.y - a.y) + a.x) inside = !inside;
             }
             return inside;
+        }
+
+        internal override Vector2[] Corners()
+        {
+            return points;
         }
     }
 

@@ -1,3 +1,4 @@
+using System.Linq;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -29,6 +30,7 @@ public class ConsentTests
     [Fact]
     public void RefusingQuitsOneSecondLater()
     {
+        Host.Away();
         Host.Tap("Refuse");
         Assert.Null(GameObject.Find("Protocol/Dialog"));
         Assert.Contains(Host.Trace, line => line.Contains("android") && line.Contains("showToast"));
@@ -36,7 +38,7 @@ public class ConsentTests
 
         Host.RunSeconds(1);
         Assert.True(Host.Quit);
-        Assert.Contains(Host.Trace, line => line.EndsWith("umeng onKillProcess"));
+        Assert.Equal(new[] { "onPause", "onResume", "onKillProcess" }, Host.Trace.Where(line => line.Contains(" umeng ")).Select(line => line.Substring(line.LastIndexOf(' ') + 1)));
         Assert.Equal(0, PlayerPrefs.GetInt("YinSi"));
     }
 

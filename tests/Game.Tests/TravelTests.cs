@@ -105,7 +105,23 @@ public class TravelTests
         GameObject crow = GameObject.Find("Crow");
         for (int i = 0; i < 200 && crow.activeSelf; i++) Host.RunFrames(1);
         Assert.False(crow.activeSelf);
-        Assert.True(crow.transform.position.x < GetScreen.left - 2);
+        Assert.True(crow.transform.position.x < GetScreen.left);
+    }
+
+    [Fact]
+    public void WaterOnTheRoadStaysWhileInViewAndGoesBackToItsPoolOnceItHasLeftIt()
+    {
+        game.currentHero = Heroes.HippaHulk;
+        game.currentBoss = Bosses.StoneMonster;
+        game.trainRoadDone = true;
+        Host.LoadScene("PlaygroundRoad");
+        while (GameObject.Find("Water") == null) Host.RunSeconds(0.25f);
+        GameObject water = GameObject.Find("Water");
+        while (water.transform.position.x > GetScreen.left) Host.RunFrames(1);
+        // Its right half is still in the view.
+        Assert.True(water.activeSelf);
+        Host.RunSeconds(0.2f);
+        Assert.False(water.activeSelf);
     }
 
     [Fact]
