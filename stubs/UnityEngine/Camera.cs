@@ -64,10 +64,12 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// Whether the box between the two world corners reaches into the view.
+        /// Whether the object reaches into the view: the box around its collider, else its position.
         /// </summary>
-        internal bool Sees(Vector3 min, Vector3 max)
+        internal bool Sees(GameObject go)
         {
+            Collider2D collider = go.GetComponent<Collider2D>();
+            (Vector3 min, Vector3 max) = collider == null ? (go.transform.position, go.transform.position) : collider.Extent();
             Vector3 a = WorldToScreenPoint(min), b = WorldToScreenPoint(max);
             return Mathf.Max(a.x, b.x) >= 0 && Mathf.Min(a.x, b.x) <= Screen.width && Mathf.Max(a.y, b.y) >= 0 && Mathf.Min(a.y, b.y) <= Screen.height;
         }

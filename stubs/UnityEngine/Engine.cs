@@ -336,16 +336,11 @@ namespace StandIn
             if (camera == null) return;
             foreach (GameObject go in objects.ToArray())
             {
-                foreach (Component c in go.components.ToArray())
-                {
-                    if (!(c is Renderer renderer)) continue;
-                    Collider2D collider = go.GetComponent<Collider2D>();
-                    Vector3 at = go.transform.position;
-                    (Vector3 min, Vector3 max) = collider == null ? (at, at) : collider.Extent();
-                    bool seen = go.activeInHierarchy && renderer.enabled && camera.Sees(min, max);
-                    if (renderer.seen && !seen) Message(go, "OnBecameInvisible");
-                    renderer.seen = seen;
-                }
+                Renderer renderer = go.GetComponent<Renderer>();
+                if (renderer == null) continue;
+                bool seen = go.activeInHierarchy && renderer.enabled && camera.Sees(go);
+                if (renderer.seen && !seen) Message(go, "OnBecameInvisible");
+                renderer.seen = seen;
             }
         }
 
