@@ -26,10 +26,11 @@ public class ABossRoadController : MonoBehaviour
         {
             animator.state.SetAnimation(0, "idle", false);
             float t = animator.state.GetCurrent(0).Animation.Duration;
-            // Waits for the plain idle clip only; the idle_talk set next is replaced at once when
-            // the loop restarts.
+            // Waits for each clip to end before the next one is set.
             yield return new WaitForSeconds(t);
             animator.state.SetAnimation(0, "idle_talk", false);
+            t = animator.state.GetCurrent(0).Animation.Duration;
+            yield return new WaitForSeconds(t);
         }
     }
 }

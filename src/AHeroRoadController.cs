@@ -362,9 +362,11 @@ public abstract class AHeroRoadController : MonoBehaviour
     //----------------------------------------------------
     public virtual void OnCollisionExit2D(Collision2D collision)
     {
-        // Leaving any collision raises SpeadNormalized right away. This can cut short a slow-down
-        // that was timed on entry.
-        GoMove();
+        // Leaving a collision raises SpeadNormalized right away, unless the handler took the
+        // obstacle out (its collider off, or its object back in the pool); then the handler's
+        // timed call restores the speed.
+        if (collision.collider.isActiveAndEnabled)
+            GoMove();
 
     }
 }

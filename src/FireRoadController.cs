@@ -31,6 +31,8 @@ public class FireRoadController : ABossRoadController
             float duration = animator.state.GetCurrent(0).Animation.Duration;
             yield return new WaitForSeconds(duration);
             animator.state.SetAnimation(0,"talk",false);
+            duration = animator.state.GetCurrent(0).Animation.Duration;
+            yield return new WaitForSeconds(duration);
         }
     }
 

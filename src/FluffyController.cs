@@ -16,7 +16,7 @@ public class FluffyController : AObsticle {
     public override void Start () { 
     animCloud = gameObject.GetComponentInChildren<Animator>();
 	transf = gameObject.GetComponent<Transform>();
-	transf.rotation = new Quaternion(0, 0, 0, 0);
+	transf.rotation = Quaternion.identity;
   }
 
   public override void OnEnable() {

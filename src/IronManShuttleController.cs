@@ -38,7 +38,7 @@ public class IronManShuttleController : ShuttleController
     {
         shootInProcess = false;
         damageInProcess = false;
-        animator.state.SetAnimation(0, "iron_plane_idle", false);
+        animator.state.SetAnimation(0, "iron_plane_idle", true);
        
     }
 }

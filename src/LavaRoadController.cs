@@ -17,6 +17,8 @@ public class LavaRoadController : ABossRoadController
             float animationTime = animator.state.GetCurrent(0).Animation.Duration;
             yield return new WaitForSeconds(animationTime);
             animator.state.SetAnimation(0, "talk", false);
+            animationTime = animator.state.GetCurrent(0).Animation.Duration;
+            yield return new WaitForSeconds(animationTime);
         }
     }
 }

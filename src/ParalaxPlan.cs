@@ -43,10 +43,10 @@ public class ParalaxPlan : MonoBehaviour {
         BackgroundGroup.position = new Vector3(CamPos.x + Offset.x, CamPos.y + Offset.y, BackgroundGroup.position.z);
         for (int i = 0; i < BacksT.Length; i++)
         {
-            // Tile i sits at i * (SpriteShift + OverlapX), so with the numbers above tile 2 sits
-            // at 2 * 19.8 = 39.6. BacksSR must be as long as BacksT, and Sprites must not be
-            // empty.
-            BacksT[i].localPosition = Vector2.right * (i * SpriteShift + i * OverlapX);
+            // Tile i sits at i * SpriteShift, so with the numbers above tile 2 sits at 2 * 19.9 =
+            // 39.8, the step that recycling moves by. BacksSR must be as long as BacksT, and
+            // Sprites must not be empty.
+            BacksT[i].localPosition = Vector2.right * (i * SpriteShift);
             BacksSR[i].sprite = Sprites[ActiveSprite];
 			SpawnDecoration (i);
         }
@@ -61,10 +61,9 @@ public class ParalaxPlan : MonoBehaviour {
         tmpV3 = BackgroundGroup.position;
         if (shift.x > 0)
         {
-            // The layer moves secondPlanParalax times the shift, and Offset.x is subtracted every
-            // frame as well. For example, shift 0.2 with factor 2 moves it 0.4 left, plus
-            // Offset.x.
-            tmpV3.x -= shift.x * secondPlanParalax + Offset.x;
+            // The layer moves secondPlanParalax times the shift. For example, shift 0.2 with
+            // factor 2 moves it 0.4 left; Offset.x only places it in Init.
+            tmpV3.x -= shift.x * secondPlanParalax;
         }
 
         // With Shift.y at 0, the plan whose factor equals the maximum gets no extra height. A
@@ -83,7 +82,7 @@ public class ParalaxPlan : MonoBehaviour {
         tmpV3 = BackgroundGroup.position;
         if (shift.x < 0)
         {
-            tmpV3.x -= shift.x * secondPlanParalax + Offset.x;
+            tmpV3.x -= shift.x * secondPlanParalax;
         }
 
         tmpV3.y = CamPos.y + Offset.y + (1f - secondPlanParalax / max_paralax) * (1f - shift.y) * y_max_shift;

@@ -124,6 +124,9 @@ public class ParalaxPlanDecorated : ParalaxPlan {
                                 }
                             }
                         }
+                        // A slot without a fixed prefab takes a random one of DecPrefab.
+                        if (present == null)
+                            present = DecPrefab[Random.Range(0, DecPrefab.Length)];
                         DecObjects[background].Add(CreateDecoration(present, BackgroundDecPos[ActiveSprite].Positions[j], background));
                     }
                 }

@@ -676,9 +676,12 @@ public partial class RoadController : MonoBehaviour
 
     private void EndSceneWhenTimeEnd()
     {
-        // Stops the repeating boss walk-by so it cannot move the boss while ShowBoss places it in
-        // the final scene.
+        // Stops the repeating boss walk-by and a walk under way (the boss goes back to its start,
+        // as at the walk's end), so neither can move the boss after ShowBoss places it in the
+        // final scene.
         StopAllCoroutines();
+        Boss.transform.DOKill();
+        HideBoss();
         C_Game_Controller.Instance.timelEnd = true;
 
         foreach (GameObject obj in objectsToHide)

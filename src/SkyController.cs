@@ -80,7 +80,7 @@ public partial class SkyController : MonoBehaviour
         //----Star sound
         if (currentHero != global::Heroes.SuperHippa)
         {
-            // Engine sound loops for every hero except HippaHero and is stopped by name when
+            // Engine sound loops for every hero except SuperHippa and is stopped by name when
             // either ending is reached.
             var audioHandlers = AudioController.Play("samolet");
             AudioHandlerExtensions.SetGroup(audioHandlers, StreamGroup.FX).Loop().Start();
@@ -297,17 +297,17 @@ public partial class SkyController : MonoBehaviour
 
     private void BurnViolet()
     {
-        panelBurn.color = new Color(80, 0, 150, 0.5f);
+        panelBurn.color = new Color(80 / 255f, 0, 150 / 255f, 0.5f);
     }
     
     private void BurnBlue()
     {
-        panelBurn.color = new Color(0, 170, 255, 0.5f);
+        panelBurn.color = new Color(0, 170 / 255f, 255 / 255f, 0.5f);
     }
     
     private void BurnGray()
     {
-        panelBurn.color = new Color(56, 56, 56, 0.5f);
+        panelBurn.color = new Color(56 / 255f, 56 / 255f, 56 / 255f, 0.5f);
     }
 
     private void BurnRed()
@@ -317,7 +317,7 @@ public partial class SkyController : MonoBehaviour
 
     private void BurnOrange()
     {
-        panelBurn.color = new Color(255, 234, 0, 0.5f);
+        panelBurn.color = new Color(255 / 255f, 234 / 255f, 0, 0.5f);
     }
 
     private void BurnGreen()

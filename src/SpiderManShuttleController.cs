@@ -30,6 +30,6 @@ public class SpiderManShuttleController : ShuttleController
 	{
 		shootInProcess = false;
 		damageInProcess = false;
-		animator.state.SetAnimation(0, "spider_hover_idle", false);
+		animator.state.SetAnimation(0, "spider_hover_idle", true);
 	}
 }

@@ -116,7 +116,7 @@ public class SpiderPlaneController : AHeroRoadController
 	public override void RunDubler(Transform parrentForPlane)
 	{
 		shadow.SetActive(false);
-		skeletonAnimatorPlane.state.SetAnimation(0, "spider_stop_empty", true);
+		skeletonAnimatorPlane.state.SetAnimation(0, "spider_stop_emty", true);
 		skeletonAnimatorPlane.gameObject.transform.SetParent(parrentForPlane, true);
 		skeletonAnimatorHero.gameObject.transform.localPosition = new Vector2(1.02f, -2.19f);
 		skeletonAnimatorHero.state.SetAnimation(0, "run", true);

@@ -24,6 +24,8 @@ public class StoneRoadController : ABossRoadController
             float duration = animator.state.GetCurrent(0).Animation.Duration;
             yield return new WaitForSeconds(duration);
             animator.state.SetAnimation(0, "idle_talk", false); 
+            duration = animator.state.GetCurrent(0).Animation.Duration;
+            yield return new WaitForSeconds(duration);
         }
     } 
 }

@@ -16,7 +16,7 @@ public class WhileBecameVisible : MonoBehaviour  {
             if (transform.GetComponentInParent<AObsticle>())
                 transform.GetComponentInParent<AObsticle>().Destroy();
 
-            if (transform.GetComponent<AObsticle>())
+            else if (transform.GetComponent<AObsticle>())
                 transform.GetComponent<AObsticle>().Destroy();
         }
     }

@@ -222,6 +222,11 @@ namespace UnityEngine
         {
             get { return other.gameObject; }
         }
+
+        public Collider2D collider
+        {
+            get { return other; }
+        }
     }
 
     public class Collision

@@ -2,6 +2,7 @@ using System.Linq;
 using OBTAVEL;
 using OBTAVEL.Audio;
 using OBTAVEL.SceneManagement;
+using Spine.Unity;
 using StandIn;
 using UnityEngine;
 using UnityEngine.UI;
@@ -125,6 +126,44 @@ public class TravelTests
     }
 
     [Fact]
+    public void AnArrowSpeedsTheRoadUpForItsWholeSecond()
+    {
+        game.currentHero = Heroes.HippaHulk;
+        game.trainRoadDone = true;
+        Host.LoadScene("PlaygroundRoad");
+        while (GameObject.Find("Arow") == null) Host.RunSeconds(0.25f);
+        Host.Hit("HippaHulk", "Arow");
+        Assert.Equal(21f, ParalaxBackground.Instance.Movespeed);
+        Host.RunSeconds(1);
+        Assert.Equal(10f, ParalaxBackground.Instance.Movespeed);
+    }
+
+    /// <summary>
+    /// The trip, started by a swipe at 1.5 s, ends by time as the boss walks by; the boss is shown
+    /// at the end and says its line after its idle.
+    /// </summary>
+    [Theory]
+    [InlineData(Bosses.LavaMonster, "talk")]
+    [InlineData(Bosses.StoneMonster, "idle_talk")]
+    [InlineData(Bosses.FireMonster, "talk")]
+    public void AtTheRoadsEndTheBossStaysInViewAndTalksAfterItsIdle(Bosses boss, string talk)
+    {
+        game.currentHero = Heroes.HippaBetman;
+        game.currentBoss = boss;
+        Host.LoadScene("PlaygroundRoad");
+        Host.RunSeconds(1.5f);
+        Host.Hold("0,1");
+        Host.RunFrames(1);
+        Host.Release();
+        Drive("HippaBetman", "Car", "Fuel");
+        Assert.True(game.timelEnd);
+        Host.RunSeconds(3.5f);
+        GameObject shown = GameObject.Find("BossParent/" + boss);
+        Assert.True(shown.activeInHierarchy);
+        Assert.Equal(talk, shown.GetComponent<ABossRoadController>().animator.state.GetCurrent(0).Animation.Name);
+    }
+
+    [Fact]
     public void RoadCartoonJumpsShowsTheBossAttacksAndGoesOnToTheBossCity()
     {
         game.currentHero = Heroes.SpiderHippa;
@@ -182,6 +221,22 @@ public class TravelTests
         Assert.Equal(2, GameObject.Find("ResultPanel/Stars").transform.Cast<Transform>().Count(star => star.localScale == Vector3.one));
         Host.Tap("5,2");
         Assert.Null(GameObject.Find("Projectile(Clone)"));
+    }
+
+    [Fact]
+    public void TheIronShuttleHoversOnInItsLoopAfterAShot()
+    {
+        game.currentHero = Heroes.IronHippa;
+        Host.LoadScene("PlayGroundSpace");
+        Host.RunSeconds(2.1f);
+        Host.Tap("5,2");
+        Host.RunSeconds(1);
+        Spine.AnimationState jet = GameObject.Find("IronHippa/Skeleton").GetComponent<SkeletonAnimation>().state;
+        int loops = 0;
+        jet.Complete += entry => loops++;
+        Host.RunSeconds(3);
+        Assert.Equal("iron_plane_idle", jet.GetCurrent(0).Animation.Name);
+        Assert.True(loops >= 2);
     }
 
     [Fact]
