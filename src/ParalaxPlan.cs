@@ -113,11 +113,10 @@ public class ParalaxPlan : MonoBehaviour {
                 // Move current active background number
                 ActiveBackground = (ActiveBackground + 1) % BacksT.Length;
             }
-            // Random.value lies in [0, 1], so any backChangeInteval above 1, including the default
-            // 30, picks a new sprite every frame. The next recycled tile takes whichever sprite
-            // was picked last.
+            // A new sprite is picked once every backChangeInteval seconds on average (the default
+            // 30). The next recycled tile takes whichever sprite was picked last.
             float rand = Random.value;
-            if(rand<backChangeInteval)
+            if(rand<Time.deltaTime/backChangeInteval)
                 SpriteChange();
         }
     }

@@ -194,6 +194,7 @@ public class CityTests
         Assert.True(hero.transform.position.y - ground > 2);
         Assert.Equal(11f, ParalaxBackground.Instance.Movespeed);
         Host.RunSeconds(1);
+        while (GameObject.Find("Trash1") == null) Host.RunSeconds(0.25f);
 
         Host.Hit(hero.name, "Trash1");
         Assert.Equal(PersonageHero.state.Falling, hero.State);
