@@ -189,8 +189,7 @@ public class Momoyu
     {
         if (Time.unscaledTime - last_closed_banner_time > bannerLimitTime)
         {
-            // Unlike the other calls, this has no Android platform check.
-            if (CytarenSdk.IsNoAds || CytarenSdk.Instance.CurrentSdkType != AdSdkType.MOMOYU)
+            if (Application.platform != RuntimePlatform.Android || CytarenSdk.IsNoAds || CytarenSdk.Instance.CurrentSdkType != AdSdkType.MOMOYU)
             {
                 return;
             }

@@ -145,4 +145,36 @@ public class AdsTests : IDisposable
         AdsSettings.Load(settings => loaded = settings);
         Assert.Equal(new[] { "AppLovin", "Facebook", "OBTAVELTargetLow" }, loaded.Banner.Select(i => loaded.providers[i].identifier));
     }
+
+    /// <summary>
+    /// The ads reload on a cached order that names no banners, after a start that made them: the
+    /// banners go on as they were. The settings' banners are put back, as the statics outlive the test.
+    /// </summary>
+    [Fact]
+    public void AnOrderWithoutBannersReloadsTheAdsAndKeepsTheBanners()
+    {
+        int[] banners = AdsSettings.settings.Banner;
+        File.WriteAllText(Path.Combine(Application.temporaryCachePath, "AdsRemoteOrder"),
+            "{\"providers\":[{\"net\":\"AppLovin\",\"label\":\"\",\"settings\":\"demo\"},{\"net\":\"Facebook\",\"label\":\"\",\"settings\":\"demo\"}," +
+            "{\"net\":\"OBTAVELTarget\",\"label\":\"Low\",\"settings\":\"\"}],\"Interstitial\":[0,1,2],\"Rewarded\":[0,1,2]}");
+        Utils.SetCurrentTimeToPref("adsremotelasttime");
+        AdsInterop.manager.InitAds(true, true, true, true);
+        AdsSettings.settings.Banner = banners;
+        Assert.Equal(2, AdsInterop.manager.GetStatus(AdType.Banner).Length);
+    }
+
+    [Fact]
+    public void AnOrderWithNoListsKeepsOnlyTheHouseEntry()
+    {
+        AdsSettingsData order = ScriptableObject.CreateInstance<AdsSettingsData>();
+        Assert.True(order.Overwrite("{\"Banner\":[],\"Interstitial\":[],\"Rewarded\":[]}"));
+        Assert.Equal(new[] { "OBTAVELTargetLow" }, order.providers.Select(p => p.identifier));
+        Assert.Empty(order.Banner);
+    }
+
+    [Fact]
+    public void TheAdsStartWithoutConsentToPersonalizedAds()
+    {
+        Assert.False(AdsSettings.settings.userConsent);
+    }
 }

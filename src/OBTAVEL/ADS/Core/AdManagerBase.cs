@@ -747,6 +747,10 @@ namespace OBTAVEL.ADS.Core
             {
                 error = null;
                 type = AdStatus.Ready;
+                // The request is answered, so its deadline no longer stands: CheckState would take
+                // the loaded ad for a lapsed one and report it not ready, and OnLoaded would find it
+                // pending and leave the interval checker running.
+                status_time_stamp = 0;
 
                 if (last_request_time_stamp != 0)
                 {
@@ -759,9 +763,6 @@ namespace OBTAVEL.ADS.Core
 
                 AdsInterop.SetStatus(manager.type, GetIdentifier(), true);
 
-                // The request is answered, so its deadline no longer stands: CheckState would take
-                // the loaded ad for a lapsed one and report it not ready.
-                status_time_stamp = 0;
                 last_request_time_stamp = 0;
             }
 

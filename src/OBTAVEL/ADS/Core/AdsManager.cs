@@ -193,7 +193,7 @@ namespace OBTAVEL.ADS.Core
 
             // ref int[] links to manager settings data
             var new_banner = settings.Banner;
-            if (new_banner != null || (banner_manager != null && new_banner.Length > 0))
+            if (new_banner != null || (new_banner != null && new_banner.Length > 0))
             {
                 // Passing the old manager hands its listeners and active ad on to the new one.
                 banner_manager = new BannerManager(new_banner, all_providers, banner_manager);
@@ -234,7 +234,7 @@ namespace OBTAVEL.ADS.Core
             settings.childrenTagged = children_tagged;
             settings.forFamilies = for_families;
             // userConsent is set from the non_personalized argument here.
-            settings.userConsent = non_personalized;
+            settings.userConsent = !non_personalized;
 
             AdsSettings.Load(CreateOrUpdateProviders);
         }
@@ -243,7 +243,7 @@ namespace OBTAVEL.ADS.Core
         {
             AdsSettings.settings.userConsent = consent;
             // Providers not yet created are skipped; they read AdsSettings when they init.
-            for (int i = 0; i < all_providers.Length; i++)
+            for (int i = 0; all_providers != null && i < all_providers.Length; i++)
             {
                 try
                 {

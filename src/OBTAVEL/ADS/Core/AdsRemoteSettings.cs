@@ -26,7 +26,7 @@ namespace OBTAVEL.ADS.Core
             AddUniqueProviders(Rewarded, ref provider_set);
 
             var low_target = MediationInfo.CreateOBTAVELTargetLow();
-            provider_set.Add(low_target);
+            AddUniqueProviders(new[] { low_target }, ref provider_set);
 
             data.providers = new MediationInfo[provider_set.Count];
             provider_set.CopyTo(data.providers);
@@ -87,7 +87,7 @@ namespace OBTAVEL.ADS.Core
 
         /// <summary>
         /// Creates the set lazily from the first non-empty list; if all three lists are empty,
-        /// result stays null.
+        /// the low target's list creates it.
         /// </summary>
         static void AddUniqueProviders(MediationInfo[] source, ref HashSet<MediationInfo> result)
         {

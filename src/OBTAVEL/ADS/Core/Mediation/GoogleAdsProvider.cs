@@ -94,8 +94,9 @@ namespace OBTAVEL.ADS.Core.Mediation
 
 		public override bool TrySetBannerListener(IBannerListener listener)
 		{
-			// A new agent replaces any earlier one; the earlier agent stays subscribed to
-			// OnOrientationChanged.
+			// A new agent replaces any earlier one, which leaves OnOrientationChanged.
+			if (banner != null)
+				OnOrientationChanged -= banner.OnOrientationChanged;
 			banner = new BannerAgent(listener);
 
 			if (TrySetBannerAdParams())
