@@ -160,7 +160,7 @@ public class TransformItem : MonoBehaviour
         {
             _from.localScale = Vector3.Lerp(_from.localScale, _to.localScale, Time.deltaTime * _speed);
             yield return new WaitForEndOfFrame();
-        } while (!Mathf.Approximately(_from.localScale.x, _to.localScale.x));
+        } while (Vector3.Distance(_from.localScale, _to.localScale) > 0.005f);
         isInScaleNow = false;
     }
 
@@ -171,7 +171,7 @@ public class TransformItem : MonoBehaviour
         {
             _from.localScale = Vector3.Lerp(_from.localScale, _to, Time.deltaTime * _speed);
             yield return new WaitForEndOfFrame();
-        } while (!Mathf.Approximately(_from.localScale.x, _to.x));
+        } while (Vector3.Distance(_from.localScale, _to) > 0.005f);
         isInScaleNow = false;
     }
 

@@ -203,10 +203,11 @@ namespace Solrevan{
                         {
                             list_upperOnes.Add (list_LayerElements [i]);
                         }
-                        else
+                        else if (list_LayerElements [i].ignore || list_LayerElements [i].lower || list_LayerElements [i].upper)
                         {
-                            // Reached by ignored elements, by elements marked both lower and
-                            // upper, and by plain children. All of them revert to stored defaults.
+                            // Reached by ignored elements and by elements marked both lower and
+                            // upper. Both revert to stored defaults; plain children keep the order
+                            // their parent's loop gave them.
                             list_LayerElements [i].ReturnDefault__OrderInLayer ();
                         }
                     }

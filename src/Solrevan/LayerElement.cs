@@ -32,6 +32,7 @@ namespace Solrevan{
         public class OrdersLayerParams
         {
             public int defaultOrderInLayer;
+            public int rawOrderInLayer;
             public Renderer currentRenderer;
             public string defaultSortingLayerName;
         }
@@ -48,6 +49,7 @@ namespace Solrevan{
                 OrdersLayerParams tOnDefault = new OrdersLayerParams();
                 tOnDefault.currentRenderer = rOne;
                 tOnDefault.defaultOrderInLayer = rOne.sortingOrder;
+                tOnDefault.rawOrderInLayer = rOne.sortingOrder;
                 tOnDefault.defaultSortingLayerName = rOne.sortingLayerName;
                 list_defaultOrderParams.Add(tOnDefault);
             }
@@ -74,14 +76,15 @@ namespace Solrevan{
         }
 
         /// <summary>
-        /// Compresses defaults to dense ranks. For example, -3, 5, 5, 20 become 0, 1, 1, 2.
+        /// Compresses the renderers' own orders to dense ranks. For example, -3, 5, 5, 20 become 0,
+        /// 1, 1, 2, and a renderer of 7 found later takes 2, pushing 20 to 3.
         /// </summary>
         void RebuildDefaultOrder()
         {
             //перестроение порядка дефолтных слоев
             list_defaultOrderParams.Sort((OrdersLayerParams us1, OrdersLayerParams us2) =>
             {
-                return us1.defaultOrderInLayer.CompareTo(us2.defaultOrderInLayer);
+                return us1.rawOrderInLayer.CompareTo(us2.rawOrderInLayer);
             });
 
             int increaser = 0;
@@ -90,16 +93,16 @@ namespace Solrevan{
             {
                 if (i == 0)
                 {
-                    checker = list_defaultOrderParams[i].defaultOrderInLayer;
+                    checker = list_defaultOrderParams[i].rawOrderInLayer;
                     list_defaultOrderParams[i].defaultOrderInLayer = increaser;
                 }
                 else
                 {
-                    if (checker != list_defaultOrderParams[i].defaultOrderInLayer)
+                    if (checker != list_defaultOrderParams[i].rawOrderInLayer)
                     {
                         increaser++;
                     }
-                    checker = list_defaultOrderParams[i].defaultOrderInLayer;
+                    checker = list_defaultOrderParams[i].rawOrderInLayer;
                     list_defaultOrderParams[i].defaultOrderInLayer = increaser;
                 }
             }
@@ -109,7 +112,10 @@ namespace Solrevan{
         {
             foreach (OrdersLayerParams temp in list_defaultOrderParams)
             {
-                temp.currentRenderer.sortingOrder = temp.defaultOrderInLayer;
+                if (temp.currentRenderer != null)
+                {
+                    temp.currentRenderer.sortingOrder = temp.defaultOrderInLayer;
+                }
             }
         }
 
@@ -158,6 +164,7 @@ namespace Solrevan{
                     {
                         currentRenderer = rOne,
                         defaultOrderInLayer = rOne.sortingOrder,
+                        rawOrderInLayer = rOne.sortingOrder,
                         defaultSortingLayerName = rOne.sortingLayerName
                     });
                 }
@@ -181,7 +188,7 @@ namespace Solrevan{
             //Получает на вход текстовый идентификатор
             foreach (OrdersLayerParams _info in list_defaultOrderParams)
             {
-                if (_info.currentRenderer.name == _itemName)
+                if (_info.currentRenderer != null && _info.currentRenderer.name == _itemName)
                 {
                     return _info.defaultOrderInLayer;
                 }
@@ -194,7 +201,7 @@ namespace Solrevan{
         {
             foreach (OrdersLayerParams _info in list_defaultOrderParams)
             {
-                if (_info.currentRenderer.transform == _itemTransform)
+                if (_info.currentRenderer != null && _info.currentRenderer.transform == _itemTransform)
                 {
                     return _info.defaultOrderInLayer;
                 }

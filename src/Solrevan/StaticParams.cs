@@ -104,7 +104,7 @@ namespace Solrevan
             ti.Scale(_from, _to, _speed);
             yield return null;
 
-            yield return new WaitWhile(() => ti.isInRotateNow);
+            yield return new WaitWhile(() => ti.isInScaleNow);
             yield break;
         }
 
@@ -119,7 +119,7 @@ namespace Solrevan
             ti.Scale(_from, _to, _speed);
             yield return null;
 
-            yield return new WaitWhile(() => ti.isInRotateNow);
+            yield return new WaitWhile(() => ti.isInScaleNow);
             yield break;
         }
 
@@ -355,6 +355,7 @@ namespace Solrevan
                         spriteRender.color = Color.Lerp(spriteRender.color, _col, Time.deltaTime * _speed);
                     }
                 }
+                _a = sprites[0].color;
 
                 yield return new WaitForEndOfFrame();
             }

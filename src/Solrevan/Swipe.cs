@@ -96,7 +96,7 @@ namespace Solrevan
                 }
                 else if (Input.mousePosition.y - currentPos.y > 10)//up
                 {
-                    if (Input.mousePosition.x - currentPos.x > 0)//right
+                    if (Input.mousePosition.x - currentPos.x >= 0)//right
                     {
                         if (angle > 45 && angle <= 90)
                         {
@@ -111,7 +111,7 @@ namespace Solrevan
                     }
                     else if (Input.mousePosition.x - currentPos.x < 0)//left
                     {
-                        if (angle < -45 && angle >= -89)
+                        if (angle < -45 && angle >= -90)
                         {
                             activeInput = false;
                             Up();
@@ -125,9 +125,9 @@ namespace Solrevan
                 }
                 else if (Input.mousePosition.y - currentPos.y < -10)//down
                 {
-                    if (Input.mousePosition.x - currentPos.x > 0)//right
+                    if (Input.mousePosition.x - currentPos.x >= 0)//right
                     {
-                        if (angle > -89 && angle < -45)
+                        if (angle >= -90 && angle < -45)
                         {
                             activeInput = false;
                             Down();
@@ -140,7 +140,7 @@ namespace Solrevan
                     }
                     else if (Input.mousePosition.x - currentPos.x < 0)//left
                     {
-                        if (angle > 45 && angle < 89)
+                        if (angle > 45 && angle <= 90)
                         {
                             activeInput = false;
                             Down();
