@@ -19,9 +19,8 @@ namespace ValnoVik
 
 		public static int SetRandomSign(this int value)
 		{
-			// The multiplication binds first, so this compares value times a random number with
-			// 0.5; any value at or below zero always gives -1.
-			return value * UnityEngine.Random.value <= 0.5f ? -1 : 1;
+			// The value keeps its size and takes a random sign, e.g. 5 gives 5 or -5.
+			return value * (UnityEngine.Random.value <= 0.5f ? -1 : 1);
 		}
 
 		public static bool RandomBool()

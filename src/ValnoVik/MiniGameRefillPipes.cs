@@ -61,6 +61,11 @@ namespace ValnoVik
 		{
 			SetHeroSkin();
 		}
+
+		void OnDestroy()
+		{
+			if (m_AlerSource != null) m_AlerSource.Stop();
+		}
 		
 		[ContextMenu("Open")]
 		public void Open()
@@ -112,7 +117,9 @@ namespace ValnoVik
 		public void HidePanel()
 		{
 			
-			// Kept so the looping alarm can be reached later; nothing here stops it.
+			// Kept so the looping alarm can be stopped: a second finish stops the earlier one
+			// first, and leaving the scene stops the last (OnDestroy).
+			if (m_AlerSource != null) m_AlerSource.Stop();
 			m_AlerSource = OBTAVEL.Audio.AudioControllerBase.Play(("trevoga")).Loop().Start();
 			hero.GetComponent<SkeletonAnimation>().state.SetAnimation(0, "run", true);
 			// Runs the hero 3 units past the right screen edge over 3 seconds before the car

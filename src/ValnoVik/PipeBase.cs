@@ -38,7 +38,7 @@ namespace ValnoVik {
             // is given, so callers step this one at a time to keep both counters in step.
             set {
                 if (value < 0) {
-                    m_RotationPosition = m_MaxRotationPosition;
+                    m_RotationPosition = m_MaxRotationPosition - 1;
                 } else if (value >= m_MaxRotationPosition) {
                     m_RotationPosition = 0;
                 } else {

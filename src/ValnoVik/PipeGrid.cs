@@ -608,7 +608,7 @@ namespace ValnoVik
             {
                 rectTransform.eulerAngles = new Vector3(0, 0, 180);
                 rectTransform.anchoredPosition = new Vector2(m_MapLineLink[slot].image.rectTransform.anchoredPosition.x,
-                                                 m_MapLineLink[slot].image.rectTransform.anchoredPosition.y + m_CellSize.x);
+                                                 m_MapLineLink[slot].image.rectTransform.anchoredPosition.y + m_CellSize.y);
                 link.neighbors[Direction.Top] = pipe;
 
             }
@@ -616,7 +616,7 @@ namespace ValnoVik
             {
                 rectTransform.eulerAngles = new Vector3(0, 0, 0);
                 rectTransform.anchoredPosition = new Vector2(m_MapLineLink[slot].image.rectTransform.anchoredPosition.x,
-                                                 m_MapLineLink[slot].image.rectTransform.anchoredPosition.y - m_CellSize.x);
+                                                 m_MapLineLink[slot].image.rectTransform.anchoredPosition.y - m_CellSize.y);
                 link.neighbors[Direction.Bottom] = pipe;
             }
         }

@@ -292,12 +292,14 @@ namespace ValnoVik {
                     CellSlot freePosition = GetRandomPosition(allowedSlots);
 
                     // The last step is forced straight down to the bottom row in the chosen
-                    // column. It fails if that cell is where the step begins.
+                    // column. It fails if that cell is where the step begins, or if it is not a
+                    // free cell reached down that column without meeting a mirror.
                     if ( j == m_Settings.mapElements - 1 ) {
                         direction        = new AllowedDirection(new CellSlot(direction.allowedPosition.x, (m_Settings.height - 1)), Direction.Bottom);
                         freePosition     = direction.allowedPosition;
                         if ( allowedDirection.allowedPosition.x == freePosition.x &&
-                             allowedDirection.allowedPosition.y == freePosition.y ) {
+                             allowedDirection.allowedPosition.y == freePosition.y ||
+                             Array.IndexOf(GetAllowedDirectionCount(new CellSlot(freePosition.x, allowedDirection.allowedPosition.y), Direction.Bottom), freePosition) < 0 ) {
                             success = false;
                             break;
                         }

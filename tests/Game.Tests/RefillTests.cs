@@ -99,6 +99,17 @@ public class RefillTests
     }
 
     [Fact]
+    public void TheFireEnginesAlarmStopsWhenThePipesGameIsLeftThoughTheLastPipeIsTappedAgain()
+    {
+        Play("GameRefillPipes", Bosses.WaterMonster);
+        FillPipes();
+        foreach (PipePanelButton button in Buttons()) TapAt(button.transform.position);
+        Host.RunSeconds(13);
+        TapNext("FightSuper_Water");
+        Assert.False(OBTAVEL.Audio.AudioControllerBase.IsSoundPlaying("trevoga"));
+    }
+
+    [Fact]
     public void WrongPipeShapeIsRefused()
     {
         Play("GameRefillPipes", Bosses.WaterMonster);
