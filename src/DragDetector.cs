@@ -63,6 +63,7 @@ public class DragDetector : MonoBehaviour
     public void On_Drag(Gesture gesture)
     {
         print("Drag");
+        if (gesture.pickedObject != gameObject) return;
 
         var pos = Camera.main.ScreenToWorldPoint(gesture.position);
         // Covers 20% of the remaining gap on each drag event, so the object trails the finger

@@ -36,9 +36,9 @@ public class DropPesonResiver : MonoBehaviour, IDropHandler, IPointerDownHandler
 	{
 		get
 		{
-			// childCount is never negative, so this getter always returns null and the
-			// "!itemPosition" checks always pass.
-			if (transform.childCount < 0)
+			// The item dropped here is reparented under the slot, so a child means the slot is
+			// taken and the "!itemPosition" checks turn further items away.
+			if (transform.childCount > 0)
 			{
 				return transform.GetChild(0).gameObject;
 			}

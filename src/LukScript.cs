@@ -113,14 +113,15 @@ public class LukScript : MonoBehaviour
 
     private void FixedUpdate()
     {
-        // Once 20 units past the left edge, the hatch is parked in the pool; with no pool, it
-        // stays active.
+        // Once 20 units past the left edge, the hatch is parked in the pool, closed if it is open;
+        // with no pool, it stays active.
         if (transform.position.x < GetScreen.left - 20)
         {
             GameObject pool = GameObject.FindGameObjectWithTag("MainPool");
 
             if (pool)
             {
+                if (Water.isPlaying) Close();
                 gameObject.transform.SetParent(pool.transform);
                 gameObject.SetActive(false);
             }

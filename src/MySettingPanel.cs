@@ -63,12 +63,12 @@ public class MySettingPanel : MonoBehaviour
                 ActivatePanelObjects(pannel_shown);
             }
 
-            pannel.DOScale(!pannel_shown ? 0 : 1, anim_duration).SetEase(easing).OnComplete(() =>
+            pannel.DOScale(!pannel_shown ? 0 : 1, anim_duration).SetEase(easing).SetUpdate(true).OnComplete(() =>
             {
                 if (pannel_shown)
                 {
-                    // Pause waits for the tween, which runs on scaled time, so setting timeScale
-                    // to 0 earlier would freeze it.
+                    // Pause waits for the tween to end; the tween runs on unscaled time, so a
+                    // closing one still ends while timeScale is 0.
                     OBTAVEL.Audio.AudioControllerBase.Pause(true);
                     Time.timeScale = 0;
                 }

@@ -129,7 +129,7 @@ public class PersonageHero : MonoBehaviour
 		if (Input.GetMouseButtonDown(0) && isWinner == false && (State != state.Falling))
 		{
 			// первый тап
-			RaycastHit2D forFires = Physics2D.Raycast(Input.mousePosition, Vector2.zero, 200f, LayerMask); // слоями 14 и 19 (препядствия)
+			RaycastHit2D forFires = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.mousePosition), Vector2.zero, 200f, LayerMask); // слоями 14 и 19 (препядствия)
 			Vector3 touchWorldPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 			touchWorldPoint.z = -2.0f;
 			if (Empty != null)

@@ -70,7 +70,6 @@ public class SpiderScr : MonoBehaviour
             // below take effect.
             RBSpider.isKinematic = false;
             AudioController.PlaySound("sp_fight_big");
-            RBSpider.AddForce(Vector2.right * 100, ForceMode2D.Impulse);
 
             if (!isBig)
             {
@@ -86,6 +85,7 @@ public class SpiderScr : MonoBehaviour
 
                 SpiderAnim.SetTrigger("Fall");
             }
+            RBSpider.AddForce(Vector2.right * 100, ForceMode2D.Impulse);
                 
         }
         else

@@ -32,10 +32,11 @@ public class StarsController : MonoBehaviour {
     }
     /// <summary>
     /// Must run before DetermainationMovedStar, which reads currentStaticStar. If every slot is
-    /// full, nothing is added and currentStaticStar keeps its previous value.
+    /// full, nothing is added and currentStaticStar is null.
     /// </summary>
     public void GetNextFreeStaticStar()
     {
+        currentStaticStar = null;
         for (int i = 0; i < staticStars.Count; i++)
         {
             if (!staticStars[i].gameObject.GetComponent<StarsTaker>().IsExistStar())
@@ -56,7 +57,7 @@ public class StarsController : MonoBehaviour {
             // text.
             if (movedStar.gameObject.name.Equals(C_Game_Controller.Instance.currentHero.ToString()))
             {
-                if (currentStaticStar.gameObject != null)
+                if (currentStaticStar != null)
                 {
                     currentMovedStar = movedStar;
                     currentMovedStar.SetActive(true);
@@ -68,6 +69,7 @@ public class StarsController : MonoBehaviour {
                 else
                 {
                     Debug.Log("AllStarsFilled!!!!!");
+                    CheckCountFilledStars();
                 }
             }
         }

@@ -1,5 +1,6 @@
 using System.Globalization;
 using System.Linq;
+using OBTAVEL;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -81,6 +82,20 @@ public class CityTests
         EndsInResultAndGoesTo("GameRefillSliceIce");
     }
 
+    /// <summary>
+    /// A tapped meteor is the shot's target: the hero's weapon follows it as it falls.
+    /// </summary>
+    [Fact]
+    public void TheShotAtATappedMeteorFollowsItDown()
+    {
+        Play("PlayGround_Meteor", Bosses.LavaMonster);
+        Metor meteor = Next<Metor>();
+        Host.Tap(At(meteor));
+        Transform weapon = Object.FindObjectOfType<PersonageHero>().HeroParticleWeapons.transform;
+        Vector3 aim = weapon.rotation * Vector3.forward;
+        Assert.True(Vector3.Distance(aim, Vector3.Normalize(meteor.transform.position - weapon.position)) < 0.1f);
+    }
+
     [Fact]
     public void ABigMeteorThatLandsLeavesACraterThatIsHitUpClose()
     {
@@ -113,6 +128,22 @@ public class CityTests
         Assert.Equal(1, UIController.Instance.Score);
         Assert.Contains(Trace.Sounds(), s => s.sound == "wt_hatch_close (FX)");
         EndsInResultAndGoesTo("GameRefillPipes");
+    }
+
+    /// <summary>
+    /// A hatch that the boss opened and that scrolls away is parked in the pool with its water
+    /// sound stopped.
+    /// </summary>
+    [Fact]
+    public void AnOpenHatchThatScrollsAwayStopsItsWater()
+    {
+        Play("PlayGround_Water", Bosses.WaterMonster);
+        LukScript luk = Next<LukScript>();
+        Host.Hit("Water Monster", luk.name);
+        Host.RunSeconds(2.5f);
+        Assert.True(AudioController.IsSoundPlaying("wt_water_loop"));
+        while (luk.gameObject.activeSelf) Host.RunFrames(1);
+        Assert.False(AudioController.IsSoundPlaying("wt_water_loop"));
     }
 
     /// <summary>

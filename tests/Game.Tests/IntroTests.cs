@@ -147,6 +147,22 @@ public class IntroTests
         Assert.True(GameObject.Find("AllCostumesStuff").GetComponent<BoxCollider2D>().enabled);
     }
 
+    /// <summary>
+    /// The app closed while the fifth star flew: five stars are kept, AllFight is not yet lit.
+    /// After the next win the full meter lights the all-costumes object and the hub goes on.
+    /// </summary>
+    [Fact]
+    public void AFullMeterWhoseLastStarDidNotLandStillLightsTheAllCostumesObject()
+    {
+        C_Game_Controller.Instance.firstIntroPlayed = true;
+        C_Game_Controller.Instance.levelIsDone = true;
+        C_Game_Controller.Instance.AddStarStatuses(5);
+        Host.LoadScene("Intro");
+        Host.RunSeconds(0.5f);
+        Assert.True(C_Game_Controller.Instance.levelActivated);
+        Assert.Contains("hp - 53 (VOICE)", Trace.Sounds().Select(s => s.sound));
+    }
+
     [Fact]
     public void FourStarsLeaveAllFightShut()
     {

@@ -34,6 +34,18 @@ public class SettingsTests
     }
 
     [Fact]
+    public void TheSettingsButtonClosesTheOpenPanelAndTimeRunsAgain()
+    {
+        Host.Tap("Settings");
+        Host.RunSeconds(0.3f);
+        Host.Tap("Settings");
+        Host.RunSeconds(0.3f);
+        Assert.Null(GameObject.Find("Canvas/SettingsPanel"));
+        Assert.Equal(1f, Time.timeScale);
+        Assert.True(AudioController.IsSoundPlaying("Menu_loop"));
+    }
+
+    [Fact]
     public void BackKeyWithNoPanelOpenSavesAndOpensTheSettings()
     {
         C_Game_Controller.Instance.currentBoss = Bosses.IceMonster;
