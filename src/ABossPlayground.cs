@@ -68,6 +68,7 @@ public class ABossPlayground : MonoBehaviour
     {
         PersonageHero.Stop -= Stop;
         PersonageHero.Go -= Go;
+        subscribed = false;
         PlaygroundController.BossTime -= StopFinal;
     }
     public virtual void IdleRandAnim()
@@ -127,7 +128,7 @@ public class ABossPlayground : MonoBehaviour
     {
         if (!finish)
         {
-            // Go is subscribed only on the first Stop, so the handler is never added twice.
+            // Go is subscribed only on the first Stop after an enable, so the handler is never added twice.
             if (!subscribed)
             {
                 subscribed = true;

@@ -18,7 +18,7 @@ public abstract class ABoss_playground_city_controller : MonoBehaviour
 
     public virtual void OnEnable()
     {
-        // Go is not subscribed here. Stop adds it the first time the hero stops.
+        // Go is not subscribed here. Stop adds it the first time the hero stops after an enable.
         PersonageHero.Stop += Stop;
         PlaygroundController.BossTime += StopIdle;
     }
@@ -27,6 +27,7 @@ public abstract class ABoss_playground_city_controller : MonoBehaviour
     {
         PersonageHero.Stop -= Stop;
         PersonageHero.Go -= Go;
+        subscribed = false;
         PlaygroundController.BossTime -= StopIdle;
     }
 

@@ -40,8 +40,8 @@ public class Hand : MonoBehaviour {
                sprite.DOFade(0, 1f).OnComplete(() =>
                {
                    transform.position = moveFromposition;
-               }); ;
-           });
+               }).SetId(1); ;
+           }).SetId(1);
         }, false).SetLoops(50).OnComplete(()=>Hide()).SetId(1);
     }
 
@@ -49,7 +49,7 @@ public class Hand : MonoBehaviour {
 
     void OutAlfa()
     {
-        sprite.DOFade(255, 1f);
+        sprite.DOFade(1, 1f).SetId(1);
     }
     void InAlfa()
     {

@@ -666,7 +666,7 @@ public class IntroController : MonoBehaviour
         AllHeroVSBoss.SetActive(true);
         AllHeroVSBoss.transform.DOScale(new Vector3(0.8f, 0.8f), 1f);
 
-        Shine.startColor = new Color(0f, 170f, 255f, 0.5f);
+        Shine.startColor = new Color(0f, 170f / 255f, 1f, 0.5f);
         Shine.GetComponent<Renderer>().sortingOrder = 150;
         Shine.gameObject.SetActive(true);
 

@@ -187,7 +187,7 @@ public class ResultPanelController : MonoBehaviour
         // previous pop to finish, and each plays the firework with the same index.
         for (var i = 0; i < Mathf.Min (countStars, starsContainer.childCount) ; i++)
         {
-            if (fireworks.Length > 0)
+            if (fireworks.Length > i)
                 fireworks[i].Play();
             yield return ShowOneStart(starsContainer.GetChild(i));
         }

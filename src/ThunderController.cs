@@ -49,7 +49,7 @@ public class ThunderController : MonoBehaviour {
             // call.
             if (Random.value < ThunderChance * .5f)
             {
-                index = (index + 1) % 2;
+                index = (index + 1) % Thunderbolts.Length;
                 InitThunder(index);
             }
         }

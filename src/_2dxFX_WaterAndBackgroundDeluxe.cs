@@ -134,6 +134,10 @@ public class _2dxFX_WaterAndBackgroundDeluxe: MonoBehaviour
 		if (ForceMaterial == null)
 		{
 			ActiveChange = true;
+			if(tempMaterial!=null)
+			{
+				DestroyImmediate(tempMaterial);
+			}
 			tempMaterial = new Material(Shader.Find(shader));
 			tempMaterial.hideFlags = HideFlags.None;
 			GetComponent<Renderer>().sharedMaterial = tempMaterial;
