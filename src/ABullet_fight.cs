@@ -17,12 +17,11 @@ public class ABullet_fight : MonoBehaviour
 
     [HideInInspector] public GameObject splash;
     /// <summary>
-    /// A tap destroys the bullet, which already calls Splash, then calls Splash a second time.
+    /// A tap destroys the bullet, which calls Splash.
     /// </summary>
     public virtual void OnMouseDown()
     {
         DestroyBullet();
-        Splash();
     }
     public virtual void OnCollisionEnter2D(Collision2D collision)
     {

@@ -318,6 +318,8 @@ public abstract class AHeroFight : MonoBehaviour
             webInHero = false;
             streamActive = false;
             TearOffHuk();
+            // TearOffHuk reattached Hit; it stays off until AfterFallAnimState.
+            Fight_Controller.UserTappedEmpty -= Hit;
         }
     }
     public void Go()
@@ -352,7 +354,8 @@ public abstract class AHeroFight : MonoBehaviour
         {
             animatorSkeleton.state.SetAnimation(0, "sit_after_hit", false);
             var d = animatorSkeleton.state.GetCurrent(0).Animation.Duration;
-            this.Invoke("IdleAnimState", d);
+            // A delayed call, as OnFinish below cancels the Invoke calls.
+            DOVirtual.DelayedCall(d, () => IdleAnimState());
             HeroFall?.Invoke();
         }
 

@@ -131,6 +131,13 @@ public class AllFightController : MonoBehaviour
         GoToSceneButtonExtended.GoToIntroPressed -= StopDotweenAction;
     }
 
+    void OnDestroy()
+    {
+        // The tutorial's hint waits for the first hero placed; leaving the scene before that
+        // lets it go.
+        DropPesonResiverAllFight.StandInPosition -= HandOff;
+    }
+
     void CheckScalledColours()
     {
         // Only colours that have a ColourController get the scaling timer.
@@ -148,7 +155,8 @@ public class AllFightController : MonoBehaviour
     {
         for(int i = 0; i < colours.Length; i++)
         {
-            colours[i].gameObject.GetComponent<ColourController>().StopScale();
+            if (colours[i].gameObject.GetComponent<ColourController>())
+                colours[i].gameObject.GetComponent<ColourController>().StopScale();
         }
     }
 

@@ -70,6 +70,7 @@ public class BatmanHiroFight : AHeroFight
                         if (raycastHit2D.collider.gameObject.tag.Equals("Lava"))
                         {
                             this.StopTimer();
+                            this.canReturn = false;
                             base.gameObject.GetComponentInParent<ColourController>().startHit = true;
                             this.hitdestination = raycastHit2D.collider.gameObject;
                             // Throttles auto-attacks to one per 0.2 s, which is at most 5 hits a
@@ -196,6 +197,9 @@ public class BatmanHiroFight : AHeroFight
 
     private void LateDisabledMouses()
     {
+        // An earlier tap's flight and its pending hide end here, so they do not reach a new one.
+        base.CancelInvoke("LateDisabledMouses");
+        this.mouses.gameObject.transform.DOKill();
         this.mouses.gameObject.transform.position = base.gameObject.transform.position;
         this.mouses.gameObject.SetActive(false);
     }

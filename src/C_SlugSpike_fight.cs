@@ -22,6 +22,5 @@ public class C_SlugSpike_fight : ABullet_fight
             ShotInSpike();
         }
         DestroyBullet();
-        Splash();
     }
 }

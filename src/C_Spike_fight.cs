@@ -23,7 +23,6 @@ public class C_Spike_fight : ABullet_fight
 			ShotInSpike();
 		}
 		DestroyBullet();
-		Splash();
 
 	}
 }

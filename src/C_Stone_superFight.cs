@@ -42,7 +42,6 @@ public class C_Stone_superFight : MonoBehaviour
         PlayStar();
         AudioController.PlaySound("mt_fight");
         DestroyBullet();
-        Splash();
 
     }
 

@@ -101,7 +101,7 @@ public class FightSuper_Water_Controller : MonoBehaviour
 			WaterDambController.On0Level += ActivateWaterLevel0;
 			WaterDambController.On1Level += ActivateWaterLevel1;
 			WaterDambController.On2Level += ActivateWaterLevel2;
-			animatorBoss.state.End += OnBossAnimationEnd;
+			animatorBoss.state.Complete += OnBossAnimationEnd;
 			CloudLargeController.TapOn += SetToZeroLargeCloud;
 			SuperFightController.BossTime += OnTimeFinished;
 		}
@@ -111,7 +111,7 @@ public class FightSuper_Water_Controller : MonoBehaviour
 			WaterDambController.On0Level -= ActivateWaterLevel0;
 			WaterDambController.On1Level -= ActivateWaterLevel1;
 			WaterDambController.On2Level -= ActivateWaterLevel2;
-			animatorBoss.state.End -= OnBossAnimationEnd;
+			animatorBoss.state.Complete -= OnBossAnimationEnd;
 			CloudLargeController.TapOn -= SetToZeroLargeCloud;
 			SuperFightController.BossTime -= OnTimeFinished;
 		}
@@ -286,7 +286,7 @@ public class FightSuper_Water_Controller : MonoBehaviour
 					CancelInvoke("GoBullet");
 					// The restarted InvokeRepeating keeps the doubled interval from then on, even
 					// after the cloud count falls again.
-					InvokeRepeating ("GoBullet", 0, repeatRateBullet * 2);
+					InvokeRepeating ("GoBullet", repeatRateBullet * 2, repeatRateBullet * 2);
 					animatorBoss.state.SetAnimation(0, "idel", false);
 				}
 			}

@@ -542,11 +542,13 @@ public class Fight_Controller : MonoBehaviour {
     }
 
     /// <summary>
-    /// The ad is shown on every call, before the level_finished check. The outcome itself is
-    /// applied once, and only when BossWin has listeners.
+    /// The ad is shown once, when the round ends. The outcome itself is applied only when BossWin
+    /// has listeners.
     /// </summary>
     private void BossWinBlock()
     {
+        if (level_finished) return;
+
         if (CytarenSdk.Instance.CurrentSdkType == AdSdkType.ERSANSAN)
         {
             CytarenSdk.PlayFullVideoTime();
@@ -571,6 +573,8 @@ public class Fight_Controller : MonoBehaviour {
 
     private void HeroWinBlock()
     {
+        if (level_finished) return;
+
         if (CytarenSdk.Instance.CurrentSdkType == AdSdkType.ERSANSAN)
         {
             CytarenSdk.PlayFullVideoTime();

@@ -91,6 +91,7 @@ public class FlowerSceneTraining : MonoBehaviour
         if (countBraided == 3)
         {
 			GoFinal();
+			return;
 		}
 
 		GoStripFreeHint();

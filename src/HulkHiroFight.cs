@@ -97,6 +97,7 @@ public class HulkHiroFight : AHeroFight
 						if (hit.collider.gameObject.tag.Equals("Slime"))
 						{
 							StopTimer();
+							canReturn = false;
 							base.gameObject.GetComponentInParent<ColourController>().startHit = true;
 							hitdestination = hit.collider.gameObject;
 							// Limits auto-hits to one per timeInterval (0.2 s of fixed time), even
@@ -167,7 +168,7 @@ public class HulkHiroFight : AHeroFight
 			// Only one hit animation at a time; ResetHitState is expected to clear hitInProcess
 			// after the 1.5x-speed clip.
 			animatorSkeleton.state.SetAnimation(0, "hit_hulk", false).TimeScale = 1.5f;
-			hitAnimDuration = animatorSkeleton.state.GetCurrent(0).Animation.Duration;
+			hitAnimDuration = animatorSkeleton.state.GetCurrent(0).Animation.Duration / 1.5f;
 			ResetHitState(hitAnimDuration);
 		}
 		if (!AudioControllerBase.IsSoundPlaying("hk_2"))
@@ -199,7 +200,7 @@ public class HulkHiroFight : AHeroFight
 		{
 			hitInProcess = true;
 			animatorSkeleton.state.SetAnimation(0, "hit_hulk", false).TimeScale = 1.5f;
-			hitAnimDuration = animatorSkeleton.state.GetCurrent(0).Animation.Duration;
+			hitAnimDuration = animatorSkeleton.state.GetCurrent(0).Animation.Duration / 1.5f;
 			ResetHitState(hitAnimDuration);
 		}
 	}
@@ -231,6 +232,9 @@ public class HulkHiroFight : AHeroFight
 	/// </summary>
 	private void LateDisabledScream()
 	{
+		// An earlier tap's flight and its pending hide end here, so they do not reach a new one.
+		CancelInvoke("LateDisabledScream");
+		scream.gameObject.transform.DOKill();
 		scream.gameObject.transform.position = base.gameObject.transform.position;
 		scream.gameObject.SetActive(false);
 	}

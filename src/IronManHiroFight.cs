@@ -104,6 +104,7 @@ public class IronManHiroFight : AHeroFight
                         if (hit.collider.gameObject.tag.Equals("Flower"))
                         {
                             StopTimer();
+                            canReturn = false;
                             this.gameObject.GetComponentInParent<ColourController>().startHit = true;
                             hitdestination = hit.collider.gameObject;
                             // Limits HitAllFight to once per timeInterval (0.2 s) of fixed time
@@ -241,6 +242,9 @@ public class IronManHiroFight : AHeroFight
 
     private void LateDisabledFire()
     {
+        // An earlier tap's flight and its pending hide end here, so they do not reach a new one.
+        CancelInvoke("LateDisabledFire");
+        fire.gameObject.transform.DOKill();
         fire.gameObject.transform.position = this.gameObject.transform.position;
         fire.gameObject.SetActive(false);
     }

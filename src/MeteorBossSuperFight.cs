@@ -216,11 +216,13 @@ public class MeteorBossSuperFight : MonoBehaviour
     }
 
     /// <summary>
-    /// Stops the repeating checks and any pending flame stop, then puts out the flame now.
+    /// Stops the repeating checks, any walk to a house and any pending flame stop, then puts out
+    /// the flame now.
     /// </summary>
     void OnTimeFinished ()
     {
         CancelInvoke();
+        transf.DOKill();
         StopAllCoroutines();
         DisableFire();
     }

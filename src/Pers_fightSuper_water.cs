@@ -33,7 +33,7 @@ public class Pers_fightSuper_water : MonoBehaviour
         animation.state.Complete += State_End;
     }
 
-    private void OnDisable()
+    private void OnDestroy()
     {
         animation.state.Complete -= State_End;
     }

@@ -222,9 +222,9 @@ public class PersonageHeroSuperFight : MonoBehaviour
                 ResetHitState(hitAnimDuration);
                 break;
             case HeroType.hulk:
-                // At 1.5x, a 1.5 s clip finishes in 1 s, but idle is still scheduled after 1.5 s.
+                // At 1.5x, a 1.5 s clip finishes in 1 s, and idle is scheduled then.
                 animatorSkeleton.state.SetAnimation(0, "hit_hulk", false).TimeScale = 1.5f;
-                hitAnimDuration = animatorSkeleton.state.GetCurrent(0).Animation.Duration;
+                hitAnimDuration = animatorSkeleton.state.GetCurrent(0).Animation.Duration / 1.5f;
                 ResetHitState(hitAnimDuration);
                 break;
             case HeroType.iron:

@@ -99,6 +99,7 @@ public class SpiderHiroFight : AHeroFight
                    if (hit.collider.gameObject.tag.Equals("Water"))
                    {
                         StopTimer();
+                        canReturn = false;
                         base.gameObject.GetComponentInParent<ColourController>().startHit = true;
                         hitdestination = hit.collider.gameObject;
                         if (Time.fixedTime - lastTime >= timeInterval)

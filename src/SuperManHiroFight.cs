@@ -108,6 +108,7 @@ public class SuperManHiroFight : AHeroFight
                         if (hit.collider.gameObject.tag.Equals("Cloud"))
                         {
                             StopTimer();
+                            canReturn = false;
                             gameObject.GetComponentInParent<ColourController>().startHit = true;
                             hitdestination = hit.collider.gameObject;
                             // Auto hits are limited to one per timeInterval (0.2 s) of fixed time.
@@ -264,6 +265,10 @@ public class SuperManHiroFight : AHeroFight
     void LateDisabledLaser()
     {
         OpenEyes();
+        // The laser's flight and an earlier tap's pending hide end here, so they do not reach a
+        // new one.
+        CancelInvoke("LateDisabledLaser");
+        laser.gameObject.transform.DOKill();
         laser.gameObject.transform.position = gameObject.transform.position;
         laser.gameObject.SetActive(false);
     }

@@ -125,4 +125,50 @@ public class AllFightTests
         Assert.True(minion == null);
         Assert.True(fight.Health.fillAmount > 0.51f);
     }
+
+    /// <summary>
+    /// A hero goes back to the row only a while after the last minion it beats: Super, which
+    /// first looked long at other minions, then hit a cloud, stays a while in front of the others.
+    /// </summary>
+    [Fact]
+    public void AHeroThatHitsReturnsToTheRowOnlyAWhileLater()
+    {
+        AAllFightBossController cloud = null, other = null;
+        while (cloud == null || other == null)
+        {
+            Host.RunSeconds(0.1f);
+            // The first minion ahead in each lane, the one the hero there sees.
+            AAllFightBossController[] first = Object.FindObjectsOfType<AAllFightBossController>().Where(m => m.transform.position.x > -7)
+                .OrderBy(m => m.transform.position.x).GroupBy(Slot).Select(lane => lane.First()).ToArray();
+            cloud = first.FirstOrDefault(m => m is CloudController);
+            other = first.FirstOrDefault(m => !(m is CloudController) && m.transform.position.x > 0);
+        }
+        string own = Slot(cloud), lane = Slot(other);
+        Host.Drag("Super", lane);
+        Host.RunSeconds(2);
+        Host.Drag("Super", own);
+        Host.RunSeconds(0.5f);
+        Host.Drag("Super", lane);
+        Host.RunSeconds(0.2f);
+        Assert.NotNull(GameObject.Find(lane + "/Super"));
+        Host.RunSeconds(2);
+        Assert.Null(GameObject.Find(lane + "/Super"));
+    }
+
+    /// <summary>
+    /// Played again from the pause menu before the tutorial was answered, the new round's first
+    /// hero answers the hint once.
+    /// </summary>
+    [Fact]
+    public void AfterARestartTheFirstHeroPlacedAnswersTheHintOnce()
+    {
+        Host.Tap("PauseButton");
+        Host.RunSeconds(1);
+        Host.Tap("Restart");
+        Host.RunSeconds(22);
+        int from = Host.Trace.Count;
+        AAllFightBossController minion = Object.FindObjectOfType<AAllFightBossController>();
+        Host.Drag(tokens[(minion.index + 1) % 5], Slot(minion));
+        Assert.Single(Trace.Sounds(from), s => s.sound == "hp - 58 (FX)");
+    }
 }

@@ -255,13 +255,46 @@ public class DuelTests
     }
 
     /// <summary>
-    /// The fight tutorial (no scene loads it; here in the water duel): two phrases, then a spike a
-    /// second; a tapped spike brings the strip, the strip on the hero the hint to break free, a
-    /// tap on the hero the aura hint and button, the aura the next strip, and that strip on the
-    /// aura the last phrase, which marks the training done.
+    /// A bullet tapped bursts once.
     /// </summary>
     [Fact]
-    public void TheTrainingHintsLeadFromSpikesThroughTheStripToTheAura()
+    public void ATappedBulletBurstsOnce()
+    {
+        Start("Fight_Water", Heroes.SpiderHippa);
+        ABullet_fight bullet;
+        while ((bullet = Object.FindObjectOfType<ABullet_fight>()) == null) Host.RunSeconds(0.1f);
+        int from = Host.Trace.Count;
+        Host.Tap(bullet.name);
+        Assert.False(bullet.gameObject.activeSelf);
+        Assert.Single(Trace.Sounds(from), s => s.sound == "slime (FX)");
+    }
+
+    /// <summary>
+    /// Knocked down during its first super attack and once more after it is up, the hero sends
+    /// no shot while it is down.
+    /// </summary>
+    [Fact]
+    public void AHeroKnockedDownInItsSuperAttackTakesNoTapWhileDownAgain()
+    {
+        Start("Fight_Meteor", Heroes.HippaBetman);
+        while (!Ready("SuperAttackButton") || Fight_Controller.isStreamActive) Host.RunSeconds(0.5f);
+        Host.Tap("SuperAttackButton");
+        for (int fall = 0; fall < 2; fall++)
+        {
+            ABullet_fight bullet;
+            while ((bullet = Object.FindObjectOfType<ABullet_fight>()) == null || Fight_Controller.isStreamActive) Host.RunSeconds(0.1f);
+            Host.Hit(bullet.name, "HippaBetman");
+            Host.RunSeconds(1.1f * (1 - fall));
+        }
+        Host.Hold("5,0");
+        Assert.Null(GameObject.Find("Mouses"));
+        Host.Release();
+    }
+
+    /// <summary>
+    /// The fight tutorial's objects (no scene loads it), here in the water duel.
+    /// </summary>
+    static FlowerSceneTraining Training()
     {
         Start("Fight_Water", Heroes.SpiderHippa);
         GameObject spike = CityRun.Prefab("Spike");
@@ -284,10 +317,24 @@ public class DuelTests
         training.strip = strip;
         training.auraButton = GameObject.Find("Canvas/AuraButton");
         training.auraButton.SetActive(false);
+        return training;
+    }
+
+    /// <summary>
+    /// The fight tutorial (no scene loads it; here in the water duel): two phrases, then a spike a
+    /// second; a tapped spike brings the strip, the strip on the hero the hint to break free, a
+    /// tap on the hero the aura hint and button, the aura the next strip, and that strip on the
+    /// aura the last phrase, which marks the training done.
+    /// </summary>
+    [Fact]
+    public void TheTrainingHintsLeadFromSpikesThroughTheStripToTheAura()
+    {
+        FlowerSceneTraining training = Training();
         int from = Host.Trace.Count;
 
         Host.RunSeconds(3);
         Host.Tap("Spike");
+        Assert.Single(Trace.Sounds(from), s => s.sound == "kolyska (FX)");
         Host.Hit("Strip(Clone)", "SpiderHippa");
         Host.Tap("SpiderHippa");
         Assert.True(training.auraButton.activeSelf);
@@ -297,5 +344,27 @@ public class DuelTests
         string[] sounds = Trace.Sounds(from).Select(s => s.sound).Where(s => s.StartsWith("hp - ") || s.StartsWith("sliz 3") || s.StartsWith("polzet")).Distinct().ToArray();
         Assert.Equal(new[] { "hp - 31 (FX)", "hp - 32 (FX)", "sliz 3 (FX)", "polzet (FX)", "hp - 49 (FX)", "hp - 50 (FX)", "hp - 34 (FX)" }, sounds);
         Assert.True(C_Game_Controller.Instance.trainPlaygroundDone);
+    }
+
+    /// <summary>
+    /// Caught by the strip a third time, the hero hears the last phrase alone, with no hint to
+    /// break free over it.
+    /// </summary>
+    [Fact]
+    public void TheThirdCatchByTheStripEndsTheTrainingWithTheLastPhraseAlone()
+    {
+        Training();
+        Host.RunSeconds(3);
+        Host.Tap("Spike");
+        for (int caught = 1; caught < 3; caught++)
+        {
+            Host.Hit("Strip(Clone)", "SpiderHippa");
+            Host.Tap("SpiderHippa");
+            Host.Hold("AuraButton");
+            Host.Release();
+        }
+        int from = Host.Trace.Count;
+        Host.Hit("Strip(Clone)", "SpiderHippa");
+        Assert.Equal(new[] { "hp - 34 (FX)" }, Trace.Sounds(from).Select(s => s.sound).Where(s => s.StartsWith("hp - ")));
     }
 }

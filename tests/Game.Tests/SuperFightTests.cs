@@ -90,6 +90,21 @@ public class SuperFightTests
         GoesOnTo("Fight_Water");
     }
 
+    /// <summary>
+    /// Six small clouds up, the boss idles and throws again at half the rate: its idle is not
+    /// started anew each frame.
+    /// </summary>
+    [Fact]
+    public void WaterBossIdlesWhileSixSmallCloudsAreUp()
+    {
+        Play("FightSuper_Water", Bosses.WaterMonster);
+        Host.RunSeconds(3.5f);
+        Assert.Equal(6, FightSuper_Water_Controller.Instance.countSmallClouds);
+        Spine.TrackEntry idle = FightSuper_Water_Controller.Instance.animatorBoss.state.GetCurrent(0);
+        Assert.Equal("idel", idle.Animation.Name);
+        Assert.True(idle.TrackTime > 0.3f);
+    }
+
     [Fact]
     public void WaterFightEndsEarlyWhenThreeHousesAreWashedAway()
     {
@@ -117,8 +132,11 @@ public class SuperFightTests
     {
         Play("FightSuper_Stone", Bosses.StoneMonster);
         WaitFor("Stone");
+        int from = Host.Trace.Count;
         Host.Tap("Stone");
         Assert.Equal("1", Score);
+        // One blast for the tapped stone.
+        Assert.Single(Trace.Sounds(from), s => s.sound == "mt_boom_small (FX)");
         Sink("Boat1");
         Host.RunSeconds(7);
         Assert.Null(GameObject.Find("Boat1"));
@@ -159,6 +177,29 @@ public class SuperFightTests
         int burning = FightSuper_Fire_Controller.Instance.countFiredObjects;
         Assert.Equal(burning >= 12 ? 1 : burning >= 6 ? 2 : 3, Stars());
         GoesOnTo("Fight_Fire");
+    }
+
+    /// <summary>
+    /// A house put out on the boss's far side as the time runs out: the boss sets off towards it,
+    /// but the end of the fight stops him before he sets it on fire again.
+    /// </summary>
+    [Fact]
+    public void FireBossSetsNoHouseOnFireAfterTheTimeEnds()
+    {
+        Play("FightSuper_Fire", Bosses.FireMonster);
+        Host.RunSeconds(40.4f);
+        float boss = GameObject.Find("FireMonster").transform.position.x;
+        HouseController_Fire house = FightSuper_Fire_Controller.Instance.housesControllers.First(h => h.houseFiery && h.transform.position.x * boss < 0);
+        foreach (Window_fire_fight_controller window in house.allWindowsAndRoof)
+        {
+            Host.Hold(window.name);
+            Host.Hit("Water", window.name, 1.3f);
+        }
+        Host.Release();
+        Assert.False(house.houseFiery);
+        Host.RunSeconds(47 - Time.time);
+        Assert.True(Mathf.Abs(GameObject.Find("FireMonster").transform.localPosition.x) < 2);
+        Assert.False(house.houseFiery);
     }
 
     [Fact]
