@@ -155,8 +155,7 @@ public class AllFightController : MonoBehaviour
     {
         for(int i = 0; i < colours.Length; i++)
         {
-            if (colours[i].gameObject.GetComponent<ColourController>())
-                colours[i].gameObject.GetComponent<ColourController>().StopScale();
+            CheckScalledColoursOff(i);
         }
     }
 
