@@ -73,7 +73,7 @@ public class GoToGameScript : MonoBehaviour
             Slider.DOLocalMoveX((sliderShown == false) ? 0 : Slider.rect.width, sliderDeuration, true).SetEase(Ease.OutSine);
 
         }
-        seq.AppendCallback(lg);
+        seq.AppendCallback(OnSlideEnd);
 
 
     }
@@ -97,7 +97,7 @@ public class GoToGameScript : MonoBehaviour
         }
     }
 
-    void lg()
+    void OnSlideEnd()
     {
         isMoving = false;
     }

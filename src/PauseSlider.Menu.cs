@@ -6,7 +6,7 @@ public partial class PauseSlider
     /// <summary>
     /// Slides the pause menu out to sliderOffset or back, fading the screen behind it, and
     /// reports the press through PauseButtonPressed. The slide runs on real time, as the pause
-    /// stops the game's time; ou() ends it.
+    /// stops the game's time; OnSlideEnd() ends it.
     /// </summary>
     public void ShowMenu()
     {
@@ -20,6 +20,6 @@ public partial class PauseSlider
         seq = DOTween.Sequence();
         if (Slider != null) seq.Join(Slider.DOLocalMove(sliderShown ? (Vector3)sliderOffset : Vector3.zero, sliderDeuration));
         if (Fade != null) seq.Join(Fade.DOFade(sliderShown ? 0.5f : 0, sliderDeuration));
-        seq.AppendCallback(ou).SetUpdate(true);
+        seq.AppendCallback(OnSlideEnd).SetUpdate(true);
     }
 }

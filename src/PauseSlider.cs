@@ -72,7 +72,7 @@ public partial class PauseSlider : MonoBehaviour
     /// The fade collider is turned off only once the slider is hidden, so it keeps blocking input
     /// while shown.
     /// </summary>
-    void ou()
+    void OnSlideEnd()
     {
         isMoving = false;
         if (!sliderShown)
