@@ -12,7 +12,6 @@ public class MusicController : MonoBehaviour {
     void Start () {
 
         // SetGroup comes before Start, so playback begins already in the music group.
-        AudioHandler music = AudioControllerBase.Play("Tiser melody");
-        music.SetGroup(StreamGroup.MUSIC).Start();
+        AudioControllerBase.Play("Tiser melody").SetGroup(StreamGroup.MUSIC).Start();
     }
 }

@@ -42,7 +42,6 @@ public class SettingsSlider : MonoBehaviour {
 		}
 		if (Slider != null)
 		{
-			Vector2 tempPos = sliderShown? new Vector2(0,0):sliderOffset;
             // When shown it slides to local Y 0. When hidden it moves up by its own rect height.
             seq.Join(Slider.DOLocalMoveY(sliderShown ? 0 : Slider.rect.height, sliderDeuration).SetEase(Ease.OutSine));
 		}
