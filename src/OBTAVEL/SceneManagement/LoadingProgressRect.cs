@@ -5,10 +5,10 @@ namespace OBTAVEL.SceneManagement
     [RequireComponent(typeof(RectTransform))]
     public class LoadingProgressRect : MonoBehaviour
     {
-        RectTransform transform;
+        RectTransform rectTransform;
         void Awake()
         {
-            transform = GetComponent<RectTransform>();
+            rectTransform = GetComponent<RectTransform>();
         }
 
         void OnEnable()
@@ -26,7 +26,7 @@ namespace OBTAVEL.SceneManagement
         {
             // Only the right anchor moves, so the rect stretches from its left anchor to progress
             // times parent width; 0.5 fills half.
-            transform.anchorMax = new Vector2(percent, 1);
+            rectTransform.anchorMax = new Vector2(percent, 1);
         }
     }
 }
