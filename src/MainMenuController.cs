@@ -87,9 +87,9 @@ public class MainMenuController : MonoBehaviour
         AudioController.Play(BackMusic).SetGroup(StreamGroup.MUSIC).SetLoop().Volume(2f).Start();
         
         canvas.SetActive(true);
-        foreach (SpriteRenderer sprites in allObjectPartTwo)
+        foreach (SpriteRenderer sprite in allObjectPartTwo)
         {
-            sprites.enabled = true;
+            sprite.enabled = true;
         }
 
         // Puts the camera where the intro animation would have left it, so part two looks the same
