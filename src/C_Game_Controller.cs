@@ -114,7 +114,7 @@ public class C_Game_Controller : MonoBehaviour
     /// </summary>
     public void SavePlayerPrefs()
     {
-        foreach (KeyValuePair<string, int> value in Progress()) PlayerPrefs.SetInt(value.Key, value.Value);
+        foreach (KeyValuePair<string, int> entry in Progress()) PlayerPrefs.SetInt(entry.Key, entry.Value);
         PlayerPrefs.SetString("starsStatuses", string.Join(",", starsStatuses.ConvertAll(s => s ? "1" : "0")));
         PlayerPrefs.Save();
     }
@@ -126,7 +126,7 @@ public class C_Game_Controller : MonoBehaviour
     public void ReloadGameController()
     {
         Dictionary<string, int> saved = new Dictionary<string, int>();
-        foreach (KeyValuePair<string, int> value in Progress()) saved[value.Key] = PlayerPrefs.GetInt(value.Key, value.Value);
+        foreach (KeyValuePair<string, int> entry in Progress()) saved[entry.Key] = PlayerPrefs.GetInt(entry.Key, entry.Value);
         currentHero = (Heroes)saved["currentHero"];
         currentBoss = (Bosses)saved["currentBoss"];
         IndexBoss = saved["IndexBoss"];
