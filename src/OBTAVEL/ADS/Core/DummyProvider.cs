@@ -1,11 +1,12 @@
 using UnityEngine;
 using OBTAVEL;
 using System;
+using OBTAVEL.ADS.Core.Mediation;
 
 namespace OBTAVEL.ADS.Core
 {
 	[AddComponentMenu("")]
-	[AdsProviderNet("Dummy")]
+	[AdsProviderNet(AdNetwork.Dummy)]
 	public class DummyProvider : MonoBehaviour, IAdProvider, IAdAgentFactory
 	{
 		public bool banner_visible;

@@ -9,11 +9,11 @@ namespace OBTAVEL.ADS.Core.Mediation
 	/// Registered under "Facebook"; every agent and override here is empty, so this provider never
 	/// accepts a listener and never reports ready.
 	/// </summary>
-	[AdsProviderNetAttribute("Facebook")]
+	[AdsProviderNet(AdNetwork.Facebook)]
 	public class FacebookProvider : AdProviderBase
 	{
 		private static FacebookProvider instance;
-		private const string network = "Facebook";
+		private const string network = AdNetwork.Facebook;
 
 		static GameObject ad_handler;
 

@@ -9,10 +9,10 @@ namespace OBTAVEL.ADS.Core.Mediation
 	/// Registered under "AdMob"; covers banner and interstitial, while rewarded is handled by
 	/// GoogleRewardedProvider.
 	/// </summary>
-	[AdsProviderNetAttribute("AdMob")]
+	[AdsProviderNet(AdNetwork.Admob)]
 	public class GoogleAdsProvider : GoogleBaseProvider
 	{
-		private const string network = "AdMob";
+		private const string network = AdNetwork.Admob;
 
 		private GoogleAdsProvider() : base()
 		{

@@ -7,10 +7,10 @@ namespace OBTAVEL.ADS.Core.Mediation
 	/// <summary>
 	/// Registered under "AdMobRewarded"; handles only the rewarded format.
 	/// </summary>
-	[AdsProviderNetAttribute("AdMobRewarded")]
+	[AdsProviderNet(AdNetwork.AdmobRewarded)]
 	public class GoogleRewardedProvider : GoogleBaseProvider
 	{
-		public const string network = "AdMobRewarded";
+		public const string network = AdNetwork.AdmobRewarded;
 		private GoogleRewardedProvider.RewardedAgent rewarded;
 
 		#region common members
