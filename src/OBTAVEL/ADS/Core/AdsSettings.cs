@@ -153,7 +153,7 @@ namespace OBTAVEL.ADS.Core {
 								// The type must expose a public static parameterless Create
 								// returning IAdProvider. Otherwise its slots stay null and the
 								// remaining providers for this type are skipped.
-								var method_info = types[i].GetMethod("Create", BindingFlags.Static | BindingFlags.Public);
+								var method_info = types[i].GetMethod(AdsProviderNetAttribute.method, BindingFlags.Static | BindingFlags.Public);
 								if (method_info == null) {
 									break;
 								}
@@ -161,7 +161,7 @@ namespace OBTAVEL.ADS.Core {
 									creator = (Func<IAdProvider>)Delegate.CreateDelegate(typeof(Func<IAdProvider>), method_info);
 								}
 								catch (Exception e) {
-									Utils.LogException(e, "@ AdsError @ ");
+									Utils.LogException(e, AdsManager.error_tag);
 								}
 								if (creator == null) {
 									break;
@@ -201,7 +201,7 @@ namespace OBTAVEL.ADS.Core {
 							data = File.ReadAllText(cached_file);
 						}
 						catch (Exception e) {
-							Utils.LogException(e, "@ AdsError @ ");
+							Utils.LogException(e, AdsManager.error_tag);
 						}
 						// A failed read leaves data null, Overwrite returns false, and the remote
 						// load runs instead.
@@ -288,7 +288,7 @@ namespace OBTAVEL.ADS.Core {
 				File.WriteAllText(cached_file, json_data);
 			}
 			catch (Exception e) {
-				Utils.LogException(e, "@ AdsError @ ");
+				Utils.LogException(e, AdsManager.error_tag);
 			}
 		}
 	}

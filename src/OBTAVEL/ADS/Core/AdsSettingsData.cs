@@ -68,7 +68,7 @@ namespace OBTAVEL.ADS.Core
 				return true;
 			}
 			catch (Exception e) {
-				Utils.LogException(e, "@ AdsError @ ");
+				Utils.LogException(e, AdsManager.error_tag);
 			}
 			return false;
 		}

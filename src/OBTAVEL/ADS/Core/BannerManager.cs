@@ -41,7 +41,7 @@ namespace OBTAVEL.ADS.Core
 		}
 		protected override float GetMinimumRequestInterval()
 		{
-			return 20;
+			return AdsManager.minumum_request_interval;
 		}
 		public override AdPosition GetPosition()
 		{
@@ -59,7 +59,7 @@ namespace OBTAVEL.ADS.Core
 			var version = update_stack_version;
 			// Stops once two providers are filled or loading, so at most two banners are kept
 			// ready.
-			for (int i = 0; i < providers.Length && fill < 2; i++) {
+			for (int i = 0; i < providers.Length && fill < count_int_stack; i++) {
 				var provider = providers[i];
 				if (provider == null) {
 					continue;
@@ -110,7 +110,7 @@ namespace OBTAVEL.ADS.Core
 							}
 						}
 						catch (Exception e) {
-							Utils.LogException(e, "@ AdsError @ ");
+							Utils.LogException(e, AdsManager.error_tag);
 							if (handler.type == AdStatus.Loaded) {
 								--fill;
 							}
@@ -144,7 +144,7 @@ namespace OBTAVEL.ADS.Core
 					break;
 				}
 			}
-			var min_fill = System.Math.Min(2, providers.Length);
+			var min_fill = System.Math.Min(count_int_stack, providers.Length);
 			Log("Update Stack status. Is filled: " + fill + "/" + min_fill, -1);
 			if (loading_new || fill < min_fill) {
 				StartHandlerIntervals();
@@ -192,7 +192,7 @@ namespace OBTAVEL.ADS.Core
 					}
 				}
 				catch (Exception e) {
-					Utils.LogException(e, "@ AdsError @ ");
+					Utils.LogException(e, AdsManager.error_tag);
 					if (active_index == i) {
 						active_index = -1;
 					}
@@ -205,7 +205,7 @@ namespace OBTAVEL.ADS.Core
 					last_shown_timestamp = Time.time;
 				}
 				catch (Exception e) {
-					Utils.LogException(e, "@ AdsError @ ");
+					Utils.LogException(e, AdsManager.error_tag);
 					status[active_index].error = e.Message;
 					status[active_index].SetErrorState();
 					// Retries with the failed provider now in the error state, so the selection
@@ -242,7 +242,7 @@ namespace OBTAVEL.ADS.Core
 					}
 				}
 				catch (Exception e) {
-					Utils.LogException(e, "@ AdsError @ ");
+					Utils.LogException(e, AdsManager.error_tag);
 				}
 				active_index = -1;
 				CancelDelayedUpdateVisible();

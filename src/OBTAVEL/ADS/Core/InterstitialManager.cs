@@ -14,7 +14,7 @@ namespace OBTAVEL.ADS.Core
 		/// </summary>
 		protected override float GetMinimumRequestInterval()
 		{
-			return 20;
+			return AdsManager.minumum_request_interval;
 		}
 
 		/// <summary>
