@@ -21,7 +21,7 @@ namespace OBTAVEL.ADS.Core
         protected const int count_int_stack = 2;
         protected const float update_stack_interval = 5;
 
-        public readonly OBTAVEL.ADS.AdType type;
+        public readonly AdType type;
         
         protected readonly ProviderStatus[] providers;
         protected readonly StatusListener[] status;
@@ -39,7 +39,7 @@ namespace OBTAVEL.ADS.Core
         /// When source is the previous manager, listeners for the same provider are carried over so
         /// that load state and the shown ad survive a settings reload.
         /// </summary>
-        public AdManagerBase(OBTAVEL.ADS.AdType type, int[] settings, ProviderStatus[] available_providers, AdManagerBase source)
+        public AdManagerBase(AdType type, int[] settings, ProviderStatus[] available_providers, AdManagerBase source)
         {
             this.type = type;
 
@@ -97,7 +97,7 @@ namespace OBTAVEL.ADS.Core
                         }
                         catch (Exception e)
                         {
-                            OBTAVEL.Utils.LogException(e, AdsManager.error_tag);
+                            Utils.LogException(e, AdsManager.error_tag);
                         }
                     }
                 }
@@ -171,13 +171,13 @@ namespace OBTAVEL.ADS.Core
                     {
                         switch (type)
                         {
-                            case OBTAVEL.ADS.AdType.Banner:
+                            case AdType.Banner:
                                 set_listener = provider.factory.TrySetBannerListener(status[index]);
                                 break;
-                            case OBTAVEL.ADS.AdType.Interstitial:
+                            case AdType.Interstitial:
                                 set_listener = provider.factory.TrySetInterListener(status[index]);
                                 break;
-                            case OBTAVEL.ADS.AdType.Rewarded:
+                            case AdType.Rewarded:
                                 set_listener = provider.factory.TrySetRewardedListener(status[index]);
                                 break;
                         }
@@ -536,7 +536,7 @@ namespace OBTAVEL.ADS.Core
             AnalyticsLog("Click", handler.index);
         }
 
-        public OBTAVEL.ADS.IAdStatus[] GetStatus()
+        public IAdStatus[] GetStatus()
         {
             return status;
         }

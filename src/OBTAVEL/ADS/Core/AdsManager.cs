@@ -87,15 +87,15 @@ namespace OBTAVEL.ADS.Core
             Debug.LogError(error_tag + message);
         }
 
-        private AdManagerBase GetManager(OBTAVEL.ADS.AdType type)
+        private AdManagerBase GetManager(AdType type)
         {
             switch (type)
             {
-                case OBTAVEL.ADS.AdType.Banner:
+                case AdType.Banner:
                     return banner_manager;
-                case OBTAVEL.ADS.AdType.Interstitial:
+                case AdType.Interstitial:
                     return interstitial_manager;
-                case OBTAVEL.ADS.AdType.Rewarded:
+                case AdType.Rewarded:
                     return rewarded_manager;
             }
             return null;
@@ -260,25 +260,25 @@ namespace OBTAVEL.ADS.Core
             }
         }
 
-        public bool ShowAd(OBTAVEL.ADS.AdType type)
+        public bool ShowAd(AdType type)
         {
             var manager = GetManager(type);
             return manager != null && manager.Show();
         }
 
-        public bool HideAd(OBTAVEL.ADS.AdType type)
+        public bool HideAd(AdType type)
         {
             var manager = GetManager(type);
             return manager != null && manager.Hide();
         }
 
-        public bool IsAdLoaded(OBTAVEL.ADS.AdType type)
+        public bool IsAdLoaded(AdType type)
         {
             var manager = GetManager(type);
             return manager != null && manager.IsReady();
         }
 
-        public void GetLastInfo(OBTAVEL.ADS.AdType type, out string label, out string mediation)
+        public void GetLastInfo(AdType type, out string label, out string mediation)
         {
             var manager = GetManager(type);
             if (manager == null)
@@ -302,7 +302,7 @@ namespace OBTAVEL.ADS.Core
             }
         }
 
-        public IAdStatus[] GetStatus(OBTAVEL.ADS.AdType type)
+        public IAdStatus[] GetStatus(AdType type)
         {
             var manager = GetManager(type);
             if (manager != null)

@@ -151,7 +151,7 @@ namespace OBTAVEL.ADS.Core.Mediation
 			{
 				// A smart banner still loading, or any ready banner, is dropped and reported not
 				// ready after rotation, so the caller loads again.
-				if ((((object)listener.GetSize()).Equals(AdSize.Smart_banner) && ad_loading) ||
+				if ((listener.GetSize().Equals(AdSize.Smart_banner) && ad_loading) ||
 					IsAdReady())
 				{
 					DisposeAd();

@@ -11,7 +11,7 @@ namespace OBTAVEL.ADS.Core.Mediation
 	public class GoogleRewardedProvider : GoogleBaseProvider
 	{
 		public const string network = AdNetwork.AdmobRewarded;
-		private GoogleRewardedProvider.RewardedAgent rewarded;
+		private RewardedAgent rewarded;
 
 		#region common members
 		private static GoogleRewardedProvider instance;

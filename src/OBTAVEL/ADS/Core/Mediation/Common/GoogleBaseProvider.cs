@@ -143,7 +143,7 @@ namespace OBTAVEL.ADS.Core.Mediation.Common
                 medName = base.GetMediationName(type);
             }
             catch { }
-            return string.IsNullOrEmpty(medName) ? GetNetwork().ToString() : medName;
+            return string.IsNullOrEmpty(medName) ? GetNetwork() : medName;
         }
 
         protected abstract class GoogleAdAgent : AdAgent
