@@ -27,9 +27,9 @@ namespace OBTAVEL.ADS.Core
 				return;
 			}
 			if (source == null) {
-				var pos_ = new SmallBannerLifecycle();
-				position = pos_.GetPosition();
-				size = pos_.GetSize();
+				var lifecycle = new SmallBannerLifecycle();
+				position = lifecycle.GetPosition();
+				size = lifecycle.GetSize();
 			} else {
 				this.position = source.position;
 				this.size = source.size;

@@ -37,9 +37,9 @@ namespace OBTAVEL.ADS.Core
 		public static IAdProvider Create()
 		{
 			if (Application.isEditor) {
-				GameObject tmp = new GameObject("[Editor] Ads Provider");
-				DontDestroyOnLoad(tmp);
-				return tmp.AddComponent<DummyProvider>();
+				GameObject holder = new GameObject("[Editor] Ads Provider");
+				DontDestroyOnLoad(holder);
+				return holder.AddComponent<DummyProvider>();
 			}
 			return null;
 

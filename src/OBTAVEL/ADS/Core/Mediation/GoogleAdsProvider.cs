@@ -65,8 +65,7 @@ namespace OBTAVEL.ADS.Core.Mediation
 
 			// Success needs either the banner unit or the interstitial unit, not both; the failure
 			// text still says "not all params".
-			bool ok = !string.IsNullOrEmpty(settings.banner_AdUnit) || !string.IsNullOrEmpty(settings.inter_AdUnit);
-			if (ok)
+			if (!string.IsNullOrEmpty(settings.banner_AdUnit) || !string.IsNullOrEmpty(settings.inter_AdUnit))
 				OnInitialized(true, string.Empty);
 			else
 				OnInitialized(false, "init failure, not all params received");
