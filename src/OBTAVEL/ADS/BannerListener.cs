@@ -10,13 +10,6 @@ namespace OBTAVEL.ADS
 	public abstract class BannerListener : MonoBehaviour
 	{
 		/// <summary>
-		/// Конструктор без параметров по умолчанию
-		/// </summary>
-		protected BannerListener() : base()
-		{
-		}
-
-		/// <summary>
 		/// Обновить UI в соответствии с размерами и позицией баннера
 		/// </summary>
 		[ContextMenu("UpdateBanner")]

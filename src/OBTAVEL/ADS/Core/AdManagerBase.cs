@@ -609,10 +609,6 @@ namespace OBTAVEL.ADS.Core
 
             AdManagerBase manager;
 
-            public StatusListener()
-            {
-            }
-
             public AdStatus status
             {
                 get

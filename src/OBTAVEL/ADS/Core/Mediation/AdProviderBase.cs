@@ -19,10 +19,6 @@ namespace OBTAVEL.ADS.Core.Mediation
 
         IAdProviderListener listener;
 
-        protected AdProviderBase()
-        {
-        }
-
         protected abstract string GetNetwork();
 
         protected virtual void ProcessParams(string json_settings)
