@@ -1,11 +1,12 @@
 using UnityEngine;
 using OBTAVEL;
 using System;
+using OBTAVEL.ADS.Core.Mediation;
 
 namespace OBTAVEL.ADS.Core
 {
 	[AddComponentMenu("")]
-	[AdsProviderNet("Dummy")]
+	[AdsProviderNet(AdNetwork.Dummy)]
 	public class DummyProvider : MonoBehaviour, IAdProvider, IAdAgentFactory
 	{
 		public bool banner_visible;
@@ -36,9 +37,9 @@ namespace OBTAVEL.ADS.Core
 		public static IAdProvider Create()
 		{
 			if (Application.isEditor) {
-				GameObject tmp = new GameObject("[Editor] Ads Provider");
-				DontDestroyOnLoad(tmp);
-				return tmp.AddComponent<DummyProvider>();
+				GameObject holder = new GameObject("[Editor] Ads Provider");
+				DontDestroyOnLoad(holder);
+				return holder.AddComponent<DummyProvider>();
 			}
 			return null;
 

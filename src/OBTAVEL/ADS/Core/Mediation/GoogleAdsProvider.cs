@@ -9,10 +9,10 @@ namespace OBTAVEL.ADS.Core.Mediation
 	/// Registered under "AdMob"; covers banner and interstitial, while rewarded is handled by
 	/// GoogleRewardedProvider.
 	/// </summary>
-	[AdsProviderNetAttribute("AdMob")]
+	[AdsProviderNet(AdNetwork.Admob)]
 	public class GoogleAdsProvider : GoogleBaseProvider
 	{
-		private const string network = "AdMob";
+		private const string network = AdNetwork.Admob;
 
 		private GoogleAdsProvider() : base()
 		{
@@ -65,8 +65,7 @@ namespace OBTAVEL.ADS.Core.Mediation
 
 			// Success needs either the banner unit or the interstitial unit, not both; the failure
 			// text still says "not all params".
-			bool ok = !string.IsNullOrEmpty(settings.banner_AdUnit) || !string.IsNullOrEmpty(settings.inter_AdUnit);
-			if (ok)
+			if (!string.IsNullOrEmpty(settings.banner_AdUnit) || !string.IsNullOrEmpty(settings.inter_AdUnit))
 				OnInitialized(true, string.Empty);
 			else
 				OnInitialized(false, "init failure, not all params received");
@@ -151,7 +150,7 @@ namespace OBTAVEL.ADS.Core.Mediation
 			{
 				// A smart banner still loading, or any ready banner, is dropped and reported not
 				// ready after rotation, so the caller loads again.
-				if ((((object)listener.GetSize()).Equals(AdSize.Smart_banner) && ad_loading) ||
+				if ((listener.GetSize().Equals(AdSize.Smart_banner) && ad_loading) ||
 					IsAdReady())
 				{
 					DisposeAd();

@@ -7,11 +7,11 @@ namespace OBTAVEL.ADS.Core.Mediation
 	/// <summary>
 	/// Registered under "AdMobRewarded"; handles only the rewarded format.
 	/// </summary>
-	[AdsProviderNetAttribute("AdMobRewarded")]
+	[AdsProviderNet(AdNetwork.AdmobRewarded)]
 	public class GoogleRewardedProvider : GoogleBaseProvider
 	{
-		public const string network = "AdMobRewarded";
-		private GoogleRewardedProvider.RewardedAgent rewarded;
+		public const string network = AdNetwork.AdmobRewarded;
+		private RewardedAgent rewarded;
 
 		#region common members
 		private static GoogleRewardedProvider instance;
