@@ -7,13 +7,13 @@ public class HulkMask : ItemListener
 {
 	private void OnEnable()
 	{
-		DropPesonResiver.ActivateHulkMask += new DropPesonResiver.Callback(this.On_Activate);
-		TapablePers.ActivateHulkMask += new TapablePers.Callback(this.On_Activate);
+		DropPesonResiver.ActivateHulkMask += On_Activate;
+		TapablePers.ActivateHulkMask += On_Activate;
 	}
 
 	private void OnDisable()
 	{
-		DropPesonResiver.ActivateHulkMask -= new DropPesonResiver.Callback(this.On_Activate);
-		TapablePers.ActivateHulkMask -= new TapablePers.Callback(this.On_Activate);
+		DropPesonResiver.ActivateHulkMask -= On_Activate;
+		TapablePers.ActivateHulkMask -= On_Activate;
 	}
 }

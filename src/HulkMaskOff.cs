@@ -8,13 +8,13 @@ public class HulkMaskOff : AItem
 {
 	private void OnEnable()
 	{
-		C_LevelControllerOff.ActivateHulkMask += new C_LevelControllerOff.Callback(this.On_Activate);
-		C_LevelControllerOff.DeactivateMask += new C_LevelControllerOff.Callback(this.On_Deactivate);
+		C_LevelControllerOff.ActivateHulkMask += On_Activate;
+		C_LevelControllerOff.DeactivateMask += On_Deactivate;
 	}
 
 	private void OnDisable()
 	{
-		C_LevelControllerOff.ActivateHulkMask -= new C_LevelControllerOff.Callback(this.On_Activate);
-		C_LevelControllerOff.DeactivateMask -= new C_LevelControllerOff.Callback(this.On_Deactivate);
+		C_LevelControllerOff.ActivateHulkMask -= On_Activate;
+		C_LevelControllerOff.DeactivateMask -= On_Deactivate;
 	}
 }
