@@ -68,9 +68,8 @@ public class GD : MonoBehaviour
         // system still plays on its own null check.
         if (Spark2transform != null)
         {
-            var pos2 = Spark1transform;
             Spark2transform.position = pos;
-            pos2.position = pos;
+            Spark1transform.position = pos;
 
 
 
@@ -137,11 +136,10 @@ public class GD : MonoBehaviour
     {
         // IndexBoss is read before the increment: at 1 this returns water, sets currentBoss to
         // (Bosses)1 and leaves IndexBoss at 2.
-        int newour = C_Game_Controller.Instance.IndexBoss;
+        int index = C_Game_Controller.Instance.IndexBoss;
         C_Game_Controller.Instance.IndexBoss++;
-        Threat newthreat = (Threat)newour;
-        int bossEnum = (int)newthreat;
-        C_Game_Controller.Instance.currentBoss = (Bosses)bossEnum;
+        Threat newthreat = (Threat)index;
+        C_Game_Controller.Instance.currentBoss = (Bosses)newthreat;
         return newthreat;
       
 
