@@ -42,8 +42,7 @@ public class BossCardController : MonoBehaviour
         // is shown, the player stays here.
         if (rewarded)
         {
-            bool video_status = ManagerGoogle.TryShowRewardedVideoAd(OnSuccessfull, OnFail, false, false);
-            if (video_status)
+            if (ManagerGoogle.TryShowRewardedVideoAd(OnSuccessfull, OnFail, false, false))
             {
                 Debug.Log("LOADED!!!");
             }
