@@ -531,18 +531,18 @@ public class IntroController : MonoBehaviour
         string voice = string.Empty;
         float voice_delay = 5f;
 
-        GameObject mesh = null;
+        GameObject hero = null;
 
         foreach (var item in Heroes)
         {
             if (item.type == type)
             {
-                mesh = item.Object;
+                hero = item.Object;
                 break;
             }
         }
 
-        if (mesh != null)
+        if (hero != null)
         {
             switch (type)
             {
@@ -588,10 +588,10 @@ public class IntroController : MonoBehaviour
 
             BufferManager.SetVar("PersonageType", (int)type);
 
-            mesh.transform.localScale = Vector3.zero;
-            mesh.SetActive(true);
-            mesh.transform.DOScale(Vector3.one, 0.9f);
-            animatorSkeleton = mesh.GetComponentInChildren<Spine.Unity.SkeletonAnimation>();
+            hero.transform.localScale = Vector3.zero;
+            hero.SetActive(true);
+            hero.transform.DOScale(Vector3.one, 0.9f);
+            animatorSkeleton = hero.GetComponentInChildren<Spine.Unity.SkeletonAnimation>();
 
             animatorSkeleton.state.SetAnimation(0, "heroic_idle", true);
 
@@ -601,7 +601,7 @@ public class IntroController : MonoBehaviour
             AudioController.PlayVoice(voice);
 
 
-            LoadMessage(voice_delay, mesh, HippaMenuPersonage);
+            LoadMessage(voice_delay, hero, HippaMenuPersonage);
 
 
         }
@@ -630,7 +630,7 @@ public class IntroController : MonoBehaviour
     {
         if (EndMessage != null) EndMessage();
 
-        float sound_length = (float)AudioController.Play(new string[] { "hp - 31" }).SetGroup(StreamGroup.VOICE).Start();
+        float sound_length = AudioController.Play(new string[] { "hp - 31" }).SetGroup(StreamGroup.VOICE).Start();
 
         DOVirtual.DelayedCall(sound_length, () => 
         {
