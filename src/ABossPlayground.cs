@@ -154,7 +154,7 @@ public class ABossPlayground : MonoBehaviour
     {
         this.collider.enabled = false;
         // Target X is 5 units left of the screen's right edge.
-        var speedX = GetScreen.right - 5;
+        var targetX = GetScreen.right - 5;
 
         finish = true;
         PersonageHero.Go -= Go;
@@ -162,7 +162,7 @@ public class ABossPlayground : MonoBehaviour
 
         RunAnim();
         // Move takes 2 s at constant speed; on arrival the boss turns around and idles.
-        transf.DOMoveX(speedX, 2).SetEase(Ease.Linear).OnComplete(() =>
+        transf.DOMoveX(targetX, 2).SetEase(Ease.Linear).OnComplete(() =>
         {
             transf.rotation = Quaternion.Euler(0, 180, 0);
             IdleAnim();

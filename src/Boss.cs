@@ -77,10 +77,10 @@ public class Boss : MonoBehaviour
                     || collision.gameObject.tag.Equals("Liser")
                 )
             {
-                GameObject selectableObj = CheckPoint();
-                if (selectableObj != null)
+                GameObject underPointer = CheckPoint();
+                if (underPointer != null)
                 {
-                    if (selectableObj.gameObject.name.Equals("Lava Monster"))
+                    if (underPointer.name.Equals("Lava Monster"))
                     {
                         if (!AudioController.IsSoundPlaying("shot"))
                             AudioController.Play("shot").SetGroup(StreamGroup.FX).SetVolume(0.2f).Start();
@@ -102,12 +102,12 @@ public class Boss : MonoBehaviour
         Vector2 point = Camera.main.ScreenToWorldPoint(mousePos);
         // Only layer 18 is probed, and the first collider found is taken.
         Collider2D[] selectableMouseTargets = Physics2D.OverlapPointAll(point, 1 << 18);
-        GameObject selectableObj = null;
+        GameObject underPointer = null;
         if (selectableMouseTargets.Length > 0)
         {
-            selectableObj = selectableMouseTargets[0].gameObject;
+            underPointer = selectableMouseTargets[0].gameObject;
         }
-        return selectableObj;
+        return underPointer;
     }
 
     public void RunAnim()
@@ -156,8 +156,8 @@ public class Boss : MonoBehaviour
             // hit animation's length has passed.
             CancelInvoke("Idle");
             animator.state.SetAnimation(0, "hit_back_top", false);
-            float durat = animator.state.GetCurrent(0).Animation.Duration;
-            Invoke("Idle", durat);
+            float duration = animator.state.GetCurrent(0).Animation.Duration;
+            Invoke("Idle", duration);
         }
     }
 

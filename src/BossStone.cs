@@ -21,12 +21,12 @@ public class BossStone : ABossPlayground
                  || coll.gameObject.tag.Equals("Liser")
             )
         {
-            GameObject selectableObj = CheckPoint();
-            if (selectableObj != null)
+            GameObject underPointer = CheckPoint();
+            if (underPointer != null)
             {
                 // Matching is by name, so any layer-18 object with this boss's name also triggers
                 // a hit.
-                if (selectableObj.gameObject.name.Equals(gameObject.name))
+                if (underPointer.name.Equals(gameObject.name))
                 {
                     if (!AudioController.IsSoundPlaying("shot"))
                         AudioController.Play("shot").SetGroup(StreamGroup.FX).SetVolume(0.2f).Start();
@@ -59,37 +59,37 @@ public class BossStone : ABossPlayground
         Vector3 mousePos = Input.mousePosition;
         Vector2 point = Camera.main.ScreenToWorldPoint(mousePos);
         Collider2D[] selectableMouseTargets = Physics2D.OverlapPointAll(point, 1 << 18);
-        GameObject selectableObj = null;
+        GameObject underPointer = null;
         if (selectableMouseTargets.Length > 0)
         {
-            selectableObj = selectableMouseTargets[0].gameObject; 
+            underPointer = selectableMouseTargets[0].gameObject; 
         }
-        return selectableObj;
+        return underPointer;
     }
 
     public override void RotateAndActionBullet(Vector3 target)
     {
         // The launch point is the same offset used by CheckObstacle and by the reset on
         // completion.
-        Vector3 pos1 = new Vector3(gameObject.transform.position.x + 4f, gameObject.transform.position.y + 3f);
-        GameObject sample = PoolManager.GetObject("Stone_playground", pos1);
-        pointer.transform.position = pos1;
+        Vector3 launchPos = new Vector3(gameObject.transform.position.x + 4f, gameObject.transform.position.y + 3f);
+        GameObject stone = PoolManager.GetObject("Stone_playground", launchPos);
+        pointer.transform.position = launchPos;
         // Stones aim 2 units above the target's position.
-        Vector3 pos2 = new Vector3(target.x, target.y + 2f, 0);
-        pointer.transform.position = pos2;
-        Vector3 q1 = pos1 - pointer.transform.position;
+        Vector3 aimPos = new Vector3(target.x, target.y + 2f, 0);
+        pointer.transform.position = aimPos;
+        Vector3 direction = launchPos - pointer.transform.position;
         // Negating makes transform.right point from the launch point toward the target.
-        q1 = new Vector3(-q1.x, -q1.y, 0);
-        sample.transform.right = q1;
-        float zap = Vector3.Distance(sample.transform.position, pos2);
+        direction = new Vector3(-direction.x, -direction.y, 0);
+        stone.transform.right = direction;
+        float distance = Vector3.Distance(stone.transform.position, aimPos);
         // Duration grows with distance. A 10 unit flight with bulletSpeed 0.1 takes 1 s.
-        float timing = zap * bulletSpeed;
-        sample.transform.DOMove(pos2, timing).SetEase(Ease.Linear).OnComplete(() =>
+        float timing = distance * bulletSpeed;
+        stone.transform.DOMove(aimPos, timing).SetEase(Ease.Linear).OnComplete(() =>
         {
             // Back at the boss's current launch point before deactivating, so the pooled stone is
             // reused from there.
-            sample.transform.position = new Vector3(this.gameObject.transform.position.x + 4F, this.gameObject.transform.position.y + 3f);
-            sample.SetActive(false);
+            stone.transform.position = new Vector3(this.gameObject.transform.position.x + 4F, this.gameObject.transform.position.y + 3f);
+            stone.SetActive(false);
         });
     }
     

@@ -13,8 +13,8 @@ public class IceBoss : ABossPlayground
 	{
 		if (coll.gameObject.tag.Equals("Mouses") || coll.gameObject.tag.Equals("Scream") || coll.gameObject.tag.Equals("Fire") || coll.gameObject.tag.Equals("Web") || coll.gameObject.tag.Equals("Liser"))
 		{
-			GameObject fastCheck = CheckPoint();
-			if (fastCheck != null && fastCheck.gameObject.name.Equals(base.gameObject.name))
+			GameObject underPointer = CheckPoint();
+			if (underPointer != null && underPointer.name.Equals(gameObject.name))
 			{
 				if (!AudioControllerBase.IsSoundPlaying("shot"))
 				{
@@ -34,63 +34,63 @@ public class IceBoss : ABossPlayground
 	{
 		Vector3 mousePoint = Input.mousePosition;
 		Vector2 mousePosition = Camera.main.ScreenToWorldPoint(mousePoint);
-		// Takes the first collider on a single fixed layer mask under the pointer; with
-		// overlapping colliders the pick follows the returned order.
-		Collider2D[] hit = Physics2D.OverlapPointAll(mousePosition, 262144);
-		GameObject aimPoint = null;
-		if (hit.Length > 0)
+		// Takes the first collider on layer 18 under the pointer; with overlapping colliders the
+		// pick follows the returned order.
+		Collider2D[] targets = Physics2D.OverlapPointAll(mousePosition, 1 << 18);
+		GameObject underPointer = null;
+		if (targets.Length > 0)
 		{
-			aimPoint = hit[0].gameObject;
+			underPointer = targets[0].gameObject;
 		}
-		return aimPoint;
+		return underPointer;
 	}
 
 	public override void RotateAndActionBullet(Vector3 target)
 	{
 		AudioController.Play("FireShoot-remade").SetGroup(StreamGroup.FX).Loop(true)
 			.Start();
-		Vector3 endPos = new Vector3(base.gameObject.transform.position.x + 4f, base.gameObject.transform.position.y + 3f);
-		GameObject bullet = PoolManager.GetObject("Sosulka_stream", endPos);
-		base.pointer.transform.position = endPos;
+		Vector3 muzzlePos = new Vector3(gameObject.transform.position.x + 4f, gameObject.transform.position.y + 3f);
+		GameObject bullet = PoolManager.GetObject("Sosulka_stream", muzzlePos);
+		pointer.transform.position = muzzlePos;
 		// Aims 2 units above the target; the direction is reversed so it points from the muzzle to
 		// the target.
-		Vector3 vector = new Vector3(target.x, target.y + 2f, 0f);
-		base.pointer.transform.position = vector;
-		Vector3 direction = endPos - base.pointer.transform.position;
-		direction = new Vector3(0f - direction.x, 0f - direction.y, 0f);
+		Vector3 aimPos = new Vector3(target.x, target.y + 2f, 0f);
+		pointer.transform.position = aimPos;
+		Vector3 direction = muzzlePos - pointer.transform.position;
+		direction = new Vector3(-direction.x, -direction.y, 0f);
 		bullet.transform.right = direction;
 		this.waterStream.SetActive(true);
 		this.waterStream.transform.right = direction;
-		base.Invoke("DelayDisableStream", 0.5f);
-		float distance = Vector3.Distance(bullet.transform.position, vector);
+		Invoke("DelayDisableStream", 0.5f);
+		float distance = Vector3.Distance(bullet.transform.position, aimPos);
 		// bulletSpeed scales time per unit, so a larger value is slower: distance 5 at 0.2 takes 1
 		// s.
 		float time = distance * bulletSpeed;
-		bullet.transform.DOMove(vector, time).SetEase(Ease.Linear);
+		bullet.transform.DOMove(aimPos, time).SetEase(Ease.Linear);
 	}
 
 	public override void IdleRandAnim()
 	{
-		base.animator.state.ClearTrack(1);
+		animator.state.ClearTrack(1);
 		if (Random.Range(0, 2) == 0)
 		{
-			base.animator.state.SetAnimation(0, "idel2", true);
+			animator.state.SetAnimation(0, "idel2", true);
 		}
 		else
 		{
-			base.animator.state.SetAnimation(0, "talk", true);
+			animator.state.SetAnimation(0, "talk", true);
 		}
 	}
 
 	public override void HitAnim()
 	{
-		base.animator.state.SetAnimation(0, "hit_back_top", false);
+		animator.state.SetAnimation(0, "hit_back_top", false);
 	}
 
 	public override void IdleAnim()
 	{
-		base.animator.state.ClearTrack(1);
-		base.animator.state.SetAnimation(0, "idel3", true);
+		animator.state.ClearTrack(1);
+		animator.state.SetAnimation(0, "idel3", true);
 	}
 
 	/// <summary>
@@ -99,20 +99,20 @@ public class IceBoss : ABossPlayground
 	/// </summary>
 	public override void RunAnim()
 	{
-		if (!base.animator.state.GetCurrent(0).Animation.Name.Equals("walk - Walk_top"))
+		if (!animator.state.GetCurrent(0).Animation.Name.Equals("walk - Walk_top"))
 		{
-			base.animator.state.SetAnimation(0, "walk - Walk_top", true);
+			animator.state.SetAnimation(0, "walk - Walk_top", true);
 		}
-		if (base.animator.state.GetCurrent(1) != null)
+		if (animator.state.GetCurrent(1) != null)
 		{
-			if (!base.animator.state.GetCurrent(1).Animation.Name.Equals("walk - walk_bottom"))
+			if (!animator.state.GetCurrent(1).Animation.Name.Equals("walk - walk_bottom"))
 			{
-				base.animator.state.SetAnimation(1, "walk - walk_bottom", true);
+				animator.state.SetAnimation(1, "walk - walk_bottom", true);
 			}
 		}
 		else
 		{
-			base.animator.state.SetAnimation(1, "walk - walk_bottom", true);
+			animator.state.SetAnimation(1, "walk - walk_bottom", true);
 		}
 	}
 }

@@ -8,10 +8,6 @@ using Spine.Unity;
 /// </summary>
 public class MeteorBoss : ABossPlayground
 {
-    public MeteorBoss()
-    {
-    }
-
     public override void CheckObstacle()
     {
         // Only layer 14 is searched by the sphere cast.
@@ -43,12 +39,12 @@ public class MeteorBoss : ABossPlayground
         // resolves to this boss.
         if (coll.gameObject.tag.Equals("Mouses") || coll.gameObject.tag.Equals("Scream") || coll.gameObject.tag.Equals("Fire") || coll.gameObject.tag.Equals("Web") || coll.gameObject.tag.Equals("Liser"))
         {
-            GameObject obj =  CheckPoint();
-            if (obj != null)
+            GameObject underPointer = CheckPoint();
+            if (underPointer != null)
             {
                 // Matched by name, not by reference, so another object with the same name on layer
                 // 18 would also count.
-                if (obj.gameObject.name.Equals(this.gameObject.name))
+                if (underPointer.name.Equals(this.gameObject.name))
                 {
                     // The shot sound is not restarted while it is still playing, so rapid hits do
                     // not stack it.
@@ -73,15 +69,15 @@ public class MeteorBoss : ABossPlayground
     GameObject CheckPoint()
     {
 
-        Vector3 CurrentPos = Input.mousePosition;
-        Vector2 vec = Camera.main.ScreenToWorldPoint(CurrentPos);
-        Collider2D[] obj = Physics2D.OverlapPointAll(vec, 1 << 18);
-        GameObject tmp = null;
-        if (obj.Length > 0)
+        Vector3 mousePos = Input.mousePosition;
+        Vector2 point = Camera.main.ScreenToWorldPoint(mousePos);
+        Collider2D[] targets = Physics2D.OverlapPointAll(point, 1 << 18);
+        GameObject underPointer = null;
+        if (targets.Length > 0)
         {            
-            tmp = obj[0].gameObject;
+            underPointer = targets[0].gameObject;
         }
-        return tmp;
+        return underPointer;
     }
 
     public override void RotateAndActionBullet(Vector3 target)
@@ -91,38 +87,38 @@ public class MeteorBoss : ABossPlayground
             OBTAVEL.Audio.AudioControllerBase.Play("FireShoot-remade").SetGroup(OBTAVEL.StreamGroup.FX).Loop().Start();
         }
         // The stream starts 4 right and 3 up from the boss, in world units.
-        Vector3 targetPos = new Vector3(this.gameObject.transform.position.x + 4, this.gameObject.transform.position.y + 3);
+        Vector3 muzzlePos = new Vector3(this.gameObject.transform.position.x + 4, this.gameObject.transform.position.y + 3);
 
-        GameObject sample = PoolManager.GetObject("Sosulka_stream3D", targetPos);
+        GameObject stream = PoolManager.GetObject("Sosulka_stream3D", muzzlePos);
         // Set again after taking it from the pool, because a reused object may come back somewhere
         // else.
-        sample.transform.position = targetPos;
+        stream.transform.position = muzzlePos;
 
+        pointer.transform.position = muzzlePos;
+        Vector3 targetPos = new Vector3(target.x, target.y, 0);
         pointer.transform.position = targetPos;
-        Vector3 targter = new Vector3(target.x, target.y, 0);
-        pointer.transform.position = targter;
-        Vector3 relative = targetPos - pointer.transform.position;
+        Vector3 relative = muzzlePos - pointer.transform.position;
         // Negated so the direction runs from the muzzle to the target; for example, a muzzle at
         // (0,0) and a target at (3,4) give (3,4).
         relative = new Vector3(-relative.x, -relative.y, 0);
 
-        sample.transform.right = relative;
+        stream.transform.right = relative;
 
         waterStream.SetActive(true);
         waterStream.transform.right = relative;
         Invoke("DelayDisableStream", 1);
 
-        float distance = Vector3.Distance(sample.transform.position, targter);
+        float distance = Vector3.Distance(stream.transform.position, targetPos);
         // Flight time grows with distance, so bulletSpeed acts as seconds per unit; a larger value
         // means a slower shot.
         float time = distance * bulletSpeed;
 
-        sample.transform.DOMove(targter, time).SetEase(Ease.Linear).OnComplete(() =>
+        stream.transform.DOMove(targetPos, time).SetEase(Ease.Linear).OnComplete(() =>
         {
             // Put back at the muzzle before it is deactivated, so the next shot taken from the
             // pool starts in the right place.
-            sample.transform.position = targetPos;
-            sample.SetActive(false);
+            stream.transform.position = muzzlePos;
+            stream.SetActive(false);
         });
     }
 

@@ -14,33 +14,30 @@ public class WaterBoss : ABossPlayground {
         {
             // The hit counts only if the first collider under the pointer has the same name as
             // this object. A different object with the same name also passes.
-            GameObject gameObject = this.CheckPoint();
-            if (gameObject != null && gameObject.gameObject.name.Equals(this.gameObject.name))
+            GameObject underPointer = this.CheckPoint();
+            if (underPointer != null && underPointer.name.Equals(this.gameObject.name))
             {
                 // Skips the sound while it is already playing, so rapid hits don't stack "shot".
-                bool flag = !AudioControllerBase.IsSoundPlaying("shot");
-                if (flag)
+                if (!AudioControllerBase.IsSoundPlaying("shot"))
                 {
                     AudioControllerBase.Play("shot").SetGroup(StreamGroup.FX).SetVolume(0.2f).Start();
                 }
                 this.Hit();
-                Vector2 vector = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                Vector2 point = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 // Sparks spawn at the pointer position, not at the contact point. The reference is
                 // then dropped.
-                this.splashHit = PoolManager.GetObject("SparksExplosionBigger", vector);
+                this.splashHit = PoolManager.GetObject("SparksExplosionBigger", point);
                 this.splashHit = null;
             }
         }
         else if (coll.gameObject.tag.Equals("Luk") || coll.gameObject.tag.Equals("Kran"))
         {
             // An object may carry LukScript, KranScript or both, and each one present gets opened.
-            bool flag4 = coll.gameObject.GetComponent<LukScript>();
-            if (flag4)
+            if (coll.gameObject.GetComponent<LukScript>())
             {
                 coll.gameObject.GetComponent<LukScript>().OpenDelay();
             }
-            bool flag5 = coll.gameObject.GetComponent<KranScript>();
-            if (flag5)
+            if (coll.gameObject.GetComponent<KranScript>())
             {
                 coll.gameObject.GetComponent<KranScript>().OpenDelay();
             }
@@ -50,15 +47,14 @@ public class WaterBoss : ABossPlayground {
     private GameObject CheckPoint() {
         Vector3 mousePosition = Input.mousePosition;
         Vector2 point = Camera.main.ScreenToWorldPoint(mousePosition);
-        // 262144 is 1 << 18, so only layer 18 is tested. With no hit, this returns null.
-        Collider2D[] array = Physics2D.OverlapPointAll(point, 262144);
-        GameObject result = null;
-        bool flag = array.Length > 0;
-        if (flag)
+        // Only layer 18 is tested. With no hit, this returns null.
+        Collider2D[] targets = Physics2D.OverlapPointAll(point, 1 << 18);
+        GameObject underPointer = null;
+        if (targets.Length > 0)
         {
-            result = array[0].gameObject;
+            underPointer = targets[0].gameObject;
         }
-        return result;
+        return underPointer;
     }
 
     public override void CheckObstacle() {
@@ -80,29 +76,29 @@ public class WaterBoss : ABossPlayground {
         AudioControllerBase.Play("FireShoot-remade").SetGroup(StreamGroup.FX).Loop(true).Start();
         Vector3 posForBullet = new Vector3(gameObject.transform.position.x + 4, gameObject.transform.position.y + 3);
 
-        GameObject res = PoolManager.GetObject("Sosulka_stream", posForBullet);
+        GameObject bullet = PoolManager.GetObject("Sosulka_stream", posForBullet);
 
         pointer.transform.position = posForBullet;
         Vector3 posTarget = new Vector3(target.x, target.y - 2, 0);
         pointer.transform.position = posTarget;
         // Negating (spawn - target) points the stream from the spawn toward a spot 2 units below
         // the target.
-        Vector3 a = posForBullet - pointer.transform.position;
-        a = new Vector3(-a.x, -a.y, 0);
+        Vector3 direction = posForBullet - pointer.transform.position;
+        direction = new Vector3(-direction.x, -direction.y, 0);
 
-        res.transform.right = a;
+        bullet.transform.right = direction;
 
         waterStream.SetActive(true);
-        waterStream.transform.right = a;
+        waterStream.transform.right = direction;
 
         Invoke("DelayDisableStream", 0.5f);
 
         // bulletSpeed acts as seconds per unit. A distance of 5 with bulletSpeed 0.2 gives 1 s.
         // Distance is measured to the lowered point, but the tween ends at the target's own
         // height.
-        float dist = Vector3.Distance(res.transform.position, posTarget);
-        float duration = dist * bulletSpeed;
-        res.transform.DOMove(new Vector3(posTarget.x, posTarget.y + 2, 0), duration).SetEase(Ease.Linear);
+        float distance = Vector3.Distance(bullet.transform.position, posTarget);
+        float duration = distance * bulletSpeed;
+        bullet.transform.DOMove(new Vector3(posTarget.x, posTarget.y + 2, 0), duration).SetEase(Ease.Linear);
     }
 
     public override void IdleRandAnim() {
