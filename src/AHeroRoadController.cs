@@ -90,10 +90,10 @@ public abstract class AHeroRoadController : MonoBehaviour
         // 1 << 17 is a layer mask, so only colliders on layer 17 are found. The first hit is
         // returned, or null when nothing is there.
         Collider2D[] cols = Physics2D.OverlapPointAll(vect, 1 << 17);
-        GameObject obj = null;
+        GameObject underPoint = null;
         if (cols.Length > 0)
-            obj = cols[0].gameObject;
-        return obj;
+            underPoint = cols[0].gameObject;
+        return underPoint;
     }
 
     void StopMoveVertical()
@@ -258,7 +258,7 @@ public abstract class AHeroRoadController : MonoBehaviour
             AHeroRoadController.GotInObsticle();
         // The explosion is placed at the obstacle's localPosition, so it only lands in the right
         // spot if the obstacle and the pooled effect share a parent space.
-        explosion = (GameObject)PoolManager.GetObject("ComicExplosion",
+        explosion = PoolManager.GetObject("ComicExplosion",
                 collision.gameObject.transform.localPosition);
         DOVirtual.DelayedCall(1f, () =>
         {
@@ -275,7 +275,7 @@ public abstract class AHeroRoadController : MonoBehaviour
         collision.gameObject.GetComponent<BucklerController>().Destroy();
         if (AHeroRoadController.GotInObsticle != null)
             AHeroRoadController.GotInObsticle();
-        explosion = (GameObject)PoolManager.GetObject("ExplosionText",
+        explosion = PoolManager.GetObject("ExplosionText",
                                  collision.gameObject.transform.localPosition);
 
 
@@ -300,7 +300,7 @@ public abstract class AHeroRoadController : MonoBehaviour
         if (AHeroRoadController.GotInObsticle != null)
             AHeroRoadController.GotInObsticle();
         // Unlike the explosions, the splash uses the world position.
-        waterSplash = (GameObject)PoolManager.GetObject("WaterSplash",
+        waterSplash = PoolManager.GetObject("WaterSplash",
                                 collision.gameObject.transform.position);
     }
 
@@ -312,7 +312,7 @@ public abstract class AHeroRoadController : MonoBehaviour
             AHeroRoadController.GotInObsticle();
         if (AHeroRoadController.GotInBalloon != null)
             AHeroRoadController.GotInBalloon();
-        explosion = (GameObject)PoolManager.GetObject("ComicExplosion",
+        explosion = PoolManager.GetObject("ComicExplosion",
                                     collision.gameObject.transform.localPosition);
         DOVirtual.DelayedCall(1f, () =>
         {
@@ -329,7 +329,7 @@ public abstract class AHeroRoadController : MonoBehaviour
             AHeroRoadController.GotInObsticle();
         if (AHeroRoadController.GotInPlane != null)
             AHeroRoadController.GotInPlane();
-        explosion = (GameObject)PoolManager.GetObject("ComicExplosion",
+        explosion = PoolManager.GetObject("ComicExplosion",
                                     collision.gameObject.transform.localPosition);
         DOVirtual.DelayedCall(1f, () =>
         {

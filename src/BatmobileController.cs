@@ -5,13 +5,9 @@ using UnityEngine;
 
 public class BatmobileController : AHeroRoadController
 {
-	public BatmobileController()
-	{
-	}
-
 	private void Start()
 	{
-		this.rb = base.gameObject.GetComponent<Rigidbody2D>();
+		this.rb = gameObject.GetComponent<Rigidbody2D>();
 	}
 
 	private void Update()
@@ -53,29 +49,29 @@ public class BatmobileController : AHeroRoadController
 	{
 		Vector2 worldPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 		// The target keeps the car's own x, so touch steers only vertically.
-		Vector2 target = new Vector2(base.transform.position.x, worldPoint.y);
+		Vector2 target = new Vector2(transform.position.x, worldPoint.y);
 		// The speed is proportional to the distance, with gain 5. A finger 1 unit below gives -5
 		// units/s, and the car slows as it closes in.
-		this.rb.velocity = new Vector2((target - (Vector2)base.transform.position).x, (target - (Vector2)base.transform.position).y) * 5f;
+		this.rb.velocity = new Vector2((target - (Vector2)transform.position).x, (target - (Vector2)transform.position).y) * 5f;
 	}
 
 	private void CheckLayer()
 	{
 		// The checks run from lowest y upward. Below -2.3 the order is -5, up to -0.12 it is -15,
 		// up to 5 it is -25, and at 5 or above it stays unchanged.
-		if (base.transform.position.y < -2.3f)
+		if (transform.position.y < -2.3f)
 		{
 			this.plane.sortingOrder = -5;
 			this.hero.sortingOrder = -5;
 			return;
 		}
-		if (base.transform.position.y < -0.12f)
+		if (transform.position.y < -0.12f)
 		{
 			this.plane.sortingOrder = -15;
 			this.hero.sortingOrder = -15;
 			return;
 		}
-		if (base.transform.position.y < 5f)
+		if (transform.position.y < 5f)
 		{
 			this.plane.sortingOrder = -25;
 			this.hero.sortingOrder = -25;
@@ -99,13 +95,13 @@ public class BatmobileController : AHeroRoadController
 
 	public override void MoveOnFinishPos()
 	{
-		base.gameObject.transform.DOMove(new Vector3(this.startLocalPosition.position.x, 0.1f, 0f), 1f, false);
+		gameObject.transform.DOMove(new Vector3(this.startLocalPosition.position.x, 0.1f, 0f), 1f);
 	}
 
 	public override void OnHole(Collision2D collision)
 	{
 		base.OnHole(collision);
-		AudioController.PlaySound("car-hole", StreamGroup.FX, 1f, false);
+		AudioController.PlaySound("car-hole", StreamGroup.FX);
 		this.skeletonAnimator.state.SetAnimation(0, "batmobile_in_hole", true);
 		DOVirtual.DelayedCall(0.5f, delegate()
 		{
@@ -117,7 +113,7 @@ public class BatmobileController : AHeroRoadController
 	{
 		base.OnWheel(collision);
 		this.skeletonAnimator.state.SetAnimation(0, "batmobile_stop", true);
-		AudioController.PlaySound("vzriv", StreamGroup.FX, 1f, false);
+		AudioController.PlaySound("vzriv", StreamGroup.FX);
 		DOVirtual.DelayedCall(0.1f, delegate()
 		{
 			this.skeletonAnimator.state.SetAnimation(0, "batmobile_idle", true);
@@ -128,7 +124,7 @@ public class BatmobileController : AHeroRoadController
 	{
 		base.OnBuckler(collision);
 		this.skeletonAnimator.state.SetAnimation(0, "batmobile_stop", true);
-		AudioController.PlaySound("vzriv", StreamGroup.FX, 1f, false);
+		AudioController.PlaySound("vzriv", StreamGroup.FX);
 		DOVirtual.DelayedCall(0.1f, delegate()
 		{
 			this.skeletonAnimator.state.SetAnimation(0, "batmobile_idle", true);
@@ -158,7 +154,7 @@ public class BatmobileController : AHeroRoadController
 		PlaygroundController.Instance.StopForRoadMylt();
 		// Drives to 5 units right of the left screen edge over 2 s. The 2 s delayed call below
 		// starts the animation as the move ends.
-		base.transform.DOMoveX(GetScreen.left + 5f, 2f, false);
+		transform.DOMoveX(GetScreen.left + 5f, 2f);
 		DOVirtual.DelayedCall(2f, delegate()
 		{
 			this.skeletonAnimatorPlane.state.SetAnimation(0, "batmobile_1(1)", false);
@@ -184,7 +180,7 @@ public class BatmobileController : AHeroRoadController
 	public override void AtackDubler()
 	{
 		PlaygroundController.Instance.StopForRoadMylt();
-		base.transform.DOMoveX(GetScreen.left + 5f, 2f, false);
+		transform.DOMoveX(GetScreen.left + 5f, 2f);
 		DOVirtual.DelayedCall(2f, delegate()
 		{
 			this.skeletonAnimatorPlane.state.SetAnimation(0, "batmobile_stop_empty", true);

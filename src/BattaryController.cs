@@ -3,13 +3,9 @@ using UnityEngine;
 
 public class BattaryController : AObsticle
 {
-	public BattaryController()
-	{
-	}
-
 	public override void Start()
 	{
-		this.transf = base.gameObject.GetComponent<Transform>();
+		this.transf = gameObject.GetComponent<Transform>();
 		base.Start();
 	}
 

@@ -14,7 +14,7 @@ public class BucklerController : AObsticle
     /// <summary>
     /// Removes the shield once it is more than 4 units left of the screen's left edge.
     /// </summary>
-    public new void Update()
+    public void Update()
     {
         if (transf.position.x < OBTAVEL.GetScreen.left - 4)
             Destroy();

@@ -17,7 +17,7 @@ public class HulkMobileController : AHeroRoadController
 
 	private void Start()
 	{
-		rb = base.gameObject.GetComponent<Rigidbody2D>();
+		rb = gameObject.GetComponent<Rigidbody2D>();
 	}
 
 	/// <summary>
@@ -61,9 +61,9 @@ public class HulkMobileController : AHeroRoadController
 	/// </summary>
 	private void CheckTapMovement(Vector3 zero)
 	{
-		Vector2 dirPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-		Vector2 pos = new Vector2(base.transform.position.x, dirPos.y);
-		rb.velocity = new Vector2((pos - (Vector2)base.transform.position).x, (pos - (Vector2)base.transform.position).y) * 5f;
+		Vector2 fingerPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+		Vector2 target = new Vector2(transform.position.x, fingerPos.y);
+		rb.velocity = new Vector2((target - (Vector2)transform.position).x, (target - (Vector2)transform.position).y) * 5f;
 	}
 
 	public override void GoMove()
@@ -83,13 +83,13 @@ public class HulkMobileController : AHeroRoadController
 
 	public override void MoveOnFinishPos()
 	{
-		base.gameObject.transform.DOMove(new Vector3(startLocalPosition.position.x, 0.6f, 0f), 1f, false);
+		gameObject.transform.DOMove(new Vector3(startLocalPosition.position.x, 0.6f, 0f), 1f);
 	}
 
 	public override void OnHole(Collision2D collision)
 	{
 		base.OnHole(collision);
-		AudioController.PlaySound("car-hole", StreamGroup.FX, 1f, false);
+		AudioController.PlaySound("car-hole", StreamGroup.FX);
 		skeletonAnimator.state.SetAnimation(0, "hulk_mobile_in_hole", true);
 		DOVirtual.DelayedCall(0.5f, delegate
 		{
@@ -101,7 +101,7 @@ public class HulkMobileController : AHeroRoadController
 	{
 		base.OnWheel(collision);
 		skeletonAnimator.state.SetAnimation(0, "hulk_mobile_stop", true);
-		AudioController.PlaySound("vzriv", StreamGroup.FX, 1f, false);
+		AudioController.PlaySound("vzriv", StreamGroup.FX);
 		DOVirtual.DelayedCall(0.1f, delegate
 		{
 			skeletonAnimator.state.SetAnimation(0, "hulk_mobile_idle", true);
@@ -112,7 +112,7 @@ public class HulkMobileController : AHeroRoadController
 	{
 		base.OnBuckler(collision);
 		skeletonAnimator.state.SetAnimation(0, "hulk_mobile_stop", true);
-		AudioController.PlaySound("vzriv", StreamGroup.FX, 1f, false);
+		AudioController.PlaySound("vzriv", StreamGroup.FX);
 		DOVirtual.DelayedCall(0.1f, delegate
 		{
 			skeletonAnimator.state.SetAnimation(0, "hulk_mobile_idle", true);
@@ -146,7 +146,7 @@ public class HulkMobileController : AHeroRoadController
 		PlaygroundController.Instance.StopForRoadMylt();
 		// The 2 s move left and the 2 s delayed call share a length so the attack starts as the
 		// move ends.
-		base.transform.DOMoveX(GetScreen.left + 5f, 2f, false);
+		transform.DOMoveX(GetScreen.left + 5f, 2f);
 		DOVirtual.DelayedCall(2f, delegate
 		{
 			skeletonAnimatorPlane.state.SetAnimation(0, "hulk_mobile_3", false);
@@ -170,7 +170,7 @@ public class HulkMobileController : AHeroRoadController
 	public override void AtackDubler()
 	{
 		PlaygroundController.Instance.StopForRoadMylt();
-		base.transform.DOMoveX(GetScreen.left + 5f, 2f, false);
+		transform.DOMoveX(GetScreen.left + 5f, 2f);
 		DOVirtual.DelayedCall(2f, delegate
 		{
 			skeletonAnimatorPlane.state.SetAnimation(0, "hulk_mobile_stop_empty", true);

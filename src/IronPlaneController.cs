@@ -53,13 +53,12 @@ public class IronPlaneController : AHeroRoadController
 
     private void CheckTapMovement(Vector3 zero)
     {
-        Vector2 mousePos;
-        mousePos = (Vector2)Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        Vector2 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         // The target keeps the current x, so only vertical speed is set.
-        Vector2 newpoz = new Vector2(transform.position.x, mousePos.y);
+        Vector2 target = new Vector2(transform.position.x, mousePos.y);
         // Speed is 5 times the distance to the pointer. A pointer 2 units above gives velocity (0,
         // 10), and the jet slows as it closes in.
-        rb.velocity = new Vector2((newpoz - (Vector2)transform.position).x, (newpoz - (Vector2)transform.position).y) * 5;
+        rb.velocity = new Vector2((target - (Vector2)transform.position).x, (target - (Vector2)transform.position).y) * 5;
     }
 
     public override void OnCollisionEnter2D(Collision2D collision)

@@ -45,9 +45,9 @@ public class SpiderPlaneController : AHeroRoadController
 		Vector2 clickPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
 		// The target keeps the plane's own x, so only vertical motion follows the finger.
-		Vector2 clickPositionY = new Vector2(transform.position.x, clickPosition.y);
+		Vector2 target = new Vector2(transform.position.x, clickPosition.y);
 		// Speed is 5 times the gap: a finger 2 units below gives -10 units per second.
-		rb.velocity = new Vector2((clickPositionY - (Vector2)transform.position).x, (clickPositionY  - (Vector2)transform.position).y) * 5f;
+		rb.velocity = new Vector2((target - (Vector2)transform.position).x, (target  - (Vector2)transform.position).y) * 5f;
 	}
 		
 	public override void OnCollisionEnter2D(Collision2D collision)

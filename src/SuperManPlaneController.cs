@@ -54,9 +54,9 @@ public class SuperManPlaneController : AHeroRoadController
     {
         // Only vertical movement toward the finger. Speed is five times the gap, so 2 units away
         // gives 10 units/s, slowing as the plane closes in.
-        Vector2 tar = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-        Vector2 tempVec = new Vector2(transform.position.x, tar.y);
-        rb.velocity = new Vector2((tempVec - (Vector2)transform.position).x, (tempVec - (Vector2)transform.position).y) * 5;
+        Vector2 fingerPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+        Vector2 target = new Vector2(transform.position.x, fingerPos.y);
+        rb.velocity = new Vector2((target - (Vector2)transform.position).x, (target - (Vector2)transform.position).y) * 5;
     }
 
 
@@ -93,7 +93,7 @@ public class SuperManPlaneController : AHeroRoadController
 
     }
 
-    void sl()
+    void PlayAttack()
     {
         shadow.SetActive(false);
         skeletonAnimatorHero.state.SetAnimation(0, "attack_all", true);
