@@ -34,8 +34,7 @@ public class C_RoadMyltController : MonoBehaviour
 	{
 	    // The clip length becomes the delay before the continue button appears, so the button
 	    // shows once "hp - 48" has finished playing.
-	    var soundSlimeCloud = LocalizationManager.GetSound("hp - 48");
-	    delay = soundSlimeCloud.length;
+	    delay = LocalizationManager.GetSound("hp - 48").length;
         
         // Hero and Boss must be set before Action runs, because its delayed callbacks use both.
         SpawnHero();
@@ -57,14 +56,14 @@ public class C_RoadMyltController : MonoBehaviour
 
     private void SpawnHero()
     {
-        foreach (var VARIABLE in Heroes)
+        foreach (var hero in Heroes)
         {
             // Matching is by GameObject name against the enum's ToString, so renaming a hero
             // object leaves Hero null. There is no break, so every match is activated and the last
             // one is kept.
-            if (VARIABLE.gameObject.name.Equals(C_Game_Controller.Instance.currentHero.ToString()))
+            if (hero.name.Equals(C_Game_Controller.Instance.currentHero.ToString()))
             {
-                Hero = VARIABLE;
+                Hero = hero;
                 Hero.SetActive(true);
             }
         }
@@ -76,11 +75,11 @@ public class C_RoadMyltController : MonoBehaviour
     /// </summary>
     private void SpawnBoss()
     {
-        foreach (var VARIABLE in Bosses)
+        foreach (var boss in Bosses)
         {
-            if (VARIABLE.gameObject.name.Equals(C_Game_Controller.Instance.currentBoss.ToString()))
+            if (boss.name.Equals(C_Game_Controller.Instance.currentBoss.ToString()))
             {
-                Boss = VARIABLE;
+                Boss = boss;
                 break;
             }
         }
@@ -109,25 +108,25 @@ public class C_RoadMyltController : MonoBehaviour
     private void Jump()
     {
         PlaygroundController.Instance.StopForRoadMylt();
-        Hero.gameObject.GetComponent<AHeroRoadController>().Jump(bossParent.transform);
+        Hero.GetComponent<AHeroRoadController>().Jump(bossParent.transform);
     }
 
     private void Attack()
     {
-        Hero.gameObject.GetComponent<AHeroRoadController>().Atack();
+        Hero.GetComponent<AHeroRoadController>().Atack();
     }
     private void RunDubler()
     {
-        Hero.gameObject.GetComponent<AHeroRoadController>().RunDubler(bossParent.transform);
+        Hero.GetComponent<AHeroRoadController>().RunDubler(bossParent.transform);
     }
     private void AttackDubler()
     {
-        Hero.gameObject.GetComponent<AHeroRoadController>().AtackDubler();
+        Hero.GetComponent<AHeroRoadController>().AtackDubler();
     }
 
     private void Atack()
     {
-        Hero.gameObject.GetComponent<AHeroRoadController>().Atack();
+        Hero.GetComponent<AHeroRoadController>().Atack();
     }
 
     /// <summary>

@@ -115,7 +115,7 @@ public partial class RoadController : MonoBehaviour
 
     private void Start()
     {
-        AnalyticsManager.LogEvent("Playground_Road", (string) ("Start"));
+        AnalyticsManager.LogEvent("Playground_Road", "Start");
         AudioController.Play("Mashina").SetGroup(StreamGroup.FX).Loop(true).Start();
         
         SpawnHeroImage();
@@ -128,7 +128,7 @@ public partial class RoadController : MonoBehaviour
         SetFuelIndicator();
         StartCoroutine(ShowInTimeBoss());
 
-        lightAnim = Light.gameObject.GetComponent<Animator>();
+        lightAnim = Light.GetComponent<Animator>();
         
         // Placeholder so currentObstacle is never null before the first GenerateObstacle call
         // replaces it.
@@ -209,13 +209,13 @@ public partial class RoadController : MonoBehaviour
         Vector2 rayPos = Camera.main.ScreenToWorldPoint(mousePosition);
         // Layer mask 1 limits the hit test to the Default layer; with several hits, the first
         // collider returned wins.
-        var objects = Physics2D.OverlapPointAll(rayPos,1);
-        GameObject go = null;
-        if (objects.Length > 0)
+        var targets = Physics2D.OverlapPointAll(rayPos,1);
+        GameObject underPointer = null;
+        if (targets.Length > 0)
         {
-            go = objects[0].gameObject;
+            underPointer = targets[0].gameObject;
         }
-        return go;
+        return underPointer;
     }
 
     private void StartTrain()
@@ -229,16 +229,14 @@ public partial class RoadController : MonoBehaviour
     {
         // Only the length of "hp - 48" is read here; that clip is played later at the boss scene,
         // and its length sets the continue-button delay.
-        var sound1 = LocalizationManager.GetSound("hp - 48");
-        delay = sound1.length;
-        var sound2 = LocalizationManager.GetSound("hp - 40");
-        var delay2 = sound2.length;
+        delay = LocalizationManager.GetSound("hp - 48").length;
+        var phraseLength = LocalizationManager.GetSound("hp - 40").length;
         // One second of silence, then the "hp - 40" line, and only after it ends do obstacles, the
         // timer and the fuel drain start.
         DOVirtual.DelayedCall(1f, () =>
         {
             AudioController.PlaySound("hp - 40", StreamGroup.FX, 1, false);
-            DOVirtual.DelayedCall(delay2, () =>
+            DOVirtual.DelayedCall(phraseLength, () =>
             {
                 // Called by name, so renaming GenerateObstacle silently stops spawning.
                 // CancelInvoke in the finish paths is what ends it.
@@ -255,23 +253,23 @@ public partial class RoadController : MonoBehaviour
         {
             // Scene objects must be named exactly like the hero enum value. If none matches, Hero
             // stays null and later calls on it throw.
-            if (h.gameObject.name.Equals(C_Game_Controller.Instance.currentHero.ToString()))
+            if (h.name.Equals(C_Game_Controller.Instance.currentHero.ToString()))
             {
                 Hero = h;
-                Hero.gameObject.SetActive(true);
+                Hero.SetActive(true);
             }
         }
     }
     
     private void SpawnBoss()
     {
-        foreach (GameObject h in Bosses)
+        foreach (GameObject boss in Bosses)
         {
             // The boss stays inactive here. Its start position is remembered so each walk-by can
             // reset it.
-            if (h.gameObject.name.Equals(C_Game_Controller.Instance.currentBoss.ToString()))
+            if (boss.name.Equals(C_Game_Controller.Instance.currentBoss.ToString()))
             {
-                Boss = h;
+                Boss = boss;
                 startBossPos = Boss.transform.position;
             }
         }
@@ -283,7 +281,7 @@ public partial class RoadController : MonoBehaviour
         {
             if (image.name.Equals(C_Game_Controller.Instance.currentHero.ToString()))
             {
-                HeroImage.gameObject.GetComponent<Image>().sprite = image;
+                HeroImage.GetComponent<Image>().sprite = image;
             }
         }
     }
@@ -459,7 +457,7 @@ public partial class RoadController : MonoBehaviour
         lightAnim.enabled = false;
         // Resets the light to its resting scale with the x mirrored, because the disabled animator
         // leaves whatever frame it stopped on.
-        Light.gameObject.transform.localScale = new Vector3(-1,3.5f,1);
+        Light.transform.localScale = new Vector3(-1,3.5f,1);
         foreach (var spriteRenderer in lightSprites)
         {
             // Only alpha is zeroed, so the light sprites keep their colour for the next time the
@@ -544,9 +542,9 @@ public partial class RoadController : MonoBehaviour
 
             // The collider goes off first so no pickup or obstacle events fire while the hero
             // drives to the finish.
-            Hero.gameObject.GetComponent<Collider2D>().enabled = false;
-            Hero.gameObject.GetComponent<AHeroRoadController>().StopMoveOnRoad();
-            Hero.gameObject.GetComponent<AHeroRoadController>().MoveOnFinishPos();
+            Hero.GetComponent<Collider2D>().enabled = false;
+            Hero.GetComponent<AHeroRoadController>().StopMoveOnRoad();
+            Hero.GetComponent<AHeroRoadController>().MoveOnFinishPos();
             CancelInvoke();
             // These are removed so a late speed event cannot restart the fuel or pause the timer
             // after the ending. The timer and fuel tweens are then killed outright.
@@ -571,9 +569,9 @@ public partial class RoadController : MonoBehaviour
                 savedBattary.GetComponent<AObsticle>().Destroy();
             }
 
-            Hero.gameObject.GetComponent<Collider2D>().enabled = false;
-            Hero.gameObject.GetComponent<AHeroRoadController>().StopMoveOnRoad();
-            Hero.gameObject.GetComponent<AHeroRoadController>().MoveOnFinishPos();
+            Hero.GetComponent<Collider2D>().enabled = false;
+            Hero.GetComponent<AHeroRoadController>().StopMoveOnRoad();
+            Hero.GetComponent<AHeroRoadController>().MoveOnFinishPos();
             CancelInvoke();
             AHeroRoadController.SpeadStop -= PauseTime;
             AHeroRoadController.SpeadNormalized -= ResumeFuel;
@@ -723,9 +721,9 @@ public partial class RoadController : MonoBehaviour
         Boss.GetComponent<ABossRoadController>().SetWalkAnim();
         // Walks in to 5 units inside the right screen edge, then back out past it. It then hides,
         // turns and resets to the start for the next pass.
-        Boss.gameObject.transform.DOMoveX(GetScreen.right-5, 2f).OnComplete(() =>
+        Boss.transform.DOMoveX(GetScreen.right-5, 2f).OnComplete(() =>
         {
-            Boss.gameObject.transform.DOMoveX(GetScreen.right+5, 2f).OnComplete(() =>
+            Boss.transform.DOMoveX(GetScreen.right+5, 2f).OnComplete(() =>
             {
                 Boss.transform.rotation = Quaternion.Euler(0,180,0);
                 Boss.SetActive(false);
@@ -756,13 +754,13 @@ public partial class RoadController : MonoBehaviour
                 case global::Heroes.HippaBetman:
                     DOVirtual.DelayedCall(1f, () =>
                     {
-                        Hero.gameObject.GetComponent<AHeroRoadController>().Jump(bossParent.transform);
+                        Hero.GetComponent<AHeroRoadController>().Jump(bossParent.transform);
                         DOVirtual.DelayedCall(5f, () =>
                         {
                             ShowBoss();
                             DOVirtual.DelayedCall(3f, () =>
                             {
-                                Hero.gameObject.GetComponent<AHeroRoadController>().AtackDubler();
+                                Hero.GetComponent<AHeroRoadController>().AtackDubler();
                                 AudioController.PlaySound("hp - 48", StreamGroup.FX, 1, false); 
                                 LoadNextLevel();
                             });
@@ -772,13 +770,13 @@ public partial class RoadController : MonoBehaviour
                 case global::Heroes.HippaHulk:
                     DOVirtual.DelayedCall(1f, () =>
                     {
-                        Hero.gameObject.GetComponent<AHeroRoadController>().Jump(bossParent.transform);
+                        Hero.GetComponent<AHeroRoadController>().Jump(bossParent.transform);
                         DOVirtual.DelayedCall(5f, () =>
                         {
                             ShowBoss();
                             DOVirtual.DelayedCall(3f, () =>
                             {
-                                Hero.gameObject.GetComponent<AHeroRoadController>().AtackDubler();
+                                Hero.GetComponent<AHeroRoadController>().AtackDubler();
                                 AudioController.PlaySound("hp - 48", StreamGroup.FX, 1, false);
                                 LoadNextLevel();
                             });
@@ -795,7 +793,7 @@ public partial class RoadController : MonoBehaviour
                     ShowBoss();
                     DOVirtual.DelayedCall(1.2f, () =>
                     {
-                        Hero.gameObject.GetComponent<AHeroRoadController>().Atack();
+                        Hero.GetComponent<AHeroRoadController>().Atack();
                         AudioController.PlaySound("hp - 48", StreamGroup.FX, 1, false); 
                         AudioControllerBase.StopSound("Mashina");
                         LoadNextLevel();
@@ -805,7 +803,7 @@ public partial class RoadController : MonoBehaviour
                     ShowBoss();
                     DOVirtual.DelayedCall(1.2f, () =>
                     {
-                        Hero.gameObject.GetComponent<AHeroRoadController>().Atack();
+                        Hero.GetComponent<AHeroRoadController>().Atack();
                         AudioController.PlaySound("hp - 48", StreamGroup.FX, 1, false); 
                         AudioControllerBase.StopSound("Mashina");
                         LoadNextLevel();
@@ -856,7 +854,7 @@ public partial class RoadController : MonoBehaviour
         {
             CytarenSdk.Instance.ShowInterstitial();
         }
-        AnalyticsManager.LogEvent("Playground_Road", (string) ("Finish"));
+        AnalyticsManager.LogEvent("Playground_Road", "Finish");
         C_Game_Controller.Instance.isRoadLevel = false;
 
         // Held in tw so the call remains referenced. StopDotweenAction's DOTween.Clear would also
@@ -932,7 +930,7 @@ public partial class RoadController : MonoBehaviour
 
     void MoveBossAway()
     {
-        Boss.gameObject.transform.DOMoveX(GetScreen.right+5, 2f).OnComplete(() =>
+        Boss.transform.DOMoveX(GetScreen.right+5, 2f).OnComplete(() =>
         {
             Boss.transform.rotation = Quaternion.Euler(0,180,0);
             Boss.SetActive(false);

@@ -82,15 +82,14 @@ public partial class SkyController : MonoBehaviour
         {
             // Engine sound loops for every hero except SuperHippa and is stopped by name when
             // either ending is reached.
-            var audioHandlers = AudioController.Play("samolet");
-            AudioHandlerExtensions.SetGroup(audioHandlers, StreamGroup.FX).Loop().Start();
+            AudioController.Play("samolet").SetGroup(StreamGroup.FX).Loop().Start();
         }
 
         SpawnHeroImage();
         SpawnHero();
         SetFuelIndicator();
 
-        lightAnim = Light.gameObject.GetComponent<Animator>();
+        lightAnim = Light.GetComponent<Animator>();
         // Placeholder so currentObstacle is never null before the first spawn.
         currentObstacle = new GameObject();
 
@@ -153,11 +152,11 @@ public partial class SkyController : MonoBehaviour
         // Only colliders on layer mask 1 are tested; the first hit wins and null means nothing is
         // under the cursor.
         var colliders = Physics2D.OverlapPointAll(touchPos, 1);
-        GameObject pointed = null;
+        GameObject underPointer = null;
 
-        if (colliders.Length > 0) pointed = colliders[0].gameObject;
+        if (colliders.Length > 0) underPointer = colliders[0].gameObject;
 
-        return pointed;
+        return underPointer;
     }
 
     private void StartTrain()
@@ -175,14 +174,12 @@ public partial class SkyController : MonoBehaviour
 
         if (currentHero == global::Heroes.SuperHippa)
         {
-            var heroAudio = OBTAVEL.LocalizationManager.GetSound("hp - 52");
-            delay = heroAudio.length;
+            delay = OBTAVEL.LocalizationManager.GetSound("hp - 52").length;
             phrase = "hp - 52";
         }
         else
         {
-            var p = OBTAVEL.LocalizationManager.GetSound("hp - 39");
-            delay = p.length;
+            delay = OBTAVEL.LocalizationManager.GetSound("hp - 39").length;
             phrase = "hp - 39";
         }
 
@@ -208,10 +205,10 @@ public partial class SkyController : MonoBehaviour
         // Matches scene objects by name to the enum text, so object names must equal the Heroes
         // values; with no match Hero stays null.
         foreach (var item in Heroes)
-            if (item.gameObject.name.Equals(currentHero.ToString()))
+            if (item.name.Equals(currentHero.ToString()))
             {
                 Hero = item;
-                Hero.gameObject.SetActive(true);
+                Hero.SetActive(true);
             }
     }
 
@@ -219,7 +216,7 @@ public partial class SkyController : MonoBehaviour
     {
         foreach (var item in heroesImage)
             if (item.name.Equals(currentHero.ToString()))
-                HeroImage.gameObject.GetComponent<Image>().sprite = item;
+                HeroImage.GetComponent<Image>().sprite = item;
     }
 
     private void SetFuelIndicator()
@@ -335,8 +332,7 @@ public partial class SkyController : MonoBehaviour
         {
             if (!AudioController.IsSoundPlaying("alarm"))
             {
-                var audioHandlers = AudioController.Play("alarm");
-                AudioHandlerExtensions.SetGroup(audioHandlers, StreamGroup.FX).Loop().Start();
+                AudioController.Play("alarm").SetGroup(StreamGroup.FX).Loop().Start();
             }
 
             Fuel.sprite = fuelColours[1];
@@ -357,7 +353,7 @@ public partial class SkyController : MonoBehaviour
     {
         AudioController.StopSound("alarm");
         lightAnim.enabled = false;
-        Light.gameObject.transform.localScale = new Vector3(1f, 2f, 1f);
+        Light.transform.localScale = new Vector3(1f, 2f, 1f);
         foreach (var spr in lightSprites) spr.color = new Color(spr.color.r, spr.color.g, spr.color.b, 0);
     }
 
@@ -418,8 +414,8 @@ public partial class SkyController : MonoBehaviour
             AudioController.StopSound("samolet");
             comeToDestination = true;
             if (savedBattary != null) savedBattary.GetComponent<AObsticle>().Destroy();
-            Hero.gameObject.GetComponent<Collider2D>().enabled = false;
-            Hero.gameObject.GetComponent<AHeroRoadController>().StopMoveOnRoad();
+            Hero.GetComponent<Collider2D>().enabled = false;
+            Hero.GetComponent<AHeroRoadController>().StopMoveOnRoad();
             CancelInvoke();
             // Stops pause and resume events from touching tweens that are already killed.
             AHeroRoadController.SpeadStop -= PauseTime;
@@ -439,8 +435,8 @@ public partial class SkyController : MonoBehaviour
             AudioController.StopSound("samolet");
             fuelIsEmpty = true;
             if (savedBattary != null) savedBattary.GetComponent<AObsticle>().Destroy();
-            Hero.gameObject.GetComponent<Collider2D>().enabled = false;
-            Hero.gameObject.GetComponent<AHeroRoadController>().StopMoveOnRoad();
+            Hero.GetComponent<Collider2D>().enabled = false;
+            Hero.GetComponent<AHeroRoadController>().StopMoveOnRoad();
             CancelInvoke();
 
             KillFuelTimer();
@@ -547,8 +543,7 @@ public partial class SkyController : MonoBehaviour
 
     private void EndSceneWhenFuelEnd()
     {
-        var p = OBTAVEL.LocalizationManager.GetSound("hp - 47");
-        var delay = p.length;
+        var delay = OBTAVEL.LocalizationManager.GetSound("hp - 47").length;
         AudioController.PlaySound("hp - 47", StreamGroup.FX, 1f, false);
         C_Game_Controller.Instance.fuelEnd = true;
         foreach (var item in objectsToHide) item.SetActive(false);
