@@ -124,9 +124,9 @@ public class APersMassovkaPlayground : MonoBehaviour {
 	public void MoveForTheScreen(float time){
 		// Targets 20 units past the left edge. The linear ease keeps the speed constant, and
 		// Update recycles the character after it passes -5.
-		float X = OBTAVEL.GetScreen.left - 20;
+		float targetX = OBTAVEL.GetScreen.left - 20;
 
-		transf.DOMoveX (X, time).SetEase (Ease.Linear);
+		transf.DOMoveX (targetX, time).SetEase (Ease.Linear);
 	}
 
 	public virtual void BrakeIce(){
@@ -148,8 +148,7 @@ public class APersMassovkaPlayground : MonoBehaviour {
 		pos.y +=2;
 	
 		star = PoolManager	.GetObject ("StarResult", pos);
-		string s = "StarResult_d1";
-		star = (star == null) ? PoolManager.GetObject (s, pos) : star;
+		star = (star == null) ? PoolManager.GetObject ("StarResult_d1", pos) : star;
 		star.transform.DOMove (posMoveStar.position, 2.0f);
 	}
 

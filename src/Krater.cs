@@ -86,12 +86,12 @@ public class Krater : MonoBehaviour
 
     public void Explode()
     {
-        float alphaDelay = 0.2f;
+        float fadeTime = 0.2f;
 
         // The collider goes off first so no further taps land during the half second before the
         // object is destroyed.
         Coll.enabled = false;
-        Sr.DOFade(0, alphaDelay);
+        Sr.DOFade(0, fadeTime);
         Crash.SetActive(true);
         // Passing false makes the delay follow Time.timeScale.
         DOVirtual.DelayedCall(0.5f, () => { Destroy(gameObject); }, false);

@@ -56,7 +56,7 @@ public class Metor : MonoBehaviour {
         if (grounded)
         {
             // Only scales above 1, the 1.5 meteors from the spawner, leave a crater.
-            bool crater = MaxScale > 1 ? true : false;
+            bool crater = MaxScale > 1;
             if (Crash != null)
             {
                 Crash.Invoke(this.transform, MaxScale, crater);

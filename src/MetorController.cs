@@ -99,45 +99,45 @@ public class MetorController : MonoBehaviour
         GameObject newMeteor = Instantiate(MeteorPrefab);
         Vector3 SpawnPos = MeteorSpawnPosition.position;
         Metor meteor = newMeteor.GetComponent<Metor>();        
-        float Scall;
+        float scale;
         // Values 3 to 5 make a big meteor at the spawn point itself; the others move it -4 to 0
         // whole units sideways, since the int overload excludes 1.
         if (randomValue == 3 | randomValue == 4 | randomValue == 5)
             {
             CurrentBigDistance = 0;
-            Scall = 1.5f;
+            scale = 1.5f;
             } 
             else
             {
                 SpawnPos.x += Random.Range(-4, 1);
-                Scall = 1;
+                scale = 1;
             }
             //Задание позиции и внуренних параметров метеорита
             newMeteor.transform.position = SpawnPos;
             newMeteor.transform.parent = parent;
-            meteor.Init(MeteorSpawnPosition.position.y, GroundPos.position.y, Scall);
+            meteor.Init(MeteorSpawnPosition.position.y, GroundPos.position.y, scale);
             meteor.Fall();    
             OBTAVEL.AudioController.PlaySound("mt_fly", StreamGroup.FX);       
     }
 
-    void MeteorCrash(Transform tra, float scale, bool crater = false)
+    void MeteorCrash(Transform meteor, float scale, bool crater = false)
     {        
-        explosion = PoolManager.GetObject("meteor_explosion", tra.position);
-        explosion.transform.parent = tra.parent;
-        explosion.transform.position = tra.position;
+        explosion = PoolManager.GetObject("meteor_explosion", meteor.position);
+        explosion.transform.parent = meteor.parent;
+        explosion.transform.position = meteor.position;
         explosion.transform.localScale = Vector3.one * scale;
         if (crater)
         {
             GameObject newKrater = Instantiate(CraterPrefab);
             Krater krater = newKrater.GetComponent<Krater>();
-            krater.Appear(tra, GroundPos.position.y);
+            krater.Appear(meteor, GroundPos.position.y);
         }       
     }
 
     void GenerateBox3D()
     {
-        int r = Random.Range(0, obstacles_3D.Length);
-        current3DBox = PoolManager.GetObject(obstacles_3D[r], box_3D_pos.position);
+        int index = Random.Range(0, obstacles_3D.Length);
+        current3DBox = PoolManager.GetObject(obstacles_3D[index], box_3D_pos.position);
         current3DBox.transform.parent = parent.transform;
         current3DBox.transform.localPosition = new Vector3(current3DBox.transform.localPosition.x, current3DBox.transform.localPosition.y,-2);
     }

@@ -28,14 +28,14 @@ public class ObjectPooling {
 
     void AddObject(PoolObject sample, Transform objects_parent)
     {
-        GameObject _sample = Object.Instantiate(sample.gameObject);
+        GameObject copy = Object.Instantiate(sample.gameObject);
         // Instantiate adds "(Clone)" to the name, so the sample's name is restored here.
-        _sample.name = sample.name;
-        _sample.transform.SetParent(objects_parent);
-        objects.Add(_sample.GetComponent<PoolObject>());
-        if (_sample.GetComponent<Animator>())
-            _sample.GetComponent<Animator>().StartPlayback();
-        _sample.SetActive(false);
+        copy.name = sample.name;
+        copy.transform.SetParent(objects_parent);
+        objects.Add(copy.GetComponent<PoolObject>());
+        if (copy.GetComponent<Animator>())
+            copy.GetComponent<Animator>().StartPlayback();
+        copy.SetActive(false);
     }
     public PoolObject GetObject()
     {

@@ -52,7 +52,6 @@ public class Obsticle : MonoBehaviour
                 break;
             case type.Boss:
                 CloseHit = true;
-                CloseHit = true;
                 break;
             case type.CleshEgg:
                 CloseHit = true;
@@ -88,8 +87,8 @@ public class Obsticle : MonoBehaviour
         switch(Type)
         {
             case type.Kran:
-                KranScript kr = gameObject.GetComponent<KranScript>();
-                if(kr != null) return kr.GetFarShootPos();
+                KranScript kran = gameObject.GetComponent<KranScript>();
+                if(kran != null) return kran.GetFarShootPos();
             break;
         }
 
@@ -193,8 +192,7 @@ public class Obsticle : MonoBehaviour
         Vector3 pos = gameObject.transform.position;
         pos.y += 2f;
         star = PoolManager.GetObject("StarResult", pos);
-        string star_name = "StarResult_d1";
-        star = star == null ? PoolManager.GetObject(star_name, pos) : star;
+        star = star == null ? PoolManager.GetObject("StarResult_d1", pos) : star;
         star.transform.DOMove(posMoveStar.position, 2);
     }
 

@@ -138,10 +138,10 @@ public class ParalaxPlanDecorated : ParalaxPlan {
     {
         // The decoration is parented to the tile, and its local position is then set from the
         // slot. z is fixed at dec_z_offset relative to the tile.
-        GameObject GO = (GameObject)GameObject.Instantiate(target, BacksT[background].position, Quaternion.identity);
-        GO.transform.SetParent(BacksT[background]);
+        GameObject decoration = GameObject.Instantiate(target, BacksT[background].position, Quaternion.identity);
+        decoration.transform.SetParent(BacksT[background]);
         pos.z = dec_z_offset;
-        GO.transform.localPosition = pos;
-        return GO;
+        decoration.transform.localPosition = pos;
+        return decoration;
     }
 }

@@ -49,8 +49,8 @@ public class Pers_ice_controller :  APersMassovkaPlayground
     public override void InBulletAnim()
     {
         animation.state.SetAnimation(0, "ice", false);
-        float durr = animation.state.GetCurrent(0).Animation.Duration;
-        Invoke("InBulletLoopAnim", durr);
+        float duration = animation.state.GetCurrent(0).Animation.Duration;
+        Invoke("InBulletLoopAnim", duration);
     }
 
     public override void InBulletLoopAnim()

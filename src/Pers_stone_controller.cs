@@ -51,8 +51,7 @@ public class Pers_stone_controller : APersMassovkaPlayground
     /// </summary>
     public override void BrakeIce()
     {
-        HandlerAudio iceBrakeSound = AudioController.Play("Led 5").SetGroup(StreamGroup.FX);
-        iceBrakeSound.Start();
+        AudioController.Play("Led 5").SetGroup(StreamGroup.FX).Start();
         // Particle sits two units above the character's pivot, parented to ground so it stays in
         // the scene instead of following the character.
         GameObject particleBrakeIce = PoolManager.GetObject("BrakeStone", new Vector3(transf.position.x,transf.position.y+2));
@@ -63,8 +62,8 @@ public class Pers_stone_controller : APersMassovkaPlayground
     public override void InBulletAnim()
     {
         animation.state.SetAnimation(0, "stone", false);
-        float durr = animation.state.GetCurrent(0).Animation.Duration;
-        Invoke("InBulletLoopAnim", durr);
+        float duration = animation.state.GetCurrent(0).Animation.Duration;
+        Invoke("InBulletLoopAnim", duration);
     }
 
     public override void InBulletLoopAnim()

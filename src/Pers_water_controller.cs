@@ -43,9 +43,9 @@ public class Pers_water_controller : APersMassovkaPlayground
     public override void InBulletAnim()
     {
         animation.state.SetAnimation(0, "washOff", false);
-        float durr = animation.state.GetCurrent(0).Animation.Duration;
+        float duration = animation.state.GetCurrent(0).Animation.Duration;
         // Loop and drift start halfway through the wash clip, not at its end.
-        Invoke("InBulletLoopAnim", durr * 0.5f);
+        Invoke("InBulletLoopAnim", duration * 0.5f);
     }
 
     public override void InBulletLoopAnim()
@@ -67,7 +67,7 @@ public class Pers_water_controller : APersMassovkaPlayground
     {
         // Ten units past the right edge, beyond the five unit return check in Update, so the pool
         // return always triggers.
-        float workdestX = OBTAVEL.GetScreen.right + 10;
-        transf.DOMoveX(workdestX, 4f, false).SetEase(Ease.Linear);
+        float targetX = OBTAVEL.GetScreen.right + 10;
+        transf.DOMoveX(targetX, 4f).SetEase(Ease.Linear);
     }
 }

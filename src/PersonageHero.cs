@@ -87,10 +87,7 @@ public class PersonageHero : MonoBehaviour
 	{
 		// конкретные слои
 		// разрешаем только взаимодейстовать с препятствиями 14 и 19
-		int mask11 = 1 << 14;
-		int mask20 = 1 << 19;
-		int mask = mask11 | mask20;
-		LayerMask = mask;
+		LayerMask = (1 << 14) | (1 << 19);
 
 		RunAnimState();
 	}
@@ -105,10 +102,10 @@ public class PersonageHero : MonoBehaviour
 
 	protected virtual void OnDisable()
 	{
-		Described();
+		Unsubscribe();
 	}
 
-	void Described()
+	void Unsubscribe()
 	{
 		PlaygroundController.LevelWon -= WinAct;
 		PlaygroundController.BossTime -= FinishStand;
@@ -269,10 +266,10 @@ public class PersonageHero : MonoBehaviour
 	{
 		if (!isWinner)
 		{
-			Obsticle obj = coll.gameObject.GetComponent<Obsticle>();
-			if (obj != null)
+			Obsticle obsticle = coll.gameObject.GetComponent<Obsticle>();
+			if (obsticle != null)
 			{
-				obj.SetNearMark();
+				obsticle.SetNearMark();
 			}
 		}
 	}
@@ -380,8 +377,7 @@ public class PersonageHero : MonoBehaviour
 			if (!(isWinner))
 			{
 				//проверяем когорого на пути
-				bool isObsticle = IsObsticleAhead();
-				if (isObsticle)
+				if (IsObsticleAhead())
 				{
 					isStanding = true;
 				}
@@ -800,11 +796,11 @@ public class PersonageHero : MonoBehaviour
 			gameObject.transform.position = startPos;
 			animatorSkeleton.state.ClearTrack(1);
 			animatorSkeleton.state.SetAnimation(0, "weight_hit", false);
-			float deltaTime = animatorSkeleton.state.GetCurrent(0).Animation.Duration;
+			float fallDuration = animatorSkeleton.state.GetCurrent(0).Animation.Duration;
 			// Tween id 7 marks the recovery after a fall; Jump, FinishStand and Fall kill ids 7, 8
 			// and 12 so a stale recovery, jump landing or punch end cannot run after the state has
 			// moved on.
-			DOVirtual.DelayedCall(deltaTime, () => { if (collided3DObject != null) { collided3DObject.GetComponent<Collider2D>().enabled = false; } Check4ObjectsAhead(); }).id = 7;
+			DOVirtual.DelayedCall(fallDuration, () => { if (collided3DObject != null) { collided3DObject.GetComponent<Collider2D>().enabled = false; } Check4ObjectsAhead(); }).id = 7;
 		}
 	}
 
@@ -886,8 +882,8 @@ public class PersonageHero : MonoBehaviour
 			State = state.CloseHit;
 			animatorSkeleton.state.ClearTracks();
 			animatorSkeleton.state.SetAnimation(0, "close_punch", false) ;
-			float deltaTime = animatorSkeleton.state.GetCurrent(0).Animation.Duration;
-			DOVirtual.DelayedCall(deltaTime - 0.4f, () =>
+			float punchDuration = animatorSkeleton.state.GetCurrent(0).Animation.Duration;
+			DOVirtual.DelayedCall(punchDuration - 0.4f, () =>
 			{
 				SetIdleState();
 				State = state.Standing;
@@ -901,7 +897,7 @@ public class PersonageHero : MonoBehaviour
 	//дистанционный удар
 	private void FarHit(Obsticle obj)
 	{
-		float version = 0f;
+		float flightTime = 0f;
 		float force = 0f;
 		if(Empty == null) Empty = new GameObject("Target Touch FarHit");
 		Transform targetForHit = Empty.transform;
@@ -943,32 +939,32 @@ public class PersonageHero : MonoBehaviour
 					switch (Type)
 					{
 						case HeroType.super:
-							version = 0.4f;
+							flightTime = 0.4f;
 							force = 0.1f;
 							break;
 						case HeroType.spider:
-							version = 0.5f;
+							flightTime = 0.5f;
 							force = 1.2f;
 							break;
 						case HeroType.bat:
-							version = 0.5f;
+							flightTime = 0.5f;
 							force = 1.3f;
 							break;
 						case HeroType.hulk:
-							version = 0.50f;
+							flightTime = 0.50f;
 							force = 0.50f;
 							break;
 						case HeroType.iron:
-							version = 0.2f;
+							flightTime = 0.2f;
 							force = 0.5f;
 							break;
 					}
-					HeroParticleWeapons.Activate(targetForHit, version, 0.7f);
+					HeroParticleWeapons.Activate(targetForHit, flightTime, 0.7f);
 					coll.Hit(force);
 					State = previous;
 					// The path is re-checked once the shot has had time to land, so a destroyed
 					// obstacle lets the hero run on.
-					Invoke("DelayCheckObstacle", version);
+					Invoke("DelayCheckObstacle", flightTime);
 				}
 			}
 		}

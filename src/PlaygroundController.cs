@@ -112,7 +112,7 @@ public class PlaygroundController : MonoBehaviour
 			{
 				// The fill drains from 1 to 0. For example, at 9 s of a 45 s level it is (45-9)/45
 				// = 0.8.
-				Timer.fillAmount = (float)(timeforlevel - timercurrent) / timeforlevel;
+				Timer.fillAmount = (timeforlevel - timercurrent) / timeforlevel;
 			}
 
 			if(timercurrent > timeforlevel && !winned)
@@ -266,13 +266,11 @@ public class PlaygroundController : MonoBehaviour
 	{
 		// A null hero falls back to iron. The choice is written back through its int value, which
 		// relies on GD.Powers and Heroes sharing numbering.
-		GD.Powers t = C_Game_Controller.Instance.currentHero != null ? (GD.Powers)C_Game_Controller.Instance.currentHero : GD.Powers.iron;
+		GD.Powers power = C_Game_Controller.Instance.currentHero != null ? (GD.Powers)C_Game_Controller.Instance.currentHero : GD.Powers.iron;
 		
-		CurrentHero = GD.Instance.GetHero(t);
+		CurrentHero = GD.Instance.GetHero(power);
 
-		int heroCode = (int)t;
-
-		C_Game_Controller.Instance.currentHero = (Heroes)heroCode;
+		C_Game_Controller.Instance.currentHero = (Heroes)(int)power;
 
 		CurrentHero.transform.position = new Vector3(GetScreen.left-3.5f, -5f, -2f);
 		CurrentHero.transform.localScale = new Vector3(0.4f, 0.4f, 1f);

@@ -20,16 +20,16 @@ public class ShotInBossPlayground : MonoBehaviour
 	/// </summary>
 	public void Hit(float duration)
 	{
-		fire.gameObject.SetActive(true);
-		Vector3 vector = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-		fire.gameObject.transform.DOMove(vector, duration);
+		fire.SetActive(true);
+		Vector3 target = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+		fire.transform.DOMove(target, duration);
 		Invoke("LateDisabledFire", duration);
 	}
 
 	void LateDisabledFire()
 	{
-		fire.gameObject.transform.localPosition = startFirePosition;
-		fire.gameObject.SetActive(false);
+		fire.transform.localPosition = startFirePosition;
+		fire.SetActive(false);
 	}
 
 }

@@ -103,13 +103,13 @@ public class StonesController : MonoBehaviour
     {
         Vector3 pos = MeteorSpawnPosition.position;
         GameObject newMeteor;
-        Metor tempMeteor;
+        Metor meteor;
         float scale;
         // Rolls 1 to 6 all spawn meteors, and a roll of 3 picks the second prefab.
         if (randomValue == 3)
         {
             newMeteor = Instantiate(MeteorPrefab2);
-            tempMeteor = newMeteor.GetComponent<Metor>();
+            meteor = newMeteor.GetComponent<Metor>();
 
             // The integer range gives an x offset from -4 to 0.
             pos.x += UnityEngine.Random.Range(-4, 1);
@@ -119,25 +119,25 @@ public class StonesController : MonoBehaviour
         else
         {
             newMeteor = Instantiate(MeteorPrefab);
-            tempMeteor = newMeteor.GetComponent<Metor>();
+            meteor = newMeteor.GetComponent<Metor>();
 
             pos.x += UnityEngine.Random.Range(-4, 1);
             scale = 1f;
         }
         newMeteor.transform.position = pos;
         newMeteor.transform.parent = parent;
-        tempMeteor.Init(MeteorSpawnPosition.position.y, GroundPos.position.y, scale);
-        tempMeteor.Fall();
+        meteor.Init(MeteorSpawnPosition.position.y, GroundPos.position.y, scale);
+        meteor.Fall();
         AudioController.PlaySound("mt_fly");
     }
 
-    private void MeteorCrash(Transform tra, float scale, bool crater = false)
+    private void MeteorCrash(Transform meteor, float scale, bool crater = false)
     {
         // The pool is reused round robin, so a burst larger than the pool takes over the oldest
         // explosion. Deactivating it first makes the effect start again when it is reactivated.
         ExplosionPool[ExplodeIndex].SetActive(false);
-        ExplosionPool[ExplodeIndex].transform.parent = tra.parent;
-        ExplosionPool[ExplodeIndex].transform.position = tra.position;
+        ExplosionPool[ExplodeIndex].transform.parent = meteor.parent;
+        ExplosionPool[ExplodeIndex].transform.position = meteor.position;
         ExplosionPool[ExplodeIndex].transform.localScale = Vector3.one * scale;
         ExplosionPool[ExplodeIndex].SetActive(true);
         ExplodeIndex++;
@@ -147,8 +147,8 @@ public class StonesController : MonoBehaviour
         }
         if (crater)
         {
-            GameObject tempCrater = Instantiate(CraterPrefab);
-            tempCrater.GetComponent<Krater>().Appear(tra, GroundPos.position.y);
+            GameObject newCrater = Instantiate(CraterPrefab);
+            newCrater.GetComponent<Krater>().Appear(meteor, GroundPos.position.y);
         }
     }
     
