@@ -18,20 +18,19 @@ public class AudioManagerLight : MonoBehaviour
 
     void Start()
     {
-        isAbleToPlay = false;
         isAbleToPlay = true;
     }
 
     private float PlayAllPhrases(AudioClip[] list)
     {
-        var result = list.Select(x => x.name).ToArray();
+        var names = list.Select(x => x.name).ToArray();
 
         // StopSound stops whatever currentAudio holds when it fires, so a newer call replaces the
         // list a pending Invoke will stop.
         currentAudio = list;
 
         // Start returns the total playback time, which is used to schedule StopSound.
-        float totalTime = AudioController.Play(result).SetGroup(StreamGroup.VOICE).Start();
+        float totalTime = AudioController.Play(names).SetGroup(StreamGroup.VOICE).Start();
         Invoke("StopSound", totalTime);
 
         return totalTime;
@@ -39,18 +38,18 @@ public class AudioManagerLight : MonoBehaviour
 
     private void EndPhrase(AudioClip[] list, bool isHappy = false)
     {
-        var result = list.Select(item => item.name).ToList();
+        var names = list.Select(item => item.name).ToList();
 
         if (isHappy)
         {
             // Appends one random phrase after the given list; randomPhrases must not be empty.
             var id = Random.Range(0, randomPhrases.Length);
-            result.Add(randomPhrases[id].name);
+            names.Add(randomPhrases[id].name);
         }
 
         currentAudio = list;
 
-        Invoke("StopSound", AudioController.Play(result.ToArray()).SetGroup(StreamGroup.VOICE).Start());
+        Invoke("StopSound", AudioController.Play(names.ToArray()).SetGroup(StreamGroup.VOICE).Start());
     }
 
 

@@ -76,9 +76,9 @@ public class GunController : MonoBehaviour
             // Only taps to the right of the hero fire.
             if (_worldPos.x > hero.transform.position.x)
             {
-                Vector3 NewPos = _worldPos;
-                NewPos.z = 0f;
-                pointer.transform.position = NewPos;
+                Vector3 tapPos = _worldPos;
+                tapPos.z = 0f;
+                pointer.transform.position = tapPos;
                 Vector3 pos = transform.position;
                 Vector3 dir = pos - pointer.transform.position;
                 // Negating pos minus pointer gives the vector from gun to tap, flattened to the 2D
@@ -98,8 +98,8 @@ public class GunController : MonoBehaviour
         {
             Vector3 pos = gesture.GetTouchToWorldPoint(0);
             pointer.transform.position = pos;
-            Vector3 GunPos = transform.position;
-            Vector3 dir = GunPos - pointer.transform.position;
+            Vector3 gunPos = transform.position;
+            Vector3 dir = gunPos - pointer.transform.position;
             dir = new Vector3(-dir.x, -dir.y, 0);
 
             transform.right = dir;

@@ -41,11 +41,11 @@ public class Heal : MonoBehaviour
     void HealTheShuttle(Gesture gesture)
     {
         // The shuttle lookup runs for every tap anywhere, before checking this object was hit.
-        ShuttleController _shuttle = GameObject.FindGameObjectWithTag("Shuttle").GetComponent<ShuttleController>();
+        ShuttleController shuttle = GameObject.FindGameObjectWithTag("Shuttle").GetComponent<ShuttleController>();
         if (gesture.pickedObject == this.gameObject)
         {
             ShuttleGameManager.Instance.HealSpawned = false;
-            _shuttle.Heal();
+            shuttle.Heal();
             Destroy(this.gameObject);
         }
     }

@@ -31,7 +31,7 @@ public class MeteorController : MonoBehaviour, IIndex
         set;
     }
 
-    ShuttleController tmp;
+    ShuttleController shuttle;
 
     GameObject explosionObj;
 

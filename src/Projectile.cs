@@ -21,39 +21,39 @@ public class Projectile : MonoBehaviour
     {
         // Every axis gets multiplier added: 1 turns (2, 3, 0) into (3, 4, 1).
         Vector3 move_point = additionalDistance + point;
-        float dis = Vector3.Distance(transform.position, move_point);
+        float distance = Vector3.Distance(transform.position, move_point);
         // Speed acts as seconds per unit: 10 units at speed 0.5 take 5 seconds, so a larger value
         // slows the shot.
-        float time = dis * speed; 
+        float time = distance * speed; 
         transform.DOMove(move_point, time).SetEase(Ease.Linear).OnComplete(() => Destroy(gameObject));
     }
 
     private void OnTriggerEnter2D(Collider2D collision)
     {
-        MeteorController _c = collision.gameObject.GetComponent<MeteorController>();
+        MeteorController meteor = collision.gameObject.GetComponent<MeteorController>();
         // Only Index 0 meteors react. Sputnik-tagged ones lose their collider and linger one
         // second for the Explosion animation.
-        if (_c != null && _c.Index == 0 && collision.tag.Equals("Sputnik"))
+        if (meteor != null && meteor.Index == 0 && collision.tag.Equals("Sputnik"))
         {
-            Destroy(_c.GetComponent<Collider2D>());
+            Destroy(meteor.GetComponent<Collider2D>());
             AudioController.PlaySound("Space-shap-trash", StreamGroup.FX, .4f);
 
-            _c.GetComponent<Animator>().SetTrigger("Explosion");
+            meteor.GetComponent<Animator>().SetTrigger("Explosion");
             Destroy(collision.gameObject, 1);
             Destroy(gameObject);
         }
-        else if (_c != null && _c.Index == 0)
+        else if (meteor != null && meteor.Index == 0)
         {
-            Destroy(_c.GetComponent<Collider2D>());
+            Destroy(meteor.GetComponent<Collider2D>());
             AudioController.PlaySound("Space-shap-trash", StreamGroup.FX, .4f);
 
-            _c.Explosion();
+            meteor.Explosion();
             Destroy(collision.gameObject);
             Destroy(gameObject);
         }
        
     }
-    void pm()
+    void DestroySelf()
     {
         Destroy(gameObject);
     }

@@ -207,13 +207,13 @@ public class ResultPanelController : MonoBehaviour
 
     }
 
-    IEnumerator ShowOneStart(Transform startTransfomr)
+    IEnumerator ShowOneStart(Transform star)
     {
         AudioController.Play("coins_passing_level").SetGroup(StreamGroup.FX).Start();
         // Starts the star at one tenth of its size so the OutBack tween can grow it past full size
         // and settle at 1.
-        startTransfomr.localScale = Vector3.one * 0.1f;
-        yield return startTransfomr.DOScale(Vector3.one, 0.5f).SetEase(Ease.OutBack).WaitForCompletion();
+        star.localScale = Vector3.one * 0.1f;
+        yield return star.DOScale(Vector3.one, 0.5f).SetEase(Ease.OutBack).WaitForCompletion();
     }
 
     public void LoadScene(string scene)
