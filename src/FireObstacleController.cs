@@ -115,8 +115,8 @@ public class FireObstacleController : MonoBehaviour
     }
     private void GenerateBox3D()
     {
-        int randIndex = UnityEngine.Random.Range(0, obstacles_3D.Length);
-        current3DBox = PoolManager.GetObject(obstacles_3D[randIndex], box_3D_pos.position);
+        int index = UnityEngine.Random.Range(0, obstacles_3D.Length);
+        current3DBox = PoolManager.GetObject(obstacles_3D[index], box_3D_pos.position);
         current3DBox.transform.parent = parent.transform;
         // Depth is forced to -2 in the parent's local space.
         current3DBox.transform.localPosition = new Vector3(current3DBox.transform.localPosition.x, current3DBox.transform.localPosition.y, -2);
@@ -132,18 +132,18 @@ public class FireObstacleController : MonoBehaviour
 
         lastPersIndex = randIndex;
 
-        int randIndexObj = UnityEngine.Random.Range(0, massovkaObj_pos.Length);
-        massovkaObj = PoolManager.GetObject(massovka_prefs[randIndex], massovkaObj_pos[randIndexObj].position);
+        int posIndex = UnityEngine.Random.Range(0, massovkaObj_pos.Length);
+        massovkaObj = PoolManager.GetObject(massovka_prefs[randIndex], massovkaObj_pos[posIndex].position);
         // Spawn point 0 puts the passer-by behind at z 0. All other points put it in front at z
         // -8.
-        if (randIndexObj == 0)
+        if (posIndex == 0)
         {
-            massovkaObj.transform.position = new Vector3(massovkaObj_pos[randIndexObj].position.x, massovkaObj_pos[randIndexObj].position.y, 0);
+            massovkaObj.transform.position = new Vector3(massovkaObj_pos[posIndex].position.x, massovkaObj_pos[posIndex].position.y, 0);
             massovkaObj.GetComponent<APersMassovkaPlayground>().SetInBack();
         }
         else
         {
-            massovkaObj.transform.position = new Vector3(massovkaObj_pos[randIndexObj].position.x, massovkaObj_pos[randIndexObj].position.y, -8);
+            massovkaObj.transform.position = new Vector3(massovkaObj_pos[posIndex].position.x, massovkaObj_pos[posIndex].position.y, -8);
             massovkaObj.GetComponent<APersMassovkaPlayground>().SetInFront();
         }
     }

@@ -28,10 +28,10 @@ public class MeteorSpawner : MonoBehaviour
 
     IEnumerator SpawnMeteorCo()
     {
-        var rnd = Random.Range(topPoint.position.y, bottomPoint.position.y);
+        var spawnY = Random.Range(topPoint.position.y, bottomPoint.position.y);
 
         // Z -9.36 keeps the meteors at one fixed depth.
-        Instantiate(meteorController[Random.Range(0, meteorController.Length)].gameObject, new Vector3(topPoint.position.x, rnd, -9.36f), Quaternion.identity);
+        Instantiate(meteorController[Random.Range(0, meteorController.Length)].gameObject, new Vector3(topPoint.position.x, spawnY, -9.36f), Quaternion.identity);
 
         yield return new WaitForSeconds(spawnSpeed);
 

@@ -9,7 +9,6 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Debug = UnityEngine.Debug;
-using Object = System.Object;
 using Random = UnityEngine.Random;
 using StreamGroup = OBTAVEL.StreamGroup;
 

@@ -102,10 +102,10 @@ public class ShuttleGameManager : Singleton<ShuttleGameManager>
         // no match, Hero stays unset and the slider keeps its sprite.
         foreach (var hero in Heroes)
         {
-            if (hero.gameObject.name.Equals(currentHero.ToString()))
+            if (hero.name.Equals(currentHero.ToString()))
             {
                 Hero = hero;
-                Hero.gameObject.SetActive(true);
+                Hero.SetActive(true);
             }
         }
     }
