@@ -157,7 +157,7 @@ public class BoatController_Stone : MonoBehaviour
         StopFire();
     }
 
-    private void jj()
+    private void EndFinalDown()
     {
         FightSuper_Stone_Controller.Instance.FinalCheck();
         Destroy(this.gameObject);

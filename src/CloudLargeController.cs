@@ -70,9 +70,9 @@ public class CloudLargeController : MonoBehaviour {
 	public void Move()
 	{
 		float maxX = OBTAVEL.GetScreen.left + 6;
-		// Slides to six units right of the screen's left edge over three seconds, then kj starts
-		// the rain and spawning.
-		transf.DOMoveX (maxX, 3).OnComplete (kj);
+		// Slides to six units right of the screen's left edge over three seconds, then StartRain
+		// starts the rain and spawning.
+		transf.DOMoveX (maxX, 3).OnComplete (StartRain);
 	}
 	
 	void OnMouseDown()
@@ -149,7 +149,7 @@ public class CloudLargeController : MonoBehaviour {
 		Destroy();
 	}
 
-	void kj()
+	void StartRain()
 	{
 		EnableRain (true);
 		if (RainStarted != null) {

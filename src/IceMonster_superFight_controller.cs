@@ -165,7 +165,7 @@ public class IceMonster_superFight_controller : MonoBehaviour
         });
     }
 
-    void lr()
+    void TurnAndIdle()
     {
         transf.rotation = Quaternion.Euler(0, 180, 0);
         IdleAnim();

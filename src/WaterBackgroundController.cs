@@ -208,11 +208,11 @@ public class WaterBackgroundController : MonoBehaviour {
         MoveDown();
     }
 
-    void ss() {
+    void EndMoveUp() {
         startMoveUp = false;
     }
 
-    void st() {
+    void EndMoveDown() {
         startMoveDown = false;
     }
 }

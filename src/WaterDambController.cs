@@ -199,11 +199,11 @@ public class WaterDambController : MonoBehaviour {
         MoveDown();
     }
 
-    void su() {
+    void EndMoveUp() {
         ResetUpValues();
     }
 
-    void sw() {
+    void EndMoveDown() {
         ResetDownValues();
     }
 }
