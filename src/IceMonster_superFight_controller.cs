@@ -48,23 +48,21 @@ public class IceMonster_superFight_controller : MonoBehaviour
     {
         if (collision.gameObject.tag.Equals("Massovka"))
         {
-            bool e = false;
+            bool frozen = false;
             if (collision.gameObject.GetComponent<HouseController_Ice>())
-                e = collision.gameObject.GetComponent<HouseController_Ice>().frozen;
-            if (collision.gameObject.GetComponent<HouseController_Ice>())
-                e = collision.gameObject.GetComponent<HouseController_Ice>().frozen;
+                frozen = collision.gameObject.GetComponent<HouseController_Ice>().frozen;
             if (collision.gameObject.GetComponent<Pers_iceFightSuper_controller>())
-                e = collision.gameObject.GetComponent<Pers_iceFightSuper_controller>().frozen;
-            if (!e)
+                frozen = collision.gameObject.GetComponent<Pers_iceFightSuper_controller>().frozen;
+            if (!frozen)
                 RotateAndActionBullet(collision.gameObject.transform.position);
         }
 
         if (collision.gameObject.tag.Equals("Plane"))
         {
-            bool e = false;
+            bool frozen = false;
             if (collision.gameObject.GetComponent<CarController_Ice>())
-                e = collision.gameObject.GetComponent<CarController_Ice>().frozen;
-            if (!e)
+                frozen = collision.gameObject.GetComponent<CarController_Ice>().frozen;
+            if (!frozen)
                 RotateAndActionBulletWithoutStream(collision.gameObject.transform.position);
         }
     }
@@ -77,40 +75,40 @@ public class IceMonster_superFight_controller : MonoBehaviour
         CancelInvoke("DelayDisableStream");
 
         // Icicles start 3 units above the monster; the two-argument constructor leaves z at 0.
-        Vector3 transform = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + 3);
-        var sample = PoolManager.GetObject("Sosulka_stream", transform);
-        pointer.transform.position = transform;
-        var dist = new Vector3(target.x, target.y, 0);
-        pointer.transform.position = dist;
-        var differenceFor = transform - pointer.transform.position;
+        Vector3 start = new Vector3(transform.position.x, transform.position.y + 3);
+        var icicle = PoolManager.GetObject("Sosulka_stream", start);
+        pointer.transform.position = start;
+        var destination = new Vector3(target.x, target.y, 0);
+        pointer.transform.position = destination;
+        var direction = start - pointer.transform.position;
         // Negating gives target minus start, so the icicle's right axis points at the target.
-        differenceFor = new Vector3(-differenceFor.x, -differenceFor.y, 0);
-        sample.transform.right = differenceFor;
+        direction = new Vector3(-direction.x, -direction.y, 0);
+        icicle.transform.right = direction;
         waterStream.SetActive(true);
-        waterStream.transform.right = differenceFor;
+        waterStream.transform.right = direction;
         Invoke("DelayDisableStream", 1f);
-        var distance = Vector3.Distance(sample.transform.position, dist);
+        var distance = Vector3.Distance(icicle.transform.position, destination);
         // bulletSpeed is seconds per unit, so a larger value is slower: distance 6 with
         // bulletSpeed 0.5 gives a 3 s flight.
         var time = distance * bulletSpeed;
         // The pooled icicle is only deactivated on arrival, not destroyed.
-        sample.transform.DOMove(dist, time).SetEase(Ease.Linear).OnComplete(() => sample.SetActive(false));
+        icicle.transform.DOMove(destination, time).SetEase(Ease.Linear).OnComplete(() => icicle.SetActive(false));
     }
 
     public void RotateAndActionBulletWithoutStream(Vector3 target)
     {
-        Vector3 transform = new Vector3(gameObject.transform.position.x, gameObject.transform.position.y + 3);
-        var sample = PoolManager.GetObject("Sosulka_stream_image", transform);
-        pointer.transform.position = transform;
-        var dist = new Vector3(target.x, target.y, 0);
-        pointer.transform.position = dist;
-        var differenceFor = transform - pointer.transform.position;
-        differenceFor = new Vector3(-differenceFor.x, -differenceFor.y, 0);
-        sample.transform.right = differenceFor;
-        var distance = Vector3.Distance(sample.transform.position, dist);
+        Vector3 start = new Vector3(transform.position.x, transform.position.y + 3);
+        var icicle = PoolManager.GetObject("Sosulka_stream_image", start);
+        pointer.transform.position = start;
+        var destination = new Vector3(target.x, target.y, 0);
+        pointer.transform.position = destination;
+        var direction = start - pointer.transform.position;
+        direction = new Vector3(-direction.x, -direction.y, 0);
+        icicle.transform.right = direction;
+        var distance = Vector3.Distance(icicle.transform.position, destination);
         var time = distance * bulletSpeed;
 
-        sample.transform.DOMove(dist, time).SetEase(Ease.Linear).OnComplete(() => sample.SetActive(false));
+        icicle.transform.DOMove(destination, time).SetEase(Ease.Linear).OnComplete(() => icicle.SetActive(false));
     }
 
 

@@ -21,7 +21,7 @@ public class MeteorBossSuperFight : MonoBehaviour
     bool finish;
     Window_fire_fight_controller windowController;
     GameObject splashHit;
-    GameObject lastFreezedPers;
+    GameObject lastTargetHouse;
     public ParticleSystem fire;
     public GameObject fireStreamObject;
     public HouseController_Fire[] houses;
@@ -76,14 +76,14 @@ public class MeteorBossSuperFight : MonoBehaviour
 
         targetObst = houses[randIndex].gameObject;
 
-        if (targetObst != lastFreezedPers)
+        if (targetObst != lastTargetHouse)
         {
             if (!houses[randIndex].houseFiery)
             {
                 // Only the target house keeps its collider while the flame plays; DisableFire
                 // turns the rest back on.
                 DisableAllObstacles(houses[randIndex]);
-                lastFreezedPers = targetObst;
+                lastTargetHouse = targetObst;
                 MoveAndRotate(targetObst);
             }
             else
@@ -131,8 +131,7 @@ public class MeteorBossSuperFight : MonoBehaviour
         CancelInvoke("DelayDisableStream");
         Vector3 gunPos = fireStreamObject.transform.position;
         pointer.transform.position = gunPos;
-        Vector3 targter = new Vector3(target.x, target.y, 0);
-        pointer.transform.position = targter;
+        pointer.transform.position = new Vector3(target.x, target.y, 0);
         Vector3 relative = gunPos - pointer.transform.position;
         relative = new Vector3(-relative.x, -relative.y, 0);        
         fireStreamObject.transform.right = relative;      
