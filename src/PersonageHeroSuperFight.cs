@@ -48,14 +48,14 @@ public class PersonageHeroSuperFight : MonoBehaviour
     {
         if (!isFinish)
         {
-            Vector3 t = gesture.GetTouchToWorldPoint(0);
+            Vector3 touchPoint = gesture.GetTouchToWorldPoint(0);
             // The one-unit dead zone on either side keeps the facing unchanged for taps almost
             // straight above or below the hero. A Y rotation of 180 mirrors it to face left.
-            if (t.x > transform.position.x + 1)
+            if (touchPoint.x > transform.position.x + 1)
             {
                 transform.rotation = Quaternion.Euler(0, 0, 0);
             }
-            else if (t.x < transform.position.x - 1)
+            else if (touchPoint.x < transform.position.x - 1)
             {
                 transform.rotation = Quaternion.Euler(0, 180, 0);
             }
@@ -75,7 +75,7 @@ public class PersonageHeroSuperFight : MonoBehaviour
             }
             else
             {
-                FarHit(t);
+                FarHit(touchPoint);
             }
         }
     }
@@ -86,20 +86,19 @@ public class PersonageHeroSuperFight : MonoBehaviour
         // raycast in place of the picked object.
         if (Application.platform == RuntimePlatform.WindowsEditor && Input.GetMouseButtonDown(0) && !isFinish)
         {
-            Vector3 t = Camera.main.ScreenToWorldPoint(Input.mousePosition);
-            if (t.x > transform.position.x + 1)
+            Vector3 touchPoint = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            if (touchPoint.x > transform.position.x + 1)
             {
                 transform.rotation = Quaternion.Euler(0, 0, 0);
             }
-            else if (t.x < transform.position.x - 1)
+            else if (touchPoint.x < transform.position.x - 1)
             {
                 transform.rotation = Quaternion.Euler(0, 180, 0);
             }
 
             RaycastHit hit = new RaycastHit();
             Ray ray = Camera.main.ScreenPointToRay (Input.mousePosition);
-            bool isHit = Physics.Raycast(ray, out hit);
-            if (isHit)
+            if (Physics.Raycast(ray, out hit))
             {
                 GameObject target = hit.collider.gameObject;
                 if (target.tag.Equals("BlueCore"))
@@ -113,7 +112,7 @@ public class PersonageHeroSuperFight : MonoBehaviour
             }
             else
             {
-                FarHit(t);
+                FarHit(touchPoint);
             }
         }
     }
@@ -127,7 +126,7 @@ public class PersonageHeroSuperFight : MonoBehaviour
         isFinish = true;
     }
 
-    private void FarHit(Vector3 obj)
+    private void FarHit(Vector3 point)
     {
         // Only IdleAnimState clears this flag, so taps during a hit animation are dropped.
         if (!hitInProcess)
@@ -136,7 +135,7 @@ public class PersonageHeroSuperFight : MonoBehaviour
             float delay = 0f;
             // Z is forced to 0 so the target sits on the play plane whatever depth the touch point
             // had.
-            Target.position = new Vector3(obj.x, obj.y, 0f);
+            Target.position = new Vector3(point.x, point.y, 0f);
             HitAnimState();
             PlayEffect(true);
 
@@ -168,36 +167,36 @@ public class PersonageHeroSuperFight : MonoBehaviour
     {
         // The _2 clips are used for far hits and the _1 clips otherwise. Every call shown passes
         // true.
-        string name = string.Empty;
+        string clipName = string.Empty;
         switch (Type)
         {
             case HeroType.super:
-                name = "su_2";
+                clipName = "su_2";
                 if (!isFarhit)
-                    name = "su_1";
+                    clipName = "su_1";
                 break;
             case HeroType.spider:
-                name = "sp_2";
+                clipName = "sp_2";
                 if (!isFarhit)
-                    name = "sp_1";
+                    clipName = "sp_1";
                 break;
             case HeroType.bat:
-                name = "bt_2";
+                clipName = "bt_2";
                 if (!isFarhit)
-                    name = "bt_1";
+                    clipName = "bt_1";
                 break;
             case HeroType.hulk:
-                name = "hk_2";
+                clipName = "hk_2";
                 if (!isFarhit)
-                    name = "hk_1";
+                    clipName = "hk_1";
                 break;
             case HeroType.iron:
-                name = "im_2";
+                clipName = "im_2";
                 if (!isFarhit)
-                    name = "im_1";
+                    clipName = "im_1";
                 break;
         }
-        AudioControllerBase.Play(new[] { name }).SetGroup(StreamGroup.FX).Start();
+        AudioControllerBase.Play(new[] { clipName }).SetGroup(StreamGroup.FX).Start();
     }
 
     private void HitAnimState()
