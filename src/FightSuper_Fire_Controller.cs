@@ -58,7 +58,7 @@ public class FightSuper_Fire_Controller : MonoBehaviour
 
 			// The scream repeats three times across the level's time, so a 60-second level screams
 			// every 20 seconds.
-			float repeatRate = (float)SuperFightController.Instance.timeforlevel / (float)3;
+			float repeatRate = (float)SuperFightController.Instance.timeforlevel / 3;
 
 			while(true)
 			{
@@ -89,11 +89,11 @@ public class FightSuper_Fire_Controller : MonoBehaviour
 
 			// The first house that is not burning becomes the target; when every house is burning,
 			// the target is null.
-			foreach(var HC in housesControllers)
+			foreach(var house in housesControllers)
 			{
-				if(!HC.houseFiery)
+				if(!house.houseFiery)
 				{
-					notFieryHouse = HC.gameObject;
+					notFieryHouse = house.gameObject;
 					return;
 				}
 			}

@@ -74,9 +74,9 @@ public class FightSuper_Water_Controller : MonoBehaviour
 		{
 			// The large cloud starts 2 units to the left of the screen and 10 units above the
 			// bottom.
-			float rightBound = OBTAVEL.GetScreen.left - 2;
-			float newY = OBTAVEL.GetScreen.bottom + 10;
-			startPosCloudLarge = new Vector3(rightBound, newY, 0);
+			float startX = OBTAVEL.GetScreen.left - 2;
+			float startY = OBTAVEL.GetScreen.bottom + 10;
+			startPosCloudLarge = new Vector3(startX, startY, 0);
 			SpawnHero();
 			C_Game_Controller.Instance.isFightLevel = true;
 
@@ -87,7 +87,7 @@ public class FightSuper_Water_Controller : MonoBehaviour
 
 		IEnumerator MonsterScream ()
 		{
-			float repeatRate = (float)15;
+			float repeatRate = 15f;
 
 			while(true)
 			{
@@ -165,8 +165,8 @@ public class FightSuper_Water_Controller : MonoBehaviour
 			{
 				if(item.gameObject.name.Equals(heroname))
 				{
-					GameObject temp = Instantiate(item);
-					temp.transform.position = startHeroPos.position;
+					GameObject hero = Instantiate(item);
+					hero.transform.position = startHeroPos.position;
 				}
 			}
 		}
