@@ -75,7 +75,6 @@ public class C_Stone_superFight : MonoBehaviour
         timer = 0;
         C_Game_Controller.Instance.handStoneShowed = true;
         C_Game_Controller.Instance.countHintHand = 0;
-        timer = 0;
         Destroy(hand);
     }
 
@@ -95,8 +94,7 @@ public class C_Stone_superFight : MonoBehaviour
 
     public void PlayStar()
     {
-        var whoosh_sound = AudioControllerBase.Play("Star");
-        whoosh_sound.SetGroup(StreamGroup.FX).Start();
+        AudioControllerBase.Play("Star").SetGroup(StreamGroup.FX).Start();
 
         Vector3 posStar = gameObject.transform.position;
         // The star spawns 2 units above the stone.

@@ -219,7 +219,6 @@ public class Pers_fightSuper_fire : MonoBehaviour
         // Int Random.Range excludes the max, so every entry of voices can be picked and none past
         // the end.
         int randomIndex = Random.Range(0, voices.Length);
-        HandlerAudio handle = AudioController.Play(voices[randomIndex]).SetGroup(StreamGroup.FX);
-        handle.Start();
+        AudioController.Play(voices[randomIndex]).SetGroup(StreamGroup.FX).Start();
     }
 }

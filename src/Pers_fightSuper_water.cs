@@ -232,7 +232,6 @@ public class Pers_fightSuper_water : MonoBehaviour
     public void PlayVoice()
     {
         int randomIndex = Random.Range(0, voices.Length);
-        HandlerAudio handle = AudioController.Play(voices[randomIndex]).SetGroup(StreamGroup.FX);
-        handle.Start();
+        AudioController.Play(voices[randomIndex]).SetGroup(StreamGroup.FX).Start();
     }
 }
