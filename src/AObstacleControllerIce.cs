@@ -43,7 +43,7 @@ public class AObstacleControllerIce : MonoBehaviour {
 		// Parks the obstacle in MainPool once it is 10 units past the left screen edge. This only
 		// happens when the pool object was found.
 		if(this.transform.position.x<OBTAVEL.GetScreen.left-10 && mainPool){
-			this.gameObject.transform.SetParent(mainPool.transform);
+			this.transform.SetParent(mainPool.transform);
 			this.gameObject.SetActive(false);
 		}
 	}
@@ -85,13 +85,12 @@ public class AObstacleControllerIce : MonoBehaviour {
 
 	public virtual void PlayStar(){
 		AudioController.Play ("Star").SetGroup (StreamGroup.FX).Start ();
-		Vector3 pos = this.gameObject.transform.position;
+		Vector3 pos = this.transform.position;
 		pos.y +=2;
 
 		star = PoolManager	.GetObject ("StarResult", pos);
-		string s = "StarResult_d1";
 		// Falls back to the second pool name when "StarResult" yields nothing.
-		star = (star == null) ? PoolManager.GetObject (s, pos) : star;
+		star = (star == null) ? PoolManager.GetObject ("StarResult_d1", pos) : star;
 		// The star flies to posMoveStars over 2 seconds.
 		star.transform.DOMove (posMoveStar.position, 2.0f);
 	}

@@ -88,7 +88,7 @@ public class BoatController_Stone : MonoBehaviour
         AudioController.Play("ydar").SetGroup(StreamGroup.FX).Start();
 
         GameObject sample = Instantiate(explosionPref);
-        sample.transform.position = this.gameObject.transform.position;
+        sample.transform.position = this.transform.position;
         ParticleSystem system = sample.GetComponent<ParticleSystem>();
         var r = system.GetComponent<Renderer>();
         // Order 200 draws the explosion above the scene. Only the root and its direct children are

@@ -58,7 +58,7 @@ public class CloudLargeController : MonoBehaviour {
 			lastCloudIndex = randCloudIndex;
 			int rand = Random.Range(0, 3);
 			AudioController.PlaySound("mt_fly", OBTAVEL.StreamGroup.FX, 1, false);
-			bullet = PoolManager.GetObject (cloudsSmall [randCloudIndex], this.gameObject.transform.position);
+			bullet = PoolManager.GetObject (cloudsSmall [randCloudIndex], this.transform.position);
 			bullet.GetComponent<CloudSmallController>().Move();
 			// Both the shared counter and this cloud's own count go up; DescreaseSmallClouds
 			// lowers the local one.
@@ -125,12 +125,11 @@ public class CloudLargeController : MonoBehaviour {
 	public void PlayStar()
 	{
 		AudioController.Play(new string[]{"Star"}).SetGroup(OBTAVEL.StreamGroup.FX).Start();
-		Vector3 v3 = this.gameObject.transform.position;
-		v3.y += 2;
-		star = PoolManager.GetObject ("StarResult", v3);
-		string s = "StarResult_d1";
+		Vector3 starPosition = this.transform.position;
+		starPosition.y += 2;
+		star = PoolManager.GetObject ("StarResult", starPosition);
 		// Falls back to StarResult_d1 when the pool returns no StarResult.
-		star = star == null ? PoolManager.GetObject (s, v3) : star;
+		star = star == null ? PoolManager.GetObject ("StarResult_d1", starPosition) : star;
 		star.transform.DOMove (posMoveStar.position, 2);
 	}
 

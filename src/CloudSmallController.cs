@@ -83,8 +83,8 @@ public class CloudSmallController : MonoBehaviour {
         if(C_Game_Controller.Instance.countHintHand==0 && !C_Game_Controller.Instance.handCloudShowed)
         {
             hand = Instantiate(handPrefab);
-            hand.transform.position = this.gameObject.transform.position;
-            hand.transform.SetParent(this.gameObject.transform);
+            hand.transform.position = this.transform.position;
+            hand.transform.SetParent(this.transform);
             hand.transform.localPosition = new Vector3(0, 0, -7);
             C_Game_Controller.Instance.countHintHand++;
         }
@@ -186,7 +186,7 @@ public class CloudSmallController : MonoBehaviour {
     public void PlayStar()
     {
         OBTAVEL.Audio.AudioControllerBase.Play("Star").SetGroup(StreamGroup.FX).Start();
-        Vector3 starPosition = this.gameObject.transform.position;
+        Vector3 starPosition = this.transform.position;
         starPosition.y += 2;
         star =PoolManager.GetObject("StarResult", starPosition);
         string starName = "StarResult_d1";

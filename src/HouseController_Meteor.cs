@@ -44,7 +44,7 @@ public class HouseController_Meteor : MonoBehaviour
         spriteRenderer.sprite = broken_house;
         yield return waiter1;
         GameObject explosion = Instantiate(explosionPref);
-        explosion.transform.position = this.gameObject.transform.position;
+        explosion.transform.position = this.transform.position;
         ParticleSystem particle = explosion.GetComponent<ParticleSystem>();
         Renderer renderer = particle.GetComponent<Renderer>();
         // Explosion particles draw one order above the house so they are not hidden behind it.

@@ -24,7 +24,7 @@ public class Sosulka_stream_superFight_controller : MonoBehaviour
 	{
 		Splash();
 		// Deactivated rather than destroyed, so the object stays in the scene.
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	public void Splash()
@@ -32,6 +32,6 @@ public class Sosulka_stream_superFight_controller : MonoBehaviour
 		OBTAVEL.AudioController.PlaySound("vzriv 2", OBTAVEL.StreamGroup.FX, 1f, false);
 		// Smoke uses localPosition, which matches the world position only when the bullet has no
 		// parent.
-		splash = PoolManager.GetObject("Smoke", base.gameObject.transform.localPosition);
+		splash = PoolManager.GetObject("Smoke", transform.localPosition);
 	}
 }
