@@ -87,18 +87,18 @@ public class BoatController_Stone : MonoBehaviour
     {
         AudioController.Play("ydar").SetGroup(StreamGroup.FX).Start();
 
-        GameObject sample = Instantiate(explosionPref);
-        sample.transform.position = this.transform.position;
-        ParticleSystem system = sample.GetComponent<ParticleSystem>();
-        var r = system.GetComponent<Renderer>();
+        GameObject explosion = Instantiate(explosionPref);
+        explosion.transform.position = this.transform.position;
+        ParticleSystem particle = explosion.GetComponent<ParticleSystem>();
+        var renderer = particle.GetComponent<Renderer>();
         // Order 200 draws the explosion above the scene. Only the root and its direct children are
         // set, and each child must carry a ParticleSystem.
-        r.sortingOrder = 200;
-        for (int i = 0; i < sample.transform.childCount; i++)
+        renderer.sortingOrder = 200;
+        for (int i = 0; i < explosion.transform.childCount; i++)
         {
-            system = sample.transform.GetChild(i).GetComponent<ParticleSystem>();
-            r = system.GetComponent<Renderer>();
-            r.sortingOrder = 200;
+            particle = explosion.transform.GetChild(i).GetComponent<ParticleSystem>();
+            renderer = particle.GetComponent<Renderer>();
+            renderer.sortingOrder = 200;
         }
     }
     

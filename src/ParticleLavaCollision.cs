@@ -6,7 +6,7 @@ public class ParticleLavaCollision : MonoBehaviour
     {
         // Only objects tagged Player that also carry a HouseController_Meteor react to lava
         // particles.
-        if (other.gameObject.tag.Equals("Player") && other.gameObject.GetComponent<HouseController_Meteor>())
-            other.gameObject.GetComponent<HouseController_Meteor>().CheckParticleCollision();
+        if (other.tag.Equals("Player") && other.GetComponent<HouseController_Meteor>())
+            other.GetComponent<HouseController_Meteor>().CheckParticleCollision();
     }
 }
