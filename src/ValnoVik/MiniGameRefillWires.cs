@@ -57,11 +57,11 @@ namespace ValnoVik
 		/// </summary>
 		void SetHeroSkin()
 		{
-			Heroes Hero = C_Game_Controller.Instance.currentHero;
+			Heroes currentHero = C_Game_Controller.Instance.currentHero;
 		
 			for (int i = 0; i < m_Heroes.Length; i++)
 			{
-				if (m_Heroes[i].name.Equals(Hero.ToString()))
+				if (m_Heroes[i].name.Equals(currentHero.ToString()))
 				{
 					
 					m_Heroes[i].SetActive(true);

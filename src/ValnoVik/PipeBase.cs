@@ -174,16 +174,16 @@ namespace ValnoVik {
             m_DisplayedPosition = 0;
 
             if (m_MaxRotationPosition > 1) {
-                int out_Result;
+                int randomPosition;
                 // With at least two positions, some value other than ignoredValue always exists,
                 // so the loop ends.
                 do {
-                    out_Result = Random.Range(0, m_MaxRotationPosition);
-                } while (out_Result == ignoredValue);
+                    randomPosition = Random.Range(0, m_MaxRotationPosition);
+                } while (randomPosition == ignoredValue);
 
                 // Stepped one at a time so displayedPosition follows. For example, a result of 1
                 // leaves rotationPosition 1 and a 90 degree turn.
-                for (int i = 0; i < out_Result; ++i) {
+                for (int i = 0; i < randomPosition; ++i) {
                     rotationPosition++;
                 }
             }
