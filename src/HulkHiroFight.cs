@@ -46,7 +46,7 @@ public class HulkHiroFight : AHeroFight
 		animatorSkeleton.state.SetAnimation(0, "superhuck_Halk", false);
 		float huk2anim = animatorSkeleton.state.GetCurrent(0).Animation.Duration;
 		yield return new WaitForSeconds(huk2anim - 0.05f);
-		this.particle = PoolManager.GetObject("AuraHit2", new Vector3(this.gameObject.transform.position.x + 5f, this.gameObject.transform.position.y - 0.7f));
+		particle = PoolManager.GetObject("AuraHit2", new Vector3(gameObject.transform.position.x + 5f, gameObject.transform.position.y - 0.7f));
 		AudioController.PlaySound("mt_boom_big", StreamGroup.FX, 1f, false);
 		yield return new WaitForSeconds(0.3f);
 		StandBack(false);
@@ -56,7 +56,7 @@ public class HulkHiroFight : AHeroFight
 
 	private void Start()
 	{
-		drag = base.gameObject.GetComponent<DragablePersAllFight>();
+		drag = gameObject.GetComponent<DragablePersAllFight>();
 		lastTime = Time.fixedTime;
 		startScreamPosition = scream.transform.position;
 	}
@@ -86,10 +86,9 @@ public class HulkHiroFight : AHeroFight
 	{
 		if (C_Game_Controller.Instance.isAllFight)
 		{
-			bool isfly = base.gameObject.GetComponentInParent<ColourController>().isStandOnPos;
-			if (isfly)
+			if (gameObject.GetComponentInParent<ColourController>().isStandOnPos)
 			{
-				RaycastHit2D hit = Physics2D.Raycast(new Vector2(base.transform.position.x + 3f, base.transform.position.y + 0.5f), Vector2.right);
+				RaycastHit2D hit = Physics2D.Raycast(new Vector2(transform.position.x + 3f, transform.position.y + 0.5f), Vector2.right);
 				if (hit.collider != null)
 				{
 					if (!destroyAll)
@@ -98,7 +97,7 @@ public class HulkHiroFight : AHeroFight
 						{
 							StopTimer();
 							canReturn = false;
-							base.gameObject.GetComponentInParent<ColourController>().startHit = true;
+							gameObject.GetComponentInParent<ColourController>().startHit = true;
 							hitdestination = hit.collider.gameObject;
 							// Limits auto-hits to one per timeInterval (0.2 s of fixed time), even
 							// though the ray finds the slime every physics step.
@@ -113,9 +112,9 @@ public class HulkHiroFight : AHeroFight
 							// Any non-slime hit keeps the return timer running; a slime hit resets
 							// it, so the hero returns only after 70 frames without slimes.
 							StartTimer();
-							if (canReturn && base.gameObject.GetComponentInParent<ColourController>().startHit)
+							if (canReturn && gameObject.GetComponentInParent<ColourController>().startHit)
 							{
-								base.gameObject.GetComponentInParent<ColourController>().startHit = false;
+								gameObject.GetComponentInParent<ColourController>().startHit = false;
 								ReturnParentInPosition();
 							}
 						}
@@ -175,7 +174,7 @@ public class HulkHiroFight : AHeroFight
 		{
 			AudioController.PlaySound("hk_2", StreamGroup.FX, 1f, false);
 		}
-		base.HeroParticleWeapons.Activate(Fight_Controller.tapPosition.transform, 0.4f, 2f);
+		HeroParticleWeapons.Activate(Fight_Controller.tapPosition.transform, 0.4f, 2f);
 		scream.gameObject.SetActive(true);
 		scream.gameObject.transform.DOMove(Fight_Controller.tapPosition.transform.position, 1f, false);
 		// Matches the 1 s DOMove so the scream hides and snaps back once it reaches the tap point.
@@ -184,7 +183,7 @@ public class HulkHiroFight : AHeroFight
 
 	public override void StopHit()
 	{
-		base.HeroParticleWeapons.Deactivate();
+		HeroParticleWeapons.Deactivate();
 		LateDisabledScream();
 	}
 
@@ -195,7 +194,7 @@ public class HulkHiroFight : AHeroFight
 		{
 			AudioController.PlaySound("hk_2", StreamGroup.FX, 1f, false);
 		}
-		base.HeroParticleWeapons.Activate(this.hitdestination.transform, 0.5f, 0.7f);
+		HeroParticleWeapons.Activate(hitdestination.transform, 0.5f, 0.7f);
 		if (!hitInProcess)
 		{
 			hitInProcess = true;
@@ -208,7 +207,7 @@ public class HulkHiroFight : AHeroFight
 	public override void HitBulletAllFight()
 	{
 		base.Hit();
-		this.bullet = PoolManager.GetObject("BulletHulk", new Vector2(base.transform.position.x + 0.3f, base.transform.position.y + 1.4f));
+		bullet = PoolManager.GetObject("BulletHulk", new Vector2(transform.position.x + 0.3f, transform.position.y + 1.4f));
 	}
 
 	public override void StandUpAndGoFight()
@@ -216,8 +215,7 @@ public class HulkHiroFight : AHeroFight
 		if (C_Game_Controller.Instance.isAllFight)
 		{
 			AllFightController.Instance.DeletePossInPause(IDpos);
-			DragablePersAllFight drag = base.gameObject.GetComponentInParent<DragablePersAllFight>();
-			drag.candrug = true;
+			gameObject.GetComponentInParent<DragablePersAllFight>().candrug = true;
 			destroyAll = false;
 		}
 	}
@@ -235,7 +233,7 @@ public class HulkHiroFight : AHeroFight
 		// An earlier tap's flight and its pending hide end here, so they do not reach a new one.
 		CancelInvoke("LateDisabledScream");
 		scream.gameObject.transform.DOKill();
-		scream.gameObject.transform.position = base.gameObject.transform.position;
+		scream.gameObject.transform.position = gameObject.transform.position;
 		scream.gameObject.SetActive(false);
 	}
 
@@ -270,8 +268,8 @@ public class HulkHiroFight : AHeroFight
 	public override void OnFinish()
 	{
 		StopCoroutine("Huk2Play");
-		base.StopAllCoroutines();
-		base.CancelInvoke();
+		StopAllCoroutines();
+		CancelInvoke();
 		base.OnFinish();
 	}
 }

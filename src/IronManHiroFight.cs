@@ -60,7 +60,7 @@ public class IronManHiroFight : AHeroFight
 
     private void Start()
     {
-        drag = this.gameObject.GetComponent<DragablePersAllFight>();
+        drag = gameObject.GetComponent<DragablePersAllFight>();
         lastTime = Time.fixedTime;
         startFirePosition = fire.transform.position;
 
@@ -89,12 +89,11 @@ public class IronManHiroFight : AHeroFight
         if (C_Game_Controller.Instance.isAllFight)
         {
 
-            bool isHitPlayer = this.gameObject.GetComponentInParent<ColourController>().isStandOnPos;
-            if (isHitPlayer)
+            if (gameObject.GetComponentInParent<ColourController>().isStandOnPos)
             {
                 // Casts to the right with no distance limit, starting 3 units right of and 0.2
                 // above the hero.
-                RaycastHit2D hit = Physics2D.Raycast(new Vector2(this.transform.position.x + 3f, this.transform.position.y + 0.2f), Vector2.right);
+                RaycastHit2D hit = Physics2D.Raycast(new Vector2(transform.position.x + 3f, transform.position.y + 0.2f), Vector2.right);
 
 
                 if (hit.collider != null)
@@ -105,7 +104,7 @@ public class IronManHiroFight : AHeroFight
                         {
                             StopTimer();
                             canReturn = false;
-                            this.gameObject.GetComponentInParent<ColourController>().startHit = true;
+                            gameObject.GetComponentInParent<ColourController>().startHit = true;
                             hitdestination = hit.collider.gameObject;
                             // Limits HitAllFight to once per timeInterval (0.2 s) of fixed time
                             // while a Flower stays in the ray.
@@ -121,9 +120,9 @@ public class IronManHiroFight : AHeroFight
                             // only after 50 frames without a Flower, and only if it had been
                             // hitting.
                             StartTimer();
-                            if (canReturn && this.gameObject.GetComponentInParent<ColourController>().startHit)
+                            if (canReturn && gameObject.GetComponentInParent<ColourController>().startHit)
                             {
-                                this.gameObject.GetComponentInParent<ColourController>().startHit = false;
+                                gameObject.GetComponentInParent<ColourController>().startHit = false;
                                 ReturnParentInPosition();
                             }
                         }
@@ -219,7 +218,7 @@ public class IronManHiroFight : AHeroFight
     public override void HitBulletAllFight()
     {
         base.Hit();
-        bullet = PoolManager.GetObject("BulletIron", new Vector2(this.transform.position.x + 0.3f, this.transform.position.y + 1.4f));
+        bullet = PoolManager.GetObject("BulletIron", new Vector2(transform.position.x + 0.3f, transform.position.y + 1.4f));
     }
     public override void StandUpAndGoFight()
     {
@@ -227,9 +226,7 @@ public class IronManHiroFight : AHeroFight
         if (C_Game_Controller.Instance.isAllFight)
         {
             AllFightController.Instance.DeletePossInPause(IDpos);
-            DragablePersAllFight drag;
-            drag = this.gameObject.GetComponentInParent<DragablePersAllFight>();
-            drag.candrug = true;
+            gameObject.GetComponentInParent<DragablePersAllFight>().candrug = true;
             destroyAll = false;
         }
 
@@ -245,7 +242,7 @@ public class IronManHiroFight : AHeroFight
         // An earlier tap's flight and its pending hide end here, so they do not reach a new one.
         CancelInvoke("LateDisabledFire");
         fire.gameObject.transform.DOKill();
-        fire.gameObject.transform.position = this.gameObject.transform.position;
+        fire.gameObject.transform.position = gameObject.transform.position;
         fire.gameObject.SetActive(false);
     }
 
@@ -274,7 +271,7 @@ public class IronManHiroFight : AHeroFight
     public override void TearOffHuk()
     {
         // Stopped first so that no new balls spawn after the cleanup below.
-        base.StopCoroutine(nameof(Huk2Play));
+        StopCoroutine(nameof(Huk2Play));
         DisableAllFire();
         FootFiresDeactivate();
         OBTAVEL.Audio.AudioControllerBase.StopSound("mt_boom_big");

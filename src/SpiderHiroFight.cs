@@ -84,12 +84,11 @@ public class SpiderHiroFight : AHeroFight
         // Targeting runs only in all-fight mode and while the parent stands on its position.
         if (C_Game_Controller.Instance.isAllFight)
         {
-        bool isStandOnPos = base.gameObject.GetComponentInParent<ColourController>().isStandOnPos;
-        if (isStandOnPos)
+        if (gameObject.GetComponentInParent<ColourController>().isStandOnPos)
         {
             // The ray starts 3 units right and 0.5 units up and has no length limit, so the
             // nearest collider anywhere to the right counts.
-            RaycastHit2D hit = Physics2D.Raycast(new Vector2(base.transform.position.x + 3f, base.transform.position.y + 0.5f), Vector2.right);
+            RaycastHit2D hit = Physics2D.Raycast(new Vector2(transform.position.x + 3f, transform.position.y + 0.5f), Vector2.right);
             if (hit.collider != null)
             {
                 if (!destroyAll)
@@ -100,7 +99,7 @@ public class SpiderHiroFight : AHeroFight
                    {
                         StopTimer();
                         canReturn = false;
-                        base.gameObject.GetComponentInParent<ColourController>().startHit = true;
+                        gameObject.GetComponentInParent<ColourController>().startHit = true;
                         hitdestination = hit.collider.gameObject;
                         if (Time.fixedTime - lastTime >= timeInterval)
                         {
@@ -113,9 +112,9 @@ public class SpiderHiroFight : AHeroFight
                         // Nothing to hit: the countdown runs, and the parent returns only after it
                         // elapses and a hit had started.
                         StartTimer();
-                        if (canReturn && base.gameObject.GetComponentInParent<ColourController>().startHit)
+                        if (canReturn && gameObject.GetComponentInParent<ColourController>().startHit)
                         {
-                            base.gameObject.GetComponentInParent<ColourController>().startHit = false;
+                            gameObject.GetComponentInParent<ColourController>().startHit = false;
                             ReturnParentInPosition();
                         }
                     }
@@ -206,7 +205,7 @@ public class SpiderHiroFight : AHeroFight
         // Calls base.Hit, not this Hit, so no web or hit animation plays; the bullet spawns 0.3
         // right and 1.4 up.
         base.Hit();
-        bullet = PoolManager.GetObject("BulletSpider", new Vector2(base.transform.position.x + 0.3f, base.transform.position.y + 1.4f));
+        bullet = PoolManager.GetObject("BulletSpider", new Vector2(transform.position.x + 0.3f, transform.position.y + 1.4f));
     }
 
     public override void StandUpAndGoFight()
@@ -214,9 +213,8 @@ public class SpiderHiroFight : AHeroFight
         if (C_Game_Controller.Instance.isAllFight)
         {
             AllFightController.Instance.DeletePossInPause(IDpos);
-            DragablePersAllFight component = base.gameObject.GetComponentInParent<DragablePersAllFight>();
             // Lets the player drag the hero again.
-            component.candrug = true;
+            gameObject.GetComponentInParent<DragablePersAllFight>().candrug = true;
             destroyAll = false;
         }
     }
@@ -229,7 +227,7 @@ public class SpiderHiroFight : AHeroFight
     private void LateDisabledWeb()
     {
         // Snapping back before hiding keeps the next shot starting at the hero.
-        web.gameObject.transform.position = base.gameObject.transform.position;
+        web.gameObject.transform.position = gameObject.transform.position;
         web.gameObject.SetActive(false);
     }
 

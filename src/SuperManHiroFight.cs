@@ -95,8 +95,7 @@ public class SuperManHiroFight : AHeroFight
     {
         if (C_Game_Controller.Instance.isAllFight)
         {
-            var standOn = gameObject.GetComponentInParent<ColourController>().isStandOnPos;
-            if (standOn)
+            if (gameObject.GetComponentInParent<ColourController>().isStandOnPos)
             {
                 // The ray starts 3 units ahead and 0.5 up, casts to the right, and only the first
                 // collider counts.
@@ -256,8 +255,7 @@ public class SuperManHiroFight : AHeroFight
         if (C_Game_Controller.Instance.isAllFight)
         {
             AllFightController.Instance.DeletePossInPause(IDpos);
-           var _dragable = gameObject.GetComponentInParent<DragablePersAllFight>();
-            _dragable.candrug = true;
+            gameObject.GetComponentInParent<DragablePersAllFight>().candrug = true;
             destroyAll = false;
         }
     }
