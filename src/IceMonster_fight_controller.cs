@@ -44,12 +44,12 @@ public class IceMonster_fight_controller : ABossFight
 				animator.state.SetAnimation(0, "attack", true);
 				AudioController.Play("FireShoot-remade").SetGroup(StreamGroup.FX).Loop(true)
 					.Start();
-				this.water = PoolManager.GetObject("WaterStream", this.startPosStream.position);
-				this.startRotat = this.water.transform.localRotation;
+				water = PoolManager.GetObject("WaterStream", startPosStream.position);
+				startRotat = water.transform.localRotation;
 				Fight_Controller.isStreamActive = true;
 				PostEventStreamGo();
 				// Blocks new attacks until DelayedStopStream sets the flag back after the stream.
-				this.canCreateBullet = false;
+				canCreateBullet = false;
 			}, false).id = 1;
 			yield return new WaitForSeconds(6f);
 			AudioControllerBase.StopSound("FireShoot-remade");
@@ -99,7 +99,7 @@ public class IceMonster_fight_controller : ABossFight
 			if (res < indexStream)
 			{
 				// StartCoroutine fails on an inactive object, so the stream is skipped then.
-				if (base.gameObject.activeInHierarchy)
+				if (gameObject.activeInHierarchy)
 				{
 					StartCoroutine(GoStream());
 				}

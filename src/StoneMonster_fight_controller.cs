@@ -20,7 +20,7 @@ public class StoneMonster_fight_controller : ABossFight
 
     Quaternion startRotat;
 
-    new void Start()
+    void Start()
     {
         AnalyticsManager.LogEvent("Fight_Stone", "Start");
         StartCoroutine("MonsterScream");

@@ -102,17 +102,17 @@ public class WaterMonst_fight_controller : ABossFight {
                     animator.state.SetAnimation(0, "attack", false);
                     AudioController.PlaySound("sliz 2", StreamGroup.FX,1,false);
                     if (randDirection == 0) {
-                        MonoBehaviour.print(0);
+                        print(0);
                         bullet.GetComponent<Rigidbody2D>().AddForce(Vector3.up * 200);
                         bullet.GetComponent<Rigidbody2D>().AddForce(Vector2.left * 700);
                     }
                     if (randDirection == 1) {
-                        MonoBehaviour.print(1);
+                        print(1);
                         bullet.GetComponent<Rigidbody2D>().AddForce(Vector3.up * 200);
                         bullet.GetComponent<Rigidbody2D>().AddForce(new Vector2(-1, -0.3f) * 900);
                     }
                     if (randDirection == 2) {
-                        MonoBehaviour.print(2);
+                        print(2);
                         bullet.GetComponent<Rigidbody2D>().AddForce(Vector3.up * 200);
                         bullet.GetComponent<Rigidbody2D>().AddForce(new Vector2(-1, -0.1f) * 900);
                     }
