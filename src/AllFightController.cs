@@ -168,8 +168,7 @@ public class AllFightController : MonoBehaviour
 
     GameObject CheckPoint()
     {
-        Vector3 vect = Input.mousePosition;
-        Vector2 pos = Camera.main.ScreenToWorldPoint(vect);
+        Vector2 pos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
         Collider2D[] cols = Physics2D.OverlapPointAll(pos, 1 << 17);
         GameObject obj = null;
         if (cols.Length > 0)
@@ -181,7 +180,7 @@ public class AllFightController : MonoBehaviour
     {
         if (poses.Count > 0)
         {
-            boss = Instantiate(bosses[randBos]) as GameObject;
+            boss = Instantiate(bosses[randBos]);
             boss.transform.position = poses[randPos].position;
             // The hero slot in front of the boss learns its tag, so a later drop can be checked
             // against it.
@@ -204,9 +203,9 @@ public class AllFightController : MonoBehaviour
         AudioController.PlaySound("hp - 57", StreamGroup.FX);
 
 
-        Vector3 wairScreen = colours[randBos].gameObject.GetComponent<Transform>().position;
-        Hand.Show(wairScreen);
-        Hand.Move(heroPoses[randPos].position, wairScreen);
+        Vector3 colourPosition = colours[randBos].gameObject.GetComponent<Transform>().position;
+        Hand.Show(colourPosition);
+        Hand.Move(heroPoses[randPos].position, colourPosition);
     }
 
     void HandOff(string name)
@@ -394,7 +393,7 @@ public class AllFightController : MonoBehaviour
         UI.ShowFinalScore(3);
         // The win or lose steps wait for as long as the voice clip lasts, taken from the value
         // PlaySound returns.
-        float sound = (float)AudioController.PlaySound(voice, StreamGroup.FX);
+        float sound = AudioController.PlaySound(voice, StreamGroup.FX);
         DOVirtual.DelayedCall(sound, () => {
             if (HeroesWin != null)
                 HeroesWin();
@@ -418,7 +417,7 @@ public class AllFightController : MonoBehaviour
         if (BossesWin != null)
             BossesWin();
         string voice = "hp - 60";
-        float sound = (float)AudioController.PlaySound(voice, StreamGroup.FX);
+        float sound = AudioController.PlaySound(voice, StreamGroup.FX);
         DOVirtual.DelayedCall(sound, () => {
             MoveCameraBack();
             UI.ShowFinalScore(1);
@@ -479,7 +478,7 @@ public class AllFightController : MonoBehaviour
         }
     }
 
-    void ig()
+    void HideHeroesAtOnce()
     {
         ActivateColours();
         foreach (GameObject obj in heroes)
