@@ -19,18 +19,18 @@ using OBTAVEL.SceneManagement;
 public class Fight_Controller : MonoBehaviour {
 
     public delegate void CallBack();
-    public static event Fight_Controller.CallBack LevelWon;
-    public static event Fight_Controller.CallBack CriticalSituation;
-    public static event Fight_Controller.CallBack TimeEnd;
+    public static event CallBack LevelWon;
+    public static event CallBack CriticalSituation;
+    public static event CallBack TimeEnd;
 
-    public static event Fight_Controller.CallBack StreamInPlayer;
-    public static event Fight_Controller.CallBack StreamStopInPlayer;
+    public static event CallBack StreamInPlayer;
+    public static event CallBack StreamStopInPlayer;
 
-    public static event Fight_Controller.CallBack UserTappedEmpty;
-    public static event Fight_Controller.CallBack UserUp;
+    public static event CallBack UserTappedEmpty;
+    public static event CallBack UserUp;
 
-    public static event Fight_Controller.CallBack BossWin;
-    public static event Fight_Controller.CallBack HeroWin;
+    public static event CallBack BossWin;
+    public static event CallBack HeroWin;
 
     public static GameObject tapPosition;
 
@@ -191,27 +191,27 @@ public class Fight_Controller : MonoBehaviour {
 
             if (Input.GetMouseButtonDown(0))
             {
-                GameObject tmp = CheckPoint();
+                GameObject underPointer = CheckPoint();
 
-                if (tmp != null)
+                if (underPointer != null)
                 {
-                    Vector3 aa = Input.mousePosition;
+                    Vector3 screenPos = Input.mousePosition;
 
                     if (isSuperHero)
                     {
                         // A z of 10 places the point 10 units in front of the camera.
-                        tapPosition.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(aa.x, aa.y, 10.0f));
+                        tapPosition.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(screenPos.x, screenPos.y, 10.0f));
                     }
                     else
                     {
-                        tapPosition.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(aa.x, aa.y, 10.0f));
+                        tapPosition.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(screenPos.x, screenPos.y, 10.0f));
                     }
 
                     // This is true unless a stream is active while the aura is off, so taps during
                     // an unshielded stream raise nothing.
                     if ((!isStreamActive && !isAuraActive) || (isStreamActive && isAuraActive) || (!isStreamActive && isAuraActive)) {
                         // Taps on a collider tagged Personage are not reported as empty taps.
-                        if (!tmp.tag.Equals("Personage"))
+                        if (!underPointer.tag.Equals("Personage"))
                         {
                             if (UserTappedEmpty != null)
                             {
@@ -222,15 +222,15 @@ public class Fight_Controller : MonoBehaviour {
                 }
                 else
                 {
-                    Vector3 aa = Input.mousePosition;
+                    Vector3 screenPos = Input.mousePosition;
 
                     if (isSuperHero)
                     {
-                        tapPosition.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(aa.x, aa.y, 10.0f));
+                        tapPosition.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(screenPos.x, screenPos.y, 10.0f));
                     }
                     else
                     {
-                        tapPosition.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(aa.x, aa.y, 10.0f));
+                        tapPosition.transform.position = Camera.main.ScreenToWorldPoint(new Vector3(screenPos.x, screenPos.y, 10.0f));
                     }
 
                     if ((!isStreamActive && !isAuraActive) || (isStreamActive && isAuraActive) || (!isStreamActive && isAuraActive))
@@ -418,7 +418,7 @@ public class Fight_Controller : MonoBehaviour {
         {
             if (Health.fillAmount >= maxHealth)
             {
-                Health.fillAmount = 1f;
+                Health.fillAmount = maxHealth;
                 HeroWinBlock();
             }
             else
@@ -427,7 +427,7 @@ public class Fight_Controller : MonoBehaviour {
 
                 if (Health.fillAmount >= maxHealth)
                 {
-                    Health.fillAmount = 1f;
+                    Health.fillAmount = maxHealth;
                     HeroWinBlock();
                 }
             }
@@ -452,11 +452,11 @@ public class Fight_Controller : MonoBehaviour {
 
                         // The duration is proportional to the remaining fill, so the bar always
                         // drains at 0.05 per second: from 0.5 it empties in 10 s.
-                        float curFill = Health.fillAmount * 20.0f;
+                        float drainTime = Health.fillAmount * 20.0f;
 
                         // Reaching zero ends the round as a boss win. StopMinusHealth kills the
                         // tween first when the stream stops, which skips this OnComplete.
-                        Health.DOFillAmount(0f, curFill).OnComplete ( () =>
+                        Health.DOFillAmount(0f, drainTime).OnComplete ( () =>
                         {
                             BossWinBlock();
                         });
@@ -502,9 +502,9 @@ public class Fight_Controller : MonoBehaviour {
                     {
                         // Drains more slowly than the stream, at 0.02 per second, so 0.5 empties
                         // in 25 s.
-                        float curFill = Health.fillAmount * 50.0f;
+                        float drainTime = Health.fillAmount * 50.0f;
 
-                        Health.DOFillAmount(0f, curFill).OnComplete(() =>
+                        Health.DOFillAmount(0f, drainTime).OnComplete(() =>
                         {
                             BossWinBlock();
                         });
@@ -610,8 +610,7 @@ public class Fight_Controller : MonoBehaviour {
     /// </summary>
     private GameObject CheckPoint ()
     {
-        Vector3 tmp = Input.mousePosition;
-        Vector3 worldPos = Camera.main.ScreenToWorldPoint(tmp);
+        Vector3 worldPos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
         Collider2D[] hits = Physics2D.OverlapPointAll(worldPos);
 
