@@ -43,7 +43,7 @@ public class BalloonCenter : MonoBehaviour
     {
         Vector3 pos = finger.GetLastWorldPosition(0);
         // A zero-direction ray only finds colliders under the tap point.
-        RaycastHit2D hit = Physics2D.Raycast(pos, Vector2.zero, 20, (int)LayerMask);
+        RaycastHit2D hit = Physics2D.Raycast(pos, Vector2.zero, 20, LayerMask);
 
         if (hit.collider != null)
         {

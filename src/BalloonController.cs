@@ -76,9 +76,9 @@ public class BalloonController : MonoBehaviour
         if (!defaultPos)
             pos = obj.transform.position;
 
-        GameObject gameObject = Instantiate(obj, pos, Quaternion.identity) as GameObject;
-        gameObject.transform.SetParent(transform);
-        return gameObject;
+        GameObject created = Instantiate(obj, pos, Quaternion.identity);
+        created.transform.SetParent(transform);
+        return created;
     }
 
     void MoveBalloon(Transform balloon, Vector2 pos)    {

@@ -7,7 +7,7 @@ public class ParticleWeapoonAllFight : MonoBehaviour {
 
     public void Activate(float delay)
     {
-        gameObject.gameObject.SetActive(true);
+        gameObject.SetActive(true);
         Particles.Play();
         // The object stays active after the particles stop; only emission ends after delay
         // seconds.
