@@ -32,15 +32,15 @@ public class ABullet_fight : MonoBehaviour
     {
 
     }
-    public void CrashBullet(string obj)
+    public void CrashBullet(string otherTag)
     {
         Vibration.Vibrate(30);
-        if (obj.Equals("Ground"))
+        if (otherTag.Equals("Ground"))
         {
-            print(obj);
+            print(otherTag);
             DestroyBullet();
         }
-        else if (obj.Equals("Personage"))
+        else if (otherTag.Equals("Personage"))
         {
             if (ShotInPlayer != null)
             {
@@ -50,35 +50,35 @@ public class ABullet_fight : MonoBehaviour
             }
             DestroyBullet();
         }
-        else if (obj.Equals("Scream"))
+        else if (otherTag.Equals("Scream"))
         {
             DestroyBullet();
         }
-        else if (obj.Equals("Mouses"))
+        else if (otherTag.Equals("Mouses"))
         {
             DestroyBullet();
         }
-        else if (obj.Equals("Aura"))
+        else if (otherTag.Equals("Aura"))
         {
             DestroyBullet();
         }
-        else if (obj.Equals("Fire"))
+        else if (otherTag.Equals("Fire"))
         {
             DestroyBullet();
         }
-        else if (obj.Equals("Web"))
+        else if (otherTag.Equals("Web"))
         {
             DestroyBullet();
         }
-        else if (obj.Equals("Liser"))
+        else if (otherTag.Equals("Liser"))
         {
             DestroyBullet();
         }
-        else if (obj.Equals("BlueCore"))
+        else if (otherTag.Equals("BlueCore"))
         {
             DestroyBullet();
         }
-        else if (obj.Equals("FireBall"))
+        else if (otherTag.Equals("FireBall"))
         {
             DestroyBullet();
         }

@@ -108,7 +108,7 @@ public class FlowerSceneTraining : MonoBehaviour
     {
           CheckCollision(collision.gameObject.tag);
     }
-    public void CheckCollision(string obj)
+    public void CheckCollision(string otherTag)
     {
         Vibration.Vibrate(30);
     }
