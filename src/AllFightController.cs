@@ -393,8 +393,8 @@ public class AllFightController : MonoBehaviour
         UI.ShowFinalScore(3);
         // The win or lose steps wait for as long as the voice clip lasts, taken from the value
         // PlaySound returns.
-        float sound = AudioController.PlaySound(voice, StreamGroup.FX);
-        DOVirtual.DelayedCall(sound, () => {
+        float voiceLength = AudioController.PlaySound(voice, StreamGroup.FX);
+        DOVirtual.DelayedCall(voiceLength, () => {
             if (HeroesWin != null)
                 HeroesWin();
             MoveCameraBack();
@@ -417,8 +417,8 @@ public class AllFightController : MonoBehaviour
         if (BossesWin != null)
             BossesWin();
         string voice = "hp - 60";
-        float sound = AudioController.PlaySound(voice, StreamGroup.FX);
-        DOVirtual.DelayedCall(sound, () => {
+        float voiceLength = AudioController.PlaySound(voice, StreamGroup.FX);
+        DOVirtual.DelayedCall(voiceLength, () => {
             MoveCameraBack();
             UI.ShowFinalScore(1);
             if (DestroyAllBoss != null)
