@@ -1,11 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Empty component; the constructor does nothing, and Unity creates MonoBehaviours itself.
+/// Empty component with no fields or callbacks, so attaching it does nothing.
 /// </summary>
 public class AudioManger8 : MonoBehaviour
 {
-    public AudioManger8()
-    {
-    }
 }

@@ -42,7 +42,7 @@ public class ImageEffectBase : MonoBehaviour
 
     protected virtual void OnDisable()
     {
-        if ((bool) m_Material)
+        if (m_Material)
         {
             DestroyImmediate(m_Material);
         }
