@@ -29,8 +29,8 @@ public class PlayTrain : MonoBehaviour
 
 	private void AddFunctionsToChainFirst()
 	{
-		this._chainOfFuncts.Add(new Func<float>(AAA));
-		this._chainOfFuncts.Add(new Func<float>(BBB));
+		this._chainOfFuncts.Add(AAA);
+		this._chainOfFuncts.Add(BBB);
     }
 
 	protected IEnumerator StartLevelActions()

@@ -26,8 +26,7 @@ public class Pool
         }
         if (willGrow)
         {
-            GameObject obj = PoolManagerBaloon.instance.AddObjectToPool(this);
-            return obj;
+            return PoolManagerBaloon.instance.AddObjectToPool(this);
         }
         // When growth is off and every object is active, this returns null.
         return null;

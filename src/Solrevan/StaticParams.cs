@@ -371,8 +371,7 @@ namespace Solrevan
         public static int[] GenerateRandomMas(int _max)
         {
             System.Random _random = new System.Random();
-            int[] array1 = Enumerable.Range(0, _max).OrderBy(n => _random.Next()).ToArray();
-            return array1;
+            return Enumerable.Range(0, _max).OrderBy(n => _random.Next()).ToArray();
         }
 
         /// <summary>
@@ -432,7 +431,7 @@ namespace Solrevan
         public static void PushEffectFireworks()
         {
             GameObject effect = Resources.Load("Effects/EffectsFireworks") as GameObject;
-			GameObject instance = Object.Instantiate(effect, Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * .5f, Screen.height * .5f, 10)), Quaternion.identity);
+			Object.Instantiate(effect, Camera.main.ScreenToWorldPoint(new Vector3(Screen.width * .5f, Screen.height * .5f, 10)), Quaternion.identity);
         }
 
         /// <summary>
