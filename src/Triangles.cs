@@ -101,12 +101,12 @@ public class Triangles : MonoBehaviour
             float v = (Mathf.Floor(triIndex / totalWidth)) / (totalHeight);
 
             // Maps 0..1 to -1..1 on x and y, with z fixed at 1.
-            var index = new Vector3((u * 2 - 1), (v * 2 - 1), 1.0f);
+            var position = new Vector3((u * 2 - 1), (v * 2 - 1), 1.0f);
 
 
-            vertices[i3 + 0] = index;
-            vertices[i3 + 1] = index;
-            vertices[i3 + 2] = index;
+            vertices[i3 + 0] = position;
+            vertices[i3 + 1] = position;
+            vertices[i3 + 2] = position;
 
             uvs[i3 + 0] = new Vector2(0.0f, 0.0f);
             uvs[i3 + 1] = new Vector2(1.0f, 0.0f);

@@ -193,15 +193,15 @@ namespace Solrevan
             Vector3 v = Vector3.zero;
             v.x = to.x;
             v.y = form.y;
-            float x = to.y - v.y;
-            float y = v.x - form.x;
-            float angle = x / y;
-            return RadToDegree(Mathf.Atan(angle));
+            float dy = to.y - v.y;
+            float dx = v.x - form.x;
+            float slope = dy / dx;
+            return RadToDegree(Mathf.Atan(slope));
         }
 
-        public static float RadToDegree(float radius)
+        public static float RadToDegree(float radians)
         {
-            return radius * 180 / Mathf.PI;
+            return radians * 180 / Mathf.PI;
         }
 
         void Right()
