@@ -17,9 +17,4 @@ public class ObjectSpin : MonoBehaviour{
         // of frame rate.
         transform.Rotate (DegreesX * Time.deltaTime, DegreesY * Time.deltaTime, DegreesZ * Time.deltaTime);
     }
-
-    public virtual void Main()
-    {
-
-    }
 }

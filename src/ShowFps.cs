@@ -51,8 +51,4 @@ public class ShowFps : MonoBehaviour
             lastInterval = timeNow;
         }
     }
-
-    public virtual void Main()
-    {
-    }
 }

@@ -131,8 +131,4 @@ public class Triangles : MonoBehaviour
 
         return mesh;
     }
-
-    public virtual void Main()
-    {
-    }
 }
